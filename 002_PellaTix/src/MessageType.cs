@@ -1,0 +1,12 @@
+namespace PellaTix
+{
+    /// <summary>
+    /// Classifies reported progress messages.
+    /// </summary>
+    public enum MessageType
+    {
+        Execution,
+        Error,
+        Information
+    }
+}

@@ -1,0 +1,11 @@
+namespace PellaTix
+{
+    /// <summary>
+    /// Raised through WlanManager.ConnectionStatusChanged.
+    /// </summary>
+    public enum WifiStatus
+    {
+        Disconnected,
+        Connected
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Sytavio.Sidekick.Compliance.Interfaces
+{
+    public interface IMacsDeviceInfo
+    {
+        String FullDescription { get; }
+        Boolean Connected { get; set; }
+    }
+}

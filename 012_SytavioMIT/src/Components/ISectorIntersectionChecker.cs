@@ -1,0 +1,13 @@
+namespace Sytavio.MIT.Components
+{
+    using CTI.SRec;
+    using Interfaces.Advanced;
+
+    public interface ISectorIntersectionChecker
+    {
+        /// <summary>
+        /// Reports whether the image has filled data in the sector.
+        /// </summary>
+        bool Check(ISRecord srec, SectorInfo info);
+    }
+}

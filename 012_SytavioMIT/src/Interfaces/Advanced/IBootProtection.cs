@@ -1,0 +1,8 @@
+namespace Sytavio.MIT.Interfaces.Advanced
+{
+    public interface IBootProtection
+    {
+        void Execute ();
+        
+    }
+}

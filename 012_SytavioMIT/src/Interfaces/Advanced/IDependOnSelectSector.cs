@@ -1,0 +1,10 @@
+namespace Sytavio.MIT.Interfaces.Advanced {
+
+    /// <summary>
+    /// Supplies the plugin needed to select a sector.
+    /// </summary>
+    public interface IDependOnSelectSector {
+
+        IPluginDescriptor GetSelectSectorPlugin ();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sytavio.MIT.Interfaces.Advanced {
+
+    public interface IStreamPacket {
+
+        byte[] Encoding {get;}
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Sytavio.MIT.Utilities
+{
+    public class TypeUtilities {
+    
+        /// <summary>
+        /// Only closed forms of Nullable&lt;T&gt; match; a plain value type or a reference type
+        /// returns false.
+        /// </summary>
+        public static bool IsNullableType(Type theType) {
+            return (theType.IsGenericType && theType.GetGenericTypeDefinition().Equals(typeof(Nullable<>)));
+        }
+    }
+}

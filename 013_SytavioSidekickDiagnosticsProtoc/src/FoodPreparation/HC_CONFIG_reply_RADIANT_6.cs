@@ -1,0 +1,95 @@
+namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
+{
+	using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
+	
+	
+	/// <summary>
+	/// Finishes zone 6, then holds the phase and PM configuration bytes.
+	/// </summary>
+	public class HC_CONFIG_reply_RADIANT_6 : HC_CONFIG_reply_RADIANT
+	{	
+		public HC_CONFIG_reply_RADIANT_6(byte[] body) : base(body) {}
+
+		public HC_CONFIG_reply_RADIANT_6(): this (new byte[DataIndex + DataLength])
+		{
+			OperatingCode = 0x21;
+			Control = (byte)0x03;
+		}	
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),0)]
+		public virtual byte POW_Z6_S
+		{
+			get { return Body[DataIndex + 0]; }
+			set { Body[DataIndex + 0] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),1)]
+		public virtual byte POW_Z6_D
+		{
+			get { return Body[DataIndex + 1]; }
+			set { Body[DataIndex + 1] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),2)]
+		public virtual byte POW_Z6_T
+		{
+			get { return Body[DataIndex + 2]; }
+			set { Body[DataIndex + 2] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),3)]
+		public virtual byte APD1_CFG
+		{
+			get { return Body[DataIndex + 3]; }
+			set { Body[DataIndex + 3] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),4)]
+		public virtual byte MAX_POW_PH1
+		{
+			get { return Body[DataIndex + 4]; }
+			set { Body[DataIndex + 4] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),5)]
+		public virtual byte APD2_CFG
+		{
+			get { return Body[DataIndex + 5]; }
+			set { Body[DataIndex + 5] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),6)]
+		public virtual byte MAX_POW_PH2
+		{
+			get { return Body[DataIndex + 6]; }
+			set { Body[DataIndex + 6] = value; }
+		}
+
+		[MessageField(typeof(HC_CONFIG_reply_RADIANT_6),7)]
+		public virtual byte PM_CFG
+		{
+			get { return Body[DataIndex + 7]; }
+			set { Body[DataIndex + 7] = value; }
+		}
+
+
+		/// <summary>
+		/// Same offset as every other radiant page; only the field meanings change.
+		/// </summary>
+		public static new int DataIndex 
+		{ 
+			get { return HC_CONFIG_reply_RADIANT.DataIndex + HC_CONFIG_reply_RADIANT.DataLength; } 
+		}
+
+		public static new int DataLength 
+		{ 
+			get { return 0x08; }
+		}
+
+		public override bool CorrectBodyLength
+		{
+			get { return (this.Length == DataIndex + DataLength); } 
+		}
+
+	}
+}

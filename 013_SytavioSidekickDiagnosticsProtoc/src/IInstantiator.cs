@@ -1,0 +1,12 @@
+namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs
+{
+    /// <summary>
+    /// Turns raw bodies into typed messages, with source, destination and timestamp supplied by the
+    /// caller.
+    /// </summary>
+    public interface IInstantiator
+    {
+        MacsMessage Insantiate(byte source, byte destination, byte[] body, double timestamp);
+        MacsMessage Clone(MacsMessage message);
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+
+namespace Sytavio.ClientDbUpdater
+{
+    public class Retry
+    {
+        public static T RetryMethod<T>(Func<T> method, int numRetries, bool bRetry)
+        {
+            if (method == null)
+            {
+                throw new ArgumentNullException("method");
+            }
+
+            T resultValue;
+            resultValue = default(T);
+
+            do
+            {
+                try
+                {
+                    resultValue = method();
+                    return resultValue;
+                }
+                catch (Exception)
+                {
+                    if (numRetries <= 0)
+                    {
+                        if (bRetry)
+                        {                            
+                            throw;
+                        }
+
+                        break;
+                    }
+                }
+            }
+            while (numRetries-- > 0);
+            
+            return resultValue;
+        }
+    }            
+}

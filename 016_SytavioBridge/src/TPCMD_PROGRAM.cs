@@ -1,0 +1,83 @@
+using System;
+
+namespace Sytavio.Bridge
+{
+    /// <summary>
+    /// Class to generate the Flash Runner TPCMD PROGRAM (Program) command
+    /// </summary>
+    public class TPCMD_PROGRAM : Command
+    {
+        private FR_Command _command = FR_Command.TPCMD;
+        private FR_ProgrammingCommand _progCommand = FR_ProgrammingCommand.PROGRAM;
+        private MemType _memoryType;
+        private string _src_offset;
+        private string _tgt_startAddress;
+        private string _len;
+
+        /// <summary>
+        /// Flash Runner command.
+        /// </summary>
+        public FR_Command Command
+        {
+            get { return _command; }
+            set { _command = value; }
+        }
+
+        /// <summary>
+        /// Flash Runner programming command.
+        /// </summary>
+        public FR_ProgrammingCommand ProgCommand
+        {
+            get { return _progCommand; }
+            set { _progCommand = value; }
+        }
+
+        /// <summary>
+        /// Flash Runner memory type.
+        /// </summary>
+        public MemType MType
+        {
+            get { return _memoryType; }
+            set { _memoryType = value; }
+        }
+
+        /// <summary>
+        /// Flash Runner source offset.
+        /// </summary>
+        public string Src_offset
+        {
+            get { return _src_offset; }
+            set { _src_offset = value; }
+        }
+
+        /// <summary>
+        /// Flash Runner target start address.
+        /// </summary>
+        public string Tgt_startAddress
+        {
+            get { return _tgt_startAddress; }
+            set { _tgt_startAddress = value; }
+        }
+
+        /// <summary>
+        /// Flash Runner program length.
+        /// </summary>
+        public string Len
+        {
+            get { return _len; }
+            set { _len = value; }
+        }
+
+        /// <summary>
+        /// The strings are stored as given, so the caller owns their formatting (hex prefix,
+        /// decimal length). Nulls are kept as nulls.
+        /// </summary>
+        public TPCMD_PROGRAM(MemType memType, String srcOffset, String tgtStartAddress, String Len)
+        {
+            _memoryType = memType;
+            _src_offset = srcOffset;
+            _tgt_startAddress = tgtStartAddress;
+            _len = Len;
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.ObjectModel;
+using Sytavio.XYMLibrary.Collections;
+
+namespace Sytavio.XYMLibrary.Collections
+{
+    [Serializable]
+    public class XYMBaseCollection<TItem> : Collection<TItem>, IXYMDocumentDescendant where TItem : XYMBaseEntity
+    {
+        internal XYMDocument OwnerDocument
+        {
+            get;
+            private set;
+        }
+
+        internal IXYMDocumentDescendant ParentEntity
+        {
+            get;
+            private set;
+        }
+
+        private void SetChildItemOwnerDocument(TItem item)
+        {
+            item.SetOwnerDocument(this.OwnerDocument);
+        }
+
+        private void SetChildItemParentEntity(TItem item)
+        {
+            item.SetParentEntity(this);
+        }
+
+        protected internal virtual void SetOwnerDocument(XYMDocument document)
+        {
+            // Only a real change is pushed down to the items, so assigning the same document again
+            // does not walk the whole collection.
+            if (this.OwnerDocument != document)
+            {
+                this.OwnerDocument = document;
+                foreach (TItem item in this)
+                {
+                    SetChildItemOwnerDocument(item);
+                }
+            }
+        }
+
+        protected internal virtual void SetParentEntity(IXYMDocumentDescendant parent)
+        {
+            if (this.ParentEntity != parent)
+            {
+                this.ParentEntity = parent;
+                // Each item gets this collection as its parent, while InsertItem hands items the
+                // collection's own parent; the two paths give different parents.
+                foreach (TItem item in this)
+                {
+                    SetChildItemParentEntity(item);
+                }
+            }
+        }
+
+        protected override void InsertItem(int index, TItem item)
+        {
+            base.InsertItem(index, item);
+
+            // Set after the base insert so the item is already in the list when it is relinked; an
+            // item added before the collection has a document receives null here.
+            item.SetOwnerDocument(this.OwnerDocument);
+            item.SetParentEntity(this.ParentEntity);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            // The item is unlinked first, but the finally block still removes it if unlinking
+            // throws, so the list never keeps an item it failed to detach.
+            try
+            {
+                TItem item = this[index];
+                item.SetOwnerDocument(null);
+                item.SetParentEntity(null);
+            }
+            finally
+            {
+                base.RemoveItem(index);
+            }
+        }
+
+        #region IXYMDocumentDescendant Members
+
+
+        void IXYMDocumentDescendant.SetOwnerDocument(XYMDocument document)
+        {
+            SetOwnerDocument(document);
+        }
+
+        void IXYMDocumentDescendant.SetParentEntity(IXYMDocumentDescendant parentEntity)
+        {
+            SetParentEntity(parentEntity);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+using Sytavio.XYMLibrary.Runtime;
+
+namespace Sytavio.XYMLibrary
+{
+    public interface IDataContext
+    {
+        RuntimeMetadata Metadata { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sytavio.XYMLibrary.Metrics
+{
+    public enum RuleAlgorithm
+    {
+        Physical,
+        Logical
+    }
+}
