@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Web.Services3.Messaging;
 using Microsoft.Web.Services3;
 using Microsoft.Web.Services3.Security;
 using Microsoft.Web.Services3.Design;

@@ -4,7 +4,6 @@ using Microsoft.Web.Services3.Design;
 using Microsoft.Web.Services3;
 using Microsoft.Web.Services3.Security.Tokens;
 using Microsoft.Web.Services3.Security;
-using Microsoft.Web.Services3.Messaging;
 using System.Xml;
 
 namespace Sytavio.Sidekick.WebServices.SidekickPCSecurityFilter

@@ -1,0 +1,73 @@
+// Stand-in for Web Services Enhancements 3.0 (not served by any package registry): the SOAP envelope,
+// its per-call context and the filter base class, written from the project's calls.
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace Microsoft.Web.Services3
+{
+    /// <summary>A SOAP 1.1 message as an XML document, with the context of the call it belongs to.</summary>
+    public class SoapEnvelope : XmlDocument
+    {
+        public const string Namespace = "http://schemas.xmlsoap.org/soap/envelope/";
+
+        public SoapEnvelope()
+        {
+            Context = new SoapContext();
+            AppendChild(CreateElement("soap", "Envelope", Namespace));
+            DocumentElement.AppendChild(CreateElement("soap", "Header", Namespace));
+            DocumentElement.AppendChild(CreateElement("soap", "Body", Namespace));
+        }
+
+        public SoapContext Context { get; private set; }
+
+        public XmlElement Header
+        {
+            get { return (XmlElement)DocumentElement.GetElementsByTagName("Header", Namespace)[0]; }
+        }
+
+        public XmlElement Body
+        {
+            get { return (XmlElement)DocumentElement.GetElementsByTagName("Body", Namespace)[0]; }
+        }
+    }
+
+    public class SoapContext
+    {
+        public SoapContext()
+        {
+            SessionState = new SessionState();
+        }
+
+        public SessionState SessionState { get; private set; }
+    }
+
+    /// <summary>State kept across the calls of one session, one object per type.</summary>
+    public class SessionState
+    {
+        private readonly Dictionary<Type, object> items = new Dictionary<Type, object>();
+
+        public T Get<T>()
+        {
+            object value;
+            return items.TryGetValue(typeof(T), out value) ? (T)value : default(T);
+        }
+
+        public void Set<T>(T value)
+        {
+            items[typeof(T)] = value;
+        }
+    }
+
+    public enum SoapFilterResult
+    {
+        Continue,
+        Terminate
+    }
+
+    /// <summary>One step of the pipeline a message passes through before it is sent or after it is received.</summary>
+    public abstract class SoapFilter
+    {
+        public abstract SoapFilterResult ProcessMessage(SoapEnvelope envelope);
+    }
+}
