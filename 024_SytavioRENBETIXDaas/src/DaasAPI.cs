@@ -1538,7 +1538,7 @@ namespace Sytavio.RENBETIX.Daas
 			// This is a plain command with no extra data. Per the summary, some devices reset
 			// instead of answering, so a missing reply here can be the expected outcome.
 			return
-				SendCommand(i16PortNr, CommandCode.SEAL_BOOT);
+				SendCommand(i16PortNr, CommandCode.DAAS_CMD_SEAL_BOOT);
 		}
 
         /// <summary>
@@ -1561,7 +1561,7 @@ namespace Sytavio.RENBETIX.Daas
                 // back into the same array.
                 bufferResult = new byte[MAX_EXTRA_DATA_SIZE];
                 Array.Copy(entryPoint, bufferResult, length);
-                retResult = SendCommand(i16PortNr, CommandCode.ENABLE_PLUGIN, length, ref bufferResult, false, ref read);
+                retResult = SendCommand(i16PortNr, CommandCode.DAAS_CMD_PLUGIN_ENABLE, length, ref bufferResult, false, ref read);
                 // The array is trimmed to the number of bytes the device answered. A reply of 0
                 // bytes leaves an empty array, not null.
                 Array.Resize(ref bufferResult, read);
@@ -1569,7 +1569,7 @@ namespace Sytavio.RENBETIX.Daas
             else
             {
                 // The null entry point case sends the bare command without any data block.
-                retResult = SendCommand(i16PortNr, CommandCode.ENABLE_PLUGIN);
+                retResult = SendCommand(i16PortNr, CommandCode.DAAS_CMD_PLUGIN_ENABLE);
             }
 
             return retResult;
@@ -1580,7 +1580,7 @@ namespace Sytavio.RENBETIX.Daas
         /// </summary>
         public static GeneralResult DisablePlugin(short i16PortNr)
         {
-            return SendCommand(i16PortNr, CommandCode.DISABLE_PLUGIN);
+            return SendCommand(i16PortNr, CommandCode.DAAS_CMD_PLUGIN_DISABLE);
         }
 
         /// <summary>
@@ -1594,9 +1594,9 @@ namespace Sytavio.RENBETIX.Daas
             length = 0;
 
             // No data is sent (length 0). The 1023-byte buffer only receives the reply.
-            GeneralResult result = SendCommand(i16PortNr, CommandCode.GET_USER_DATA, 0x00, ref dataBuffer, false, ref dataRead);
+            GeneralResult result = SendCommand(i16PortNr, CommandCode.DAAS_CMD_GET_USER_DATA, 0x00, ref dataBuffer, false, ref dataRead);
 
-            if(result == GeneralResult.DAAS_SUCCESS)
+            if(result == GeneralResult.DAAS_OK)
             {
                 // The reply must be exactly 6 bytes: a 4-byte address followed by a 2-byte length.
                 // Any other count is turned into a failure, with both outputs left at 0.
@@ -1662,7 +1662,7 @@ namespace Sytavio.RENBETIX.Daas
 			// another one.
 			return
 				BootActivationEx(i16PortNr, ui16RequestPeriod, ui8NoAnswerAttempts, ui16Timeout, busMode, 
-												ui8ForceBootCode, ui16ForceBootAnswerTimeout, ui8ForceBootAttempts, BootActivationFrameProtocol.LegacyFrameset);
+												ui8ForceBootCode, ui16ForceBootAnswerTimeout, ui8ForceBootAttempts, BootActivationFrameProtocol.Default);
 		}
 
 		/// <summary>
@@ -1728,7 +1728,7 @@ namespace Sytavio.RENBETIX.Daas
 			return
 				BootActivationAndSelectBoardEx(i16PortNr, ui16RequestPeriod, ui8NoAnswerAttempts, ui16Timeout, busMode, 
 												ui8ForceBootCode, ui16ForceBootAnswerTimeout, ui8ForceBootAttempts, i8BoardId,
-												ref pui16BufferSize, bHighByteFirst, BootActivationFrameProtocol.LegacyFrameset);
+												ref pui16BufferSize, bHighByteFirst, BootActivationFrameProtocol.Default);
 		}
 
 		/// <summary>
@@ -2159,7 +2159,7 @@ namespace Sytavio.RENBETIX.Daas
             GeneralResult ret = GetPowerState(i16PortNr, ref power);
 
             // powerOn is updated only on success. On failure the caller's value is left unchanged.
-            if (ret == GeneralResult.DAAS_SUCCESS)
+            if (ret == GeneralResult.DAAS_OK)
             {
                 // Any nonzero byte means power is on.
                 powerOn = power == 0 ? false : true;

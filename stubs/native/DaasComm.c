@@ -1,0 +1,324 @@
+/*
+ * Stand-in for DaasComm.dll, the driver of the DAAS serial interface that part 024
+ * (Sytavio.RENBETIX.Daas.DaasAPI) P/Invokes. The real driver talks to an appliance board over a
+ * COM port; no such interface or board exists here. This file exports every entry point that
+ * DaasAPI declares, with the same marshalled signatures, and simulates one board reachable on any
+ * port number from 1 to 255:
+ *   - opening, resetting, baud changes, break and power states, boot activation and board
+ *     selection succeed and only keep their settings;
+ *   - the board's memory is one sparse 32-bit space that starts erased (0xFF). Writes store bytes,
+ *     reads return what is stored, page programming writes pages, erase calls set ranges back
+ *     to 0xFF. Bank and flag bytes select no separate memory;
+ *   - the board runs no code: routines and plug-ins are acknowledged but not executed, burst
+ *     streams are refused (NOT_SUPPORTED) and there is no user-data area.
+ * Result codes follow 024's enums: GeneralResult DAAS_OK = 0, DAAS_FAILURE = 1,
+ * NOT_PERFORMED = 2, NOT_SUPPORTED = 4; ConnectionTestResult / BootActivationResult
+ * CONNECTION_OK = 2, CONNECTION_ERROR = 1; BOOTACTIVATION_SELECTION_OK = 3; PortTestResult
+ * PORT_NOT_AVAILABLE = 0, DAAS_SETUP = 30. The ID string of a connection test comes from the
+ * environment variable DAAS_STANDIN_ID (default "STANDIN").
+ * Built by 024_SytavioRENBETIXDaas.csproj into libDaasComm.so (StdCall has no meaning on Linux).
+ */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef int16_t res_t;
+enum { OK = 0, FAILURE = 1, NOT_PERFORMED = 2, NOT_SUPPORTED = 4 };
+enum { CONN_ERROR = 1, CONN_OK = 2, SELECTION_OK = 3, PORT_NOT_AVAILABLE = 0, DAAS_SETUP = 30 };
+enum { CMD_GET_USER_DATA = 0x46, MASS_ERASE_FLAG = 0x04, MAX_VAR_SIZE = 250, MAX_VAR_NR = 16,
+       MAX_TAB_VAR_SIZE = 15, MAX_BLOCK = 250, ERASED = 0xFF };
+
+/* ---- the board's memory: 65536 chunks of 64 KiB, allocated on first write ---- */
+static uint8_t *chunks[65536];
+
+static void mem_write(uint32_t a, const uint8_t *src, uint32_t n)
+{
+    for (uint32_t i = 0; i < n; i++, a++) {
+        uint8_t **c = &chunks[a >> 16];
+        if (!*c) { *c = malloc(65536); memset(*c, ERASED, 65536); }
+        (*c)[a & 0xFFFF] = src[i];
+    }
+}
+
+static void mem_read(uint32_t a, uint8_t *dst, uint32_t n)
+{
+    for (uint32_t i = 0; i < n; i++, a++)
+        dst[i] = chunks[a >> 16] ? chunks[a >> 16][a & 0xFFFF] : ERASED;
+}
+
+/* Sets the inclusive range [first, last] to the erase value. */
+static void mem_erase(uint32_t first, uint32_t last)
+{
+    if (last < first) return;
+    for (uint32_t k = first >> 16; k <= last >> 16; k++) {
+        if (chunks[k]) {
+            uint32_t lo = k == first >> 16 ? (first & 0xFFFF) : 0;
+            uint32_t hi = k == last >> 16 ? (last & 0xFFFF) : 0xFFFF;
+            memset(chunks[k] + lo, ERASED, hi - lo + 1);
+        }
+    }
+}
+
+/* ---- per-port settings ---- */
+typedef struct {
+    int open, breakState, power;
+    uint32_t baud, timeout;
+    int16_t openOpen, closeOpen;
+    uint8_t eraseCmd, sectorMode;
+    uint16_t eraseTime, sectorDelay, sector, rate;
+    int paging; uint32_t pageBase, pageSize;
+    struct { uint16_t addr; uint8_t size; int used; } table[16];
+} port_t;
+static port_t ports[256];
+static uint16_t relaxingTime;
+
+static port_t *P(int16_t p) { return (p >= 1 && p <= 255) ? &ports[p] : 0; }
+static port_t *OPEN(int16_t p) { port_t *s = P(p); return s && s->open ? s : 0; }
+
+void SetCOMRelaxingTime(uint16_t d) { relaxingTime = d; }
+uint16_t GetCOMRelaxingTime(void) { return relaxingTime; }
+void GetDAASLibraryVersion(uint16_t *major, uint16_t *minor) { *major = 0; *minor = 0; }
+
+int16_t DaasSetupTest(int16_t p) { return P(p) ? DAAS_SETUP : PORT_NOT_AVAILABLE; }
+
+int32_t GetAvailableCOMPorts(int32_t *result)
+{
+    for (int i = 0; i < 255; i++) result[i] = DAAS_SETUP;
+    return 255;
+}
+
+res_t SetDiagnMode(int16_t p, uint8_t diag, uint8_t popup) { return P(p) ? OK : FAILURE; }
+
+res_t SetupCom(int16_t p, uint32_t baud, uint32_t timeout)
+{
+    port_t *s = P(p);
+    if (!s) return FAILURE;
+    s->open = 1; s->baud = baud; s->timeout = timeout;
+    return OK;
+}
+
+res_t ResetCom(int16_t p)
+{
+    port_t *s = P(p);
+    if (!s) return FAILURE;
+    s->open = 0; s->paging = 0;
+    return OK;
+}
+
+res_t ChangeComSpeed(int16_t p, uint32_t baud) { port_t *s = OPEN(p); if (!s) return FAILURE; s->baud = baud; return OK; }
+res_t SetMinSilenceTimes(int16_t p, int16_t oo, int16_t co) { port_t *s = P(p); if (!s) return FAILURE; s->openOpen = oo; s->closeOpen = co; return OK; }
+res_t GetMinSilenceTimes(int16_t p, int16_t *oo, int16_t *co) { port_t *s = P(p); if (!s) return FAILURE; *oo = s->openOpen; *co = s->closeOpen; return OK; }
+res_t SetCommTimeout(int16_t p, uint32_t t) { port_t *s = P(p); if (!s) return FAILURE; s->timeout = t; return OK; }
+res_t GetCommTimeout(int16_t p, uint32_t *t) { port_t *s = P(p); if (!s) return FAILURE; *t = s->timeout; return OK; }
+
+/* ---- connection test: the ID string has at most 8 characters plus a terminator ---- */
+static int16_t connect(int16_t p, char *id)
+{
+    if (!OPEN(p)) return CONN_ERROR;
+    const char *env = getenv("DAAS_STANDIN_ID");
+    strncpy(id, env ? env : "STANDIN", 8);
+    id[8] = 0;
+    return CONN_OK;
+}
+int16_t MachineConnection(int16_t p, char *id) { return connect(p, id); }
+int16_t MachineConnectionWithDelay(int16_t p, char *id, uint16_t d) { return connect(p, id); }
+int16_t MachineConnectionIdx(int16_t p, char *id, uint8_t idx) { return connect(p, id); }
+int16_t MachineConnectionIdxWithDelay(int16_t p, char *id, uint16_t d, uint8_t idx) { return connect(p, id); }
+
+/* Commands are acknowledged with no answer bytes; the simulated board has no user-data area. */
+res_t SendCommand(int16_t p, uint8_t cmd, uint16_t len, uint8_t *data, uint8_t enq, uint16_t *resBytes)
+{
+    if (!OPEN(p)) return FAILURE;
+    *resBytes = 0;
+    return cmd == CMD_GET_USER_DATA ? NOT_SUPPORTED : OK;
+}
+
+/* The board runs no code, so a routine leaves its return value untouched. */
+res_t SendExecuteRoutine(int16_t p, uint32_t addr, uint8_t *par, uint8_t *ret, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
+
+/* ---- memory access ---- */
+res_t SendRead(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint16_t *read)
+{
+    if (!OPEN(p)) return FAILURE;
+    mem_read(a, buf, n); *read = n;
+    return OK;
+}
+res_t SendExternalRead(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank, uint16_t *read) { return SendRead(p, a, n, buf, hbf, read); }
+
+res_t SendWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf)
+{
+    if (!OPEN(p)) return FAILURE;
+    mem_write(a, buf, n);
+    return OK;
+}
+res_t SendExternalWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank) { return SendWrite(p, a, n, buf, hbf); }
+
+/* Only the bits set in the mask take the new value. */
+res_t SendWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf)
+{
+    if (!OPEN(p)) return FAILURE;
+    for (uint16_t i = 0; i < n; i++) {
+        uint8_t b;
+        mem_read(a + i, &b, 1);
+        b = (uint8_t)((b & ~bits[i]) | (buf[i] & bits[i]));
+        mem_write(a + i, &b, 1);
+    }
+    return OK;
+}
+res_t SendExternalWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf, uint8_t bank) { return SendWriteBits(p, a, n, buf, bits, hbf); }
+
+/* ---- sampling table: SendTable sets variable slots, GetSamples reads them from memory ---- */
+res_t SendTable(int16_t p, uint16_t a, uint8_t size, uint8_t pos, uint8_t hbf)
+{
+    port_t *s = OPEN(p);
+    if (!s || pos >= MAX_VAR_NR || size > MAX_TAB_VAR_SIZE) return FAILURE;
+    s->table[pos].addr = a; s->table[pos].size = size; s->table[pos].used = size > 0;
+    return OK;
+}
+res_t SendRate(int16_t p, uint16_t rate, uint8_t hbf) { port_t *s = OPEN(p); if (!s) return FAILURE; s->rate = rate; return OK; }
+
+int16_t GetSamples(int16_t p, uint8_t *flags, uint8_t *bufs, uint8_t *overrun, double *sampleTime)
+{
+    port_t *s = OPEN(p);
+    int any = 0;
+    if (!s) return 1; /* GET_SAMPLES_ERROR */
+    for (int i = 0; i < MAX_VAR_NR; i++) {
+        flags[i] = (uint8_t)s->table[i].used;
+        if (s->table[i].used) { mem_read(s->table[i].addr, bufs + i * MAX_TAB_VAR_SIZE, s->table[i].size); any = 1; }
+    }
+    *overrun = 0; *sampleTime = s->rate;
+    return any ? 3 : 2; /* GOOD_SAMPLE_RECEIVED : VOID_SAMPLE_RECEIVED */
+}
+
+static res_t blockSize(int16_t p, uint16_t *size)
+{
+    if (!OPEN(p)) return FAILURE;
+    if (*size == 0 || *size > MAX_BLOCK) *size = MAX_BLOCK;
+    return OK;
+}
+res_t DetectMaxReadBlockSize(int16_t p, uint32_t a, uint16_t *size, uint8_t hbf) { return blockSize(p, size); }
+res_t DetectMaxWriteBlockSize(int16_t p, uint32_t a, uint16_t *size, uint8_t hbf) { return blockSize(p, size); }
+
+res_t SetMassEraseCustomOptions(int16_t p, uint8_t cmd, uint16_t t) { port_t *s = P(p); if (!s) return FAILURE; s->eraseCmd = cmd; s->eraseTime = t; return OK; }
+res_t GetMassEraseCustomOptions(int16_t p, uint8_t *cmd, uint16_t *t) { port_t *s = P(p); if (!s) return FAILURE; *cmd = s->eraseCmd; *t = s->eraseTime; return OK; }
+
+/* ---- page programming and erasing ---- */
+res_t StartPAGEProgrammingExt(int16_t p, uint32_t a, uint16_t pages, uint32_t pageSize, uint16_t rows,
+                              uint8_t flags, uint16_t checkTimeout, uint32_t checkAddr, uint8_t checkSize, uint8_t checkValue)
+{
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    s->paging = 1; s->pageBase = a; s->pageSize = pageSize;
+    if ((flags & MASS_ERASE_FLAG) && pages && pageSize)
+        mem_erase(a, a + (uint32_t)pages * pageSize - 1);
+    return OK;
+}
+
+res_t ProgramPage(int16_t p, uint32_t a, uint32_t n, uint8_t *buf, uint8_t retries, uint8_t flags, uint8_t hbf)
+{
+    port_t *s = OPEN(p);
+    if (!s || !s->paging) return NOT_PERFORMED;
+    mem_write(a, buf, n);
+    return OK;
+}
+
+res_t EndPAGEProgramming(int16_t p) { port_t *s = OPEN(p); if (!s) return FAILURE; s->paging = 0; return OK; }
+
+/* Pages are numbered from the base address of the last page programming start. */
+res_t ErasePageOrSector(int16_t p, uint16_t page, uint8_t bank, uint8_t enq)
+{
+    port_t *s = OPEN(p);
+    if (!s || !s->pageSize) return NOT_PERFORMED;
+    uint32_t first = s->pageBase + (uint32_t)page * s->pageSize;
+    mem_erase(first, first + s->pageSize - 1);
+    return OK;
+}
+
+res_t EraseRangeExt(int16_t p, uint8_t bank, uint32_t first, uint32_t last, uint32_t timeout, uint8_t enq, uint8_t hbf)
+{
+    if (!OPEN(p)) return FAILURE;
+    mem_erase(first, last);
+    return OK;
+}
+res_t EraseRange(int16_t p, uint8_t bank, uint16_t first, uint16_t last, uint32_t timeout, uint8_t enq, uint8_t hbf) { return EraseRangeExt(p, bank, first, last, timeout, enq, hbf); }
+
+/* ---- boot activation, board and sector selection ---- */
+int16_t BootActivationEx(int16_t p, uint16_t period, uint8_t attempts, uint16_t timeout, uint8_t busMode,
+                         uint8_t forceCode, uint16_t forceTimeout, uint8_t forceAttempts, uint8_t frameType)
+{
+    return OPEN(p) ? CONN_OK : CONN_ERROR;
+}
+
+/* A buffer size of 0 tells the caller the board sets no limit of its own. */
+res_t SelectBoard(int16_t p, uint8_t board, uint16_t *bufferSize, uint8_t hbf)
+{
+    if (!OPEN(p)) return FAILURE;
+    *bufferSize = 0;
+    return OK;
+}
+
+int16_t BootActivationAndSelectBoardEx(int16_t p, uint16_t period, uint8_t attempts, uint16_t timeout, uint8_t busMode,
+                                       uint8_t forceCode, uint16_t forceTimeout, uint8_t forceAttempts, uint8_t board,
+                                       uint16_t *bufferSize, uint8_t hbf, uint8_t frameType)
+{
+    return SelectBoard(p, board, bufferSize, hbf) == OK ? SELECTION_OK : 1; /* BOOTACTIVATION_SELECTION_ERROR */
+}
+
+res_t SelectSectorAddress(int16_t p, uint16_t sector, uint8_t hbf) { port_t *s = OPEN(p); if (!s) return FAILURE; s->sector = sector; return OK; }
+
+/* The simulated board is big-endian for addresses and data, the byte order DaasAPI defaults to. */
+res_t GetEndianness(int16_t p, uint8_t *addr, uint8_t *data) { if (!OPEN(p)) return FAILURE; *addr = 1; *data = 1; return OK; }
+
+res_t StackMove(int16_t p, uint8_t ps, uint16_t base, uint8_t pos, uint16_t old, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
+res_t StartBurstProg(int16_t p, uint8_t pv, uint8_t v, uint8_t pd, uint16_t div, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
+res_t GetBaudParameter(int16_t p, uint32_t *param, uint8_t hbf) { return NOT_SUPPORTED; }
+res_t SetCustomBaudRate(int16_t p, uint16_t div, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
+
+/* Burst streams are decoded by plug-in code on a real board, which is not simulated. */
+res_t SendStream(int16_t p, uint8_t *buf, uint32_t size, uint16_t *written, uint8_t *maxByteTime,
+                 int16_t *errorCode, uint16_t *flashErrorAt, uint16_t *lastOkAt)
+{
+    *written = 0;
+    return NOT_SUPPORTED;
+}
+
+/* ---- multiple reads: one row of MAX_VAR_SIZE bytes per variable ---- */
+res_t MultipleMemoryReadExt(int16_t p, uint16_t nVars, uint16_t maxBlock, uint32_t *addr, uint8_t *bank,
+                            uint16_t *size, uint8_t *bufs, uint8_t hbf, uint16_t *blocks)
+{
+    if (!OPEN(p)) return FAILURE;
+    for (int i = 0; i < nVars; i++)
+        mem_read(addr[i], bufs + i * MAX_VAR_SIZE, size[i] < MAX_VAR_SIZE ? size[i] : MAX_VAR_SIZE);
+    *blocks = 1;
+    return OK;
+}
+res_t MultipleMemoryRead(int16_t p, uint16_t nVars, uint16_t maxBlock, uint32_t *addr, uint16_t *size,
+                         uint8_t *bufs, uint8_t hbf, uint16_t *blocks)
+{
+    return MultipleMemoryReadExt(p, nVars, maxBlock, addr, 0, size, bufs, hbf, blocks);
+}
+
+/* Device after device, each reading its variables into the shared rows. */
+res_t ScanDevices(uint8_t nDev, int16_t *port, uint16_t *nVars, uint16_t *maxBlock, uint32_t *addr, uint16_t *size,
+                  uint8_t *bufs, uint8_t *hbf, uint16_t *blocks, int16_t *result)
+{
+    res_t all = OK;
+    for (int d = 0, v = 0; d < nDev; v += nVars[d], d++) {
+        result[d] = MultipleMemoryRead(port[d], nVars[d], maxBlock[d], addr + v, size + v, bufs + v * MAX_VAR_SIZE, hbf[d], &blocks[d]);
+        if (result[d] != OK) all = FAILURE;
+    }
+    return all;
+}
+
+/* ---- line states ---- */
+res_t ChangeCommBreakState(int16_t p, uint8_t mode, uint32_t duration)
+{
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    s->breakState = mode == 0 ? 1 : mode == 1 ? 0 : !s->breakState; /* set, clear, toggle */
+    return OK;
+}
+res_t SetSectorSelectionMode(int16_t p, uint8_t mode, uint16_t delay) { port_t *s = P(p); if (!s) return FAILURE; s->sectorMode = mode; s->sectorDelay = delay; return OK; }
+res_t GetSectorSelectionMode(int16_t p, uint8_t *mode, uint16_t *delay) { port_t *s = P(p); if (!s) return FAILURE; *mode = s->sectorMode; *delay = s->sectorDelay; return OK; }
+res_t SetPowerState(int16_t p, uint8_t on) { port_t *s = P(p); if (!s) return FAILURE; s->power = on != 0; return OK; }
+res_t GetPowerState(int16_t p, uint8_t *on) { port_t *s = P(p); if (!s) return FAILURE; *on = (uint8_t)s->power; return OK; }

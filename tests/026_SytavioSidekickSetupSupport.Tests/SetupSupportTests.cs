@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using Sytavio.SidekickSetupSupport;
+using Sytavio.SidekickSetupSupport.Installation;
+using Xunit;
+
+namespace Sytavio.SidekickSetupSupport.Tests
+{
+    // One class, so the tests that capture the console never run side by side.
+    public class SetupSupportTests
+    {
+        static string Capture(Action action)
+        {
+            TextWriter old = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(sw);
+            try { action(); }
+            finally { Console.SetOut(old); }
+            return sw.ToString();
+        }
+
+        [Fact]
+        public void ArgumentsAreCheckedAndReadByPosition()
+        {
+            string[] args = { "Windows7", "True", "false", "False", "no", "False", "False", "False" };
+            ArgumentsChecker.CheckArguments(args);
+            Assert.True(ArgumentsChecker.RunSimulation(args));
+            Assert.False(ArgumentsChecker.OnlyRequirements(args));
+            Assert.False(ArgumentsChecker.OnlyRequirementsWithSql2005Support(args));
+
+            Assert.Throws<ArgumentException>(() => ArgumentsChecker.CheckArguments(new[] { "Windows7", "True" }));
+            args[0] = "Windows XP";
+            Assert.Throws<ArgumentException>(() => Capture(() => ArgumentsChecker.CheckArguments(args)));
+        }
+
+        [Fact]
+        public void MainReportsWrongArgumentCount()
+        {
+            int result = 0;
+            string output = Capture(() => result = Program.Main(new[] { "Windows7", "True", "False" }));
+
+            Assert.Equal(-1, result);
+            Assert.Contains("incorrect number of arguments", output);
+        }
+
+        [Fact]
+        public void SimulationPrintsOnlyTheStepsForTheSystem()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "setupsupport-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                var executor = new StepExecutor { OperatingSystem = "Windows7", Simulate = true, Root = root };
+                Assert.Throws<InstallationException>(() => Capture(() => executor.Execute(InstallationStages.SqlServerRequirements)));
+
+                File.WriteAllText(Path.Combine(root, "sqlncli.msi"), "");
+                string output = Capture(() => executor.Execute(InstallationStages.SqlServerRequirements));
+
+                Assert.Contains("Microsoft SQLServer Native Client - Uninstall", output);
+                Assert.Contains("/x sqlncli.msi /passive", output);
+                Assert.DoesNotContain("Windows Installer 4.5", output);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}
