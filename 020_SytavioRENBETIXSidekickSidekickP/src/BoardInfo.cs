@@ -32,7 +32,23 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         HUI2,
         HUI3,
         OUI1,
-        OUI2
+        OUI2,
+        // Boards of the cooking-product line that the host looks for or hides; none of them has
+        // an entry in Boards.Info.
+        PowerLoadBoard,
+        FryPanController,
+        ConvectionOptions,
+        GeneratorOptions,
+        ControllerBoard,
+        ControllerBoardPLB,
+        InductionController,
+        GasRangeBoard,
+        GasRangeBoardV2,
+        GasRangeOptions,
+        GasRangeOptionsV2,
+        PyCdsp,
+        PyCdspOsx04,
+        ANCAndHw
     }
 
 	public enum Appliance

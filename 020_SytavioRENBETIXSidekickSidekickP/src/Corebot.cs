@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO.Ports;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
-using Sytavio.Sidekick.Diagnostics.Protocols.Macs.GeneralPurpose;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
-using Sytavio.Sidekick.Diagnostics.Protocols.X2;
 using System.Collections;
 
 using Sytavio.Sidekick.Diagnostics.Protocols;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Sytavio.API.Protocols;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
@@ -191,5 +190,12 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         FoodPreservation,
         DishCare,
         FabricCare,
+        // The host's own kinds of connected product, which have no boards in Boards.Info.
+        MACS,
+        DAAS,
+        PlHotsurface,
+        PLM,
+        BCM,
+        ezsteam,
     }
 }

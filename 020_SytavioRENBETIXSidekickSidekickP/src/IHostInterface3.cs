@@ -6,8 +6,6 @@ using System.Linq;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using System.Collections;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
-using Sytavio.Sidekick.Diagnostics.Protocols.Macs.GeneralPurpose;
-using Sytavio.Sidekick.Diagnostics.Protocols.X2;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
 {

@@ -1,8 +1,6 @@
 using System.IO.Ports;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
-using Sytavio.Sidekick.Diagnostics.Protocols.Macs.GeneralPurpose;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
-using Sytavio.Sidekick.Diagnostics.Protocols.X2;
 using Sytavio.Sidekick.Diagnostics.Protocols;
 using System.Data.OleDb;
 

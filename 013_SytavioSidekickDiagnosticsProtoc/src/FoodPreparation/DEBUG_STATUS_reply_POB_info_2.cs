@@ -21,7 +21,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
             : this(new byte[DataIndex + DataLength])
         {
             OperatingCode = (byte)FoodPreparation.OperatingCode.DEBUG_STATUS;
-            Control = (byte)KnownControl.Reply;
+            Control = (byte)ControlEnum.Reply;
         }
 
         /// <summary>

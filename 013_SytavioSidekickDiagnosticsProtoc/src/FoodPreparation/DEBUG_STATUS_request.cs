@@ -16,7 +16,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
             : this(new byte[DataIndex + DataLength])
         {
             OperatingCode = (byte) FoodPreparation.OperatingCode.DEBUG_STATUS;
-            Control = (byte)KnownControl.Query;
+            Control = (byte)ControlEnum.Request;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public HC_CONFIG_reply_INDUCTION_3()
 			: this(new byte[DataIndex + DataLength])
 		{
-			OperatingCode = (byte)FoodPreparationMessagesEnum.HC_CONFIG;
+			OperatingCode = (byte)FoodPreparation.OperatingCode.HC_CONFIG;
 			Control = (byte)ControlEnum.Reply;
 		}
 

@@ -23,7 +23,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public HC_CONFIG_reply_INDUCTION_4()
 			: this(new byte[DataIndex + DataLength])
 		{
-			OperatingCode = (byte)FoodPreparationMessagesEnum.HC_CONFIG;
+			OperatingCode = (byte)FoodPreparation.OperatingCode.HC_CONFIG;
 			Control = (byte)ControlEnum.Reply;
 		}
 

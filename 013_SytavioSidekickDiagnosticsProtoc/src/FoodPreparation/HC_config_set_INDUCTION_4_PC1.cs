@@ -13,7 +13,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public HC_CONFIG_set_INDUCTION_4_PC1()
 			: this(new byte[DataIndex + DataLength])
 		{
-			OperatingCode = (byte)FoodPreparationMessagesEnum.HC_CONFIG;
+			OperatingCode = (byte)FoodPreparation.OperatingCode.HC_CONFIG;
 			Control = (byte)ControlEnum.Set;
 		}
 

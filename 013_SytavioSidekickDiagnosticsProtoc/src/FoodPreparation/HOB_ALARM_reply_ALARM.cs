@@ -25,7 +25,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
             : this(new byte[DataIndex + DataLength])
         {
             OperatingCode = (byte) FoodPreparation.OperatingCode.HOB_ALARM;
-            Control = (byte) KnownControl.Reply;
+            Control = (byte) ControlEnum.Reply;
         }
 
         [MessageField(typeof(HOB_ALARM_reply_ALARM), 0)]

@@ -14,7 +14,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
             : this(new byte[DataIndex + DataLength])
         {
             OperatingCode = (byte) FoodPreparation.OperatingCode.HOB_ALARM;
-            Control = (byte) KnownControl.Query;
+            Control = (byte) ControlEnum.Request;
         }
 
         public static new int DataIndex

@@ -11,8 +11,8 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public MEMORY_request()
 			: this(new byte[DataIndex + DataLength])
 		{
-			OperatingCode = (byte)FoodPreparationMessagesEnum.MEMORY;
-			Control = (byte)ControlEnum.MEMORYRequest;
+			OperatingCode = (byte)FoodPreparation.OperatingCode.MEMORY;
+			Control = (byte)ControlEnum.Request;
 		}
 
 		[MessageField(typeof(MEMORY_request), 0)]

@@ -11,7 +11,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public MEMORY_result()
 			: this(new byte[DataIndex + DataLength])
 		{
-			OperatingCode = (byte)FoodPreparationMessagesEnum.MEMORY;
+			OperatingCode = (byte)FoodPreparation.OperatingCode.MEMORY;
 			Control = (byte)ControlEnum.MEMORYResult;
 		}
 

@@ -2,7 +2,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 {
   using System;
 
-  using Utilities;
+  using Sytavio.Sidekick.Diagnostics.Protocols.Utilities;
 
   /// <summary>
   /// Layout for this reply variant: eight data bytes that follow the base Oven_Configuration_reply
@@ -32,7 +32,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
       : this(new byte[DataIndex + DataLength])
     {
       OperatingCode = 26;
-      Control = (byte)ControlValue.Reply;
+      Control = (byte)ControlEnum.Reply;
     }
 
     [MessageField(typeof(Oven_Configuration_reply_P3V401), 0)]

@@ -14,7 +14,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
       : this(new byte[DataIndex + DataLength])
     {
       OperatingCode = 240;
-      Control = (byte)ControlValue.Reply;
+      Control = (byte)ControlEnum.Reply;
     }
 
     [MessageField(typeof(SW_ID_1_reply_induction), 0)]

@@ -14,7 +14,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
       : this(new byte[DataIndex + DataLength])
     {
       OperatingCode = 241;
-      Control = (byte)ControlValue.Reply;
+      Control = (byte)ControlEnum.Reply;
     }
 
     [MessageField(typeof(SW_ID_2_reply_induction), 0)]

@@ -19,7 +19,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
       : this(new byte[DataIndex + DataLength])
     {
       OperatingCode = 241;
-      Control = (byte)ControlValue.Request;
+      Control = (byte)ControlEnum.Request;
     }
 
     public static new int DataIndex

@@ -21,7 +21,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
       : this(new byte[DataIndex + DataLength])
     {
       OperatingCode = 241;
-      Control = (byte)ControlValue.Request;
+      Control = (byte)ControlEnum.Request;
     }
 
     [MessageField(typeof(SW_ID_2_request_with_id), 0)]

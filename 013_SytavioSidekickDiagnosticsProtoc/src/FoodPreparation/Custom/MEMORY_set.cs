@@ -25,7 +25,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.Custom
                 throw new ArgumentException(msg);
             }
             OperatingCode = (byte) FoodPreparation.OperatingCode.MEMORY;
-            Control = (byte)KnownControl.Set;
+            Control = (byte)ControlEnum.MEMORYSet;
             Body[DataIndex] = msb;
             Body[DataIndex + 1] = lsb;
             Body[DataIndex + 2] = (byte) (contents.Length);
