@@ -355,7 +355,7 @@ namespace Sytavio.RENBETIX.Macs
 
                 // Steps by the marshaled size, not the managed size, to match the records laid out
                 // in unmanaged memory.
-                obj = (IntPtr)((int)obj + Marshal.SizeOf(retMsgs[i]));
+                obj = (IntPtr)((long)obj + Marshal.SizeOf(retMsgs[i]));
             }
             Marshal.FreeHGlobal(start);
 

@@ -84,7 +84,7 @@ namespace Sytavio.SRecord
 				ui32MinAddress = (ur32DataRecords == 0) ? 0u : uint.MaxValue;
 				ui32MaxAddress = 0;
 				
-				if (motorolaAPICheck != MotorolaAPI.CheckIntegrityRetCodes.OK)
+				if (motorolaAPICheck != MotorolaAPI.CheckIntegrityRetCodes.FILE_OK)
 				{
 					return MotorolaAPI.ConvertRetCodes(motorolaAPICheck);
 				}

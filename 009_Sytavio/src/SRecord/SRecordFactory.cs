@@ -25,9 +25,9 @@ namespace Sytavio.SRecord {
          foreach (var bank in new[] { default(BankInfo), BankInfo.BANK_1, BankInfo.BANK_2, BankInfo.BANK_3 }) {
             var instantiation = this.InstantiateSRecord(dataBuffer, bank);
 
-            // A bank whose load returns anything other than Success is left out of the result
+            // A bank whose load returns anything other than READ_DATA_OK is left out of the result
             // without any error.
-            if (instantiation.ReturnCode != ReturnCodes.Success) continue;
+            if (instantiation.ReturnCode != ReturnCodes.READ_DATA_OK) continue;
             else result.Add(instantiation.SRecord);
          }
 

@@ -66,6 +66,14 @@ namespace Sytavio.SRecord
                 // An index that no frame covers reads as the default value.
                 return (fp == null) ? DefaultValue : fp.Frame.Items[fp.Position];
             }
+            set {
+                ByteArrayFrameAndPosition fp = GetFrameAndPosition(i);
+                // An index in a gap gets a one-byte frame; Compact merges such frames later.
+                if (fp != null)
+                    fp.Frame.Items[fp.Position] = value;
+                else
+                    AddFrame(i, new[] { value });
+            }
         }
 
         public byte this[long i]

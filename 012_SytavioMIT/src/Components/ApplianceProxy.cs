@@ -38,12 +38,12 @@ namespace Sytavio.MIT.Components {
 			} else {
 				BootActivationSelectBoard bootActivationResult = ActivateBoot (boardIdsToTry [0]);
 				switch (bootActivationResult.Code) {
-				case BootActivationBoardSelectionResult.DAAS_BS_SUCCESS:
+				case BootActivationBoardSelectionResult.BOOTACTIVATION_SELECTION_OK:
 					result = new BoardActivationResult {CommunicationBufferSize=bootActivationResult.BufferSize};
 					// Remembered so ReactivateBoard can return to this board after programming.
 					BoardToSelectAfterProgramming= boardIdsToTry [0];
 					break;
-				case BootActivationBoardSelectionResult.DAAS_BS_BOOT_FAILURE:
+				case BootActivationBoardSelectionResult.BOOTACTIVATION_SELECTION_FAILED:
 					// On boot failure the first id is dropped and the remaining ids are tried by
 					// plain selection; with one id there is nothing left to try.
 					if (boardIdsToTry.Length > 1) {
@@ -153,7 +153,7 @@ namespace Sytavio.MIT.Components {
 			} else {
 				result = DaasLib.MachineConnectionIdx (firmwareIdIndex);
 			}
-			if (result.Result == ConnectionTestResult.DAAS_TSTCONN_SUCCESS) {
+			if (result.Result == ConnectionTestResult.CONNECTION_OK) {
 				// An empty id string is an error only for index 0; other indexes may return it
 				// empty.
 				if (string.IsNullOrEmpty(result.IdString) && firmwareIdIndex == 0) {
@@ -234,7 +234,7 @@ namespace Sytavio.MIT.Components {
 		}
 
 		private static bool IsDaasFailure(GeneralResult res) {
-			return res != GeneralResult.DAAS_NO_PROB;
+			return res != GeneralResult.DAAS_OK;
 		}
 
 		private void ThrowIfDaasLibraryFailed(GeneralResult result, string failureMessageFormat) {
@@ -244,19 +244,19 @@ namespace Sytavio.MIT.Components {
 		}
 
 		private void ThrowIfDaasLibraryFailed(BootActivationResult result, string failureMessageFormat) {
-			if(result != BootActivationResult.DAAS_BOOTACT_SUCCESSFUL) {
+			if(result != BootActivationResult.CONNECTION_OK) {
 				Throw(result, failureMessageFormat);
 			}
 		}
 
 		private void ThrowIfDaasLibraryFailed(ConnectionTestResult result, string failureMessageFormat) {
-			if(result != ConnectionTestResult.DAAS_TSTCONN_SUCCESS) {
+			if(result != ConnectionTestResult.CONNECTION_OK) {
 				Throw(result, failureMessageFormat);
 			}
 		}
 
 		private void ThrowIfDaasLibraryFailed(BootActivationBoardSelectionResult result, string failureMessageFormat) {
-			if(result != BootActivationBoardSelectionResult.DAAS_BS_SUCCESS) {
+			if(result != BootActivationBoardSelectionResult.BOOTACTIVATION_SELECTION_OK) {
 				Throw(result, failureMessageFormat);
 			}
 		}

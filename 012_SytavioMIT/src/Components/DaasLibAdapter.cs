@@ -203,7 +203,7 @@ namespace Sytavio.MIT.Components
 
             // The cached baud rate changes only when the port change succeeds, so after a failure
             // CurrentBaudRate still shows the speed in use.
-            if (result == GeneralResult.SUCCESS)
+            if (result == GeneralResult.DAAS_OK)
             {
                 this.baud_rate = baudRate;
             }
@@ -218,9 +218,9 @@ namespace Sytavio.MIT.Components
             SendStreamResult sendStreamResult = new SendStreamResult();
             ushort outDataLen = 0;
             byte dllOutGet2BytesTime = 0;
-            // The error code starts at WAITING_MEMADDRESS_STREAM, so that is the value returned if
+            // The error code starts at PROCESS_REC_IN_PROGRESS, so that is the value returned if
             // the call never sets it.
-            ProcessResult errorCode = ProcessResult.WAITING_MEMADDRESS_STREAM;
+            ProcessResult errorCode = ProcessResult.PROCESS_REC_IN_PROGRESS;
             ushort outPointerLocationWithFlashError = 0;
             ushort outPointerLastSuccesfullLocation = 0;
              
@@ -249,7 +249,7 @@ namespace Sytavio.MIT.Components
             string idString = "";
             this.logger.Log(LogLevel.Verbose, this.GetMetodCallInfo("MachineConnection"));            
 
-            return new MachineConnectionResult() { Result = DaasAPI.MachineConnection(this.CurrentComPort, ref idString), IdString = idString };
+            return new MachineConnectionResult() { Result = DaasAPI.MachineConnection(this.CurrentComPort, out idString), IdString = idString };
         }
 
         public MachineConnectionResult MachineConnectionIdx(byte idIndex)
@@ -257,14 +257,14 @@ namespace Sytavio.MIT.Components
             string idString = "";
             this.logger.Log(LogLevel.Verbose, this.GetMetodCallInfo("MachineConnectionIdx", idIndex));
 
-            return new MachineConnectionResult() { Result = DaasAPI.MachineConnectionIdx(this.CurrentComPort, ref idString, idIndex), IdString = idString };
+            return new MachineConnectionResult() { Result = DaasAPI.MachineConnectionIdx(this.CurrentComPort, out idString, idIndex), IdString = idString };
         }
 
         public GeneralResult Restart()
         {
             this.logger.Log(LogLevel.Verbose, this.GetMetodCallInfo("Restart"));
 
-            return DaasAPI.SendCommand(this.CurrentComPort, CommandCode.RESTART);
+            return DaasAPI.SendCommand(this.CurrentComPort, CommandCode.DAAS_CMD_RESTART);
         }
 
         public GeneralResult EraseRange(byte pageBank, ushort addressStart, ushort addressStop, uint eraseTimeout, bool enquire, bool highByteFirst)

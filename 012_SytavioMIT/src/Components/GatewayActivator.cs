@@ -26,7 +26,7 @@ namespace Sytavio.MIT.Components
         {
             // The break is asserted before the upload, and the plugin is reset after it so the
             // uploaded gateway runs.
-            DaasLibAdapter.ChangeCommBreakState(BreakStateCode.BSC_BREAK, 0);
+            DaasLibAdapter.ChangeCommBreakState(BreakStateCode.SET_COMM_BREAK_ONLY, 0);
             PluginUploader.Upload(Settings.Plugin_Gateway);
             PluginUploader.Reset();
         }
@@ -35,7 +35,7 @@ namespace Sytavio.MIT.Components
         {
             // Returning the line to mark and resetting undoes Activate; no plugin is uploaded
             // here.
-            DaasLibAdapter.ChangeCommBreakState(BreakStateCode.BSC_MARK, 0);
+            DaasLibAdapter.ChangeCommBreakState(BreakStateCode.CLEAR_COMM_BREAK_ONLY, 0);
             PluginUploader.Reset();
         }
     }

@@ -1,6 +1,5 @@
 namespace Sytavio.MIT.Components
 {
-    using Sytavio.MIT.Algorithms.Base.Daas;
     using Interfaces.Utilities;
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace Sytavio.MIT.Components
 {
-    using Algorithms.Base.Daas;
-    using CTI.Daas;
+    using Sytavio.RENBETIX.Daas;
     using Interfaces.Advanced;
 
     public interface IRamWriter

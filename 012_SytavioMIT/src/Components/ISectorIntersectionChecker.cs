@@ -1,6 +1,6 @@
 namespace Sytavio.MIT.Components
 {
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
     using Interfaces.Advanced;
 
     public interface ISectorIntersectionChecker

@@ -1,7 +1,7 @@
 namespace Sytavio.MIT.Components
 {
-    using CTI.Daas;
-    using CTI.SRec;
+    using Sytavio.RENBETIX.Daas;
+    using Sytavio.RENBETIX.SRec;
     using Interfaces.Advanced;
 
     public interface ISectorIntersectionExtractor

@@ -46,7 +46,7 @@ namespace Sytavio.MIT.Components
         {
             GeneralResult result = daas_lib.SendWrite(address, size, buffer, highByteFirst); 
 
-            for(uint k=1; (result != GeneralResult.Success)&&(k < settings.General_RAMWriteAttempts);k++)
+            for(uint k=1; (result != GeneralResult.DAAS_OK)&&(k < settings.General_RAMWriteAttempts);k++)
             {
                 logger.Log("Attempt {0} of writing to RAM failed", k);
                 timeService.Sleep(settings.General_SleepTimeBetweenRAMWriteAttempts);
@@ -80,7 +80,7 @@ namespace Sytavio.MIT.Components
 
         private void ThrowIfDaasFailure(GeneralResult result, string format_str)
         {
-            if (result != GeneralResult.Success)
+            if (result != GeneralResult.DAAS_OK)
             {
                 throw new Plugins.PluginUploaderException(string.Format(format_str, result)); ;
             }

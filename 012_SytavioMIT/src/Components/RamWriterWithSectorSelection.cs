@@ -47,14 +47,14 @@ namespace Sytavio.MIT.Components {
 		public GeneralResult SendWrite(uint address, ushort size, byte[] buffer, bool highByteFirst) {
 			var contents = GetContentsBySector(buffer, address);
 
-			GeneralResult last_result = GeneralResult.SUCCESS;
+			GeneralResult last_result = GeneralResult.DAAS_OK;
 
 			foreach (var chunk in contents) {
 				// Selection must precede the send, since the inner writer addresses only the
 				// currently selected sector.
 				select_sector.Execute((ushort)chunk.info.index, plugin_provider);
 				last_result = Send(chunk.contents, highByteFirst);
-				if (last_result != GeneralResult.SUCCESS) {
+				if (last_result != GeneralResult.DAAS_OK) {
 					break;
 				}
 			}

@@ -42,7 +42,7 @@ namespace Sytavio.MIT.Components
             // the separate board id read is dropped, since the board id is then read inside the
             // hardware id.
             var result = daas_lib.GetUserData(settings.Mcu_HighByteFirst, out address, out size);
-            if (result == GeneralResult.Success)
+            if (result == GeneralResult.DAAS_OK)
             {
                 settings.Mcu_HardwareIdAddress = address;
                 // the Board ID is part of the HW ID

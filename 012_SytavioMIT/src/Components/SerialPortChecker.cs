@@ -18,7 +18,8 @@ namespace Sytavio.MIT.Components
 
         /// <summary>
         /// Returns true only when opening fails with UnauthorizedAccessException, the error raised
-        /// for a port already in use; any other exception propagates.
+        /// for a port already in use; a port that cannot be opened at all (IOException, e.g. no
+        /// such port name under Mono) counts as not open, so setup is still attempted.
         /// </summary>
         public bool CheckThatPortIsOpen()
         {
@@ -34,6 +35,9 @@ namespace Sytavio.MIT.Components
             catch(UnauthorizedAccessException)
             {
                 trufal = true;
+            }
+            catch(System.IO.IOException)
+            {
             }
 
             return trufal;

@@ -123,7 +123,7 @@ namespace Sytavio.MIT.Components
             Reading_SRecordLength = 19;
             // A single space, not an empty string.
             Reading_SRecordHeader = " ";
-            Reading_SRecordFormat = SRecordFormatCodes.S37;
+            Reading_SRecordFormat = SRecordFormatCodes.S3_S7_FORMAT;
             Reading_ReadAttempts = 3;
             Reading_SleepTimeBetweenReadAttempts = 70;
 

@@ -3,6 +3,7 @@
 using System;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.SRecord;
+using ISRecordFactory = Sytavio.MIT.Interfaces.Advanced.ISRecordFactory;
 
 #endregion
 

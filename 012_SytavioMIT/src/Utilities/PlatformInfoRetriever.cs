@@ -78,8 +78,8 @@ namespace Sytavio.MIT.Utilities
             List<PlatformInfo> info = new List<PlatformInfo>();
             String[] platforms = Collector.GetSupportedPlatforms();
 
-            // None is excluded so it is never probed as a supported mode.
-            var algorithmSupportedModes = ((ProgrammingMode[])Enum.GetValues(typeof(ProgrammingMode))).Except(new ProgrammingMode[] { ProgrammingMode.None });
+            // Default is excluded so it is never probed as a supported mode.
+            var algorithmSupportedModes = ((ProgrammingMode[])Enum.GetValues(typeof(ProgrammingMode))).Except(new ProgrammingMode[] { ProgrammingMode.Default });
 
             foreach (var platform in platforms)
             {

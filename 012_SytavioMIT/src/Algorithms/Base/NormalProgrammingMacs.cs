@@ -6,7 +6,7 @@ using Sytavio.MIT.Components.Plugins;
 using Sytavio.MIT.Components.SRecordManagement;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 using Sytavio.MIT.Utilities;
 
 namespace Sytavio.MIT.Algorithms.Base

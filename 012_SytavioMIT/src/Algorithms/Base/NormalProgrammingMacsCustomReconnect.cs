@@ -285,5 +285,14 @@ namespace Sytavio.MIT.Algorithms.Base
 #region aggregation setup
 private ProgrammerEraser programmer_eraser;
 #endregion
+        public IBurstPreparer Preparer
+        {
+            get { throw new System.NotSupportedException(); }
+        }
+
+        public IBurstProgram BurstProgram
+        {
+            get { throw new System.NotSupportedException(); }
+        }
 }
 }

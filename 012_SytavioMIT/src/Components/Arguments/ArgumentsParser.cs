@@ -33,7 +33,7 @@ namespace Sytavio.MIT.Components.Arguments
                 if (type == typeof(bool))
                     result = bool.Parse(representation);
                 else
-                    if (type == typeof(CTI.Motorola.SRecordFormatCodes))
+                    if (type == typeof(Sytavio.RENBETIX.Motorola.SRecordFormatCodes))
                         result = Enum.Parse(type, representation);
                     else
                         if (type == typeof(BootActivationFrameProtocol))

@@ -130,7 +130,7 @@ namespace Sytavio.MIT.Components.Commands {
 			SendStreamResult result = daas_lib.SendStream (burst, Convert.ToUInt32 (burst.Length));
 			ThrowIfDaasLibraryFails (result.Result, "Failure: the procedure for sending a burst programming stream has returned the code {0}.");
 			// If result is different from success, throw, something has gone wrong.
-			if (result.ErrorCode != ProcessResult.DAAS_PROC_SUCCESS) {
+			if (result.ErrorCode != ProcessResult.PROCESS_NOTHING) {
 				throw new BurstProgramException (String.Format ("Failure: SendStream failed with error code {0}", result.ErrorCode)) {
 					Result = result
 				};
@@ -191,7 +191,7 @@ namespace Sytavio.MIT.Components.Commands {
 
 
 		private void ThrowIfDaasLibraryFails (GeneralResult result, string failure_message_format) {
-			if (result != GeneralResult.DAAS_NO_PROB) {
+			if (result != GeneralResult.DAAS_OK) {
 				throw new BurstProgramException (
 					string.Format (failure_message_format, result.ToString ())
 				);

@@ -48,7 +48,7 @@ namespace Sytavio.MIT.Components.Commands
             // If this fails, the board has already switched rates while the host has not.
             Sytavio.RENBETIX.Daas.GeneralResult result = daas_lib.ChangeComSpeed(baudRate);
 
-            if (result != Sytavio.RENBETIX.Daas.GeneralResult.Success)
+            if (result != Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK)
             {
                 throw new ChangeBaudRateException(string.Format("Failure: the procedure for changing baud rate returned the code {0}.",
                                                                  result));
@@ -62,7 +62,7 @@ namespace Sytavio.MIT.Components.Commands
             // An unsupported rate throws here, after the plugin has already been uploaded.
             Sytavio.RENBETIX.Daas.GeneralResult res = daas_lib.SendCommand(GetChangeBaudRateCommandCode(baud_rate));
 
-            if (res != Sytavio.RENBETIX.Daas.GeneralResult.Success)
+            if (res != Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK)
             {
                 throw new ChangeBaudRateException(string.Format("Failure: the procedure for sending baud rate change command returned the code {0}.", res));
             }
@@ -75,19 +75,19 @@ namespace Sytavio.MIT.Components.Commands
         private Sytavio.RENBETIX.Daas.CommandCode GetChangeBaudRateCommandCode(uint baud_rate)
         {
             System.Collections.Hashtable translation = new System.Collections.Hashtable();
-            translation[1200u] = CTI.Daas.CommandCode.ChangeBaudRate_1200;
-            translation[2400u] = CTI.Daas.CommandCode.ChangeBaudRate_2400;
-            translation[4800u] = CTI.Daas.CommandCode.ChangeBaudRate_4800;
-            translation[9600u] = CTI.Daas.CommandCode.ChangeBaudRate_9600;
-            translation[19200u] = CTI.Daas.CommandCode.ChangeBaudRate_19200;
-            translation[38400u] = CTI.Daas.CommandCode.ChangeBaudRate_38400;
-            translation[57600u] = CTI.Daas.CommandCode.ChangeBaudRate_57600;
-            translation[76800u] = CTI.Daas.CommandCode.ChangeBaudRate_76800;
-            translation[115200u] = CTI.Daas.CommandCode.ChangeBaudRate_115200;
-            translation[230400u] = CTI.Daas.CommandCode.ChangeBaudRate_230400;
-            translation[460800u] = CTI.Daas.CommandCode.ChangeBaudRate_460800;
-            translation[921600u] = CTI.Daas.CommandCode.ChangeBaudRate_921600;
-            translation[1843200u] = CTI.Daas.CommandCode.ChangeBaudRate_1843200;
+            translation[1200u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_1200;
+            translation[2400u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_2400;
+            translation[4800u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_4800;
+            translation[9600u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_9600;
+            translation[19200u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_19200;
+            translation[38400u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_38400;
+            translation[57600u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_57600;
+            translation[76800u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_76800;
+            translation[115200u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_115200;
+            translation[230400u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_230400;
+            translation[460800u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_460800;
+            translation[921600u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_921600;
+            translation[1843200u] = Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_1843200;
 
             if (!translation.ContainsKey(baud_rate))
             {

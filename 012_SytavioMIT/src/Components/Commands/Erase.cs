@@ -33,7 +33,7 @@ namespace Sytavio.MIT.Components.Commands
             foreach (MemoryArea area in areas)
             {
                 GeneralResult result = EraseAreaWithAttempts(area);
-                if (result != GeneralResult.None)
+                if (result != GeneralResult.DAAS_OK)
                 {
                     string msg = String.Format(
                         "Failure: the procedure for erasing range has returned the code {0}.", result);
@@ -74,7 +74,7 @@ namespace Sytavio.MIT.Components.Commands
             uint attempts = settings.Erasing_RangeEraseAttempts;
             logger.Log("Erasing area: {0}...", area);
             GeneralResult ret = EraseArea(area);
-            for (uint cnt = 1; (ret != GeneralResult.None) && (cnt < attempts); ++cnt)
+            for (uint cnt = 1; (ret != GeneralResult.DAAS_OK) && (cnt < attempts); ++cnt)
             {
                 time_service.Sleep(settings.Erasing_SleepTimeBetweenEraseAttempts);
                 logger.Log("Erasing area: {0} - attempt #{1}...", area, cnt + 1);

@@ -32,7 +32,7 @@ namespace Sytavio.MIT.Components.Commands
             logger.Log ("Sending Daas command for moving stack to address {0}...", settings.Mcu_PluginStackBaseAddress);
             GeneralResult result = daas_lib.StackMove (true, settings.Mcu_PluginStackBaseAddress, false, 0, settings.Mcu_HighByteFirst);
             
-            if (result != GeneralResult.Success)
+            if (result != GeneralResult.DAAS_OK)
             {
             	throw new MoveStackException (string.Format ("Failure: the procedure for moving stack has returned the code {0}.", result.ToString ()));
             }

@@ -60,14 +60,14 @@ namespace Sytavio.MIT.Components.Commands
 
                 result = SendExternalWrite(chunk.StartAddress, chunk.Contents.Length, chunk.Contents);
 
-                for (;result != GeneralResult.Success && attempts_countdown > 0; attempts_countdown--)
+                for (;result != GeneralResult.DAAS_OK && attempts_countdown > 0; attempts_countdown--)
                 {
                     // With 3 attempts the retries log #2 and #3.
                     logger.Log("Writing attempt #{0}...", GetAttempts() + 1 - attempts_countdown);
                     time_service.Sleep(GetSleepTime());
                     result = SendExternalWrite(chunk.StartAddress, chunk.Contents.Length, chunk.Contents);
                 }
-                if (result != GeneralResult.Success)
+                if (result != GeneralResult.DAAS_OK)
                     throw new NormalProgramException(string.Format("Failure: the procedure for programming has returned the code {0}.", result.ToString()));
 
                 // Progress is reported only after a chunk has been written successfully.
@@ -118,9 +118,9 @@ namespace Sytavio.MIT.Components.Commands
 
         private GeneralResult SendExternalWrite(uint startAddress, int size, byte[] buffer)
         {
-            CommandCode command_code = CommandCode.ExternalWriteData;
+            CommandCode command_code = CommandCode.BANK_0;
             if (mem_type == MemoryType.FlashExternal) 
-                command_code = CommandCode.ExternalWriteDataFromE2prom;
+                command_code = CommandCode.BANK_1;
 
             // Throws OverflowException for chunks longer than 65535 bytes.
             return daas_lib.SendExternalWrite(startAddress,

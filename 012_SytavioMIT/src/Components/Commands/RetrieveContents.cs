@@ -92,13 +92,13 @@ namespace Sytavio.MIT.Components.Commands
             SendReadResult result = ReadRowContents(firstAddress, lastAddress);
             // Reading_ReadAttempts counts the total number of tries, including the first one, and
             // the service sleeps between tries.
-            for (uint i = 1; (result.Result != GeneralResult.GENERAL_RESULT_SUCCESS) && (i) < Settings.Reading_ReadAttempts; i++)
+            for (uint i = 1; (result.Result != GeneralResult.DAAS_OK) && (i) < Settings.Reading_ReadAttempts; i++)
             {
                 TimeService.Sleep(Settings.Reading_SleepTimeBetweenReadAttempts);
                 Logger.Log("Reading attempt #{0}", i + 1);
                 result = ReadRowContents(firstAddress, lastAddress);
             }
-            if(result.Result != GeneralResult.GENERAL_RESULT_SUCCESS)
+            if(result.Result != GeneralResult.DAAS_OK)
                 throw new RetrieveContentsException(string.Format("FAILURE: procedure for reading contents has returned the code: {0}", result.Result));
             // Progress is reported only when a chunk succeeds, and it counts the bytes actually
             // returned.
@@ -114,7 +114,7 @@ namespace Sytavio.MIT.Components.Commands
                     // The length is cast to ushort, so one chunk must not exceed 65535 bytes.
                     return Daaslib.SendRead(firstAddress, (ushort)(lastAddress - firstAddress + 1), Settings.Mcu_HighByteFirst);
                 case MemoryType.FlashExternal:
-                    return Daaslib.SendExternalRead(firstAddress, (ushort)(lastAddress - firstAddress + 1), Settings.Mcu_HighByteFirst, CommandCode.READ);
+                    return Daaslib.SendExternalRead(firstAddress, (ushort)(lastAddress - firstAddress + 1), Settings.Mcu_HighByteFirst, CommandCode.BANK_1);
                 default:
                     throw new RetrieveContentsException(string.Format("Not supported memory type: {0}", MemType));
             }   

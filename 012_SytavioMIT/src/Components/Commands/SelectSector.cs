@@ -38,7 +38,7 @@ namespace Sytavio.MIT.Components.Commands {
 				last_plugin = uploaded_plugin;
 
 				var sector_select = daas_lib.SelectSectorAddress(sector_index, settings.Mcu_HighByteFirst);
-				if (sector_select != CTI.Daas.GeneralResult.SUCCESS) {
+				if (sector_select != Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK) {
 					throw new SelectSectorException(string.Format("Failure ({0}) while trying to select sector {1}.", sector_select.ToString(), sector_index));
 				}
 				// Updated only after a successful select, so a failure leaves the old sector and

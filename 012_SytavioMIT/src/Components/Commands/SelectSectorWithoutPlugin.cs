@@ -1,5 +1,6 @@
 using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.MIT.Interfaces.Advanced;
+using Sytavio.MIT.Components.Plugins;
 using Sytavio.RENBETIX.Daas;
 using Sytavio.MIT.Interfaces;
 
@@ -41,7 +42,7 @@ namespace Sytavio.MIT.Components.Commands
                 {
                     GeneralResult result = daas_lib.SelectSectorAddress (sector_index, settings.Mcu_HighByteFirst);
                     
-                    if (result != GeneralResult.Success)
+                    if (result != GeneralResult.DAAS_OK)
                     {
                         throw new SelectSectorException (string.Format ("Failure ({0}) while trying to select sector {1}.", result, sector_index));
                     }

@@ -24,12 +24,12 @@ namespace Sytavio.MIT.Components.DynamicLoading
         }
 
         /// <summary>
-        /// ProgrammingMode.Null selects the default algorithms; any other mode matches the last
+        /// ProgrammingMode.Default selects the default algorithms; any other mode matches the last
         /// AlgorithmInfo of each type.
         /// </summary>
         public Type[] CollectAlgorithms(ProgrammingMode algoMode, Assembly assembly)
         {
-            if (algoMode == ProgrammingMode.Null)
+            if (algoMode == ProgrammingMode.Default)
                 return this.Collect(typeof(DefaultProgrammingAlgorithm), assembly);
             var linqres = assembly.GetTypes().Select(t => new { t = t, i = t.GetCustomAttributes(false).OfType<AlgorithmInfo>().LastOrDefault() })
                                              .Where(a => a.i != null && a.i.Mode == algoMode)

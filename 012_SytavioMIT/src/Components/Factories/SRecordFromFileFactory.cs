@@ -49,17 +49,17 @@ namespace Sytavio.MIT.Components.Factories
                     bank1 = new SimpleSRecord();
                     normal = new SimpleSRecord();
                 }
-                global::Sytavio.RENBETIX.Motorola.ReturnCodes ret_bank0 = bank0.LoadData(s_record_content, global::Sytavio.RENBETIX.Motorola.BankInfo.BANK0);
-                global::Sytavio.RENBETIX.Motorola.ReturnCodes ret_bank1 = bank1.LoadData(s_record_content, global::Sytavio.RENBETIX.Motorola.BankInfo.BANK1);
+                global::Sytavio.RENBETIX.Motorola.ReturnCodes ret_bank0 = bank0.LoadData(s_record_content, global::Sytavio.RENBETIX.Motorola.BankInfo.BANK_0);
+                global::Sytavio.RENBETIX.Motorola.ReturnCodes ret_bank1 = bank1.LoadData(s_record_content, global::Sytavio.RENBETIX.Motorola.BankInfo.BANK_1);
                 global::Sytavio.RENBETIX.Motorola.ReturnCodes ret_normal = normal.LoadData(s_record_content);
 
                 SRecord ref_to_return = null;
 
-                if (ret_bank0 == global::Sytavio.RENBETIX.Motorola.ReturnCodes.OK)
+                if (ret_bank0 == global::Sytavio.RENBETIX.Motorola.ReturnCodes.READ_DATA_OK)
                     ref_to_return = bank0;
-                else if (ret_bank1 == global::Sytavio.RENBETIX.Motorola.ReturnCodes.OK)
+                else if (ret_bank1 == global::Sytavio.RENBETIX.Motorola.ReturnCodes.READ_DATA_OK)
                     ref_to_return = bank1;
-                else if (ret_normal == global::Sytavio.RENBETIX.Motorola.ReturnCodes.OK)
+                else if (ret_normal == global::Sytavio.RENBETIX.Motorola.ReturnCodes.READ_DATA_OK)
                     ref_to_return = normal;
 
                 if (ref_to_return != null)

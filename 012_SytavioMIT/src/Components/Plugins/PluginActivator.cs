@@ -31,7 +31,7 @@ namespace Sytavio.MIT.Components.Plugins
         #region IPluginActivator Members
 
         /// <summary>
-        /// The RAM write runs only when the enable command returns CommandNotAllowed. Any other
+        /// The RAM write runs only when the enable command returns NOT_SUPPORTED. Any other
         /// failure from that command is logged, then neither retried nor thrown.
         /// </summary>
         public void Activate(uint plugin_entry_point)
@@ -82,7 +82,7 @@ namespace Sytavio.MIT.Components.Plugins
 
             // Any result other than Success aborts with the error text, formatted with the
             // returned code.
-            if (result != GeneralResult.Success)
+            if (result != GeneralResult.DAAS_OK)
                 throw new PluginActivatorException(string.Format(daas_error_format_string, result));
         }
 
@@ -99,11 +99,11 @@ namespace Sytavio.MIT.Components.Plugins
             GeneralResult result =
                 ram_writer.SendPluginEnabling(conv.GetBytes(plugin_entry_point, -settings.Mcu_PluginPointerSize));
 
-            if (result == GeneralResult.Success)
+            if (result == GeneralResult.DAAS_OK)
             {
                 logger.Log("Plugin correctly enabled.");
             }
-            else if (result == GeneralResult.CommandNotAllowed)
+            else if (result == GeneralResult.NOT_SUPPORTED)
             {
                 logger.Log("Command for enabling the plugin is not currently available.");
             }
@@ -115,18 +115,18 @@ namespace Sytavio.MIT.Components.Plugins
 
             // Returns false only when the command is unavailable. Success and other failures both
             // return true, so the caller does no fallback write.
-            return result != GeneralResult.CommandNotAllowed;
+            return result != GeneralResult.NOT_SUPPORTED;
         }
 
         private bool TryDisablingPlugin()
         {
             GeneralResult result = ram_writer.SendPluginDisabling();
 
-            if (result == GeneralResult.Success)
+            if (result == GeneralResult.DAAS_OK)
             {
                 logger.Log("Plugin correctly disabled.");
             }
-            else if (result == GeneralResult.CommandNotAllowed)
+            else if (result == GeneralResult.NOT_SUPPORTED)
             {
                 logger.Log("Command for disabling the plugin is not currently available.");
             }
@@ -137,7 +137,7 @@ namespace Sytavio.MIT.Components.Plugins
             }
 
             // Same rule as for enabling: false only when the disable command is unavailable.
-            return result != GeneralResult.CommandNotAllowed;
+            return result != GeneralResult.NOT_SUPPORTED;
         }
     }
 }

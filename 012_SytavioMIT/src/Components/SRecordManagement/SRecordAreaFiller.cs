@@ -42,7 +42,7 @@ namespace Sytavio.MIT.Components.SRecordManagement
             }
             // The blank character comes from a single setting, which may not match the erased
             // state of non-flash memory.
-            if (mem_type != MemoryType.Flash)
+            if (mem_type != MemoryType.FlashInternal)
             {
                    logger.Log(LogLevel.Concise, "WARNING: completing rows with blank character for an external flash s-record. Currently, external flash has no specific blank character so it's not completely supported!");
             }

@@ -5,6 +5,7 @@ using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.RENBETIX.SRec;
 using Sytavio.SRecord;
+using ISRecordFactory = Sytavio.MIT.Interfaces.Advanced.ISRecordFactory;
 
 namespace Sytavio.MIT.Components.SRecordManagement
 {

@@ -3,6 +3,7 @@
 using Sytavio.RENBETIX.SRec;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.SRecord;
+using ISRecordFactory = Sytavio.MIT.Interfaces.Advanced.ISRecordFactory;
 
 #endregion
 

@@ -5,7 +5,7 @@ namespace Sytavio.MIT.Components.SRecordManagement
     using System.Linq;
     using Interfaces.Utilities;
     using Utilities;
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
 
     /// <summary>
     /// This class interprets the SRecord header (i.e.: S0 record)

@@ -6,7 +6,6 @@ using System.Reflection;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.RENBETIX.SRec;
-using Sytavio.RENBETIX.SRec.Helpers;
 
 namespace Sytavio.MIT.Components.SRecordManagement
 {

@@ -5,8 +5,9 @@ namespace Sytavio.MIT.Components.SRecordManagement
     using SRecord;
     using Interfaces.Advanced;
     using Utilities;
-    using CTI.Daas;
-    using CTI.SRec;
+    using Sytavio.RENBETIX.Daas;
+    using Sytavio.RENBETIX.SRec;
+    using ISRecordFactory = Sytavio.MIT.Interfaces.Advanced.ISRecordFactory;
 
     /// <summary>
     /// Splits one memory image into sector-aligned pieces, keeping only sectors that hold at least

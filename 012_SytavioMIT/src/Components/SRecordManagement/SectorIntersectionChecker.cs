@@ -1,6 +1,6 @@
 namespace Sytavio.MIT.Components.SRecordManagement
 {
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
     using SRecord;
     using Interfaces.Advanced;
 

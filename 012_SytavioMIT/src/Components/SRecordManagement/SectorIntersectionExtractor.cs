@@ -1,7 +1,7 @@
 namespace Sytavio.MIT.Components.SRecordManagement
 {
     using System.Collections;
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
     using Interfaces.Advanced;
 
     public class SectorIntersectionExtractor : ISectorIntersectionExtractor

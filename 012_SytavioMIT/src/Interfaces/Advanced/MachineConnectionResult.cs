@@ -6,26 +6,26 @@ namespace Sytavio.MIT.Interfaces.Advanced
 {
 	public class MachineConnectionResult
 	{
-		public CTI.Daas.ConnectionTestResult Result { get; set; }
+		public Sytavio.RENBETIX.Daas.ConnectionTestResult Result { get; set; }
 		public string IdString { get; set; }
 	}
   
   public class BootActivationSelectBoard
   {
-    public CTI.Daas.BootActivationBoardSelectionResult Code { get; set; }
+    public Sytavio.RENBETIX.Daas.BootActivationBoardSelectionResult Code { get; set; }
     public UInt16 BufferSize { get; set; }
   }
 
 
   public class SelectBoardResult
   {
-    public CTI.Daas.GeneralResult Code { get; set; }
+    public Sytavio.RENBETIX.Daas.GeneralResult Code { get; set; }
     public UInt16 BufferSize { get; set; }
   }
 
   public class SendCommandResult
   {
-    public CTI.Daas.GeneralResult Result { get; set; }
+    public Sytavio.RENBETIX.Daas.GeneralResult Result { get; set; }
     public byte[] AdditionalData { get; set; }
   }
 
@@ -35,7 +35,7 @@ namespace Sytavio.MIT.Interfaces.Advanced
     /// Holds the outcome of one stream write, including the pointer values where a flash error
     /// occurred and where the last write succeeded.
     /// </summary>
-    public SendStreamResult(CTI.Daas.GeneralResult result, CTI.Daas.ProcessResult errorCode, UInt16 writtenBytesCount, Byte streamProgrammingMaxByteTime, UInt16 pointerLocationWithFlashError, UInt16 pointerLastSuccesfullLocation)
+    public SendStreamResult(Sytavio.RENBETIX.Daas.GeneralResult result, Sytavio.RENBETIX.Daas.ProcessResult errorCode, UInt16 writtenBytesCount, Byte streamProgrammingMaxByteTime, UInt16 pointerLocationWithFlashError, UInt16 pointerLastSuccesfullLocation)
     {
       Result = result;
       ErrorCode = errorCode;
@@ -46,16 +46,16 @@ namespace Sytavio.MIT.Interfaces.Advanced
     }
 
     /// <summary>
-    /// Defaults to success: DAAS_OK, NO_ERROR, and all counters zero.
+    /// Defaults to success: DAAS_OK, PROCESS_NOTHING, and all counters zero.
     /// </summary>
     public SendStreamResult()
-      :this(CTI.Daas.GeneralResult.DAAS_OK, CTI.Daas.ProcessResult.NO_ERROR, 0, 0, 0, 0)
+      :this(Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK, Sytavio.RENBETIX.Daas.ProcessResult.PROCESS_NOTHING, 0, 0, 0, 0)
     {
       
     }
 
-    public CTI.Daas.GeneralResult Result { get; set; }
-    public CTI.Daas.ProcessResult ErrorCode { get; set; }
+    public Sytavio.RENBETIX.Daas.GeneralResult Result { get; set; }
+    public Sytavio.RENBETIX.Daas.ProcessResult ErrorCode { get; set; }
     public UInt16 WrittenBytesCount { get; set; }
     public Byte  StreamProgrammingMaxByteTime { get; set; }
     public UInt16  PointerLocationWithFlashError { get; set; }
@@ -81,13 +81,13 @@ namespace Sytavio.MIT.Interfaces.Advanced
 
   public class SendReadResult
   {
-    public SendReadResult(CTI.Daas.GeneralResult result, byte[] readBytes)
+    public SendReadResult(Sytavio.RENBETIX.Daas.GeneralResult result, byte[] readBytes)
     {
       Result = result;
       ReadBytes = readBytes;
     }
 
-    public CTI.Daas.GeneralResult Result{ get; set; }
+    public Sytavio.RENBETIX.Daas.GeneralResult Result{ get; set; }
     public byte[] ReadBytes{ get; set; }
   }
 }

@@ -1,6 +1,6 @@
 namespace Sytavio.MIT.Interfaces.Advanced
 {
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
     using Utilities;
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace Sytavio.MIT.Interfaces.Advanced
         /// </summary>
         /// <param name="info">The sector info</param>
         /// <param name="contents">The sector contents</param>
-        public SectorContents(SectorInfo info, CTI.SRec.ISRecord contents)
+        public SectorContents(SectorInfo info, Sytavio.RENBETIX.SRec.ISRecord contents)
         {
             this.info = info;
             // This is a struct, so copies are independent for info, but all copies share the same

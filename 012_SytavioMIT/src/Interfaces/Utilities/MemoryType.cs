@@ -6,6 +6,7 @@ namespace Sytavio.MIT.Interfaces.Utilities
         /// Values are fixed because the enum is stored as a byte and may be persisted.
         /// </summary>
         FlashInternal = 0,
-        FlashExternal = 1
+        FlashExternal = 1,
+        Boot = 2
     }
 }

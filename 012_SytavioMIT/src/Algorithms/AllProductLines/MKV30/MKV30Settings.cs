@@ -35,7 +35,7 @@ namespace Sytavio.MIT.Algorithms.AllProductLines.MKV30
             // 0xFFFF.
             this.Firmware_MemoryMaps = new[] 
             { 
-                new MemoryArea(0x0800, 0xFFFF, MemoryType.Flash),
+                new MemoryArea(0x0800, 0xFFFF, MemoryType.FlashInternal),
             };
 
             SetupDefaultPlugin();

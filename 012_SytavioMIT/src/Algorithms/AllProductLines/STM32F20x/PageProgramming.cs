@@ -1,4 +1,5 @@
 using Sytavio.MIT.Interfaces;
+using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.MIT.Utilities;
 using AlgFc = Sytavio.MIT.Algorithms.FabricCare;
 

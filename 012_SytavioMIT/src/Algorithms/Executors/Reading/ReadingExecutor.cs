@@ -7,7 +7,6 @@ using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Interfaces.Utilities;
 using System.Diagnostics;
-using Sytavio.MIT.Components.DynamicLoading.Utilities;
 
 namespace Sytavio.MIT.Algorithms.Executors.Reading
 {

@@ -39,7 +39,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.DSP8025
             Mcu_EnableRowCompleting = false;
             Firmware_MemoryMaps = new[]
                                   {
-                                  new MemoryArea(0x8000, 0xFFFF, MemoryType.MemoryMap),
+                                  new MemoryArea(0x8000, 0xFFFF, MemoryType.FlashInternal),
                                   };
             // An empty array, not null, means every area gets verified.
             Firmware_NoVerificationAreas = new MemoryArea[0];

@@ -34,7 +34,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.DSP8035
             // inherited 0x8000 to 0xFFFF.
             Firmware_MemoryMaps = new[]
                                   {
-                                  new MemoryArea(0x0u, 0xFFFFu, MemoryType.MemoryMap),
+                                  new MemoryArea(0x0u, 0xFFFFu, MemoryType.FlashInternal),
                                   };
             
             SetupDefaultPlugin();

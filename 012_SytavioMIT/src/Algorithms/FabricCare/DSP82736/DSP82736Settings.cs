@@ -34,7 +34,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.DSP82736
             // The map runs from 0x1000 to 0xBFFF, which is 44 KB.
             Firmware_MemoryMaps = new[]
                                   {
-                                  new MemoryArea(0x1000, 0xBFFF, MemoryType.MemoryMap),
+                                  new MemoryArea(0x1000, 0xBFFF, MemoryType.FlashInternal),
                                   };
 
             SetupDefaultPlugin();

@@ -18,7 +18,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.DSP82746
             // The map extends from 0x1000 to 0xFFFF; 0x0000 to 0x0FFF stays outside it.
             Firmware_MemoryMaps = new[]
                                   {
-                                  new MemoryArea(0x1000, 0xFFFF, MemoryType.MemoryMap),
+                                  new MemoryArea(0x1000, 0xFFFF, MemoryType.FlashInternal),
                                   };
         }
     }

@@ -1,10 +1,9 @@
 using Sytavio.MIT.Algorithms.Base;
-using Sytavio.MIT.Algorithms.Utilities.Initialization;
 using Sytavio.MIT.Components;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 using Sytavio.MIT.Utilities;
 using Sytavio.MIT.Algorithms.Utilities;
 using System.Diagnostics;

@@ -29,7 +29,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.MKE04
             // Doubles the flash end to 0x1FFFF; the inherited no-verification area 0xF800-0xFFFF
             // now lies mid-map.
             Firmware_MemoryMaps = new[] {
-                new MemoryArea(0x00000800, 0x0001FFFF, MemoryType.PlainFlash),
+                new MemoryArea(0x00000800, 0x0001FFFF, MemoryType.FlashInternal),
             };
 
             SetupDefaultPlugin();

@@ -9,7 +9,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.MKE04_EDR14
     /// platform.
     /// </summary>
     [AlgorithmInfo(ProgrammingMode.Page)]
-    [DefaultProgrammingAlgorithmAttribute]
+    [DefaultProgrammingAlgorithm]
     [Platform ("MKE04@EDR14")]
     public class PageProgramming : Algorithms.FabricCare.STM32.PageProgramming
     {

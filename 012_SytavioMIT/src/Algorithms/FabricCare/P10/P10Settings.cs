@@ -49,7 +49,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.P10
             // Bank 0 is stated here only; the memory map areas leave it default.
             Firmware_NoVerificationAreas = new[]
             {
-                new MemoryArea(63488, 64361,0)//Bank Field Exists only in verific. area
+                new MemoryArea(63488, 64361,0u)//Bank Field Exists only in verific. area
             };
 
             SetupDefaultPlugin();

@@ -7,7 +7,7 @@ using System.Reflection;
 namespace Sytavio.MIT.Algorithms.FabricCare.P10WD
 {
     [DefaultSettings]
-    [Platform(platform: "P10WD")]
+    [Platform(platformName: "P10WD")]
     public class P10WDSettings : Settings
     {
         /// <summary>

@@ -3,7 +3,6 @@ using System.Reflection;
 
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.MIT.Platforms;
 using Sytavio.MIT.Algorithms.Utilities;
 using Sytavio.MIT.Algorithms.FabricCare.STM32F1xx;
 using Sytavio.MIT.Components.Plugins;

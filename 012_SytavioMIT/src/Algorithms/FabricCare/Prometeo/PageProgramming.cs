@@ -4,7 +4,7 @@ using Sytavio.MIT.Algorithms.Utilities;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 using Sytavio.MIT.Utilities;
 
 namespace Sytavio.MIT.Algorithms.FabricCare.Prometeo

@@ -5,7 +5,6 @@ using Sytavio.MIT.Utilities;
 using Sytavio.MIT.Algorithms.Utilities;
 using System.Reflection;
 using Sytavio.MIT.Components.Plugins;
-using Sytavio.MIT.Components.DynamicLoading.Utilities;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Components.DynamicLoading;
 

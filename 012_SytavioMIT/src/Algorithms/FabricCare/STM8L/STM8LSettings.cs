@@ -10,7 +10,7 @@ namespace Sytavio.MIT.Algorithms.FabricCare.STM8L
     /// STM8L reuses every P10WD setting except the information block, the memory maps and the
     /// plugins.
     /// </summary>
-    [Platform(platform: "STM8L")]
+    [Platform(platformName: "STM8L")]
     [DefaultSettings]
     public class STM8LSettings : P10WDSettings
     {

@@ -1,5 +1,5 @@
 using Sytavio.MIT.Interfaces.Advanced;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Utilities;
 using Sytavio.MIT.Algorithms.Utilities;

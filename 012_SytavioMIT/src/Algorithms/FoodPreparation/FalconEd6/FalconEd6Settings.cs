@@ -26,7 +26,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.FalconEd6
             this.General_DefaultBoardId = new byte[] { 0x2C };
             this.Firmware_MemoryMaps = new MemoryArea[] 
             {
-                 new MemoryArea(0x000800, 0x01FFFF, MemoryType.NormalMemory),
+                 new MemoryArea(0x000800, 0x01FFFF, MemoryType.FlashInternal),
             };
             this.General_ReconnectAfterProgramming = false;
 

@@ -36,7 +36,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.InductionHobControl
 			// reached; failure aborts with an exception.
 			Sytavio.RENBETIX.Daas.GeneralResult result;
 			result = daaslib.ChangeComSpeed(settings.General_StartupBaudRate);
-			if (result != Sytavio.RENBETIX.Daas.GeneralResult.Success)
+			if (result != Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK)
 			{
 				throw new InductionRestartingExecutorException(string.Format("Failure while restoring baud rate to the default: {0}", result.ToString()));
 			}

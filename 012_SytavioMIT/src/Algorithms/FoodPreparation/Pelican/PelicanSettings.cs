@@ -54,7 +54,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.Pelican
                 McuFamily = "SAM D20",
                 ProductLines = new[] 
                 {
-                    AlgFp.ProductLine.Pelican, 
+                    ProductLine.FoodPreparation, 
                 },
                 BoardExamples = new[] 
                 {

@@ -22,7 +22,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.Renesas2x
                 McuFamily = "R5F2x",
                 ProductLines = new[]
                                     {
-                                        ProductLine.Shiraz,
+                                        ProductLine.FoodPreparation,
                                     },
                 EraseWarning =
                     "Erase functionality will COMPLETELY erase the mcu memory. RAM loader won't be available and, therefore, you will have to reprogram the mcu with a specific programmer.",

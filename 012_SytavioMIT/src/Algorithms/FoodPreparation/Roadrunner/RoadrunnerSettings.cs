@@ -4,7 +4,6 @@ using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Components.Plugins;
 using Sytavio.MIT.Interfaces.Utilities;
 
-using Sytavio.MIT.Platforms;
 using Sytavio.MIT.Algorithms.FoodPreparation.Pelican;
 using Sytavio.MIT.Algorithms.Utilities;
 

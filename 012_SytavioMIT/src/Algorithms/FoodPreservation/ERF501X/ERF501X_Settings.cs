@@ -36,7 +36,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreservation.ERF501X
 		   	General_FirstEraseLastWriteMemoryArea = new MemoryArea(0x1000, 0x10FF);
 		   	// The image is one range of 0x1F000 bytes, ending at 0x1FFFF.
 		   	Firmware_MemoryMaps = new MemoryArea[] { 
-				new MemoryArea(0x1000, 0x1FFFF, MemoryType.Image) };
+				new MemoryArea(0x1000, 0x1FFFF, MemoryType.FlashInternal) };
     		// The top 0x600 bytes of the image are not verified.
     		Firmware_NoVerificationAreas = new MemoryArea[] { 
         	   	new MemoryArea(0x1FA00,0x1FFFF)            			

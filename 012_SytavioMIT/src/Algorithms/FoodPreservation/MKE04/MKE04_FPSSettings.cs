@@ -24,7 +24,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreservation.MKE04
 
             // Moves the no-verification area to the last 0xA00 bytes of the 128KB map.
             Firmware_NoVerificationAreas = new[] {
-                new MemoryArea(0x0001F600, 0x0001FFFF, MemoryType.PlainFlash),
+                new MemoryArea(0x0001F600, 0x0001FFFF, MemoryType.FlashInternal),
             };
 
             //At this moment, no plugins have been produced for FPS

@@ -31,7 +31,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreservation.MKE04Z128
             // This replaces the inherited map with a single flash area from 0x1000 to 0x1FFFF.
             this.Firmware_MemoryMaps = new[] 
             { 
-                new MemoryArea(0x1000, 0x1FFFF, MemoryType.Flash)  
+                new MemoryArea(0x1000, 0x1FFFF, MemoryType.FlashInternal)  
             };
             // Runs last, so the plugin assignments here override any set by the base constructor.
             SetupDefaultPlugin();

@@ -1,4 +1,5 @@
 using Sytavio.MIT.Interfaces.Utilities;
+using Sytavio.MIT.Utilities;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Algorithms.FabricCare.Prometeo;
