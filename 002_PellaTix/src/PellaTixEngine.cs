@@ -14,7 +14,6 @@ using System.Threading;
 using PellaTix.Utilities;
 using Renci.SshNet;
 using Renci.SshNet.Common;
-using ManagedWifi;
 
 namespace PellaTix
 {
@@ -549,7 +548,7 @@ namespace PellaTix
         {
             if (!string.IsNullOrEmpty(EngineConfig.PrivateKeyFile) &&
                 !string.IsNullOrEmpty(EngineConfig.MinotiaPrivateKeyFolder) &&
-                EngineConfig.KeyPairGenerator == KeyPairGen.Engine)
+                EngineConfig.KeyPairGenerator == KeyPairGen.TestStation)
             {
                 threadedPKComputation = new ThreadedMethod<string[]>();
                 workerThreadPKComputation = new Thread(new ParameterizedThreadStart((unused) =>
@@ -700,12 +699,12 @@ namespace PellaTix
                         RemotePath = EngineConfig.MinotiaPrivateKeyFolder + "/"
                     };
                 }
-                else if (EngineConfig.KeyPairGenerator == KeyPairGen.Engine)
+                else if (EngineConfig.KeyPairGenerator == KeyPairGen.TestStation)
 
                 {
                     // workerThreadPKComputation is only created when StartPrivatePKComputation
                     // ran, that is for EMEA with StoreSecurityInformation and KeyPairGenerator set
-                    // to Engine. Reaching this line under any other configuration would
+                    // to TestStation. Reaching this line under any other configuration would
                     // dereference a null thread.
                     workerThreadPKComputation.Join(); //ensures the completion of private key calculation
                     pkFileName = CreateTemporaryPKFile(EngineConfig.PrivateKeyFile,
@@ -1101,12 +1100,12 @@ namespace PellaTix
         private bool CreatePiDirectories()
         {
             string errorMsg;
-            if (!_sshClient.CreateDirectory(ROOT_NIUX_DIR, createParents: false, errorMsg: out errorMsg))
+            if (!_sshClient.CreateDirectory(ROOT_NIUX_DIR, createParentDirectory: false, errString: out errorMsg))
             {
                 ReportTestProgress("CreateDirectories", errorMsg, MessageType.Error);
                 return false;
             }
-            if (!_sshClient.CreateDirectory(ROOT_PI_DIR, createParents: false, errorMsg: out errorMsg))
+            if (!_sshClient.CreateDirectory(ROOT_PI_DIR, createParentDirectory: false, errString: out errorMsg))
             {
                 ReportTestProgress("CreateDirectories", errorMsg, MessageType.Error);
                 return false;
@@ -1406,7 +1405,7 @@ namespace PellaTix
                 // Checks sw and anc
                 ThrowIfFailed(this.CheckSwAncFiles);
 
-                if (EngineConfig.Purpose == TestPurpose.Test)
+                if (EngineConfig.Purpose == ApplicationPurpose.FinalEOLTest)
                 {
                     DoWifiTest(dutSSID, ipAddress);
                 }
@@ -1778,7 +1777,7 @@ namespace PellaTix
                 string script = this.EngineConfig.MinotiaCertProcessingScriptFolder + "/" + this.EngineConfig.CertProcessingScript;
 
                 ReportTestProgress("Executing " + EngineConfig.CertProcessingScript + "...", string.Empty, MessageType.Information);
-                ThrowIfFailed(_sshClient.ExecuteScript(script, async: false, extraArgs: ""), "Execute " + this.EngineConfig.CertProcessingScript);
+                ThrowIfFailed(_sshClient.ExecuteScript(script, runInBackground: false, param: ""), "Execute " + this.EngineConfig.CertProcessingScript);
             }
         }
 

@@ -1,4 +1,3 @@
-using FactoryService;
 using NativeWifi;
 using PellaTix.Utilities;
 using Renci.SshNet;

@@ -27,8 +27,8 @@ namespace PellaTix.CLI
         PellaTix.CLI -ecfgfile=tstCfg.SUPPLIER.ecfg -macaddress=784561924ba6 -hwanc=A03418402B -com=18
 
         [Results]
-        A successfully performed sequence allows application to return value 0;
-        A value of 1 indicates that errors occurred during the execution.";
+        A successfully performed sequence allows application to return value 1;
+        A value of 0 indicates that errors occurred during the execution.";
 
 
             WriteLine(help);

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NativeWifi;
+using PellaTix;
+using Xunit;
+
+namespace PellaTix.Tests
+{
+    public class EcfgFileInterpreterTests
+    {
+        [Fact]
+        public void ReadsEnumsListsAndSkipsUnknownKeys()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ecfg");
+            File.WriteAllLines(path, new[] {
+                "# comment line", "Purpose = SparesConfiguration", "KeyPairGenerator = SourceFile", "Emea = False",
+                "CertFiles = a.pem,b.pem", "SSH Port = 2222", "NoSuchKey = 1" });
+            EngineConfiguration cfg = EcfgFileInterpreter.CreateFromFile(path);
+
+            Assert.Equal(ApplicationPurpose.SparesConfiguration, cfg.Purpose);
+            Assert.Equal(KeyPairGen.SourceFile, cfg.KeyPairGenerator);
+            Assert.False(cfg.Emea);
+            Assert.Equal(new[] { "a.pem", "b.pem" }, cfg.CertFiles);
+            Assert.Equal(2222, cfg.SSHPort);
+            Assert.Equal("root", cfg.MinotiaLogin); // default kept
+
+            File.WriteAllText(path, "Purpose = Unknown");
+            Assert.StartsWith("Purpose parameter:", Assert.ThrowsAny<Exception>(() => EcfgFileInterpreter.CreateFromFile(path)).Message);
+            File.Delete(path);
+            Assert.ThrowsAny<Exception>(() => EcfgFileInterpreter.CreateFromFile(path));
+        }
+    }
+
+    public class PasswordTests
+    {
+        [Fact]
+        public void SimpleHashVerifiesAndSubHashIsStable()
+        {
+            string hash = SimpleHash.ComputeHash("secret", "SHA256", null);
+            Assert.True(SimpleHash.VerifyHash("secret", "SHA256", hash));
+            Assert.False(SimpleHash.VerifyHash("Secret", "SHA256", hash));
+
+            string sub = SimpleHash.GetSubHash("784561924BA6", 8);
+            Assert.Matches("^[0-9A-F]{16}$", sub);
+            Assert.Equal(sub, SimpleHash.GetSubHash("784561924BA6", 8));
+            Assert.NotEqual(sub, SimpleHash.GetSubHash("784561924BA7", 8));
+        }
+
+        [Fact]
+        public void RootPasswordFollowsTheConfiguration()
+        {
+            var engine = new PellaTixEngine();
+            MethodInfo generate = typeof(PellaTixEngine).GetMethod("GenerateRootPassword", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string> root = () => (string)generate.Invoke(engine, new object[] { "784561924BA6", "cloudSecret" });
+            EngineConfiguration cfg = engine.EngineConfig;
+
+            cfg.MinotiaPassword = "current";
+            Assert.Equal("current", root());                  // no change requested
+            cfg.MinotiaChangeRootPassword = true;
+            Assert.Matches("^[A-Za-z0-9]{16}$", root());      // random, MinotiaRootPasswordLength
+            cfg.PasswordsFromMACHash = true;
+            Assert.Equal(SimpleHash.GetSubHash("784561924BA6", 8), root());
+            cfg.SamePasswords = true;
+            Assert.Equal("cloudSecret", root());
+            cfg.MinotiaFixedRootPassword = true;
+            cfg.MinotiaNewRootPassword = "fixed";
+            Assert.Equal("fixed", root());
+            cfg.MinotiaNewRootPassword = "";
+            Assert.IsType<FactoryServiceException>(Assert.Throws<TargetInvocationException>(() => root()).InnerException);
+        }
+    }
+
+    public class ConnectToWifiTests
+    {
+        [Fact]
+        public void JoinsTheUnitSoftApOverTheWlanStandIn()
+        {
+            var info = new ApplianceInfo("784561924BA6", "911539187", "00", "12345678", "", true, "A03418401B");
+            var cfg = new EngineConfiguration { ReadModuleAnc = true, APConnectAttempts = 1, DelayAfterWiFiConnect = 0 };
+            var engine = new PellaTixEngine();
+            engine.TestProgress += (s, e) => { };
+            Assert.True(engine.Initialize(info, cfg));
+            WlanClient.WlanInterface wlan = new WlanClient().Interfaces[0];
+            try
+            {
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, "Other_11:22:33:44:55:66,127.0.0.2;NIUX_78:45:61:92:4b:a6,127.0.0.1,192.168.0.2");
+                AccessPointInfo ap = engine.ConnectToWifi(info, cfg);
+                Assert.Equal("NIUX_78:45:61:92:4b:a6", ap.SSID);
+                Assert.Equal("127.0.0.1", ap.Address.ToString());
+                Assert.False(ap.IsConfigured);
+                Assert.Equal(Wlan.WlanInterfaceState.Connected, wlan.InterfaceState);
+                engine.DisconnectRemoveProfile(ap.SSID);
+                Assert.Equal(Wlan.WlanInterfaceState.Disconnected, wlan.InterfaceState);
+                Assert.Empty(wlan.GetProfiles());
+
+                // Station outside 192.168.0.0/16 on both sides: refused.
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, "NIUX_78:45:61:92:4b:a6,127.0.0.1,127.0.0.3");
+                Assert.Null(engine.ConnectToWifi(info, cfg));
+
+                // An SSID already renamed by serialization is reported as configured.
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, "AJ_WM1_78:45:61:92:4b:a6,127.0.0.1,192.168.0.2");
+                ap = engine.ConnectToWifi(info, cfg);
+                Assert.True(ap.IsConfigured);
+                engine.DisconnectRemoveProfile(ap.SSID);
+
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, null);
+                Assert.Null(engine.ConnectToWifi(info, cfg));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, null);
+                foreach (var p in wlan.GetProfiles()) wlan.DeleteProfile(p.profileName);
+            }
+        }
+    }
+}
