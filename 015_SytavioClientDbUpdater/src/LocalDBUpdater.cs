@@ -75,7 +75,7 @@ namespace Sytavio.ClientDbUpdater
 
             Regex urlRegex = new Regex(@"^https://?([\da-z\.-]+)\.([a-z\.]{2,6})([\/\w \.-]*)*\/?$");
             if (!urlRegex.IsMatch(url))
-                throw new ClientDbUpdaterException(url.StartsWith("https") ? FileTransferFailure.wrong_ws_url : FileTransferFailure.ws_url_with_https);
+                throw new ClientDbUpdaterException(url.StartsWith("https") ? FileTransferFailure.invalid_ws_url : FileTransferFailure.invalid_ws_url_protocol);
 
             RemoteCertificateValidationCallback certificateValidationCallBack = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 

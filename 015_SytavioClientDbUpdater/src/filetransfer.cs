@@ -5,6 +5,7 @@ using System.Threading;
 using System.Diagnostics;
 using System.Security.Cryptography;
 using Sytavio.ClientDbUpdater.localhost;
+using EMA_Util_Common;
 using System.Net;
 
 namespace Sytavio.ClientDbUpdater
@@ -202,7 +203,7 @@ namespace Sytavio.ClientDbUpdater
                         fileData = this.proxy.GetFullUpdateFile(this.RemoteFileName, this.UserGUID);
                         break;
                 }
-                LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
+                LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
 
                 File.WriteAllBytes(LocalFilePath, fileData);
 
@@ -272,7 +273,7 @@ namespace Sytavio.ClientDbUpdater
                 this.NumRetries = 0;
                 byte[] chunkData = new byte[0];
 
-                this.LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
+                this.LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
 
                 //If new download, clear out existing file
                 if (this.Offset == 0 && File.Exists(this.LocalFilePath))
@@ -477,7 +478,7 @@ namespace Sytavio.ClientDbUpdater
             try
             {
 
-                this.LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
+                this.LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
 
                 this.worker = worker;
 

@@ -234,19 +234,19 @@ namespace Sytavio.Sidekick.LicenseManager
             LicenseToken licenseToken;
             // The checks below run in order, and the first failure returns without touching memory
             // or storage. A token is saved only when product, number and identifiers all match and
-            // its status is LicenseIsActivated.
+            // its status is Valid.
             licenseToken = LicenseToken.Deserialize(licenseTokenXml, this.password);
 
             //Check to see if the license product matches
             if (this.licenseProduct != licenseToken.LicenseProduct)
             {
-                return LicenseStatus.InvalidLicenseToken;
+                return LicenseStatus.Invalid;
             }
 
             //Check to see if the license number matches
             if (licenseNumber != licenseToken.LicenseNumber)
             {
-                return LicenseStatus.InvalidLicenseNumber;
+                return LicenseStatus.NotMatching;
             }
 
             //Check to see if the identifier match is mathced
@@ -255,11 +255,11 @@ namespace Sytavio.Sidekick.LicenseManager
                 // This reads the current hardware through the finders. A token issued for another
                 // machine fails here when fewer identifiers match than the ClientIdentifierMatch
                 // rule requires.
-                return LicenseStatus.InvalidLicenseToken;
+                return LicenseStatus.Invalid;
             }
 
             //Check to see if the activation was successful
-            if (licenseToken.LicenseStatus != LicenseStatus.LicenseIsActivated)
+            if (licenseToken.LicenseStatus != LicenseStatus.Valid)
             {
                 return licenseToken.LicenseStatus;
             }
@@ -281,11 +281,11 @@ namespace Sytavio.Sidekick.LicenseManager
         /// <returns>LicenseStatus</returns>
         public LicenseStatus DeactivateLicense()
         {
-            // Starting with InvalidLicenseToken means an Authorizer with no readable local token
+            // Starting with Invalid means an Authorizer with no readable local token
             // returns that status without ever contacting the service.
             string licenseTokenString;
             LicenseToken result = new LicenseToken();
-            result.LicenseStatus = LicenseStatus.InvalidLicenseToken;
+            result.LicenseStatus = LicenseStatus.Invalid;
 
             //License is local
             if (this.IsLocal)
@@ -298,12 +298,12 @@ namespace Sytavio.Sidekick.LicenseManager
                     // being released.
                     licenseTokenString = ws.DeactivateLicense(LicenseToken.Serialize(this.licenseToken,this.password));
                 }
-                // The local token is deleted only on a confirmed LicenseIsDeactivated. For any
+                // The local token is deleted only on a confirmed NotFound (deactivated). For any
                 // other status the old token stays in memory and in storage.
                 result = LicenseToken.Deserialize(licenseTokenString, this.password);
 
                 //If license token was deactivated
-                if (result.LicenseStatus == LicenseStatus.LicenseIsDeactivated)
+                if (result.LicenseStatus == LicenseStatus.NotFound)
                 {
                     
                     //Delete license token
@@ -331,7 +331,7 @@ namespace Sytavio.Sidekick.LicenseManager
             {
                 // Loading goes through IsLocal, which accepts any token that deserializes,
                 // whatever its status or identifiers. The service response decides the result.
-                return LicenseStatus.InvalidLicenseToken;
+                return LicenseStatus.Invalid;
             }
 
             //license number doesn't match
@@ -339,7 +339,7 @@ namespace Sytavio.Sidekick.LicenseManager
             {
                 // This compares against the stored token, and only a matching number leads to a
                 // call to the service.
-                return LicenseStatus.InvalidLicenseNumber;
+                return LicenseStatus.NotMatching;
             }
 
             
@@ -386,13 +386,13 @@ namespace Sytavio.Sidekick.LicenseManager
                 }
                 catch (System.Exception)
                 {
-                    return LicenseStatus.InvalidLicenseToken;
+                    return LicenseStatus.Invalid;
                 }
 
                 //Nothing? Goodbye!
                 if (licenseTokenString == null)
                 {
-                    return LicenseStatus.InvalidLicenseToken;
+                    return LicenseStatus.Invalid;
                 }
 
                 //Attempt to re-construct now...
@@ -405,11 +405,11 @@ namespace Sytavio.Sidekick.LicenseManager
                 }
                 catch (LicenseTokenException)
                 {
-                    return LicenseStatus.InvalidLicenseToken;
+                    return LicenseStatus.Invalid;
                 }
 
                 //Not licensed
-                if (licenseToken.LicenseStatus != LicenseStatus.LicenseIsActivated)
+                if (licenseToken.LicenseStatus != LicenseStatus.Valid)
                 {
                     return licenseToken.LicenseStatus;
                 }
@@ -417,15 +417,15 @@ namespace Sytavio.Sidekick.LicenseManager
                 //Register and check identifier match
                 if (!this.VerifyIdentifierMatch(licenseToken))
                 {
-                    return LicenseStatus.InvalidLicenseToken;
+                    return LicenseStatus.Invalid;
                 }
 
                 //Validate tampered guid
-                if (LicenseGenerator.GetLicenseProvider(licenseToken.LicenseNumber) == LicenseProvider.SingleUseBased)
+                if (LicenseGenerator.GetLicenseProvider(licenseToken.LicenseNumber) == LicenseProvider.Sidekick)
                 {
                     if (LicenseGenerator.GuidToLicenseNumber(licenseToken.LicenseKeyID) != licenseToken.LicenseNumber)
                     {
-                        return LicenseStatus.InvalidLicenseToken;
+                        return LicenseStatus.Invalid;
                     }
                 }
 
@@ -434,11 +434,11 @@ namespace Sytavio.Sidekick.LicenseManager
             }
 
             //License check...
-            if (this.licenseToken.LicenseStatus != LicenseStatus.LicenseIsActivated)
+            if (this.licenseToken.LicenseStatus != LicenseStatus.Valid)
             {
                 return this.licenseToken.LicenseStatus;
             }
-            return LicenseStatus.LicenseIsActivated;
+            return LicenseStatus.Valid;
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace Sytavio.Sidekick.LicenseManager
                     }
 
                     //Not licensed
-                    if (licenseToken.LicenseStatus != LicenseStatus.LicenseIsActivated)
+                    if (licenseToken.LicenseStatus != LicenseStatus.Valid)
                     {
                         return false;
                     }
@@ -496,7 +496,7 @@ namespace Sytavio.Sidekick.LicenseManager
                     }
 
                     //Validate tampered guid
-                    if (LicenseGenerator.GetLicenseProvider(licenseToken.LicenseNumber) == LicenseProvider.SingleUseBased)
+                    if (LicenseGenerator.GetLicenseProvider(licenseToken.LicenseNumber) == LicenseProvider.Sidekick)
                     {
                         if (LicenseGenerator.GuidToLicenseNumber(licenseToken.LicenseKeyID) != licenseToken.LicenseNumber)
                         {
@@ -509,7 +509,7 @@ namespace Sytavio.Sidekick.LicenseManager
                 }
 
                 //License check...
-                if (this.licenseToken.LicenseStatus != LicenseStatus.LicenseIsActivated)
+                if (this.licenseToken.LicenseStatus != LicenseStatus.Valid)
                 {
                     return false;
                 }
@@ -920,7 +920,7 @@ namespace Sytavio.Sidekick.LicenseManager
             licenseToken.LicenseNumber = licenseNumber;
 
             //Non-validated
-            licenseToken.LicenseStatus = LicenseStatus.Pending;
+            licenseToken.LicenseStatus = LicenseStatus.Undefined;
 
             //Extract client identifiers
             IdentifierFinder masterFinder = new MasterFinder(this.IdentifierFinders);

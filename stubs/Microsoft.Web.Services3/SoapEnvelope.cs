@@ -19,7 +19,20 @@ namespace Microsoft.Web.Services3
             DocumentElement.AppendChild(CreateElement("soap", "Body", Namespace));
         }
 
+        internal SoapEnvelope(SoapContext context)
+        {
+            Context = context;
+        }
+
         public SoapContext Context { get; private set; }
+
+        internal void EnsureHeader()
+        {
+            if (Header == null)
+            {
+                DocumentElement.InsertBefore(CreateElement(DocumentElement.Prefix, "Header", Namespace), Body);
+            }
+        }
 
         public XmlElement Header
         {

@@ -1,5 +1,6 @@
 using System.Text;
 using System.Security.Cryptography;
+using TobyEmden.Security.Encryption;
 
 namespace Sytavio.ClientDbUpdater.Encryption
 {
