@@ -1,5 +1,4 @@
 using Sytavio.XYMLibrary.Collections;
-using Sytavio.XYMLibrary.Helpers;
 using Sytavio.XYMLibrary.Runtime;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Sytavio.XYMLibrary.Framework;
 using Sytavio.XYMLibrary.Runtime;
 
 namespace Sytavio.XYMLibrary

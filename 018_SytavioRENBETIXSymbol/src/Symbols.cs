@@ -272,7 +272,8 @@ namespace Sytavio.RENBETIX.Symbol
         }
         private void LoadSymbolFunctions(SymbolResult symbolResult)
         {
-            if (symbolResult != SymbolResult.SymbolFileDebugFrameNotFoundError)
+            // An IAR listing carries no debug frame: SymbolAPI lists no functions for it.
+            if (symbolResult != SymbolResult.IarFormat)
             {
                 Int32 count = 0;
                 Int32 maxNameLength = 0;

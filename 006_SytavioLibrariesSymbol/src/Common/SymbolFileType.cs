@@ -1,9 +1,5 @@
 using System.ComponentModel;
-using Sytavio.Libraries.Symbol.CosmicOld;
 using Sytavio.Libraries.Symbol.Common;
-using Sytavio.Libraries.Symbol.CosMICCustomThai;
-using Sytavio.Libraries.Symbol.CosMICNew;
-using Sytavio.Libraries.Symbol.CosMICNewExtended;
 namespace Sytavio.Libraries.Symbol.Common
 {
     /// <summary>

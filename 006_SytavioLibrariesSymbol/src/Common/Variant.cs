@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Sytavio.Utility;
 
 namespace Sytavio.Libraries.Symbol.Common
 {   

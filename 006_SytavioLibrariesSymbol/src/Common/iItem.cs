@@ -1,5 +1,4 @@
 using System;
-using Sytavio.Libraries.Symbol.CosmicOld;
 
 namespace Sytavio.Libraries.Symbol.Common
 {

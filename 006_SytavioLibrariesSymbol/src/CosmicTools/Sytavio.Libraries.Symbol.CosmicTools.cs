@@ -3,17 +3,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using Antlr.Runtime;
 using Antlr.Runtime.Tree;
-using Sytavio.Libraries.Core;
 using Sytavio.Libraries.Symbol.Common;
-using Sytavio.Libraries.Symbol.Cosmic;
-using Sytavio.Libraries.Symbol.CosmicGoIAR;
-using Sytavio.Libraries.Symbol.CosmicIAR;
-using Sytavio.Libraries.Symbol.CX51;
-using Sytavio.Libraries.Symbol.GoIAR;
-using Sytavio.Libraries.Symbol.HiTech;
-using Sytavio.Libraries.Symbol.HiTechStabe;
-using Sytavio.Libraries.Symbol.IAR;
-using Sytavio.Libraries.Utility;
 using Sytavio.XYMLibrary;
 
 namespace Sytavio.Libraries.Symbol.CosmicTools

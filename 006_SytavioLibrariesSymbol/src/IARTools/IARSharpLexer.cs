@@ -416,36 +416,55 @@ public class IARSharpLexer : Lexer {
 	class DFA5 : DFA
 	{
 		const string DFA5_eotS =
-			"\u0015\uffff";
+			"\u0001\uffff\u0003\u0005\u0004\uffff\u0001\u0005\u0001\u000d\u0003\u0005"+
+			"\u0001\uffff\u0001\u0010\u0001\u0005\u0001\uffff\u0001\u0013\u0003\uffff";
 		const string DFA5_eofS =
 			"\u0015\uffff";
 		const string DFA5_minS =
-			"";
+			"\u0001\u0009\u0003\u0030\u0004\uffff\u0001\u0030\u0001\u0020\u0001\u0030"+
+			"\u0001\u0044\u0001\u0049\u0001\u0000\u0001\u0020\u0001\u004e\u0001\u0000"+
+			"\u0001\u0020\u0001\uffff\u0001\u0000\u0001\uffff";
 		const string DFA5_maxS =
-			"";
+			"\u0001\u007a\u0001\u0048\u0001\u004e\u0001\u0048\u0004\uffff\u0001\u0048"+
+			"\u0001\u007a\u0001\u0048\u0001\u0044\u0001\u0049\u0001\u0000\u0001\u007a"+
+			"\u0001\u004e\u0001\u0000\u0001\u007a\u0001\uffff\u0001\u0000\u0001\uffff";
 		const string DFA5_acceptS =
-			"";
+			"\u0004\uffff\u0001\u0003\u0001\u0004\u0001\u0005\u0001\u0006\u000a\uffff"+
+			"\u0001\u0002\u0001\uffff\u0001\u0001";
 		const string DFA5_specialS =
-			"";
+			"\u0001\u0000\u0001\u0004\u0001\u000a\u0001\u000c\u0004\uffff\u0001\u0003"+
+			"\u0001\u000d\u0001\u000b\u0001\u0007\u0001\u0001\u0001\u0009\u0001\u0005"+
+			"\u0001\u0002\u0001\u0008\u0001\u000e\u0001\uffff\u0001\u0006\u0001\uffff";
 		static readonly string[] DFA5_transitionS = {
+			"\u0001\u0007\u0001\u0006\u0002\uffff\u0001\u0006\u0012\uffff\u0001\u0007"+
+			"\u0002\uffff\u0001\u0005\u000c\uffff\u000a\u0004\u0005\uffff\u0001\u0005"+
+			"\u0001\uffff\u0001\u0003\u0001\u0001\u0002\u0003\u0001\u0002\u0001\u0003"+
+			"\u0014\u0005\u0004\uffff\u0001\u0005\u0001\uffff\u001a\u0005",
+			"\u000a\u000a\u0007\uffff\u0004\u000a\u0001\u0008\u0001\u000a\u0001\uffff"+
+			"\u0001\u0009",
+			"\u000a\u000a\u0007\uffff\u0006\u000a\u0001\uffff\u0001\u0009\u0005\uffff"+
+			"\u0001\u000b",
+			"\u000a\u000a\u0007\uffff\u0006\u000a\u0001\uffff\u0001\u0009",
 			"",
 			"",
 			"",
 			"",
-			"",
-			"",
-			"",
-			"",
-			"",
-			"",
-			"",
+			"\u000a\u000a\u0007\uffff\u0006\u000a\u0001\u000c\u0001\u0009",
+			"\u0001\u0005\u0002\uffff\u0001\u0005\u000c\uffff\u000b\u0005\u0004\uffff"+
+			"\u0001\u0005\u0001\uffff\u001a\u0005\u0004\uffff\u0001\u0005\u0001\uffff"+
+			"\u001a\u0005",
+			"\u000a\u000a\u0007\uffff\u0006\u000a\u0001\uffff\u0001\u0009",
 			"\u0001\u000e",
 			"\u0001\u000f",
 			"\u0001\uffff",
-			"",
+			"\u0001\u0005\u0002\uffff\u0001\u0005\u000c\uffff\u000b\u0005\u0004\uffff"+
+			"\u0001\u0005\u0001\uffff\u001a\u0005\u0004\uffff\u0001\u0005\u0001\uffff"+
+			"\u001a\u0005",
 			"\u0001\u0011",
 			"\u0001\uffff",
-			"",
+			"\u0001\u0005\u0002\uffff\u0001\u0005\u000c\uffff\u000b\u0005\u0004\uffff"+
+			"\u0001\u0005\u0001\uffff\u001a\u0005\u0004\uffff\u0001\u0005\u0001\uffff"+
+			"\u001a\u0005",
 			"",
 			"\u0001\uffff",
 			"",
@@ -496,234 +515,198 @@ public class IARSharpLexer : Lexer {
 
 	int SpecialStateTransition5(DFA dfa, int s, IIntStream _input) //throws NoViableAltException
 	{
-			IIntStream input = _input;
+		IIntStream input = _input;
 		int _s = s;
-		switch ( s )
+		s = -1;
+		int LA5_1 = input.LA(1);
+		int index5_1 = input.Index;
+		switch (_s)
 		{
-			case 0:
-				int LA5_15 = input.LA(1);
-				int index5_15 = input.Index;
+		case 0:
+			{
 				input.Rewind();
+				if ((LA5_1=='B')) {s = 1;}
 
-				s = -1;
-				if ( (( CharPositionInLine <= 5 )) ) { s = 20; }
+				else if ((LA5_1=='E')) {s = 2;}
 
-				else if ( (( CharPositionInLine > 5 )) ) { s = 5; }
+				else if ((LA5_1=='A'||(LA5_1>='C' && LA5_1<='D')||LA5_1=='F')) {s = 3;}
 
-				input.Seek(index5_15);
-				if ( s >= 0 ) return s;
+				else if (((LA5_1>='0' && LA5_1<='9'))) {s = 4;}
+
+				else if ((LA5_1=='#'||LA5_1=='?'||(LA5_1>='G' && LA5_1<='Z')||LA5_1=='_'||(LA5_1>='a' && LA5_1<='z')) && (( CharPositionInLine > 5 ))) {s = 5;}
+
+				else if ((LA5_1=='\n'||LA5_1=='\r')) {s = 6;}
+
+				else if ((LA5_1=='\t'||LA5_1==' ')) {s = 7;}
+
+				input.Seek(index5_1);
 				break;
-			case 1:
-				int LA5_16 = input.LA(1);
-				int index5_16 = input.Index;
+			}
+		case 1:
+			{
 				input.Rewind();
+				if ((LA5_1=='I')) {s = 15;}
 
-				s = -1;
-				if ( (LA5_16 == ' ' || LA5_16 == '#' || (LA5_16 >= '0' && LA5_16 <= ':') || LA5_16 == '?' || (LA5_16 >= 'A' && LA5_16 <= 'Z') || LA5_16 == '_' || (LA5_16 >= 'a' && LA5_16 <= 'z')) && ( CharPositionInLine > 5 )) { s = 5; }
+				else s = 5;
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 2:
+			{
+				input.Rewind();
+				if ((LA5_1=='N')) {s = 17;}
+
+				else s = 5;
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 3:
+			{
+				input.Rewind();
+				if ((LA5_1=='G')) {s = 12;}
+
+				else if ((LA5_1=='H')) {s = 9;}
+
+				else if (((LA5_1>='0' && LA5_1<='9')||(LA5_1>='A' && LA5_1<='F'))) {s = 10;}
+
+				else s = 5;
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 4:
+			{
+				input.Rewind();
+				if ((LA5_1=='E')) {s = 8;}
+
+				else if ((LA5_1=='H')) {s = 9;}
+
+				else if (((LA5_1>='0' && LA5_1<='9')||(LA5_1>='A' && LA5_1<='D')||LA5_1=='F')) {s = 10;}
+
+				else s = 5;
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 5:
+			{
+				input.Rewind();
+				if ((LA5_1==' '||LA5_1=='#'||(LA5_1>='0' && LA5_1<=':')||LA5_1=='?'||(LA5_1>='A' && LA5_1<='Z')||LA5_1=='_'||(LA5_1>='a' && LA5_1<='z')) && (( CharPositionInLine > 5 ))) {s = 5;}
 
 				else s = 16;
 
-				input.Seek(index5_16);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
-			case 2:
-				int LA5_4 = input.LA(1);
-				int index5_4 = input.Index;
+			}
+		case 6:
+			{
 				input.Rewind();
+				if ((!((( CharPositionInLine > 5 ))))) {s = 20;}
 
-				s = -1;
-				if ( (( CharPositionInLine <= 5 )) ) { s = 4; }
-
-				else if ( (( CharPositionInLine > 5 )) ) { s = 5; }
-
-				input.Seek(index5_4);
-				if ( s >= 0 ) return s;
-				break;
-			case 3:
-				int LA5_18 = input.LA(1);
-				int index5_18 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (( CharPositionInLine <= 5 )) ) { s = 18; }
-
-				else if ( (( CharPositionInLine > 5 )) ) { s = 5; }
-
-				input.Seek(index5_18);
-				if ( s >= 0 ) return s;
-				break;
-			case 4:
-				int LA5_3 = input.LA(1);
-				int index5_3 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_3 == 'N') ) { s = 11; }
-
-				else if ( (LA5_3 == 'H') ) { s = 9; }
-
-				else if ( ((LA5_3 >= '0' && LA5_3 <= '9')||(LA5_3 >= 'A' && LA5_3 <= 'F')) ) { s = 10; }
-
-				else s = 5;
-
-				input.Seek(index5_3);
-				if ( s >= 0 ) return s;
-				break;
-			case 5:
-				int LA5_1 = input.LA(1);
-				int index5_1 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_1 == 'B') ) { s = 1; }
-
-				else if ( (LA5_1 == 'E') ) { s = 2; }
-
-				else if ( (LA5_1 == 'A' || (LA5_1 >= 'C' && LA5_1 <= 'D') || LA5_1 == 'F') ) { s = 3; }
-
-				else if ( ((LA5_1 >= '0' && LA5_1 <= '9')) ) { s = 4; }
-
-				else if ( (LA5_1 == '#' || LA5_1 == '?' || (LA5_1 >= 'G' && LA5_1 <= 'Z') || LA5_1 == '_' || (LA5_1 >= 'a' && LA5_1 <= 'z')) && ( CharPositionInLine > 5 )) { s = 5; }
-
-				else if ( (LA5_1 == '\r' || LA5_1 == '\n') ) { s = 6; }
-
-				else if ( (LA5_1 == '\t' || LA5_1 == ' ') ) { s = 7; }
+				else if ((( CharPositionInLine > 5 ))) {s = 5;}
 
 				input.Seek(index5_1);
-				if ( s >= 0 ) return s;
 				break;
-			case 6:
-				int LA5_17 = input.LA(1);
-				int index5_17 = input.Index;
+			}
+		case 7:
+			{
 				input.Rewind();
-
-				s = -1;
-				if ( (LA5_17 == 'G') ) { s = 12; }
-
-				else if ( (LA5_17 == 'H') ) { s = 9; }
-
-				else if ( ((LA5_17 >= '0' && LA5_17 <= '9')||(LA5_17 >= 'A' && LA5_17 <= 'F')) ) { s = 10; }
+				if ((LA5_1=='D')) {s = 14;}
 
 				else s = 5;
 
-				input.Seek(index5_17);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
-			case 7:
-				int LA5_14 = input.LA(1);
-				int index5_14 = input.Index;
+			}
+		case 8:
+			{
 				input.Rewind();
+				if ((!((( CharPositionInLine > 5 ))))) {s = 18;}
 
-				s = -1;
-				if ( (LA5_14 == 'D') ) { s = 14; }
+				else if ((( CharPositionInLine > 5 ))) {s = 5;}
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 9:
+			{
+				input.Rewind();
+				if ((!((( CharPositionInLine > 5 ))))) {s = 4;}
+
+				else if ((( CharPositionInLine > 5 ))) {s = 5;}
+
+				input.Seek(index5_1);
+				break;
+			}
+		case 10:
+			{
+				input.Rewind();
+				if ((LA5_1=='N')) {s = 11;}
+
+				else if ((LA5_1=='H')) {s = 9;}
+
+				else if (((LA5_1>='0' && LA5_1<='9')||(LA5_1>='A' && LA5_1<='F'))) {s = 10;}
 
 				else s = 5;
 
-				input.Seek(index5_14);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
-			case 8:
-				int LA5_5 = input.LA(1);
-				int index5_5 = input.Index;
+			}
+		case 11:
+			{
 				input.Rewind();
+				if ((LA5_1=='H')) {s = 9;}
 
-				s = -1;
-				if ( (LA5_5 == 'H') ) { s = 9; }
-
-				else if ( ((LA5_5 >= '0' && LA5_5 <= '9')||(LA5_5 >= 'A' && LA5_5 <= 'F')) ) { s = 10; }
+				else if (((LA5_1>='0' && LA5_1<='9')||(LA5_1>='A' && LA5_1<='F'))) {s = 10;}
 
 				else s = 5;
 
-				input.Seek(index5_5);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
-			case 9:
-				int LA5_2 = input.LA(1);
-				int index5_2 = input.Index;
+			}
+		case 12:
+			{
 				input.Rewind();
+				if ((LA5_1=='H')) {s = 9;}
 
-				s = -1;
-				if ( (LA5_2 == 'N') ) { s = 17; }
+				else if (((LA5_1>='0' && LA5_1<='9')||(LA5_1>='A' && LA5_1<='F'))) {s = 10;}
 
 				else s = 5;
 
-				input.Seek(index5_2);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
-			case 10:
-				int LA5_6 = input.LA(1);
-				int index5_6 = input.Index;
+			}
+		case 13:
+			{
 				input.Rewind();
-
-				s = -1;
-				if ( (LA5_6 == 'I') ) { s = 15; }
-
-				else s = 5;
-
-				input.Seek(index5_6);
-				if ( s >= 0 ) return s;
-				break;
-			case 11:
-				int LA5_19 = input.LA(1);
-				int index5_19 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_19 == 'E') ) { s = 8; }
-
-				else if ( (LA5_19 == 'H') ) { s = 9; }
-
-				else if ( ((LA5_19 >= '0' && LA5_19 <= '9')||(LA5_19 >= 'A' && LA5_19 <= 'D')||LA5_19 == 'F') ) { s = 10; }
-
-				else s = 5;
-
-				input.Seek(index5_19);
-				if ( s >= 0 ) return s;
-				break;
-			case 12:
-				int LA5_7 = input.LA(1);
-				int index5_7 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_7 == 'H') ) { s = 9; }
-
-				else if ( ((LA5_7 >= '0' && LA5_7 <= '9')||(LA5_7 >= 'A' && LA5_7 <= 'F')) ) { s = 10; }
-
-				else s = 5;
-
-				input.Seek(index5_7);
-				if ( s >= 0 ) return s;
-				break;
-			case 13:
-				int LA5_13 = input.LA(1);
-				int index5_13 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_13 == ' '||LA5_13 == '#'||(LA5_13 >= '0' && LA5_13 <= ':')||LA5_13 == '?'||(LA5_13 >= 'A' && LA5_13 <= 'Z')||LA5_13 == '_'||(LA5_13 >= 'a' && LA5_13 <= 'z')) && ( CharPositionInLine > 5 )) { s = 5; }
-
-				else s = 19;
-
-				input.Seek(index5_13);
-				if ( s >= 0 ) return s;
-				break;
-			case 14:
-				int LA5_20 = input.LA(1);
-				int index5_20 = input.Index;
-				input.Rewind();
-
-				s = -1;
-				if ( (LA5_20 == ' '||LA5_20 == '#'||(LA5_20 >= '0' && LA5_20 <= ':')||LA5_20 == '?'||(LA5_20 >= 'A' && LA5_20 <= 'Z')||LA5_20 == '_'||(LA5_20 >= 'a' && LA5_20 <= 'z')) && ( CharPositionInLine > 5 )) { s = 5; }
+				if ((LA5_1==' '||LA5_1=='#'||(LA5_1>='0' && LA5_1<=':')||LA5_1=='?'||(LA5_1>='A' && LA5_1<='Z')||LA5_1=='_'||(LA5_1>='a' && LA5_1<='z')) && (( CharPositionInLine > 5 ))) {s = 5;}
 
 				else s = 13;
 
-				input.Seek(index5_20);
-				if ( s >= 0 ) return s;
+				input.Seek(index5_1);
 				break;
+			}
+		case 14:
+			{
+				input.Rewind();
+				if ((LA5_1==' '||LA5_1=='#'||(LA5_1>='0' && LA5_1<=':')||LA5_1=='?'||(LA5_1>='A' && LA5_1<='Z')||LA5_1=='_'||(LA5_1>='a' && LA5_1<='z')) && (( CharPositionInLine > 5 ))) {s = 5;}
+
+				else s = 19;
+
+				input.Seek(index5_1);
+				break;
+			}
+
+		default:
+			break;
 		}
-		NoViableAltException nvae =
-			new NoViableAltException(dfa.Description, 5, _s, input);
+
+		if (s >= 0)
+			return s;
+
+		NoViableAltException nvae = new NoViableAltException(dfa.Description, 5, _s, input);
 		dfa.Error(nvae);
 		throw nvae;
 	}

@@ -45,10 +45,10 @@ namespace Sytavio.Libraries.Symbol.XYM
       try
       {
         // Does the input file look like an XYM file?
-        if (XYMBaseDocument<XYMDocument>.ValidateDocument(fileStream, ref parserMessage))
+        if (XYMBaseDocument<XYMDocument>.ValidateDocument(fileStream, out parserMessage))
         {
-          // Reads the stream that ValidateDocument has already been given.
-          result = XYMBaseDocument<XYMDocument>.Load(fileStream);
+          // ValidateDocument has read the stream to its end, so it is rewound before loading.
+          result = XYMBaseDocument<XYMDocument>.Load(fileStream, true);
         }
         else
         {

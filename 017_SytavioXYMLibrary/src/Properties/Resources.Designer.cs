@@ -76,5 +76,85 @@ namespace Sytavio.XYMLibrary.Properties
 				return Resources.ResourceManager.GetString("XymSchemaDocument", Resources.resourceCulture);
 			}
 		}
+
+		internal static string ERROR_BFDESCPICED_MASK_HOLES
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_BFDESCPICED_MASK_HOLES", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_BFDESCPICED_MASK_NULL
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_BFDESCPICED_MASK_NULL", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_BFDESCPICED_RULES
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_BFDESCPICED_RULES", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_BITFIELD_MASK
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_BITFIELD_MASK", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_ENUM_VALUE
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_ENUM_VALUE", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_FUNDAMENTAL_SIZE
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_FUNDAMENTAL_SIZE", Resources.resourceCulture);
+			}
+		}
+
+		internal static string ERROR_FUNDAMENTAL_TYPE
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("ERROR_FUNDAMENTAL_TYPE", Resources.resourceCulture);
+			}
+		}
+
+		internal static string RUNTIME_NAME_ARRAY
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("RUNTIME_NAME_ARRAY", Resources.resourceCulture);
+			}
+		}
+
+		internal static string RUNTIME_NAME_ENUM
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("RUNTIME_NAME_ENUM", Resources.resourceCulture);
+			}
+		}
+
+		internal static string RUNTIME_WTO_ERROR
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("RUNTIME_WTO_ERROR", Resources.resourceCulture);
+			}
+		}
 	}
 }

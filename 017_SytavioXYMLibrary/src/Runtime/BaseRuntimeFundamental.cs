@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using Sytavio.XYMLibrary.Collections;
 
-using PX2System.MappedEnum;
 
 namespace Sytavio.XYMLibrary.Runtime
 {

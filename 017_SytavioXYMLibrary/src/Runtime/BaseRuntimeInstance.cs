@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Sytavio.XYMLibrary.Runtime.Marshaling;
 
 namespace Sytavio.XYMLibrary.Runtime
 {
@@ -371,12 +370,12 @@ namespace Sytavio.XYMLibrary.Runtime
         }
 
         /// <summary>
-        /// True when the host byte order differs from the requested one; NotSet is refused rather
+        /// True when the host byte order differs from the requested one; None is refused rather
         /// than treated as either order.
         /// </summary>
         internal static bool CheckEndiannessMismatching(XYMEndianness endianness)
         {
-            if (endianness == XYMEndianness.NotSet)
+            if (endianness == XYMEndianness.None)
             {
                 throw new XYMException("Unexpected endianness value.");
             }

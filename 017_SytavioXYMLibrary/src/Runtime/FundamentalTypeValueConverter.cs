@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using Sytavio.XYMLibrary.Properties;
 namespace Sytavio.XYMLibrary.Runtime {
     /// <summary>
     /// Maps C type names and byte sizes to .NET numeric types and supplies the delegates that

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Sytavio.XYMLibrary.Properties;
 namespace Sytavio.XYMLibrary.Runtime {
     /// <summary>
     /// A runtime view of a C array. The element count comes from the declared low and high indexes,

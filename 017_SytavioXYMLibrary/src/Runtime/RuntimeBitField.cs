@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
+using Sytavio.XYMLibrary.Properties;
 namespace Sytavio.XYMLibrary.Runtime {
     /// <summary>
     /// A bit field inside a fundamental-sized storage unit. Bit positions are counted from the most

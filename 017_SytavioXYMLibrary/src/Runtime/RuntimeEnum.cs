@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Sytavio.XYMLibrary.Properties;
 namespace Sytavio.XYMLibrary.Runtime {
     /// <summary>
     /// A runtime enum value. It is stored as an integer whose width comes from the document's

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
+using Sytavio.XYMLibrary.Properties;
 namespace Sytavio.XYMLibrary.Runtime {
     /// <summary>
     /// Holds parallel lists of names and numeric values and translates in both directions. When

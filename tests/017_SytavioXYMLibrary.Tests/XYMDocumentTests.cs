@@ -1,0 +1,70 @@
+using System.IO;
+using System.Linq;
+using Sytavio.XYMLibrary;
+using Sytavio.XYMLibrary.Runtime;
+using Xunit;
+
+namespace Sytavio.XYMLibrary.Tests
+{
+    public class XYMDocumentTests
+    {
+        internal const string Document =
+@"<?xml version=""1.0"" encoding=""utf-8""?>
+<XYMDocument version=""2.52"" dwarfVersion=""2"" endianness=""BigEndian"" dataStructureAlignment=""1"">
+  <FundamentalTypeSizeCollection>
+    <FundamentalTypeSize name=""unsigned char"" size=""1"" />
+    <FundamentalTypeSize name=""int"" size=""2"" />
+  </FundamentalTypeSizeCollection>
+  <SourceFileCollection><SourceFile fileName=""main.c"" /></SourceFileCollection>
+  <UserTypeCollection>
+    <Structure ownerSourceFile=""main.c"" originalTypeName=""struct pos"" xymTypeName=""pos"" size=""3"">
+      <MemberCollection>
+        <Member name=""x"" location=""0"" hasAbsoluteLocation=""false"" isStatic=""false""><VariableDefinition><Fundamental typeName=""int"" /></VariableDefinition></Member>
+        <Member name=""flag"" location=""2"" hasAbsoluteLocation=""false"" isStatic=""false""><VariableDefinition><Fundamental typeName=""unsigned char"" /></VariableDefinition></Member>
+      </MemberCollection>
+    </Structure>
+  </UserTypeCollection>
+  <InstanceGroupCollection>
+    <InstanceGroup ownerSourceFile=""main.c"">
+      <Variable name=""counter"" isStatic=""false"" address=""4096"" isExtern=""false""><VariableDefinition><Fundamental typeName=""int"" /></VariableDefinition></Variable>
+      <Variable name=""position"" isStatic=""false"" address=""4098"" isExtern=""false""><VariableDefinition><UserTypeReference ownerSourceFile=""main.c"" xymTypeName=""pos"" /></VariableDefinition></Variable>
+    </InstanceGroup>
+  </InstanceGroupCollection>
+  <Metadata><XmlMetadata version=""1""><XmlMetadataItemCollection /></XmlMetadata></Metadata>
+</XYMDocument>";
+
+        [Fact]
+        public void LoadsValidatesAndDecodesValues()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "xym-test.xym");
+            File.WriteAllText(file, Document);
+
+            string message;
+            Assert.True(XYMDocument.ValidateDocument(file, out message), message);
+            XYMDocument document = XYMDocument.Load(file);
+            Assert.True(document.Validate());
+
+            RuntimeInstanceCreationResult result = document.CreateRuntimeInstances();
+            Assert.Empty(result.GetFailures());
+            BaseRuntimeInstance[] instances = result.GetRuntimeInstances();
+            BaseRuntimeInstance counter = instances.Single(i => i.Name == "counter");
+            Assert.Equal(4096u, counter.Address);
+            Assert.Equal(2, counter.Size);
+            Assert.Equal((short)0x1234, counter.ReadValue(new byte[] { 0x12, 0x34 }, 0));
+
+            var position = (BaseRuntimeTypeWithMembers)instances.Single(i => i.Name == "position");
+            Assert.Equal(3, position.Size);
+            position.SetRawValue(new byte[] { 0x00, 0x05, 0xFF });
+            Assert.Equal(new object[] { (short)5, (byte)255 }, position.Members.Select(m => m.Value).ToArray());
+        }
+
+        [Fact]
+        public void BrokenDocumentIsReported()
+        {
+            string message;
+            var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(Document.Replace(@"endianness=""BigEndian""", @"endianness=""Sideways""")));
+            Assert.False(XYMDocument.ValidateDocument(stream, out message));
+            Assert.Contains("endianness", message);
+        }
+    }
+}
