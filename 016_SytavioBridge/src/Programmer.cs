@@ -15,9 +15,8 @@ using Sytavio.Bridge;
 using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.Algorithms;
 using Sytavio.Bridge.Utilities;
-using Sytavio.Bridge.Data;
 using System.Linq;
-using Sytavio.Bridge.Adapters;
+using Platform = Sytavio.Bridge.Utilities.Platform;
 
 namespace Sytavio.Bridge
 {
@@ -429,7 +428,7 @@ namespace Sytavio.Bridge
                 }
                 
 				result = prot.BoardConnect(connectionSpeed);
-				if (result == ProtocolResult.Success)
+				if (result == ProtocolResult.OK)
 				{
 					ReturnValue = true;
 				}
@@ -555,7 +554,7 @@ namespace Sytavio.Bridge
             {
                 ProtocolResult result;
                 result = _AbstractProt.TestPort();
-                if (result != ProtocolResult.Success)
+                if (result != ProtocolResult.OK)
                 {
                     throw new BridgeException("COM" + _AbstractProt.Port.ToString() + " :" + AbstractProtocol.GetErrorString(result));
                 }
@@ -634,7 +633,7 @@ namespace Sytavio.Bridge
                     {
                         ProtocolResult result;
                         result = _AbstractProt.TestPort();
-                        if (result != ProtocolResult.Success)
+                        if (result != ProtocolResult.OK)
                         {
                             throw new BridgeException("COM" + _AbstractProt.Port.ToString() + " :" + AbstractProtocol.GetErrorString(result));
                         }
@@ -1071,8 +1070,8 @@ namespace Sytavio.Bridge
             uint ActualToleranceTimeout = 150; // [ms]
             // Professional and large-appliance algorithms get a 4000 ms tolerance instead of 150
             // ms, so the tolerance dominates the timeout for them.
-            if (Info.IsSupportedAlgorithm(ProductLine.Professional, _AlgorithmName) ||
-                Info.IsSupportedAlgorithm(ProductLine.LargeAppliance, _AlgorithmName))
+            if (Info.IsSupportedAlgorithm(ProductLine.FoodPreparation, _AlgorithmName) ||
+                Info.IsSupportedAlgorithm(ProductLine.DishCare, _AlgorithmName))
             {
                 ActualToleranceTimeout = 4000; // [ms]
             }

@@ -4,8 +4,8 @@ using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Utilities;
 using Sytavio.RENBETIX.Motorola;
 using Sytavio.RENBETIX.SRec;
-using Sytavio.MIT.Core;
 using System.Globalization;
+using XmlTextField = Sytavio.Bridge.ServiceData.XmlTextField;
 
 namespace Sytavio.Bridge.Algorithms
 {
@@ -243,7 +243,7 @@ namespace Sytavio.Bridge.Algorithms
         {
             SimpleSRecord sr = new SimpleSRecord();
             ReturnCodes result = sr.LoadData(sRecordText);
-            if (result != ReturnCodes.Success)
+            if (result != ReturnCodes.READ_DATA_OK)
             {
                 throw new BridgeException(DBRecord, sr.GetErrorString(result));
             }

@@ -1,7 +1,7 @@
 using System;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 
 namespace Sytavio.Bridge.Algorithms
 {

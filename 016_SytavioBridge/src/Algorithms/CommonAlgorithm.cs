@@ -143,7 +143,7 @@ namespace Sytavio.Bridge.Algorithms
             // Each run reads the expected contents and compares them again. Types with no readout
             // are left out and are never reported as failures.
             var zip =
-                new[] {MemoryType.Flash, MemoryType.EEPROM}.Select(
+                new[] {MemoryType.FlashInternal, MemoryType.FlashExternal}.Select(
                     type => new {type, discarded = areaFilter.Select(Settings.Firmware_NoVerificationAreas, new[] {type})})
                     .Select(tm => new {im = tm, expected = GetExpectedContents(tm.type)})
                     .Select(
@@ -294,7 +294,7 @@ namespace Sytavio.Bridge.Algorithms
         {
             Log("Instantiating MIT algorithm...");
 
-            Algorithm = ObjectFactory.Instance().InstantiateAlgorithm(Settings, ProgrammingMode.Normal);
+            Algorithm = ObjectFactory.Instance().InstantiateAlgorithm(Settings, ProgrammingMode.Default);
             Algorithm.ProgrammingEvent += LogCompletion;
         }
 
@@ -393,7 +393,7 @@ namespace Sytavio.Bridge.Algorithms
             {
                 SRecordAreaRetriever areaRetriever = new SRecordAreaRetriever();
                 areas = new List<MemoryArea>();
-                foreach (var type in new[] {MemoryType.Flash, MemoryType.EEPROM})
+                foreach (var type in new[] {MemoryType.FlashInternal, MemoryType.FlashExternal})
                 {
                     MemoryArea[] currentAreas = null;
                     ISRecord data = GetExpectedContents(type);

@@ -1,5 +1,4 @@
 using System;
-using Sytavio.Bridge.ElectronicBoardDefinition;
 using Sytavio.Bridge.Utilities;
 
 using Sytavio.MIT.Utilities;

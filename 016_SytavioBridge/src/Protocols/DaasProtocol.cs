@@ -64,7 +64,7 @@ namespace Sytavio.Bridge.Protocols
             PortTestResult PortStatus;
             
             PortStatus = DaasAPI.DaasSetupTest(m_i16PortNr);
-            if (PortStatus == PortTestResult.PORT_TEST_PASSED)
+            if (PortStatus == PortTestResult.DAAS_SETUP)
             {
                 return ProtocolResult.OK;
             }
@@ -82,7 +82,7 @@ namespace Sytavio.Bridge.Protocols
             DaasAPI.ResetCom(m_i16PortNr);
 
             DRes = DaasAPI.SetupCom(m_i16PortNr, m_ui32BaudRate, m_ui32Timeout);
-            if (DRes == GeneralResult.COMMAND_OK)
+            if (DRes == GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.OK;
             }
@@ -99,7 +99,7 @@ namespace Sytavio.Bridge.Protocols
             DaasAPI.ResetCom(m_i16PortNr);
 
             DRes = DaasAPI.SetupCom(m_i16PortNr, ui32BaudRate, m_ui32Timeout);
-            if (DRes == GeneralResult.COMMAND_OK)
+            if (DRes == GeneralResult.DAAS_OK)
             {
                 // The stored rate changes only when setup succeeded.
                 m_ui32BaudRate = ui32BaudRate;
@@ -126,7 +126,7 @@ namespace Sytavio.Bridge.Protocols
             {
                 DRes = DaasAPI.SetupCom(m_i16PortNr, ui32BaudRate, tOut);
             }
-            if (DRes == GeneralResult.COMMAND_OK)
+            if (DRes == GeneralResult.DAAS_OK)
             {
                 m_ui32BaudRate = ui32BaudRate;
                 return ProtocolResult.OK;
@@ -142,7 +142,7 @@ namespace Sytavio.Bridge.Protocols
             GeneralResult DRes;
             
             DRes = DaasAPI.ResetCom(m_i16PortNr);
-            if (DRes == GeneralResult.COMMAND_OK)
+            if (DRes == GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.OK;
             }
@@ -159,14 +159,30 @@ namespace Sytavio.Bridge.Protocols
             bool bBigAd = true;
             bool bBigDa = true;
 
-            if (DaasAPI.GetEndianness(m_i16PortNr, ref bBigAd, ref bBigDa) == GeneralResult.COMMAND_OK)
+            if (DaasAPI.GetEndianness(m_i16PortNr, ref bBigAd, ref bBigDa) == GeneralResult.DAAS_OK)
             {
-                retValue = bBigAd ? Endiannes.BIG_ENDIAN : Endiannes.LITTLE_ENDIAN;
+                retValue = bBigAd ? Endiannes.BigEndian : Endiannes.LittleEndian;
             }
             
             return retValue;
         }
         
+        /// <summary>
+        /// Connects without remote control, reading the ID with the given test algorithm index.
+        /// </summary>
+        public ProtocolResult BoardConnect(out String sIDString, byte ui8Index = 0)
+        {
+            return BoardConnect(out sIDString, ui8Index, false);
+        }
+
+        /// <summary>
+        /// Connects without remote control and then switches to the given rate.
+        /// </summary>
+        public ProtocolResult BoardConnect(uint ui32BaudRate, out String sIDString, byte ui8Index = 0)
+        {
+            return BoardConnect(ui32BaudRate, out sIDString, ui8Index, false);
+        }
+
         public virtual ProtocolResult BoardConnect(out String sIDString, byte ui8Index, bool bRemCtrl)
         {
             sIDString = null;
@@ -183,12 +199,12 @@ namespace Sytavio.Bridge.Protocols
                 ConnectionTestResult Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
 
                 //daca s-a pierdut intrarea in bootstrap facem o ultima incercare
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
                 }
 
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     return ProtocolResult.NO_CONNECT_ERROR;
                 }
@@ -213,12 +229,12 @@ namespace Sytavio.Bridge.Protocols
                 ConnectionTestResult Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
 
                 //daca s-a pierdut intrarea in bootstrap facem o ultima incercare
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
                 }
 
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     return ProtocolResult.NO_CONNECT_ERROR;
                 }
@@ -232,7 +248,7 @@ namespace Sytavio.Bridge.Protocols
         
         public virtual ProtocolResult ExecuteRoutine(uint ui32Address, ref byte pui8Result)
         {
-            if (DaasAPI.SendExecuteRoutine(m_i16PortNr, ui32Address, ref pui8Result, true) != GeneralResult.COMMAND_OK)
+            if (DaasAPI.SendExecuteRoutine(m_i16PortNr, ui32Address, ref pui8Result, true) != GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.REMOTE_ROUTINE_EXECUTION_ERROR;
             }
@@ -243,6 +259,22 @@ namespace Sytavio.Bridge.Protocols
         }
 
         
+        /// <summary>
+        /// Plain read of the main memory, without bank flags.
+        /// </summary>
+        public ProtocolResult ReadWithAttempts(uint ui32Address, ushort ui16Size, ref byte[] pui8Buffer)
+        {
+            return ReadWithAttempts(ui32Address, ui16Size, ref pui8Buffer, CommandCode.DAAS_CMD_NONE);
+        }
+
+        /// <summary>
+        /// Plain write to the main memory, without bank flags.
+        /// </summary>
+        public ProtocolResult WriteWithAttempts(uint ui32Address, ushort ui16Size, byte[] pui8Buffer, uint ui32BufferIndex = 0)
+        {
+            return WriteWithAttempts(ui32Address, ui16Size, pui8Buffer, ui32BufferIndex, CommandCode.DAAS_CMD_NONE);
+        }
+
         public virtual ProtocolResult ReadWithAttempts(uint ui32Address,
                                                         ushort ui16Size,
                                                         ref byte[] pui8Buffer,
@@ -267,10 +299,10 @@ namespace Sytavio.Bridge.Protocols
             for (i = 0; i < 4; i++)
             {
                 // Any bank flags send an external read; NONE uses the plain or sector read.
-                if (BankAndFlags != CommandCode.NONE)
+                if (BankAndFlags != CommandCode.DAAS_CMD_NONE)
                 {
                     
-                    if (DaasAPI.SendExternalRead(m_i16PortNr, ui32Address, ui16Size, ref pui8Buffer, BankAndFlags) != GeneralResult.COMMAND_OK)
+                    if (DaasAPI.SendExternalRead(m_i16PortNr, ui32Address, ui16Size, ref pui8Buffer, BankAndFlags) != GeneralResult.DAAS_OK)
                     {
                         System.Threading.Thread.Sleep(70);
                     }
@@ -291,7 +323,7 @@ namespace Sytavio.Bridge.Protocols
                     }
                     else
                     {
-                        if (DaasAPI.SendRead(m_i16PortNr, ui32Address, ui16Size, ref pui8Buffer) != GeneralResult.COMMAND_OK)
+                        if (DaasAPI.SendRead(m_i16PortNr, ui32Address, ui16Size, ref pui8Buffer) != GeneralResult.DAAS_OK)
                         {
                             System.Threading.Thread.Sleep(70);
                         }
@@ -318,10 +350,10 @@ namespace Sytavio.Bridge.Protocols
             // Up to 4 attempts, 70 ms apart; bank flags choose an external write.
             for (i = 0; i < 4; i++)
             {
-                if (BankAndFlags != CommandCode.NONE)
+                if (BankAndFlags != CommandCode.DAAS_CMD_NONE)
                 {
                     
-                    if (DaasAPI.SendExternalWrite(m_i16PortNr, ui32Address, ui16Size, pui8Buffer, ui32BufferIndex, BankAndFlags) != GeneralResult.COMMAND_OK)
+                    if (DaasAPI.SendExternalWrite(m_i16PortNr, ui32Address, ui16Size, pui8Buffer, ui32BufferIndex, BankAndFlags) != GeneralResult.DAAS_OK)
                     {
                         System.Threading.Thread.Sleep(70);
                     }
@@ -332,7 +364,7 @@ namespace Sytavio.Bridge.Protocols
                 }
                 else
                 {
-                    if (DaasAPI.SendWrite(m_i16PortNr, ui32Address, ui16Size, pui8Buffer, ui32BufferIndex) != GeneralResult.COMMAND_OK)
+                    if (DaasAPI.SendWrite(m_i16PortNr, ui32Address, ui16Size, pui8Buffer, ui32BufferIndex) != GeneralResult.DAAS_OK)
                     {
                         System.Threading.Thread.Sleep(70);
                     }
@@ -353,7 +385,7 @@ namespace Sytavio.Bridge.Protocols
             // Up to 4 attempts with a 70 ms pause after each failure.
             for (i = 0; i < 4; i++)
             {
-                if (DaasAPI.SendCommand(m_i16PortNr, CmdCode) != GeneralResult.COMMAND_OK)
+                if (DaasAPI.SendCommand(m_i16PortNr, CmdCode) != GeneralResult.DAAS_OK)
                 {
                     System.Threading.Thread.Sleep(70);
                 }
@@ -376,15 +408,15 @@ namespace Sytavio.Bridge.Protocols
             // Board results are mapped so callers can tell an unknown command from one the board
             // refused.
             GeneralResult Res = DaasAPI.SendCommand(m_i16PortNr, Cmd, ui16ExtraDataLength, ref pui8ExtraData, false, ref pui16ResBytes);
-            if (Res == GeneralResult.COMMAND_OK)
+            if (Res == GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.OK;
             }
-            else if (Res == GeneralResult.UNKNOWN_COMMAND)
+            else if (Res == GeneralResult.NOT_SUPPORTED)
             {
                 return ProtocolResult.COMMAND_NOT_SUPPORTED_ERROR;
             }
-            else if (Res == GeneralResult.WRONG_COMMAND)
+            else if (Res == GeneralResult.NOT_PERFORMED)
             {
                 return ProtocolResult.COMMAND_NOT_PERFORMED_ERROR;
             }
@@ -396,9 +428,9 @@ namespace Sytavio.Bridge.Protocols
 
         public virtual ProtocolResult BreakCommLine(int breakTimeMs)
         {
-            GeneralResult DRes = DaasAPI.ChangeCommBreakState(m_i16PortNr, BreakStateCode.DIR_TX_LOW, (uint)breakTimeMs);
+            GeneralResult DRes = DaasAPI.ChangeCommBreakState(m_i16PortNr, BreakStateCode.SET_COMM_BREAK_ONLY, (uint)breakTimeMs);
 
-            if (DRes == GeneralResult.COMMAND_OK)
+            if (DRes == GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.OK;
             }
@@ -418,7 +450,7 @@ namespace Sytavio.Bridge.Protocols
             }
             else
             {
-                if (CmdWithAttempts(CommandCode.RESET) != ProtocolResult.OK)
+                if (CmdWithAttempts(CommandCode.DAAS_CMD_RESTART) != ProtocolResult.OK)
                 {
                     return ProtocolResult.RESET_ERROR;
                 }
@@ -437,57 +469,57 @@ namespace Sytavio.Bridge.Protocols
         /// </summary>
         private CommandCode GetRateCommand(uint ui32Rate)
         {
-            CommandCode ComRateCmd = CommandCode.NONE;
+            CommandCode ComRateCmd = CommandCode.DAAS_CMD_NONE;
             switch (ui32Rate)
             {
                 case (uint)BaudRateCode.BR_1200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_1200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_1200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_2400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_2400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_2400;
                         break;
                     }
                 case (uint)BaudRateCode.BR_4800_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_4800;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_4800;
                         break;
                     }
                 case (uint)BaudRateCode.BR_9600_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_9600;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_9600;
                         break;
                     }
                 case (uint)BaudRateCode.BR_19200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_19200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_19200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_38400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_38400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_38400;
                         break;
                     }
                 case (uint)BaudRateCode.BR_57600_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_57600;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_57600;
                         break;
                     }
                 case (uint)BaudRateCode.BR_76800_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_76800;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_76800;
                         break;
                     }
                 case (uint)BaudRateCode.BR_115200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_115200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_115200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_230400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_230400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_230400;
                         break;
                     }
             }
@@ -502,63 +534,63 @@ namespace Sytavio.Bridge.Protocols
         {
             switch (thisCommand)
             {
-                case CommandCode.LOW_SPEED_2400:
+                case CommandCode.DAAS_CMD_BAUD_2400:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_1200;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_1200;
                         newBaudRate = (uint)BaudRateCode.BR_1200_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_4800:
+                case CommandCode.DAAS_CMD_BAUD_4800:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_2400;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_2400;
                         newBaudRate = (uint)BaudRateCode.BR_2400_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_9600:
+                case CommandCode.DAAS_CMD_BAUD_9600:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_4800;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_4800;
                         newBaudRate = (uint)BaudRateCode.BR_4800_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_19200:
+                case CommandCode.DAAS_CMD_BAUD_19200:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_9600;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_9600;
                         newBaudRate = (uint)BaudRateCode.BR_9600_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_38400:
+                case CommandCode.DAAS_CMD_BAUD_38400:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_19200;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_19200;
                         newBaudRate = (uint)BaudRateCode.BR_19200_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_57600:
+                case CommandCode.DAAS_CMD_BAUD_57600:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_38400;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_38400;
                         newBaudRate = (uint)BaudRateCode.BR_38400_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_76800:
+                case CommandCode.DAAS_CMD_BAUD_76800:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_57600;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_57600;
                         newBaudRate = (uint)BaudRateCode.BR_57600_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_115200:
+                case CommandCode.DAAS_CMD_BAUD_115200:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_76800;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_76800;
                         newBaudRate = (uint)BaudRateCode.BR_76800_BPS;
                         break;
                     }
-                case CommandCode.LOW_SPEED_230400:
+                case CommandCode.DAAS_CMD_BAUD_230400:
                     {
-                        thisCommand = CommandCode.LOW_SPEED_115200;
+                        thisCommand = CommandCode.DAAS_CMD_BAUD_115200;
                         newBaudRate = (uint)BaudRateCode.BR_115200_BPS;
                         break;
                     }
                 default:
                     {
-                        thisCommand = CommandCode.NONE;
+                        thisCommand = CommandCode.DAAS_CMD_NONE;
                         break;
                     }
             }
@@ -571,7 +603,7 @@ namespace Sytavio.Bridge.Protocols
 
             CommandCode ComRateCmd = GetRateCommand(ui32Rate);
 
-            if (ComRateCmd == CommandCode.NONE)
+            if (ComRateCmd == CommandCode.DAAS_CMD_NONE)
             {
                 return ProtocolResult.BAD_PARAM_ERROR;
             }
@@ -584,21 +616,21 @@ namespace Sytavio.Bridge.Protocols
                 do
                 {
                     cRes = DaasAPI.SendCommand(m_i16PortNr, ComRateCmd);
-                    if (cRes == GeneralResult.UNKNOWN_COMMAND)
+                    if (cRes == GeneralResult.NOT_SUPPORTED)
                     {
                         // ui32Rate is lowered along with the command so the port is switched to
                         // the speed the board accepted.
                         ComRateCmd = GetLowerSpeedCommand(ComRateCmd, ref ui32Rate);
-                        if (ComRateCmd == CommandCode.NONE)
+                        if (ComRateCmd == CommandCode.DAAS_CMD_NONE)
                         {
                             return ProtocolResult.SET_SPEED_ERROR;
                         }
                     }
                 }
-                while (cRes == GeneralResult.UNKNOWN_COMMAND);
+                while (cRes == GeneralResult.NOT_SUPPORTED);
                 // The port speed is changed only after the board was told, so both ends move to
                 // the same rate.
-                if (DaasAPI.ChangeComSpeed(m_i16PortNr, ui32Rate) != GeneralResult.COMMAND_OK)
+                if (DaasAPI.ChangeComSpeed(m_i16PortNr, ui32Rate) != GeneralResult.DAAS_OK)
                 {
                     return ProtocolResult.SET_SPEED_ERROR;
                 }
@@ -617,7 +649,7 @@ namespace Sytavio.Bridge.Protocols
                     // connection test decides.
                     if (bRemCtrl)
                     {
-                        status = CmdWithAttempts(CommandCode.REMOTE_CONTROL_ON);
+                        status = CmdWithAttempts(CommandCode.DAAS_CMD_REMOTE_CTRL);
 
 
                     }
@@ -626,7 +658,7 @@ namespace Sytavio.Bridge.Protocols
                         String sID;
                         ConnectionTestResult Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sID, 0);
 
-                        if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                        if (Connected != ConnectionTestResult.CONNECTION_OK)
                         {
                             return ProtocolResult.NO_CONNECT_ERROR;
                         }
@@ -652,52 +684,52 @@ namespace Sytavio.Bridge.Protocols
             {
                 case (uint)BaudRateCode.BR_1200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_1200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_1200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_2400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_2400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_2400;
                         break;
                     }
                 case (uint)BaudRateCode.BR_4800_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_4800;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_4800;
                         break;
                     }
                 case (uint)BaudRateCode.BR_9600_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_9600;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_9600;
                         break;
                     }
                 case (uint)BaudRateCode.BR_19200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_19200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_19200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_38400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_38400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_38400;
                         break;
                     }
                 case (uint)BaudRateCode.BR_57600_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_57600;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_57600;
                         break;
                     }
                 case (uint)BaudRateCode.BR_76800_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_76800;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_76800;
                         break;
                     }
                 case (uint)BaudRateCode.BR_115200_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_115200;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_115200;
                         break;
                     }
                 case (uint)BaudRateCode.BR_230400_BPS:
                     {
-                        ComRateCmd = CommandCode.LOW_SPEED_230400;
+                        ComRateCmd = CommandCode.DAAS_CMD_BAUD_230400;
                         break;
                     }
                 default:
@@ -710,7 +742,7 @@ namespace Sytavio.Bridge.Protocols
                 // Here the board's answer to the speed command is not checked, and the port speed
                 // changes regardless.
                 DaasAPI.SendCommand(m_i16PortNr, ComRateCmd);
-                if (DaasAPI.ChangeComSpeed(m_i16PortNr, ui32Rate) != GeneralResult.COMMAND_OK)
+                if (DaasAPI.ChangeComSpeed(m_i16PortNr, ui32Rate) != GeneralResult.DAAS_OK)
                 {
                     return ProtocolResult.SET_SPEED_ERROR;
                 }
@@ -724,7 +756,7 @@ namespace Sytavio.Bridge.Protocols
                 {
                     if (bRemCtrl)
                     {
-                        status = CmdWithAttempts(CommandCode.REMOTE_CONTROL_ON);
+                        status = CmdWithAttempts(CommandCode.DAAS_CMD_REMOTE_CTRL);
 
 
                         // A failed remote control switch falls back to the connection test, but
@@ -732,13 +764,13 @@ namespace Sytavio.Bridge.Protocols
                         if (status != ProtocolResult.OK)
                         {
                             sID = String.Empty;
-                            status = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sID, 0) == ConnectionTestResult.CABLE_CONNECTED ? ProtocolResult.OK : ProtocolResult.READ_ERROR;
+                            status = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sID, 0) == ConnectionTestResult.CONNECTION_OK ? ProtocolResult.OK : ProtocolResult.READ_ERROR;
                         }
                     }
                     else
                     {
                         sID = String.Empty;
-                        status = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sID, 0) == ConnectionTestResult.CABLE_CONNECTED ? ProtocolResult.OK : ProtocolResult.READ_ERROR;
+                        status = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sID, 0) == ConnectionTestResult.CONNECTION_OK ? ProtocolResult.OK : ProtocolResult.READ_ERROR;
                     }
                     if (status != ProtocolResult.OK)
                     {
@@ -832,7 +864,7 @@ namespace Sytavio.Bridge.Protocols
                     {
                         DRes = DaasAPI.SetMassEraseCustomOptions(m_i16PortNr, 0, 0);
                     }
-                    if (DRes != GeneralResult.COMMAND_OK)
+                    if (DRes != GeneralResult.DAAS_OK)
                     {
                         return ProtocolResult.MASS_ERASE_ERROR;
                     }
@@ -843,13 +875,13 @@ namespace Sytavio.Bridge.Protocols
                     {
                         ui32RowNumber++;
                     }
-                    if (DaasAPI.StartPAGEProgramming(m_i16PortNr, ui32BaseAddress, (ushort)ui32RowNumber, ui32PageSize, ui16RowsInPage, PageBankAndFlags) != GeneralResult.COMMAND_OK)
+                    if (DaasAPI.StartPAGEProgramming(m_i16PortNr, ui32BaseAddress, (ushort)ui32RowNumber, ui32PageSize, ui16RowsInPage, PageBankAndFlags) != GeneralResult.DAAS_OK)
                     {
                         return ProtocolResult.START_PROGR_ERROR;
                     }
                     // No bank flags means the flash state, any flags the EEPROM state; BoardReset
                     // reads this state to pick how to end.
-                    if (PageBankAndFlags == CommandCode.NONE)
+                    if (PageBankAndFlags == CommandCode.DAAS_CMD_NONE)
                     {
                         m_ProgrammingState = ProgrState.PROGR_STATE_FLASH;
                     }
@@ -886,7 +918,7 @@ namespace Sytavio.Bridge.Protocols
             {
                 DRes = DaasAPI.SetMassEraseCustomOptions(m_i16PortNr, 0, 0);
             }
-            if (DRes != GeneralResult.COMMAND_OK)
+            if (DRes != GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.MASS_ERASE_ERROR;
             }
@@ -896,11 +928,11 @@ namespace Sytavio.Bridge.Protocols
             {
                 ui32RowNumber++;
             }
-            if (DaasAPI.StartPAGEProgramming(m_i16PortNr, ui32BaseAddress, (ushort)ui32RowNumber, ui32PageSize, ui16RowsInPage, PageBankAndFlags) != GeneralResult.COMMAND_OK)
+            if (DaasAPI.StartPAGEProgramming(m_i16PortNr, ui32BaseAddress, (ushort)ui32RowNumber, ui32PageSize, ui16RowsInPage, PageBankAndFlags) != GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.START_PROGR_ERROR;
             }
-            if (PageBankAndFlags == CommandCode.NONE)
+            if (PageBankAndFlags == CommandCode.DAAS_CMD_NONE)
             {
                 m_ProgrammingState = ProgrState.PROGR_STATE_FLASH;
             }
@@ -931,7 +963,7 @@ namespace Sytavio.Bridge.Protocols
             {
                 ConnectionTestResult Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
                 
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     return ProtocolResult.NO_CONNECT_ERROR;
                 }
@@ -960,7 +992,7 @@ namespace Sytavio.Bridge.Protocols
             {
                 ConnectionTestResult Connected = DaasAPI.MachineConnectionIdx(m_i16PortNr, out sIDString, ui8Index);
 
-                if (Connected != ConnectionTestResult.CABLE_CONNECTED)
+                if (Connected != ConnectionTestResult.CONNECTION_OK)
                 {
                     return ProtocolResult.NO_CONNECT_ERROR;
                 }
@@ -1043,7 +1075,7 @@ namespace Sytavio.Bridge.Protocols
                     if (DaasAPI.ProgramPage(m_i16PortNr, iElementStart, ui32WrSize,
                                     srecord.Buffer.ToArray(),
                                     iElementStart - srecord.MinAddress, 
-                                    (byte)BootCommandCode.PAGE_REP_IF_FLAT_PERS_VF, BankAndFlags) != GeneralResult.COMMAND_OK)
+                                    (byte)BootCommandCode.PAGE_REP_IF_FLAT_PERS_VF, BankAndFlags) != GeneralResult.DAAS_OK)
                     {
                         // Any failed page stops the loop early, and iPage then stays below
                         // numberOfRows, which becomes the write error below.
@@ -1075,7 +1107,7 @@ namespace Sytavio.Bridge.Protocols
             // used as given.
             if (ui16WriteSize <= 0)
             {
-                if (DaasAPI.DetectMaxWriteBlockSize(m_i16PortNr, ref maxWriteSize) != GeneralResult.COMMAND_OK)
+                if (DaasAPI.DetectMaxWriteBlockSize(m_i16PortNr, ref maxWriteSize) != GeneralResult.DAAS_OK)
                 {
                     return ProtocolResult.WRITE_ERROR;
                 }
@@ -1244,7 +1276,7 @@ namespace Sytavio.Bridge.Protocols
             GeneralResult bootRes;
             // Any erase failure is reported as a write error.
             bootRes = DaasAPI.ErasePageOrSector(m_i16PortNr, pageOrSector, bankAndFlags);
-            if (bootRes == GeneralResult.COMMAND_OK)
+            if (bootRes == GeneralResult.DAAS_OK)
                 return ProtocolResult.OK;
             else
                 return (ProtocolResult.WRITE_ERROR);
@@ -1259,7 +1291,7 @@ namespace Sytavio.Bridge.Protocols
         {
             // The bank flags argument is not passed on; reads here always use the plain read path.
             return this.VerifyFileContents(0, UInt32.MaxValue, memmap, FLASHData,
-                CommandCode.NONE, ref verifyTime, i32ExtraVerifyCoverage, ref verifyErrorLocation,
+                CommandCode.DAAS_CMD_NONE, ref verifyTime, i32ExtraVerifyCoverage, ref verifyErrorLocation,
                 dataRegion, enable_sector_select, high_byte_first);
         }
 
@@ -1309,7 +1341,7 @@ namespace Sytavio.Bridge.Protocols
                 return ProtocolResult.BAD_PARAM_ERROR;
             }
 
-            if (DaasAPI.DetectMaxReadBlockSize(m_i16PortNr, ref maxReadSize) != GeneralResult.COMMAND_OK)
+            if (DaasAPI.DetectMaxReadBlockSize(m_i16PortNr, ref maxReadSize) != GeneralResult.DAAS_OK)
             {
                 return ProtocolResult.READ_ERROR;
             }
@@ -1344,7 +1376,7 @@ namespace Sytavio.Bridge.Protocols
                  * Selecteaza sectorul curent
                  */
                 GeneralResult OpRes = DaasAPI.SelectSectorAddress(m_i16PortNr, curr_sector_idx, high_byte_first ? (byte)0x1 : (byte)0x0);
-                if (OpRes != GeneralResult.COMMAND_OK)
+                if (OpRes != GeneralResult.DAAS_OK)
                 {
                     return ProtocolResult.READ_ERROR;
                 }

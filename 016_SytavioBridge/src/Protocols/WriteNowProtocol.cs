@@ -170,7 +170,7 @@ namespace Sytavio.Bridge.Protocols
 			// The hex file is written to the current directory, but the converter is given paths
 			// under the assembly directory. The two only agree when those directories are the
 			// same.
-			var serializer = new SRecordSerializer().Setup(" ", (byte)0x14, CTI.Motorola.SRecordFormatCodes.S3);
+			var serializer = new SRecordSerializer().Setup(" ", (byte)0x14, Sytavio.RENBETIX.Motorola.SRecordFormatCodes.S3_S7_FORMAT);
 
 			serializer.Serialize(s19, _imagefilename + ".hex", false);
 

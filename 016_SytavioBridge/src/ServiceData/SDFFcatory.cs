@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sytavio.MIT.DataAccess.TextField;
 using Sytavio.Bridge.Utilities;
 
 namespace Sytavio.Bridge.ServiceData

@@ -3,16 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Sytavio.RENBETIX.Logging;
 using Sytavio.RENBETIX.SRec;
 using Sytavio.RENBETIX.Motorola;
-using Sytavio.Bridge.Protocols.DaaS;
-using Sytavio.Bridge.Protocols.MacsDaaS;
-using Sytavio.Bridge.Algorithms.DaaS;
-using Sytavio.Bridge.Algorithms.MacsDaaS;
-using Sytavio.Bridge.MIT;
 using Sytavio.Bridge.Utilities;
-using Sytavio.MIT.Core.Algorithms.FR_RNSS_B;
 
 namespace Sytavio.Bridge.ServiceData {
     /// <summary>
@@ -1022,14 +1015,14 @@ namespace Sytavio.Bridge.ServiceData {
             return SDFReturnCodes.MEM_MAP_BAD_MAP_DEFINITION;
           }
           // The flash loader image comes from the INI file, not from an algorithm key. It is
-          // parsed as an S-record, and any result other than NO_RESULT rejects the file.
+          // parsed as an S-record, and any result other than READ_DATA_OK rejects the file.
           if (Ini.FlashLoaderProgram == null || Ini.FlashLoaderProgram.Length <= 0) {
             // Missing flash loader
             return SDFReturnCodes.MEM_MAP_MISSING_FLASH_LOADER;
           }
           Pifitem.Prometeo_1Options.FlashLoader = new SimpleSRecord();
           result = Pifitem.Prometeo_1Options.FlashLoader.LoadData(Ini.FlashLoaderProgram);
-          if (result != ReturnCodes.NO_RESULT) {
+          if (result != ReturnCodes.READ_DATA_OK) {
             // Bad FlashLoader
             return SDFReturnCodes.MEM_MAP_BAD_FLASH_LOADER_FORMAT;
           }
@@ -1038,7 +1031,7 @@ namespace Sytavio.Bridge.ServiceData {
           // Generic read for algorithm settings
           Pifitem.CustomSettings = Ini.GetSection(Pifitem.Algorithm);
         
-        } else if (Info.IsSupportedAlgorithm(Sytavio.MIT.Interfaces.Utilities.ProductLine.MIT_SIMPLE, Pifitem.Algorithm)) {
+        } else if (Info.IsSupportedAlgorithm(Sytavio.MIT.Interfaces.Utilities.ProductLine.FabricCare, Pifitem.Algorithm)) {
           Pifitem.MitSimpleOptions = new MITAlgorithmSettings();
           Pifitem.MitSimpleOptions.ui32EntryPoint = Ini.ReadUINT32IniEntry(Pifitem.Algorithm, "PluginEntryPoint", MAP_DEF_PL_ENTRY_POINT, true);
           Pifitem.MitSimpleOptions.ui32ActivationAddress = Ini.ReadUINT32IniEntry(Pifitem.Algorithm, "PluginActivationAddress", MAP_DEF_PL_ACTIVATION_ADDRESS, true);

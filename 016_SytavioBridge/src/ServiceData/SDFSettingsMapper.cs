@@ -7,7 +7,6 @@ namespace Sytavio.Bridge.ServiceData
 
     using Sytavio.Bridge.Utilities;
     using Sytavio.MIT.Components.DynamicLoading;
-    using Sytavio.MIT.Components.TargetOperations;
     using Sytavio.MIT.Interfaces;
     using Sytavio.MIT.Interfaces.Utilities;
 
@@ -134,7 +133,7 @@ namespace Sytavio.Bridge.ServiceData
             {
                 foreach (SDFManager.PIFMemRegion region in sdf_manager.Maps[1].Regions)
                 {
-                    memory_areas.Add(new MemoryArea(region.ui32StartAddress, region.ui32StopAddress, MemoryType.EEPROM));
+                    memory_areas.Add(new MemoryArea(region.ui32StartAddress, region.ui32StopAddress, MemoryType.FlashExternal));
                 }
             }
             // When no regions exist, Firmware_MemoryMaps is left untouched rather than set to an

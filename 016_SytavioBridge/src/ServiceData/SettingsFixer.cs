@@ -29,7 +29,7 @@ namespace Sytavio.Bridge.ServiceData
         {
             // Only the first interface of the Sdf is examined or changed. An explicit MaxBaudRate
             // in the ini file always wins over this default.
-            if (Info.IsSupportedAlgorithm(ProductLine.FABRICCARE, sdfManager.Interfaces[0].Algorithm) &&
+            if (Info.IsSupportedAlgorithm(ProductLine.FabricCare, sdfManager.Interfaces[0].Algorithm) &&
                 sdfManager.Interfaces[0].Protocol == "DAAS" &&
                 !iniFile.IniEntryExists("Interface", "MaxBaudRate"))
             {

@@ -19,7 +19,7 @@ namespace Sytavio.Bridge.Services
             Serializer = new SRecordSerializer();
             // The Serializer is set up again for every ISRecord in ReadContents, so this setup
             // only holds until the first serialization.
-            Serializer.Setup(" ", 0x24, SRecordFormatCodes.S19);
+            Serializer.Setup(" ", 0x24, SRecordFormatCodes.S1_S9_FORMAT);
         }
 
         public ISRecordSerializer Serializer { get; set; }
@@ -121,7 +121,7 @@ namespace Sytavio.Bridge.Services
             }
 
             string tempF = Path.GetTempFileName();
-            Serializer.Setup(srec.FirstModule, 0x26, SRecordFormatCodes.S19);
+            Serializer.Setup(srec.FirstModule, 0x26, SRecordFormatCodes.S1_S9_FORMAT);
             Serializer.Serialize(srec, tempF, !string.IsNullOrEmpty(srec.OriginalContent));
             return ReadContents(tempF); 
         }

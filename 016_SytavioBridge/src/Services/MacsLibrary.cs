@@ -175,9 +175,7 @@ namespace Sytavio.Bridge.Services
         /// <returns></returns>
         public GeneralResult SendMacsMessage(short i16ChannelNr, byte ui8LDU, byte ui8LSU, byte ui8MacsMsgLen, byte[] ui8MacsMsg, ushort ui16Attempts, ref byte pui8Checksum)
         {
-            // The interface takes the checksum by ref but MacsAPI takes it as out, so whatever the
-            // caller puts in is ignored and always overwritten.
-            return MacsAPI.SendMacsMessage(i16ChannelNr, ui8LDU, ui8LSU, ui8MacsMsgLen, ui8MacsMsg, ui16Attempts, out pui8Checksum);
+            return MacsAPI.SendMacsMessage(i16ChannelNr, ui8LDU, ui8LSU, ui8MacsMsgLen, ui8MacsMsg, ui16Attempts, ref pui8Checksum);
         }
 
         /// <summary>

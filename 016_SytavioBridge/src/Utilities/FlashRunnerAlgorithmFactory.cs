@@ -4,7 +4,7 @@ using Sytavio.Bridge.Algorithms.BoardRecovery;
 using Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner;
 using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.ServiceData;
-using Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
+using static Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
 
 
 namespace Sytavio.Bridge.Utilities

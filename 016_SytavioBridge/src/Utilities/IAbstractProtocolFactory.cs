@@ -32,7 +32,7 @@ namespace Sytavio.Bridge.Utilities
         /// The abstract protocol instance or <c>null</c> in case no protocol
         /// is specified in the SDF manager instance.
         /// </returns>
-        AbstractProtocol InstantiateAbstractProt(SDFManager SDF, uint ui32ActualTimeout, BridgeDataSet.BridgeDataTableRow bridgeRecord, int _i32Port, Sytavio.Bridge.Utilities.ProgrammingDevice programmingDevice);
+        AbstractProtocol InstantiateAbstractProt(SDFManager SDF, uint ui32ActualTimeout, BridgeDataSet.BridgeDataTableRow bridgeRecord, int _i32Port, Sytavio.Bridge.ProgrammingDevice programmingDevice);
 
         /// <summary>
         /// Gets or sets whether to enable the protocol wrapping or not.

@@ -1,6 +1,6 @@
 namespace Sytavio.Bridge.Utilities
 {
-    using CTI.Daas;
+    using Sytavio.RENBETIX.Daas;
     using Sytavio.Bridge.Protocols;
 
     /// <summary>

@@ -162,7 +162,7 @@ namespace Sytavio.Bridge.Utilities
         {
             // This is appended after the platform discovery, so it is present even when no
             // retrieved platform supplies it.
-            algoNames[ProductLine.EmbeddedEngineer_2].Add("PROMETEO_2");
+            algoNames[ProductLine.FabricCare].Add("PROMETEO_2");
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using Sytavio.MIT.Components.DynamicLoading;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 using Sytavio.Bridge.Protocols;
 
 namespace Sytavio.Bridge.Utilities

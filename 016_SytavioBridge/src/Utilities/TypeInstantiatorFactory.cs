@@ -43,15 +43,9 @@ namespace Sytavio.Bridge.Utilities
         /// <summary>
         /// A fresh TypeInstantiator is created for every call.
         /// </summary>
-        public ITypeBuilder DefineType(string typeNamespace, string typeName, Type baseType)
+        public object Instantiate(Type type, params object[] ctor_parameters)
         {
-            return new TypeInstantiator().DefineType(typeNamespace, typeName, baseType);
-        }
-
-        public IInterfaceBuilder DefineInterface(string interfaceNamespace, string interfaceName, Type parentInterface)
-        {
-            // The parentInterface argument is not passed on.
-            return new TypeInstantiator().DefineInterface(interfaceNamespace, interfaceName);
+            return new TypeInstantiator().Instantiate(type, ctor_parameters);
         }
     }
 

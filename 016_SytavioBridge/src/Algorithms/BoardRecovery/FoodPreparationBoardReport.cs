@@ -1,6 +1,5 @@
 using Sytavio.RENBETIX.SRec;
 using Sytavio.Bridge.ServiceData;
-using Sytavio.Bridge.ServiceData.FoodPreparation.Information;
 using Sytavio.Bridge.Utilities;
 using Sytavio.Bridge.Algorithms.FoodPreparation.Utilities;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
 using Sytavio.Bridge.Algorithms.FoodPreparation.Utilities;
-using Sytavio.Bridge.Programming;
-using Sytavio.Bridge.ServiceData.SDFManager;
+using static Sytavio.Bridge.ServiceData.SDFManager;
 using Sytavio.Bridge.Utilities;
 using Sytavio.RENBETIX.SRec;
 

@@ -6,9 +6,9 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
     using System.Globalization;
     using System.IO;
 
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
 
-    using CTI.Daas;
+    using Sytavio.RENBETIX.Daas;
     using Sytavio.Bridge.Protocols;
     using Sytavio.Bridge.ServiceData;
     using Sytavio.Bridge.Utilities;
@@ -21,7 +21,6 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
 
     using ObjectFactory = Sytavio.MIT.ObjectFactory;
 
-    using Sytavio.MIT.Components.Loggers;
 
 
     /// <summary>
@@ -166,7 +165,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
             this.typeInstantiator = InstantiatorFactory.GetInstance();
 
             // will be platform specific
-             string mitPlatform = Info.GetMitPlatform(ProductLine.Laundry, this.AlgorithmName);
+             string mitPlatform = Info.GetMitPlatform(ProductLine.FabricCare, this.AlgorithmName);
              // PROMETEO_2 uses the Prometeo MIT platform whatever Info returns.
              if (this.AlgorithmName == "PROMETEO_2")
              {
@@ -189,7 +188,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
             // A serialization entry only produces a warning. The local DLLs are used either way.
             if (!string.IsNullOrEmpty(serialization))
             {
-                this.logger.Log(LogLevel.High, "WARNING: Serialized DLLs are no more supported.");
+                this.logger.Log(LogLevel.Concise, "WARNING: Serialized DLLs are no more supported.");
             }
 
             // Instantiation errors are only logged here. The SetupCompleted check below turns any
@@ -198,19 +197,19 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
             {
                 if (!this.SetupCompleted())
                 {
-                    this.logger.Log(LogLevel.High, "Using Settings and DefaultProgramming from local DLLs with platform {0}...", mitPlatform);
+                    this.logger.Log(LogLevel.Concise, "Using Settings and DefaultProgramming from local DLLs with platform {0}...", mitPlatform);
 
                     IObjectFactory of = ObjectFactory.Instance();
                     this.settings = of.InstantiateSettings(mitPlatform);
                     // The algorithm is built from the settings just created, in burst-only mode.
-                    this.programmingAlgo = of.InstantiateAlgorithm(this.settings, ProgrammingMode.BurstOnly);                    
+                    this.programmingAlgo = of.InstantiateAlgorithm(this.settings, ProgrammingMode.Burst);                    
                 }
             } 
             catch (Exception e)
             {
                 
-                this.logger.Log(LogLevel.High, "Failure while instantiating classes from the local DLLs");
-                this.logger.Log(LogLevel.High, "Exception Message: {0}", e.Message);
+                this.logger.Log(LogLevel.Concise, "Failure while instantiating classes from the local DLLs");
+                this.logger.Log(LogLevel.Concise, "Exception Message: {0}", e.Message);
             }
 
              if (!this.SetupCompleted())
@@ -234,7 +233,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
         /// <param name="platform">name of the platform to instantiate.</param>
         private void Instantiate(string platform)
         {
-            TypePair show = this.collector.GetAlgorithmAndSettings(platform, ProgrammingMode.BurstOnly);
+            TypePair show = this.collector.GetAlgorithmAndSettings(platform, ProgrammingMode.Burst);
 
             if (show != null)
             {
@@ -597,7 +596,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
                 {
                     // connect and get the firmware
                     protRes = this.Protocol.BoardConnect(speeds[0], out this.FirmwareIDBeforeProgramming, 0, false);
-                    if (protRes != ProtocolResult.NO_PROTOCOL_ERROR)
+                    if (protRes != ProtocolResult.OK)
                     {
                         throw new BridgeException(this.SelRecord, AbstractProtocol.GetErrorString(protRes));
                     }
@@ -612,7 +611,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
                     // normal operating mode
                     protRes = this.Protocol.Open();
 
-                    if (protRes != ProtocolResult.NO_PROTOCOL_ERROR)
+                    if (protRes != ProtocolResult.OK)
                     {
                         throw new BridgeException(this.SelRecord, AbstractProtocol.GetErrorString(protRes));
                     }
@@ -750,7 +749,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
                 protRes = this.Protocol.BoardConnect(out currFW, 0, false, timeMin);
             }
 
-            if (protRes != ProtocolResult.NO_PROTOCOL_ERROR)
+            if (protRes != ProtocolResult.OK)
             {
                 throw new BridgeException(this.SelRecord, AbstractProtocol.GetErrorString(protRes));
             }
@@ -812,9 +811,9 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
                     verifyUpperHalf = false;
                 }
                 #endregion
-                protRes = this.Protocol.VerifyFileContents(bank, this.FLASHData, CommandCode.Reply, ref verifyTime, this.i32ExtraVerifyCoverage, ref badAddress, regions.ToArray(), verifyUpperHalf, verifyBigEndian);
+                protRes = this.Protocol.VerifyFileContents(bank, this.FLASHData, CommandCode.DAAS_CMD_NONE, ref verifyTime, this.i32ExtraVerifyCoverage, ref badAddress, regions.ToArray(), verifyUpperHalf, verifyBigEndian);
                 
-                if (protRes != ProtocolResult.NO_PROTOCOL_ERROR)
+                if (protRes != ProtocolResult.OK)
                 {
                     errorStr = AbstractProtocol.GetErrorString(protRes);
 
@@ -854,7 +853,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
                     logFile = new StreamWriter(this.LogFileName, true);
                     logFile.WriteLine();
                     logFile.WriteLine("----------");
-                    this.logger.Log(LogLevel.High, this.AlgorithmName + "BoardConfiguration START.");
+                    this.logger.Log(LogLevel.Concise, this.AlgorithmName + "BoardConfiguration START.");
                 }
 
                 int writeTimeStart = AbstractProtocol.GetMillisecondCount();
@@ -919,7 +918,7 @@ namespace Sytavio.Bridge.Algorithms.FabricCare
             }
             else
             {
-                this.logger.Log(LogLevel.High, "Impossible to execute verify because not working on a DAAS connection.");
+                this.logger.Log(LogLevel.Concise, "Impossible to execute verify because not working on a DAAS connection.");
                 totalVerifyTime = 0;
             }
         }

@@ -612,14 +612,14 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation
 			// A serialized DLL setting is only reported. The local DLLs are always used instead.
 			if (!String.IsNullOrEmpty(settings_serialization))
 			{
-                logger.Log(LogLevel.Error, "WARNING: Serialized DLLs are no more supported.");
+                logger.Log(LogLevel.Concise, "WARNING: Serialized DLLs are no more supported.");
             }
 
 			try
 			{
 				if (!this.SetupCompleted())
 				{
-					logger.Log(LogLevel.Error, "Using Settings and DefaultProgramming from local DLLs with platform {0}...", platform);
+					logger.Log(LogLevel.Concise, "Using Settings and DefaultProgramming from local DLLs with platform {0}...", platform);
 					IObjectFactory factory = ObjectFactory.Instance();
                     this.settings = factory.InstantiateSettings(platform);
 					this.mit_programmer = factory.InstantiateAlgorithm( this.settings as ISettings, ProgrammingMode.Burst);
@@ -630,8 +630,8 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation
 			{
 				// Instantiation errors are logged and absorbed here. The check that follows turns
 				// any incomplete setup into an exception.
-				logger.Log(LogLevel.Error, "Failure while instantiating classes from the local DLLs");
-				logger.Log(LogLevel.Error, "Exception Message: {0}", e.Message);
+				logger.Log(LogLevel.Concise, "Failure while instantiating classes from the local DLLs");
+				logger.Log(LogLevel.Concise, "Exception Message: {0}", e.Message);
 			}
 
             ThrowIf(!this.SetupCompleted(), string.Format("Impossible to find programming algorithm and settings for platform {0}. Check platform name!", platform));

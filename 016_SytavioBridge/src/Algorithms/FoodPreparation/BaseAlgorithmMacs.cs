@@ -2,16 +2,14 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation
 {
     using System;
     using System.Linq;
-    using Sytavio.Bridge.DataProvider;
     using Sytavio.Bridge.Interfaces;
     using Sytavio.Bridge.Interfaces.FoodPreparation;
     using Sytavio.Bridge.Protocols;
     using Sytavio.Bridge.Services;
     using Sytavio.Bridge.ServiceData;
     using Sytavio.Bridge.Utilities;
-    using Sytavio.Bridge.Utilities.FoodPreparation;
     using Sytavio.MIT.Interfaces.Utilities;
-    using Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
+    using static Sytavio.MIT.Interfaces.Utilities.ProgrammingAlgorithmEvents;
 
     /// <summary>
     /// Programs food-preparation boards by sending one configuration message; verifying and partial

@@ -3,15 +3,12 @@ using System.Data;
 using System.IO;
 using System.Resources;
 using System.Text;
-using DaasDotNet;
 using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Utilities;
 using Sytavio.RENBETIX.Daas;
 using Sytavio.RENBETIX.Motorola;
 using Sytavio.RENBETIX.SRec;
-using Sytavio.MIT.Core.Common;
-using Sytavio.MIT.DiagnosticsLib;
 using Sytavio.MIT.Interfaces.Utilities;
 
 namespace Sytavio.Bridge.Algorithms.Legacy
@@ -110,7 +107,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 		private void CheckFirmwareInformation()
 		{
-			if (HexFile.MemoryBank != (int)BankInfo.IntFlashProgMemory)
+			if (HexFile.MemoryBank != (int)BankInfo.BANK_0)
 			{
 				SelRecord = null;
 				throw new BridgeException(SelRecord, "Bad memory bank in the Firmware File.");
@@ -119,7 +116,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 		private void CheckPNCInformation()
 		{
-			if (MCFFile.MemoryBank != (int)BankInfo.IntFlashProgMemory)
+			if (MCFFile.MemoryBank != (int)BankInfo.BANK_0)
 			{
 				SelRecord = null;
 				throw new BridgeException(SelRecord, "Bad memory bank in the Machine Configuration File.");
@@ -136,7 +133,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 		private void CheckBMInformation()
 		{
-			if (CCFFile.MemoryBank != (int)BankInfo.IntFlashProgMemory || (CCFFileBank1 != null && CCFFileBank1.MemoryBank != (int)BankInfo.ExtEEPROMDataMemory))
+			if (CCFFile.MemoryBank != (int)BankInfo.BANK_0 || (CCFFileBank1 != null && CCFFileBank1.MemoryBank != (int)BankInfo.BANK_1))
 			{
 				SelRecord = null;
 				throw new BridgeException(SelRecord, "Bad memory bank in the Basic Configuration File.");
@@ -159,8 +156,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 			// Bank 0 contains the configuration data.
 			CCFFile = new SimpleSRecord();
-			ReturnCodes res = CCFFile.LoadData(SelRecord.BmParData, BankInfo.IntFlashProgMemory);
-			if (res != ReturnCodes.NoErrors)
+			ReturnCodes res = CCFFile.LoadData(SelRecord.BmParData, BankInfo.BANK_0);
+			if (res != ReturnCodes.READ_DATA_OK)
 			{
 				SelRecord = null;
 				throw new BridgeException(SelRecord, CCFFile.GetErrorString(res));
@@ -170,8 +167,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			CCFFileBank1 = new SimpleSRecord();
 			// A failed load of bank 1 is not an error. It selects the old environment, which then
 			// expects one map instead of two and skips all EEPROM steps.
-			res = CCFFileBank1.LoadData(SelRecord.BmParData, BankInfo.ExtEEPROMDataMemory);
-			if (res != ReturnCodes.NoErrors)
+			res = CCFFileBank1.LoadData(SelRecord.BmParData, BankInfo.BANK_1);
+			if (res != ReturnCodes.READ_DATA_OK)
 			{
 				CCFFileBank1 = null;
 				mOldENV = true;
@@ -450,7 +447,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				Protocol.ProgressDescription = "Verifying FLASH Data...";
 				// Addresses 60416..61439 (0xEC00..0xEFFF, 1024 bytes) are excluded from the flash
 				// comparison.
-				res = Protocol.VerifyFileContents(BmMap, FLASHData, BrontusProgrammingCode.IntFlashMemory, ref i32VerifyCells1, 
+				res = Protocol.VerifyFileContents(BmMap, FLASHData, CommandCode.BANK_0, ref i32VerifyCells1, 
 					i32ExtraVerifyCoverage, ref ui32FailAddress, VERIFY_SKIP_START_ADDRESS, VERIFY_SKIP_END_ADDRESS);
 				if (res != ProtocolResult.OK)
 				{
@@ -466,7 +463,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				{
 					BmMap = ServiceDataFile.Maps[1];
 					Protocol.ProgressDescription = "Verifying EEPROM Data...";
-					res = Protocol.VerifyFileContents(BmMap, CCFFileBank1, BrontusProgrammingCode.ExtEEPROMMemory, ref i32VerifyCells2, 
+					res = Protocol.VerifyFileContents(BmMap, CCFFileBank1, CommandCode.BANK_1, ref i32VerifyCells2, 
 						i32ExtraVerifyCoverage, ref ui32FailAddress);
 					if (res != ProtocolResult.OK)
 					{
@@ -505,14 +502,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			SetMassEraseData(BmMap, FLASHData);
 			// Determining maximum communication rate and stepping up.
 			res = Protocol.BoardConnect(MaximumCommunicationSpeed, false, true, BmMap.ui32BaseAddress, BmMap.ui32Size, 
-				BmMap.ui32PageSize, BmMap.ui16PageRows, BrontusProgrammingCode.IntFlashMemory, ui16MassEraseCode, 
+				BmMap.ui32PageSize, BmMap.ui16PageRows, CommandCode.BANK_0, ui16MassEraseCode, 
 				ui16MassEraseDelay, false);
 			if (res != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(res));
 
 			// Mass erasing the memory bank ...
 			Protocol.ProgressDescription = "Programming FLASH Data...";
-			res = Protocol.WriteMemory(true, BmMap, FLASHData, BrontusProgrammingCode.IntFlashMemory, ref i32WriteCells1);
+			res = Protocol.WriteMemory(true, BmMap, FLASHData, CommandCode.BANK_0, ref i32WriteCells1);
 			if (res != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(res));
 
@@ -527,7 +524,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					BmMap.ui32Size, 
 					BmMap.ui32PageSize, 
 					BmMap.ui16PageRows, 
-					BrontusProgrammingCode.ExtEEPROMMemory,
+					CommandCode.BANK_1,
 					ui16MassEraseCode,
 					ui16MassEraseDelay);
 				if (res != ProtocolResult.OK)
@@ -535,7 +532,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 				// Mass erasing the memory bank ...
 				Protocol.ProgressDescription = "Programming EEPROM Data...";
-				res = Protocol.WriteMemory(true, BmMap, CCFFileBank1, BrontusProgrammingCode.ExtEEPROMMemory, ref i32WriteCells2);
+				res = Protocol.WriteMemory(true, BmMap, CCFFileBank1, CommandCode.BANK_1, ref i32WriteCells2);
 				if (res != ProtocolResult.OK)
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(res));
 			}

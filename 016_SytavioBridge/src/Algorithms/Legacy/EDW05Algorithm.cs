@@ -254,7 +254,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				pr = Protocol.ReadWithAttempts(CHK_ROUTINE_PTR_ADDR,
 				                               sizeof(UInt16),
 				                               ref b0);
-				if (pr != ProtocolResult.NO_ERROR)
+				if (pr != ProtocolResult.OK)
 				{
 					throw new BridgeException(SelRecord,
 					                          AbstractProtocol.GetErrorString(pr));
@@ -278,19 +278,19 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					
 					if (Protocol.WriteWithAttempts(ADDR1_FOR_CHK_CALCULATION,
 					                               sizeof(UInt16), b1, 0)
-					    != ProtocolResult.NO_ERROR)
+					    != ProtocolResult.OK)
 					{
 						throw new BridgeException(SelRecord,
 						                          "Cannot get the checksum from the target device.");
 					}
 					if (Protocol.WriteWithAttempts(ADDR2_FOR_CHK_CALCULATION,
 					                               sizeof(UInt16), b2)
-					    != ProtocolResult.NO_ERROR)
+					    != ProtocolResult.OK)
 					{
 						throw new BridgeException(SelRecord,
 						                          "Cannot get the checksum from the target device.");
 					}
-					if (Protocol.ExecuteRoutine((UInt16)ui16, ref b) != ProtocolResult.NO_ERROR)
+					if (Protocol.ExecuteRoutine((UInt16)ui16, ref b) != ProtocolResult.OK)
 					{
 						throw new BridgeException(SelRecord,
 						                          "Cannot get the checksum from the target device.");
@@ -670,7 +670,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			
 			Protocol.DefineConnectionTestBaudRates(baudRates);
 			pr = Protocol.BoardConnect(out FirmwareIDBeforeProgramming);
-			if (pr != ProtocolResult.NO_ERROR)
+			if (pr != ProtocolResult.OK)
 			{
 				throw new BridgeException(SelRecord,
 				                          AbstractProtocol.GetErrorString(pr));
@@ -751,7 +751,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				pr = Protocol.BoardConnect(out sFirmwareIDAfterProgramming);
 			}
 
-			if (pr != ProtocolResult.NO_ERROR)
+			if (pr != ProtocolResult.OK)
 			{
 				throw new BridgeException(SelRecord,
 				                          AbstractProtocol.GetErrorString(pr));
@@ -790,7 +790,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					                                 ref flashVerifyTime,
 					                                 i32ExtraVerifyCoverage,
 					                                 ref ui32);
-					if (pr != ProtocolResult.NO_ERROR)
+					if (pr != ProtocolResult.OK)
 					{
 						s = AbstractProtocol.GetErrorString(pr);
 						if (pr == ProtocolResult.VERIFY_ERROR)
@@ -813,7 +813,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				                                 ref eepVerifyTime,
 				                                 i32ExtraVerifyCoverage,
 				                                 ref ui32);
-				if (pr != ProtocolResult.NO_ERROR)
+				if (pr != ProtocolResult.OK)
 				{
 					s = AbstractProtocol.GetErrorString(pr);
 					if (pr == ProtocolResult.VERIFY_ERROR)
@@ -866,7 +866,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			                           default(CommandCode),
 			                           ui16MassEraseCode, ui16MassEraseDelay, //mass erase
 			                           true); //continue maintain connection
-			if (pr != ProtocolResult.NO_ERROR)
+			if (pr != ProtocolResult.OK)
 			{
 				throw new BridgeException(SelRecord,
 				                          AbstractProtocol.GetErrorString(pr));
@@ -875,7 +875,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			Protocol.ProgressDescription = "Programming FLASH Data...";
 			pr = Protocol.WriteMemory(true, dfMap, recordsToProgram, default(CommandCode), ref writeTime);
 
-			if (pr != ProtocolResult.NO_ERROR)
+			if (pr != ProtocolResult.OK)
 			{
 				throw new BridgeException(SelRecord,
 				                          AbstractProtocol.GetErrorString(pr));

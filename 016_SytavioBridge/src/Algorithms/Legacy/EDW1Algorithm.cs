@@ -1,6 +1,7 @@
 using System;
 using Sytavio.RENBETIX.SRec;
 using Sytavio.RENBETIX.Daas;
+using Sytavio.RENBETIX.Motorola;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.Utilities;
@@ -118,7 +119,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 		    // Polls every CHKS_VERIFY_SLEEP_TIME ms for as long as the board keeps answering 0x80.
 		    ProtocolResult result = Protocol.ExecuteRoutine( routineAddr, ref verResult );
 
-		    if( result != ProtocolResult.PROTOCOL_NOERROR )
+		    if( result != ProtocolResult.OK )
 			throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 		    
 		    //Sleep until verification is done
@@ -164,8 +165,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 		}
 
 		//Read verification address
-		ProtocolResult result = Protocol.ReadWithAttempts( verAddr, 0x01, ref buffer, CommandCode.EEPROM_Memory );
-		if( result != ProtocolResult.PROTOCOL_NOERROR )
+		ProtocolResult result = Protocol.ReadWithAttempts( verAddr, 0x01, ref buffer, CommandCode.BANK_1 );
+		if( result != ProtocolResult.OK )
 		    throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 
 		// A bit fails the check only if it is set in verValue but clear in the byte read; bits
@@ -230,7 +231,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 	private void CheckFirmwareInformation()
 	{
-	    if( HexFile.MemoryBank != SRecordType.SREC_MEMORY_BANK_0 )
+	    if( HexFile.MemoryBank != (byte)BankInfo.BANK_0 )
 	    {
 		SelRecord = null;
 		throw new BridgeException( SelRecord, "Bad memory bank in the Firmware File." );
@@ -370,7 +371,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 		// The configuration file targets bank 1 (EEPROM) on two-map boards and bank 0 on DIVA2,
 		// where it is merged into the firmware image.
-		if( ( ( bDiva2 == false ) && ( MCFFile.MemoryBank != SRecordType.SREC_MEMORY_BANK_1 ) ) || ( ( bDiva2 == true ) && ( MCFFile.MemoryBank != SRecordType.SREC_MEMORY_BANK_0 ) ) )
+		if( ( ( bDiva2 == false ) && ( MCFFile.MemoryBank != (byte)BankInfo.BANK_1 ) ) || ( ( bDiva2 == true ) && ( MCFFile.MemoryBank != (byte)BankInfo.BANK_0 ) ) )
 		{
 		    SelRecord = null;
 		    throw new BridgeException( SelRecord, "Bad memory bank in the Machine Configuration File." );
@@ -553,7 +554,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 	    uint[] testBaudRates = new uint[] {initialSDF.Interfaces[0].ui32DefaultBaudRate, MaximumCommunicationSpeed, ui32MaxBRForVerify};
 	    this.Protocol.DefineConnectionTestBaudRates(testBaudRates);
 	    result = Protocol.BoardConnect( out this.FirmwareIDBeforeProgramming, (byte)0x00, true );
-	    if( result != ProtocolResult.PROTOCOL_NOERROR )
+	    if( result != ProtocolResult.OK )
 		throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 
 	    string comparingFirmware = this.FirmwareIDBeforeProgramming;
@@ -697,7 +698,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 		result = Protocol.BoardConnect( out firmwareID, (byte)0x00, true );
 	    }
 
-	    if( result != ProtocolResult.PROTOCOL_NOERROR )
+	    if( result != ProtocolResult.OK )
 		throw new BridgeException( SelRecord, Bridge.Protocols.AbstractProtocol.GetErrorString( result ) );
 
 	    // The ID read back is mapped to its FLASH form before comparing, so a board reporting the
@@ -741,14 +742,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			{
 			    // On DIVA2, DIVA2_SKIP_CHECK_START_ADDR to DIVA2_SKIP_CHECK_END_ADDR (0xF800 to
 			    // 0xFDFF) is left out of the comparison.
-			    result  = Protocol.VerifyFileContents( HexFile.MinAddress, HexFile.MaxAddress, maskedMap, this.HexFile, CommandCode.Main_Memory, ref fwCheckTime, i32ExtraVerifyCoverage, ref failureOffset, DIVA2_SKIP_CHECK_START_ADDR, DIVA2_SKIP_CHECK_END_ADDR, false, false);
+			    result  = Protocol.VerifyFileContents( HexFile.MinAddress, HexFile.MaxAddress, maskedMap, this.HexFile, CommandCode.BANK_0, ref fwCheckTime, i32ExtraVerifyCoverage, ref failureOffset, DIVA2_SKIP_CHECK_START_ADDR, DIVA2_SKIP_CHECK_END_ADDR, false, false);
 			}
 			else
 			{
-			    result  = Protocol.VerifyFileContents( maskedMap, this.HexFile, CommandCode.Main_Memory, ref fwCheckTime, i32ExtraVerifyCoverage, ref failureOffset );
+			    result  = Protocol.VerifyFileContents( maskedMap, this.HexFile, CommandCode.BANK_0, ref fwCheckTime, i32ExtraVerifyCoverage, ref failureOffset );
 			}
 
-			if( result != ProtocolResult.PROTOCOL_NOERROR )
+			if( result != ProtocolResult.OK )
 			{
 			    errMsg = AbstractProtocol.GetErrorString( result );
 
@@ -787,9 +788,9 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
 		    Protocol.ProgressDescription = "Verifying EEPROM Data...";
 
-                    result = Protocol.VerifyFileContents( startAddressToVerify, this.MCFFile.MaxAddress, EEPROM, this.MCFFile, CommandCode.EEPROM_Memory, ref mcfCheckTime, i32ExtraVerifyCoverage, ref failureOffset );
+                    result = Protocol.VerifyFileContents( startAddressToVerify, this.MCFFile.MaxAddress, EEPROM, this.MCFFile, CommandCode.BANK_1, ref mcfCheckTime, i32ExtraVerifyCoverage, ref failureOffset );
 
-		    if( result != ProtocolResult.PROTOCOL_NOERROR )
+		    if( result != ProtocolResult.OK )
 		    {
 			errMsg = AbstractProtocol.GetErrorString( result );
 
@@ -842,27 +843,27 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			maskedMap.ui32Size,
 			maskedMap.ui32PageSize,
 			maskedMap.ui16PageRows,
-			CommandCode.Main_Memory,
+			CommandCode.BANK_0,
 			this.ui16MassEraseCode,
 			this.ui16MassEraseDelay,
 			true
 		    );
 
-		    if( result != ProtocolResult.PROTOCOL_NOERROR )
+		    if( result != ProtocolResult.OK )
 			throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 
 
 		    Protocol.ProgressDescription = "Programming FLASH Data...";
-		    result = Protocol.WriteMemory( true, maskedMap, this.HexFile, CommandCode.Main_Memory, ref fwWriteTime );
+		    result = Protocol.WriteMemory( true, maskedMap, this.HexFile, CommandCode.BANK_0, ref fwWriteTime );
 
-		    if( result != ProtocolResult.PROTOCOL_NOERROR )
+		    if( result != ProtocolResult.OK )
 			throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 
 		    // Resets after each bank is written, so the next connection starts from a fresh board
 		    // state.
 		    result = Protocol.BoardReset( this.ServiceDataFile.Interfaces[0].EDW1Options.ui16ResetAfterProgrDelay );
 
-		    if( result != ProtocolResult.PROTOCOL_NOERROR )
+		    if( result != ProtocolResult.OK )
 			throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 		}
 	    }
@@ -882,24 +883,24 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 		    EEPROM.ui32Size,
 		    EEPROM.ui32PageSize,
 		    EEPROM.ui16PageRows,
-		    CommandCode.EEPROM_Memory,
+		    CommandCode.BANK_1,
 		    this.ui16MassEraseCode,
 		    this.ui16MassEraseDelay,
 		    true
 		);
 
-		if( result != ProtocolResult.PROTOCOL_NOERROR )
+		if( result != ProtocolResult.OK )
 		    throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 
 		Protocol.ProgressDescription = "Programming EEPROM Data...";
-		result = Protocol.WriteMemory( true, EEPROM, this.MCFFile, CommandCode.EEPROM_Memory, ref mcfWriteTime );
+		result = Protocol.WriteMemory( true, EEPROM, this.MCFFile, CommandCode.BANK_1, ref mcfWriteTime );
 
-		if( result != ProtocolResult.PROTOCOL_NOERROR )
+		if( result != ProtocolResult.OK )
 		    throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 		
 		result = Protocol.BoardReset( this.ServiceDataFile.Interfaces[0].EDW1Options.ui16ResetAfterProgrDelay );
 
-		if( result != ProtocolResult.PROTOCOL_NOERROR )
+		if( result != ProtocolResult.OK )
 		    throw new BridgeException( SelRecord, AbstractProtocol.GetErrorString( result ) );
 	    }
 

@@ -269,14 +269,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // Index 0 reads the main firmware ID. This value is compared after programming to
             // confirm the firmware did not change.
             eRes = Protocol.BoardConnect(out FirmwareIDBeforeProgramming, 0, false);
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
 
             // Read the first part of the second firmware ID
             eRes = Protocol.BoardConnect(out FirmwareID1BeforeProgramming, 1, false);
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
@@ -330,7 +330,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 // Each attempt overwrites ExpectedFirmwareIDAfterProgramming, so after a success
                 // it holds the ID read from the rebooted board.
                 eRes = Protocol.BoardConnect(out ExpectedFirmwareIDAfterProgramming, 0, false);
-                if (eRes == ProtocolResult.SUCCESS)
+                if (eRes == ProtocolResult.OK)
                 {
                     break;
                 }
@@ -354,14 +354,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             eRes = ConnectWithAttempts();
 
             // Check if the connection was successful
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
 
             // Read the first part of the second firmware ID
             eRes = Protocol.BoardConnect(out ExpectedFirmwareID1AfterProgramming, 1, false);
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
@@ -377,7 +377,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 byte[] ui8CriticalErr = new byte[1];
 
                 eRes = Protocol.ReadWithAttempts(ServiceDataFile.Interfaces[0].ERF2010Options.ui32CriticalErrAddress, 1, ref ui8CriticalErr, default(CommandCode));
-                if (eRes != ProtocolResult.SUCCESS)
+                if (eRes != ProtocolResult.OK)
                 {
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
                 }
@@ -448,7 +448,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 // The verified span starts at the parameter minimum but ends at
                 // MAX_VERIFY_ADDRESS, not at MAX_PARAM_ADDRESS.
                 ProtocolResult eRes = Protocol.VerifyFileContents(MIN_PARAM_ADDRESS, MAX_VERIFY_ADDRESS, PIFMap, MCFFile, default(CommandCode), ref verifyTime, i32ExtraVerifyCoverage, ref ui32ErrorAddr);
-                if (eRes != ProtocolResult.SUCCESS)
+                if (eRes != ProtocolResult.OK)
                 {
                     sErrorMsg = AbstractProtocol.GetErrorString(eRes);
                     if (eRes == ProtocolResult.VERIFY_ERROR)
@@ -489,14 +489,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // This write must come before WriteMemory. The board is reset only after both writes
             // succeed.
             eRes = Protocol.WriteWithAttempts(WRITE_ENABLE_ADDRESS, WRITE_ENABLE_SIZE, WrEnableVal, 0, default(CommandCode));
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
 
             // Write the actual parameters
             eRes = Protocol.WriteMemory(false, PIFMap, MCFFile, default(CommandCode), ref writeTime);
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }
@@ -509,7 +509,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             // Execute a reset command
             eRes = Protocol.BoardReset(ui16DelayAfterReset);
-            if (eRes != ProtocolResult.SUCCESS)
+            if (eRes != ProtocolResult.OK)
             {
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(eRes));
             }

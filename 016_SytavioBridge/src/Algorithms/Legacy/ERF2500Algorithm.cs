@@ -8,7 +8,6 @@ using Sytavio.Bridge.ServiceData;
 using Sytavio.RENBETIX.Daas;
 using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.RENBETIX.SRec;
-using Sytavio.Bridge.GUI;
 using PIFMemMap = Sytavio.Bridge.ServiceData.SDFManager.PIFMemMap;
 
 namespace Sytavio.Bridge.Algorithms.Legacy
@@ -544,7 +543,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             {
                 // read Tag1 with a size of three-bytes (Tag1 = 2 bytes + Data = 1 bytes)
                 protocolResult = Protocol.ReadWithAttempts(descriptorBlockAddress, 3, ref dataBuffer, 0);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
                 // start address of next tag -> Tag2
                 descriptorBlockAddress += 3;
@@ -640,7 +639,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             {
                 // read at least the key and the length of the value that follows (2 bytes)
                 protocolResult = Protocol.ReadWithAttempts(descriptorBlockAddress, 2, ref dataBuffer, 0);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord,AbstractProtocol.GetErrorString(protocolResult));
 
                 // Each version 2 entry is a one-byte key, a one-byte length, and then that many
@@ -663,7 +662,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
                 // Read the value of the key
                 protocolResult = Protocol.ReadWithAttempts(descriptorBlockAddress, (ushort)ui16AttributeSize, ref dataBuffer, 0);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
                 // Save the value corresponding to the key.
@@ -749,7 +748,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                     protocolResult = Protocol.BoardConnect(baudRate, out firmwareID, 0, false);
                 else
                     protocolResult = Protocol.BoardConnect(out firmwareID, 0, false);
-                if (protocolResult == ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult == ProtocolResult.OK)
                     break;
                 Thread.Sleep(WAIT_ON_CONN_ATTEMPTS);
             }
@@ -763,7 +762,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
         private void BoardReset()
         {
             ProtocolResult protocolResult = Protocol.BoardReset(0);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
         }
 
@@ -782,7 +781,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             ProtocolResult protocolResult = new ProtocolCommandRepeater().Execute(protocolCommandDelegate);
 
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // Note that the firmware wants us to ignore the JLD_BLK_PTR resulting value.
@@ -829,7 +828,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // type unsigned word, or 2 bytes long) and distinguish between a description block
             // version 1 <key code='00'... and description block version 2 <key code='8E'...
             protocolResult = Protocol.ReadWithAttempts(descBlockAddress, 2, ref dataBuffer, 0);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // A first byte of 0 means a version 2 block, whose second byte must be 2. Any other
@@ -874,7 +873,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             string CurrentIDString;
             protocolResult = ConnectWithAttempts(ui32MaxBRForVerify, out CurrentIDString);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // We already know that we are connected to J-Boot from the function calling us, so no reason to check
@@ -893,7 +892,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 Func<ProtocolResult> protocolCommandDelegate = delegate()
                 { return Protocol.BoardConnect(out CurrentIDString, 1, false); };
                 protocolResult = commandRepeater.Execute(protocolCommandDelegate);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
                 if (ExpectedFirmwareID1AfterProgramming != CurrentIDString)
                     throw new BridgeException(SelRecord, "Firmware ID 1 mismatch.");
@@ -991,7 +990,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
                 // The page number is cut to 16 bits when it is passed to the protocol.
                 protocolResult = Protocol.ErasePageOrSector((ushort)pageNumber, 0);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
             }
         }
@@ -1015,7 +1014,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             protocolResult = new ProtocolCommandRepeater().Execute(protocolCommandDelegate);
 
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, "Rebuild PRF command error." +
                     Environment.NewLine + protocolResult);
 
@@ -1047,7 +1046,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // StorageSpaceErasing.
             ProtocolResult protocolResult = Protocol.WriteMemory(false, MemoryMap, MCFFile,
                 0, ref writeTime);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // We have to rebuild the parameters file record -- see ReadPRFData.
@@ -1062,7 +1061,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 // length of 1.
                 buffer[1] = this.ServiceDataFile.Interfaces[0].ERF2500Options.ui8MACSAddress;
                 protocolResult = Protocol.Command(DAASCC_CHG_MACS_ADDRESS, 1, ref buffer, ref bufferLength);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, "Error setting the MACS address.");
                 if (bufferLength != 0) throw new BridgeException(SelRecord, "Invalid response length for set MACS address command.");
 
@@ -1075,7 +1074,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             {
                 // Reset the board
                 protocolResult = Protocol.BoardReset(0);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
             }
 
@@ -1110,7 +1109,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             ProtocolResult protocolResult = new ProtocolCommandRepeater().Execute(protocolCommandDelegate);
 
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // Program the data
@@ -1118,12 +1117,12 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // This write uses the erase mode, true, instead of StorageSpaceErasing.
             protocolResult = Protocol.WriteMemory(true, MemoryMap, MCFFile,
                 0, ref writeTime);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // Reset the board
             protocolResult = Protocol.BoardReset(0);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             storageWriteTime = AbstractProtocol.GetMillisecondCount() - lastSectionTime;
@@ -1200,10 +1199,10 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // Both firmware IDs are read before any record is picked, and BoardConfiguration
             // compares against them later.
             protocolResult = Protocol.BoardConnect(out this.FirmwareIDBeforeProgramming, 0, false);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
             protocolResult = Protocol.BoardConnect(out this.FirmwareID1BeforeProgramming, 1, false);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             // Scan through the records in the input dataset until we find a match based on the firmware
@@ -1281,7 +1280,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 // Use the last good baud rate.
                 protocolResult = ConnectWithAttempts(0, out CurrentIDString);
 
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
             if (ExpectedFirmwareIDAfterProgramming == CurrentIDString)
@@ -1310,7 +1309,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                     protocolResult = Protocol.ReadWithAttempts(
                         this.MCFFile.MinAddress + ui32TotalStorageSpaceSize,
                         1, ref lastByteInProgrammedSpace, 0);
-                    if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                    if (protocolResult != ProtocolResult.OK)
                         throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
                     if (lastByteInProgrammedSpace[0] != storageTerminationCharacter)
@@ -1330,7 +1329,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                         protocolResult = Protocol.Command(DAASCC_GET_MACS_ADDRESS, 0, ref dataBuffer, ref resultBytes);
                         // Firmware that does not support the read command skips the MACS check
                         // without failing. Any other error fails.
-                        if (protocolResult == ProtocolResult.NO_ASCII_ERROR)
+                        if (protocolResult == ProtocolResult.OK)
                         {
                             if (resultBytes != 1)
                             {
@@ -1359,7 +1358,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
             // this at the very end o the QuickConfigurationCheck, just to make sure that we are talking to the
             // firmware we expect to be talking to, as opposed to checking the parameters before that.
             protocolResult = Protocol.BoardConnect(out CurrentIDString, 1, false);
-            if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+            if (protocolResult != ProtocolResult.OK)
                 throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
             if (ExpectedFirmwareID1AfterProgramming.Length > 0)
             {
@@ -1419,7 +1418,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                             (ServiceDataFile.Interfaces[0].ERF2500Options.ui32SkipCheckAddress +
                             ServiceDataFile.Interfaces[0].ERF2500Options.ui16SkipCheckSize - 1), true);
                     }
-                    if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                    if (protocolResult != ProtocolResult.OK)
                     {
                         szExtraVerifyFailureInfo = AbstractProtocol.GetErrorString(protocolResult);
 
@@ -1438,7 +1437,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                     i32ExtraVerifyCoverage, ref firstAddressWithError);
 
                 // The parameters are always verified when coverage is above 0.
-                if (paramVerifyProtocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (paramVerifyProtocolResult != ProtocolResult.OK)
                 {
                     szExtraVerifyFailureInfo = AbstractProtocol.GetErrorString(paramVerifyProtocolResult);
 
@@ -1492,13 +1491,13 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 protocolResult = Protocol.BoardConnect(MaximumCommunicationSpeed, false, true,
                     memoryMap.ui32BaseAddress, memoryMap.ui32Size, memoryMap.ui32PageSize,
                     (ushort)memoryMap.ui16PageRows, 0, ui16MassEraseCode, ui16MassEraseDelay, false);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
 
                 this.Protocol.ProgressDescription = "Programming Firmware Data...";
                 protocolResult = Protocol.WriteMemory(true, memoryMap, HexFile, 0,
                     ref flashProgramTime);
-                if (protocolResult != ProtocolResult.NO_ASCII_ERROR)
+                if (protocolResult != ProtocolResult.OK)
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protocolResult));
             }
 

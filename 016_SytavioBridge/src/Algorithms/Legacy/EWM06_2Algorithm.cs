@@ -193,8 +193,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			// probe result.
 			base.LoadRecord(false);
 			CCFFile = new SimpleSRecord();    
-			ReturnCodes rc = CCFFile.LoadData(SelRecord.BmParData, BankInfo.BANK0);
-			if (ReturnCodes.RC_SUCCESS != rc)
+			ReturnCodes rc = CCFFile.LoadData(SelRecord.BmParData, BankInfo.BANK_0);
+			if (ReturnCodes.READ_DATA_OK != rc)
 			{
                 SelRecord = null;
 				throw new BridgeException(null, CCFFile.GetErrorString(rc));
@@ -202,8 +202,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 
             // In new versions we may have a second bank containing a built-in backup of the layout configuration
             CCFFileBank1 = new SimpleSRecord();
-            rc = CCFFileBank1.LoadData(SelRecord.BmParData, BankInfo.BANK1);
-            if (ReturnCodes.RC_SUCCESS != rc)
+            rc = CCFFileBank1.LoadData(SelRecord.BmParData, BankInfo.BANK_1);
+            if (ReturnCodes.READ_DATA_OK != rc)
             {   // Probably we have an old SRecord.
                 CCFFileBank1 = null;
                 mOldENV = true;
@@ -356,15 +356,15 @@ namespace Sytavio.Bridge.Algorithms.Legacy
         	// One retry only: on failure the line is broken for BREAK_COMM_TIME and the connect is
         	// tried again; a second failure throws.
         	rc = Protocol.BoardConnect(out FirmwareIDBeforeProgramming, (byte)0, false);
-        	if (ProtocolResult.RESULT_SUCCESS != rc)
+        	if (ProtocolResult.OK != rc)
 			{	// Try a line break and then connect again.
 				rc = Protocol.BreakCommLine(BREAK_COMM_TIME);
-				if (ProtocolResult.RESULT_SUCCESS != rc)
+				if (ProtocolResult.OK != rc)
 				{
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 				}
 				rc = Protocol.BoardConnect(out FirmwareIDBeforeProgramming, (byte)0, false);
-				if (ProtocolResult.RESULT_SUCCESS != rc)
+				if (ProtocolResult.OK != rc)
 				{
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 				}
@@ -376,8 +376,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			{
 				byte[] hwData = new byte[HW_ID_SIZE];
 				rc = Protocol.ReadWithAttempts(initialSDF.Interfaces[0].EWM06Options.ui32HwIDAddress,
-					HW_ID_SIZE, ref hwData, CommandCode.BANK0);
-				if (ProtocolResult.RESULT_SUCCESS != rc)
+					HW_ID_SIZE, ref hwData, CommandCode.BANK_0);
+				if (ProtocolResult.OK != rc)
 				{
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 				}
@@ -473,7 +473,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					(byte)0, true, localMaxBaudRate);
 			}
 
-			if (ProtocolResult.RESULT_SUCCESS != rc)
+			if (ProtocolResult.OK != rc)
 			{
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 			}
@@ -512,14 +512,14 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				ProtocolResult rc =	Protocol.VerifyFileContents(
                                                 ServiceDataFile.Maps[0],
 												FLASHData,
-                                                CommandCode.BANK0,
+                                                CommandCode.BANK_0,
 												ref time1, 
 												i32ExtraVerifyCoverage, 
 												ref failedAddress,
 												VERIFY_SKIP_START_ADDRESS,
 												VERIFY_SKIP_END_ADDRESS);
 
-				if (ProtocolResult.RESULT_SUCCESS != rc)
+				if (ProtocolResult.OK != rc)
 				{
 					strError = AbstractProtocol.GetErrorString(rc);
 					if (ProtocolResult.VERIFY_ERROR == rc)
@@ -537,11 +537,11 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					rc = Protocol.VerifyFileContents(
                                                 ServiceDataFile.Maps[1],
                                                 CCFFileBank1,
-                                                CommandCode.BANK1, 
+                                                CommandCode.BANK_1, 
                                                 ref time2, 
                                                 i32ExtraVerifyCoverage, 
                                                 ref failedAddress);
-					if (ProtocolResult.RESULT_SUCCESS != rc)
+					if (ProtocolResult.OK != rc)
 					{
 						strError = AbstractProtocol.GetErrorString(rc);
 						if (ProtocolResult.VERIFY_ERROR == rc)
@@ -587,18 +587,18 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					MaximumCommunicationSpeed, true,
 					true, map.ui32BaseAddress,
 					map.ui32Size, map.ui32PageSize,
-					map.ui16PageRows, CommandCode.BANK0,
+					map.ui16PageRows, CommandCode.BANK_0,
 					ui16MassEraseCode, ui16MassEraseDelay,
 					false);
-			if (ProtocolResult.RESULT_SUCCESS != rc)
+			if (ProtocolResult.OK != rc)
 			{
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 			}
 
 			Protocol.ProgressDescription = "Programming FLASH Data...";
 			writeTime1 = 0;
-			rc = Protocol.WriteMemory(true, map, FLASHData, CommandCode.BANK0, ref writeTime1);
-			if (ProtocolResult.RESULT_SUCCESS != rc)
+			rc = Protocol.WriteMemory(true, map, FLASHData, CommandCode.BANK_0, ref writeTime1);
+			if (ProtocolResult.OK != rc)
 			{
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 			}
@@ -612,16 +612,16 @@ namespace Sytavio.Bridge.Algorithms.Legacy
                 rc = Protocol.SwitchBank(
                     map.ui32BaseAddress,
                     map.ui32Size, map.ui32PageSize,
-                    map.ui16PageRows, CommandCode.BANK1,
+                    map.ui16PageRows, CommandCode.BANK_1,
                     ui16MassEraseCode, ui16MassEraseDelay);
-                if (ProtocolResult.RESULT_SUCCESS != rc)
+                if (ProtocolResult.OK != rc)
                 {
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
                 }
 
                 Protocol.ProgressDescription = "Programming EEPROM Data...";
-                rc = Protocol.WriteMemory(true, map, CCFFileBank1, CommandCode.BANK1, ref writeTime2);
-                if (ProtocolResult.RESULT_SUCCESS != rc)
+                rc = Protocol.WriteMemory(true, map, CCFFileBank1, CommandCode.BANK_1, ref writeTime2);
+                if (ProtocolResult.OK != rc)
                 {
                     throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
                 }
@@ -634,7 +634,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			else
 				ui16Delay = ServiceDataFile.Interfaces[0].EWM06Options.ui16ResetAfterProgrDelay;
 			rc = Protocol.BoardReset(ui16Delay);
-			if (ProtocolResult.RESULT_SUCCESS != rc)
+			if (ProtocolResult.OK != rc)
 			{
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(rc));
 			}

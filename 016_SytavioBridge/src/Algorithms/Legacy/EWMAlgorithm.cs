@@ -5,7 +5,6 @@ using Sytavio.Bridge.ServiceData;
 using Sytavio.RENBETIX.Daas;
 using Sytavio.RENBETIX.SRec;
 using Sytavio.Bridge.Utilities;
-using Sytavio.Bridge.Utilities.CrossPlatform;
 
 
 namespace Sytavio.Bridge.Algorithms.Legacy {
@@ -186,10 +185,10 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 			// Connection index 0 returns the firmware ID; index 1 returns a string whose first
 			// character 'F' or 'f' marks a FLASH board.
 			Result = Protocol.BoardConnect(out FirmwareIDBeforeProgramming, 0);
-			if (Result != ProtocolResult.SUCCESS)
+			if (Result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			Result = Protocol.BoardConnect(out tempResult, 1);
-			if (Result != ProtocolResult.SUCCESS)
+			if (Result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			if (tempResult.Length > 0) {
 				if (tempResult[0] == 'F' || tempResult[0] == 'f') {
@@ -274,7 +273,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 				Result = Protocol.BoardConnect(MaximumCommunicationSpeed, out currentFirmware, 0);
 			else
 				Result = Protocol.BoardConnect(out currentFirmware, 0);
-			if(Result != ProtocolResult.SUCCESS) {
+			if(Result != ProtocolResult.OK) {
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			}
 			// Only the firmware ID is compared here; memory contents are compared only by
@@ -300,11 +299,11 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 					Protocol.ProgressDescription = "Verifying FLASH Data...";
 					ProtocolResult Result = Protocol.VerifyFileContents(
 										SubMap, HexFile,
-										CommandCode.BURN_PAGE,
+										CommandCode.BANK_0,
 										ref i32FirstWriteTime,
 										i32ExtraVerifyCoverage,
 										ref ui32FawVerifyErrorAddress);
-					if (Result != ProtocolResult.SUCCESS) {
+					if (Result != ProtocolResult.OK) {
 						String desc = AbstractProtocol.GetErrorString(Result);
 						if (Result == ProtocolResult.VERIFY_ERROR)
 							desc += Environment.NewLine + "Offending Memory Location: " + ui32FawVerifyErrorAddress.ToString("X4") + "H in Memory Bank 0.";
@@ -320,11 +319,11 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 				ProtocolResult Result2 = Protocol.VerifyFileContents(
 									ui32EndEEPROMCheckAddress, EEPROMData.MaxAddress,
 									DataMap, EEPROMData,
-									CommandCode.BURN_EEPROM,
+									CommandCode.BANK_1,
 									ref i32DataWriteTime,
 									i32ExtraVerifyCoverage,
 									ref ui32FawVerifyErrorAddress);
-				if (Result2 != ProtocolResult.SUCCESS) {
+				if (Result2 != ProtocolResult.OK) {
 					String desc = AbstractProtocol.GetErrorString(Result2);
 					if (Result2 == ProtocolResult.VERIFY_ERROR)
 						desc += Environment.NewLine + "Offending Memory Location: " + ui32FawVerifyErrorAddress.ToString("X4") + "H in Memory Bank 1.";
@@ -356,22 +355,22 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 					SubMap.ui32Size, // Size in bytes of internal memory bank 
 					SubMap.ui32PageSize, // Page size in bytes 
 					SubMap.ui16PageRows, // Number of rows per page 
-					CommandCode.BURN_PAGE, // Write access ready command 
+					CommandCode.BANK_0, // Write access ready command 
 					ui16MassEraseCode, // signature command code (0x0000 = none)
 					ui16MassEraseDelay, // Delay between executing commands (milliseconds)
 					true); // skipSellCommands
-				if (Result != ProtocolResult.SUCCESS) {
+				if (Result != ProtocolResult.OK) {
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 				}
 				Protocol.ProgressDescription = "Programming FLASH Data...";
-				Result = Protocol.WriteMemory(true, SubMap, HexFile, CommandCode.BURN_PAGE, ref WriteTimeInternal);
-				if(Result != ProtocolResult.SUCCESS) {
+				Result = Protocol.WriteMemory(true, SubMap, HexFile, CommandCode.BANK_0, ref WriteTimeInternal);
+				if(Result != ProtocolResult.OK) {
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 				}
 				// Reset after FLASH so the board runs the new firmware before bank 1 is opened
 				// with its own connection parameters.
 				Result = Protocol.BoardReset(ServiceDataFile.Interfaces[0].EWMOptions.ui16ResetAfterProgrDelay);
-				if(Result != ProtocolResult.SUCCESS)
+				if(Result != ProtocolResult.OK)
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			}
 
@@ -388,21 +387,21 @@ namespace Sytavio.Bridge.Algorithms.Legacy {
 				SubMap.ui32Size, // Size in bytes of external memory bank 
 				SubMap.ui32PageSize, // Page size in bytes 
 				SubMap.ui16PageRows, // Number of rows per page 
-				CommandCode.BURN_EEPROM, // Write access ready command 
+				CommandCode.BANK_1, // Write access ready command 
 				ui16MassEraseCode, // signature command code (0x0000 = none)
 				ui16MassEraseDelay, // Delay between executing commands (milliseconds)
 				true); // skipSellCommands
-			if(Result != ProtocolResult.SUCCESS) {
+			if(Result != ProtocolResult.OK) {
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			}
 			
 			Protocol.ProgressDescription = "Programming EEPROM Data...";
-			Result = Protocol.WriteMemory(true, SubMap, EEPROMData, CommandCode.BURN_EEPROM, ref WriteTimeExternal);
-			if (Result != ProtocolResult.SUCCESS) {
+			Result = Protocol.WriteMemory(true, SubMap, EEPROMData, CommandCode.BANK_1, ref WriteTimeExternal);
+			if (Result != ProtocolResult.OK) {
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			} 
 			Result = Protocol.BoardReset(ServiceDataFile.Interfaces[0].EWMOptions.ui16ResetAfterProgrDelay);
-			if(Result != ProtocolResult.SUCCESS)
+			if(Result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(Result));
 			// writeTime is only the memory write durations; progrTime also includes connections,
 			// resets and optional verification.

@@ -226,7 +226,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			Data[0] = (byte)thisSDF.Interfaces[0].Prometeo_1Options.ui16BootActivationValue;
 			result = this.Protocol.WriteWithAttempts(thisSDF.Interfaces[0].Prometeo_1Options.ui32BootActivationAddress,
 				1, Data);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			result = this.Protocol.ReadWithAttempts(thisSDF.Interfaces[0].Prometeo_1Options.ui32BootVectorAddress, 2, ref Data);
 			// The boot vector is read as a big-endian 16-bit address; for example bytes 12 34 give
@@ -241,7 +241,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			Protocol.DefineConnectionTestBaudRates(brs);
 			string strFirmwareID;
 			result = this.Protocol.BoardConnect(out strFirmwareID, 0x00, false);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			// A firmware ID starting with "RBL" confirms that the RAM boot loader answered.
 			if (!strFirmwareID.StartsWith("RBL"))
@@ -284,17 +284,17 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			Protocol.ProgressDescription = "Programming FLASH Loader..";
 			protRes = Protocol.WriteMemory(false, MAPc, thisSDF.Interfaces[0].Prometeo_1Options.FlashLoader, 0x00,
 				ref i32NumOfDataBlockSent, thisSDF.Interfaces[0].Prometeo_1Options.ui16MaxDimWriteBootLoader);
-			if (protRes != ProtocolResult.SUCCESS)
+			if (protRes != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protRes));
 			protRes = Protocol.ExecuteRoutine(thisSDF.Interfaces[0].Prometeo_1Options.ui32FlashLoaderRoutine, ref ui8Result);
-			if (protRes != ProtocolResult.SUCCESS)
+			if (protRes != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protRes));
 			// Programming speed is the lower of the configured maximum speed and the interface
 			// maximum baud rate.
 			ui32MaxBRForProgramming = (MaximumCommunicationSpeed >= thisSDF.Interfaces[0].ui32MaxBaudRate) ?
 				thisSDF.Interfaces[0].ui32MaxBaudRate : MaximumCommunicationSpeed;
 			protRes = Protocol.BoardConnect(ui32MaxBRForProgramming, out strReturnString, 0x00, false);
-			if (protRes != ProtocolResult.SUCCESS)
+			if (protRes != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(protRes));
 			// A reply starting with "FLD" confirms that the flash loader answered.
 			if (!strReturnString.StartsWith("FLD"))
@@ -326,15 +326,15 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			brs[2] = ui32MaxBRForVerify;
 			Protocol.DefineConnectionTestBaudRates(brs);
 			result = this.Protocol.BoardConnect(out FirmwareIDBeforeProgramming, 0x00, false);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 			{
 				// If the first connection attempt fails, breaking the line for 2000 ms is meant to
 				// make the board reachable before one more try.
 				result = this.Protocol.BreakCommLine(BREAK_COMM_TIME);
-				if (result != ProtocolResult.SUCCESS)
+				if (result != ProtocolResult.OK)
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 				result = this.Protocol.BoardConnect(out FirmwareIDBeforeProgramming, 0x00, false);
-				if (result != ProtocolResult.SUCCESS)
+				if (result != ProtocolResult.OK)
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			}
 			// A board already running the RAM boot loader gives no hardware ID in its reply, so
@@ -361,7 +361,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 					byte[] Data = new byte[HW_ID_SIZE];
 					result = Protocol.ReadWithAttempts(initialSDF.Interfaces[0].Prometeo_1Options.ui32HwIDAddress,
 						HW_ID_SIZE, ref Data);
-					if (result != ProtocolResult.SUCCESS)
+					if (result != ProtocolResult.OK)
 						throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 					var chars = new char[Encoding.ASCII.GetCharCount(Data, 0, Data.Length)];
 					Encoding.ASCII.GetChars(Data, 0, Data.Length, chars, 0);
@@ -428,7 +428,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			else
 				result = this.Protocol.BoardConnect(out strFirmwareID, 0x00, true,
 					ui32TimeOut);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			if (ExpectedFirmwareIDAfterProgramming != strFirmwareID)
 				throw new BridgeException(SelRecord, "Firmware ID mismatch.");
@@ -448,7 +448,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 				// The range from 0xFA00 to 0xFDC1 is left out of the verify.
 				result = Protocol.VerifyFileContents(MAPc, FLASHData, 0x00, ref verifyTime, i32ExtraVerifyCoverage,
 					ref ui32ErrAdd, VERIFY_SKIP_START_ADDRESS, VERIFY_SKIP_END_ADDRESS);
-				if (result != ProtocolResult.SUCCESS)
+				if (result != ProtocolResult.OK)
 				{
 					strReturnString = AbstractProtocol.GetErrorString(result);
 					if (result == ProtocolResult.VERIFY_ERROR)
@@ -474,17 +474,17 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			// from the merged image.
 			result = Protocol.BoardConnect(ui32MaxBRForProgramming, true, true, MAPc.ui32BaseAddress, MAPc.ui32Size,
 				MAPc.ui32PageSize, MAPc.ui16PageRows, 0x00, ui16MassEraseCode, ui16MassEraseDelay, false);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			Protocol.ProgressDescription = "Programming FLASH Data...";
 			result = Protocol.WriteMemory(true, MAPc, FLASHData, 0x00, ref writeTime);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			// The reset delay is never shorter than 200.
 			ushort ui16RstDelay = (200 > ServiceDataFile.Interfaces[0].Prometeo_1Options.ui16ResetAfterProgrDelay) ?
 				(ushort)200 : ServiceDataFile.Interfaces[0].Prometeo_1Options.ui16ResetAfterProgrDelay;
 			result = Protocol.BoardReset(ui16RstDelay);
-			if (result != ProtocolResult.SUCCESS)
+			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			if (bVerifyAfterProgram)
 				VerifyBoardConfiguration(ref totalVerifyTime, ref extraVerifyTime);

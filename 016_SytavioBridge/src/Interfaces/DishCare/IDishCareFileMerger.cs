@@ -1,6 +1,6 @@
 namespace Sytavio.Bridge.Interfaces.DishCare
 {
-    using CTI.SRec;
+    using Sytavio.RENBETIX.SRec;
 
     /// <summary>
     /// Defines a file merger for DishCare products.

@@ -106,7 +106,7 @@ namespace Sytavio.Bridge.Services.FoodPreparation {
             // not read here.
             byte send_attempts = 0;
             GeneralResult result = this.MacsLibrary.SendMacsMessage(this.Device.ChannelIdx, msg.Destination, msg.Source, (byte)msg.Body.Length, msg.Body, 5, ref send_attempts);
-            if (result != GeneralResult.OK) {
+            if (result != GeneralResult.DMACS_OK) {
                 throw new BridgeException(string.Format("The procedure for sending the MACS message " +
                     "to configure the board has returned the following result: {0}", result));
             }
@@ -160,7 +160,7 @@ namespace Sytavio.Bridge.Services.FoodPreparation {
             // channel_idx is passed in and may be changed by the call, so it is checked
             // afterwards.
             GeneralResult setup_result = this.MacsLibrary.SetupDMacsCom(Device.Description, Device.Location, ushort.MaxValue, ref channel_idx);
-            if (setup_result != GeneralResult.OK) {
+            if (setup_result != GeneralResult.DMACS_OK) {
                 throw new BridgeException(string.Format("Failure while initializing MACS communication: " +
                     "SetupDMacsCom returned the result {0}", setup_result));
             }
@@ -198,7 +198,7 @@ namespace Sytavio.Bridge.Services.FoodPreparation {
             uint[] locations = new uint[0];
             System.Collections.Specialized.StringCollection device_descriptions = null;
             GeneralResult devices_result = this.MacsLibrary.DMacsGetAvailableChannels(ref device_count, out device_descriptions, out locations);
-            if (devices_result != GeneralResult.OK) {
+            if (devices_result != GeneralResult.DMACS_OK) {
                 throw new BridgeException(string.Format("Failure while initializing MACS communication: " +
                     "DMacsGetAvailableChannels returned the result {0}", devices_result));
             }

@@ -56,7 +56,7 @@ namespace Sytavio.Bridge.Services.FoodPreservation
             // its header has no InternalName.
             if (record.LoadData(fwContent) == 0)
             {
-                Dictionary<string, object> headerProperties = _inspector.Inspect(record, ProductLine.FOODPRESERVATION);
+                Dictionary<string, object> headerProperties = _inspector.Inspect(record, ProductLine.FoodPreservation);
 
                 if (headerProperties.ContainsKey("InternalName"))
                 {

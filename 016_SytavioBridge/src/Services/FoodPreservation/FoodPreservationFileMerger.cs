@@ -7,6 +7,7 @@ using Sytavio.MIT.Components.SRecordManagement;
 using Sytavio.MIT.Interfaces.Advanced;
 using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.SRecord;
+using ISRecordFactory = Sytavio.MIT.Interfaces.Advanced.ISRecordFactory;
 
 namespace Sytavio.Bridge.Services.FoodPreservation
 {
@@ -54,7 +55,7 @@ namespace Sytavio.Bridge.Services.FoodPreservation
 			Logger.Log("Computing offset for offline shifting of storage file...");
 			// The descriptor block address comes from the firmware header; a missing key or a
 			// non-uint value throws here.
-			var descriptorBlockAddress = (uint)HeaderInspector.Inspect(firmware, ProductLine.Refrigerators)["DescriptorBlockAddress"];
+			var descriptorBlockAddress = (uint)HeaderInspector.Inspect(firmware, ProductLine.FoodPreservation)["DescriptorBlockAddress"];
 			var storageStartAddress = RetrieveStorageStartAddress(firmware, descriptorBlockAddress);
 			// Only the start address changes; the storage keeps its bank, bytes and fill map.
 			var shiftedSRec = Factory.InstantiateSRecord(storage.MemoryBank, storageStartAddress, storage.Buffer, storage.FillBuffer);

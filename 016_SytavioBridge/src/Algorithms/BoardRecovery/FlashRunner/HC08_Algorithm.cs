@@ -5,7 +5,7 @@ using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Devices.FlashRunner;
 using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.Utilities;
-using Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
+using static Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
 
 namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 {

@@ -2,7 +2,7 @@ using System;
 
 using Sytavio.Bridge.Utilities;
 using Sytavio.Bridge.Protocols;
-using McuProgrammingAlgorithms;
+using static Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
 using Sytavio.Bridge.ServiceData;
 
 namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner

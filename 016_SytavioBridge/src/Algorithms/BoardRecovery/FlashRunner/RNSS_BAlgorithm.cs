@@ -2,9 +2,11 @@ using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Services;
 using Sytavio.Bridge.Utilities;
-using McuProgrammingAlgorithms;
+using static Sytavio.Bridge.Algorithms.BoardRecovery.McuProgrammingAlgorithms;
 using Sytavio.Bridge.Algorithms.FoodPreparation.Utilities;
 using System.Collections.Generic;
+using Sytavio.MIT.Interfaces.Utilities;
+using static Sytavio.Bridge.ServiceData.SDFManager;
 using Device = Sytavio.Bridge.Utilities.Device;
 
 namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
@@ -105,7 +107,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 			FoodPreparationBoardReport retrieved = FoodPreparationMcuRetriever.ProcessFirmwareForRenesasMcu(HexFile, MCFFile, CCFFile,
 				SelRecord, ActualMemoryRegions);
 
-			if (retrieved.HardwareId == Bridge.Algorithms.FoodPreparation.Utilities.HardwareId.NOT_DEFINED)
+			if (retrieved.HardwareId == Bridge.Algorithms.FoodPreparation.Utilities.HardwareId.UNKNOWN)
 			{
 				SelRecord = null;
 				throw new BridgeException(SelRecord, "Impossible to recognize the mcu on the base of firmware.");
@@ -210,7 +212,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 					{
 						// A result of EXECUTED counts as success even though it arrives as an
 						// exception.
-						if (e.Result != ProtocolResult.EXECUTED)
+						if (e.Result != ProtocolResult.OK)
 						{
 							// The block is closed before retrying so the next ID code starts a
 							// fresh programming block.
@@ -296,7 +298,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 				}
 				catch (ProtocolResultException e)
 				{
-					if (e.Result != ProtocolResult.EXECUTED)
+					if (e.Result != ProtocolResult.OK)
 					{
 						Protocol.EndProgrammingBlock();
 						// Waits 500 ms after closing the block before the next ID code is tried.

@@ -106,6 +106,50 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.WriteNow
             LoadRecord();
         }
 
+        /// <summary>
+        /// Loads every record so that any record with bad files fails up front.
+        /// </summary>
+        public override void VerifyDatasetRecords(BridgeDataSet ds, SDFManager initialSDF)
+        {
+            if (initialSDF == null)
+            {
+                throw new BridgeException(SelRecord, "Bad SDF object reference.");
+            }
+
+            foreach (BridgeDataSet.BridgeDataTableRow record in ds.BridgeDataTable)
+            {
+                SelRecord = record;
+                LoadRecord();
+            }
+
+            // Make sure that the selected record does not persist from now on.
+            SelRecord = null;
+        }
+
+        /// <inheritdoc />
+        protected override void QuickConfigurationCheck()
+        {
+            throw new BridgeException(SelRecord, "Cannot perform a quick configuration check in this algorithm.");
+        }
+
+        /// <inheritdoc />
+        public override void SetupAreasToErase(MemoryArea[] areasToErase)
+        {
+            throw new NotImplementedException("Programming only firmware or only configuration is a functionality that is not supported on this platform.");
+        }
+
+        /// <inheritdoc />
+        public override void RestrictProgrammingToFirmware()
+        {
+            throw new NotImplementedException("Programming only firmware is a functionality that is not supported on this platform.");
+        }
+
+        /// <inheritdoc />
+        public override void RestrictProgrammingToConfiguration()
+        {
+            throw new NotImplementedException("Programming only configuration is a functionality that is not supported on this platform.");
+        }
+
         /// <inheritdoc />
         protected override void AdditionalConfigurationCheck(ref int verifyTime)
         {
@@ -345,7 +389,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.WriteNow
             FoodPreparationBoardReport fbr = FoodPreparationMcuRetriever.ProcessFirmwareForRenesasMcu(HexFile, MCFFile, CCFFile, SelRecord, ActualMemoryRegions);
 
             // Check if all set...
-            if (fbr.HardwareId == HardwareId.None)
+            if (fbr.HardwareId == HardwareId.UNKNOWN)
             {
                 // SelRecord is cleared before throwing, so a failed load never leaves a
                 // half-checked record selected.

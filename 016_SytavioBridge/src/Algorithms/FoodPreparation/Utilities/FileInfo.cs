@@ -100,13 +100,13 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation.Utilities
 
             /* get Info (start and end index in memory of the data) */
             ReturnCodes InfoRC = MotorolaAPI.GetMotorolaFileInfo(fileName, 0, uint.MaxValue, ref st, ref et);
-            if (InfoRC == ReturnCodes.RETURN_SUCCESS)
+            if (InfoRC == ReturnCodes.READ_DATA_OK)
             {
                 /* read data to memory */
                 ReturnCodes ReadRc = MotorolaAPI.ReadMotorolaFileOut(fileName, st, et, true, (byte)255, out S0Record,
                     out pbHex, out pbHex2, ref HexDataLenght, ref MinHex, ref ulHexChecksum, ref bHexChkStatus,
                     ref ulHexEntryPoint);
-                if (ReadRc == ReturnCodes.RETURN_SUCCESS)
+                if (ReadRc == ReturnCodes.READ_DATA_OK)
                     fileIsValidated = true;
             }
 
@@ -152,13 +152,13 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation.Utilities
                 throw new ApplicationException("Can't retrieve S0-record");
             }
 
-            if (InfoRC == ReturnCodes.RETURN_SUCCESS)
+            if (InfoRC == ReturnCodes.READ_DATA_OK)
             {
                 // read data to memory
                 ReturnCodes ReadRc = MotorolaAPI.ReadMotorolaDataOut(data, st, et, true, (byte)255, out S0Record,
                     out pbHex, out pbHex2, ref HexDataLenght, ref MinHex, ref ulHexChecksum, ref bHexChkStatus,
                     ref ulHexEntryPoint);
-                if (ReadRc != ReturnCodes.RETURN_SUCCESS)
+                if (ReadRc != ReturnCodes.READ_DATA_OK)
                 {
                     throw new ApplicationException("Can't retrieve S0-record");
                 }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Sytavio.Bridge.Interfaces;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Algorithms.FoodPreparation.Utilities;
-using Sytavio.Bridge.Algorithms.FoodPreparation.Algorithms;
 using Sytavio.Bridge.Utilities;
-using Sytavio.Bridge.Providers;
 
 
 namespace Sytavio.Bridge.Algorithms.FoodPreparation.Utilities

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Sytavio.Bridge;
+using Sytavio.Bridge.ServiceData;
+using Sytavio.Bridge.Utilities;
+using Sytavio.RENBETIX.Daas;
+using Xunit;
+
+namespace Sytavio.Bridge.Tests
+{
+    // Programmer and SDFManager as 010 calls them; the board is the DaasComm.dll stand-in
+    // (stubs/native/DaasComm.c), whose connection test answers with DAAS_STANDIN_ID.
+    public class BridgeTests
+    {
+        const string Erf2010Sdf =
+            "[Interface]\r\nProtocol=DAAS\r\nAlgorithm=ERF2010\r\nAdapter=ADP1\r\nDefaultBaudRate=9600\r\nMaxBaudRate=38400\r\n" +
+            "[Maps]\r\nMap0=EEPROM\r\n" +
+            "[EEPROM]\r\nBaseAddress=0x0C00\r\nSize=0x0100\r\nPageSize=32\r\nPageRows=1\r\nPageMode=0\r\nStartAddress0=0x0C00\r\nStopAddress0=0x0CFF\r\n" +
+            "[ERF2010]\r\nResetAfterProgrDelay=0\r\n";
+
+        const string EmptyS19 = "S00600004844521B\r\nS9030000FC\r\n";
+
+        // An S0 header, S1 data records of 32 bytes and the S9 end record, with checksums.
+        static string S19(ushort address, byte[] data)
+        {
+            var sb = new StringBuilder("S00600004844521B\r\n");
+            for (int i = 0; i < data.Length; i += 32)
+            {
+                var chunk = data.Skip(i).Take(32).ToArray();
+                int a = address + i;
+                var rec = new List<byte> { (byte)(chunk.Length + 3), (byte)(a >> 8), (byte)a };
+                rec.AddRange(chunk);
+                sb.Append("S1");
+                foreach (var b in rec) sb.Append(b.ToString("X2"));
+                sb.Append(((byte)~rec.Sum(b => b)).ToString("X2")).Append("\r\n");
+            }
+            return sb.Append("S9030000FC\r\n").ToString();
+        }
+
+        static readonly byte[] Parameters = Enumerable.Range(0, 256).Select(i => (byte)(i * 7)).ToArray();
+
+        static BridgeDataSet DataSet(string sdf)
+        {
+            var ds = Programmer.GetEmptyDataSet();
+            ds.BridgeDataTable.AddBridgeDataTableRow("855000000", "01", 1, "ERF", "P1234567", "B01",
+                EmptyS19, sdf, "", S19(0x0C00, Parameters), EmptyS19, "");
+            return ds;
+        }
+
+        [Fact]
+        public void SdfTextIsParsedIntoInterfacesAndMemoryMapsAndABadRegionIsRejected()
+        {
+            var sdf = new SDFManager();
+            Assert.Equal(SDFReturnCodes.MEM_MAP_OK, sdf.LoadData(Erf2010Sdf, "ERF"));
+            Assert.Equal("ERF2010", sdf.Interfaces[0].Algorithm);
+            Assert.Equal("ADP1", sdf.Interfaces[0].Adapter);
+            Assert.Equal(1, sdf.Maps.Count);
+            Assert.Equal(0x0C00u, sdf.Maps[0].ui32BaseAddress);
+            Assert.Equal(0x0100u, sdf.Maps[0].ui32Locations);
+            Assert.Equal(0x0CFFu, sdf.Maps[0].Regions[0].ui32StopAddress);
+
+            var bad = new SDFManager();
+            Assert.Equal(SDFReturnCodes.MEM_MAP_BAD_REGION_DEFINITION,
+                bad.LoadData(Erf2010Sdf.Replace("StopAddress0=0x0CFF", "StopAddress0=0x0D00"), "ERF"));
+        }
+
+        [Fact]
+        public void DataSetRowsAreCheckedAgainstTheSchemaAndTheirFiles()
+        {
+            var programmer = new Programmer(5);
+            programmer.VerifyDataSetRecords(DataSet(Erf2010Sdf));
+
+            var missing = DataSet(Erf2010Sdf);
+            missing.EnforceConstraints = false;
+            missing.BridgeDataTable[0]["Sdf"] = DBNull.Value;
+            Assert.Throws<BridgeException>(() => programmer.VerifyDataSetRecords(missing));
+            Assert.True(programmer.ValidationErrorsCount > 0);
+        }
+
+        [Fact]
+        public void LegacyAlgorithmProgramsTheBoardThenVerifiesIt()
+        {
+            Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "P1234567");
+            var programmer = new Programmer(6);
+            var events = new List<string>();
+            programmer.ProgrammingStatus += (s, e) => events.Add(e.Description);
+            var ds = DataSet(Erf2010Sdf);
+
+            programmer.DoProgramming(ds, "", 100);
+            Assert.Contains("Board Configuration Done", events);
+            byte[] read = new byte[2];
+            DaasAPI.SetupCom(6, 9600, 1000);
+            DaasAPI.SendRead(6, 0x0C01, 2, ref read);
+            Assert.Equal(new byte[] { 7, 14 }, read);
+
+            programmer.VerifyProgramming(ds, "", 100);
+            Assert.Contains("Verify Done", events);
+        }
+    }
+}
