@@ -1,0 +1,193 @@
+namespace Sytavio.RENBETIX.Sidekick.SidekickPC.DataSource.dsPhysicalMemoryReferenceTableAdapters {
+    
+    
+    /// <summary>
+    ///Represents the connection and commands used to retrieve and save data.
+    ///</summary>
+    [global::System.ComponentModel.DesignerCategoryAttribute("code")]
+    [global::System.ComponentModel.ToolboxItem(true)]
+    [global::System.ComponentModel.DataObjectAttribute(true)]
+    [global::System.ComponentModel.DesignerAttribute("Microsoft.VSDesigner.DataSource.Design.TableAdapterDesigner, Microsoft.VSDesigner" +
+        ", Version=10.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+    [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.TableAdapter")]
+    public partial class PhysicalMemoryReferenceTableAdapter : global::System.ComponentModel.Component {
+        
+        private global::System.Data.SqlClient.SqlDataAdapter _adapter;
+        
+        private global::System.Data.SqlClient.SqlConnection _connection;
+        
+        private global::System.Data.SqlClient.SqlCommand[] _commandCollection;
+        
+        private bool _clearBeforeFill;
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        public PhysicalMemoryReferenceTableAdapter() {
+            this.ClearBeforeFill = true;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        private global::System.Data.SqlClient.SqlDataAdapter Adapter {
+            get {
+                if ((this._adapter == null)) {
+                    this.InitAdapter();
+                }
+                return this._adapter;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        public global::System.Data.SqlClient.SqlConnection Connection {
+            get {
+                if ((this._connection == null)) {
+                    this.InitConnection();
+                }
+                return this._connection;
+            }
+            set {
+                this._connection = value;
+                for (int i = 0; (i < this.CommandCollection.Length); i = (i + 1)) {
+                    if ((this.CommandCollection[i] != null)) {
+                        this.CommandCollection[i].Connection = value;
+                    }
+                }
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        protected global::System.Data.SqlClient.SqlCommand[] CommandCollection {
+            get {
+                if ((this._commandCollection == null)) {
+                    this.InitCommandCollection();
+                }
+                return this._commandCollection;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        public bool ClearBeforeFill {
+            get {
+                return this._clearBeforeFill;
+            }
+            set {
+                this._clearBeforeFill = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        private void InitAdapter() {
+            this._adapter = new global::System.Data.SqlClient.SqlDataAdapter();
+            global::System.Data.Common.DataTableMapping tableMapping = new global::System.Data.Common.DataTableMapping();
+            tableMapping.SourceTable = "Table";
+            tableMapping.DataSetTable = "PhysicalMemoryReference";
+            tableMapping.ColumnMappings.Add("ServiceDataName", "ServiceDataName");
+            tableMapping.ColumnMappings.Add("PMRName", "PMRName");
+            tableMapping.ColumnMappings.Add("PMRCode", "PMRCode");
+            tableMapping.ColumnMappings.Add("PMRDisplayName", "PMRDisplayName");
+            tableMapping.ColumnMappings.Add("Description", "Description");
+            tableMapping.ColumnMappings.Add("PMRValue", "PMRValue");
+            tableMapping.ColumnMappings.Add("ReferenceType", "ReferenceType");
+            tableMapping.ColumnMappings.Add("ReferenceSymbol", "ReferenceSymbol");
+            tableMapping.ColumnMappings.Add("OffSet", "OffSet");
+            tableMapping.ColumnMappings.Add("PhysicalAddress", "PhysicalAddress");
+            tableMapping.ColumnMappings.Add("DataType", "DataType");
+            tableMapping.ColumnMappings.Add("Units", "Units");
+            tableMapping.ColumnMappings.Add("Items", "Items");
+            tableMapping.ColumnMappings.Add("ShowMode", "ShowMode");
+            tableMapping.ColumnMappings.Add("MinGraphLimit", "MinGraphLimit");
+            tableMapping.ColumnMappings.Add("MaxGraphLimit", "MaxGraphLimit");
+            tableMapping.ColumnMappings.Add("MinValue", "MinValue");
+            tableMapping.ColumnMappings.Add("MaxValue", "MaxValue");
+            tableMapping.ColumnMappings.Add("CheckThreshold", "CheckThreshold");
+            tableMapping.ColumnMappings.Add("AcquisitionPeriod", "AcquisitionPeriod");
+            tableMapping.ColumnMappings.Add("EnumerationName", "EnumerationName");
+            tableMapping.ColumnMappings.Add("ValPrecision", "ValPrecision");
+            tableMapping.ColumnMappings.Add("ValMultiplier", "ValMultiplier");
+            tableMapping.ColumnMappings.Add("ValOffSet", "ValOffSet");
+            tableMapping.ColumnMappings.Add("InverseRatio", "InverseRatio");
+            this._adapter.TableMappings.Add(tableMapping);
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        private void InitConnection() {
+            this._connection = new global::System.Data.SqlClient.SqlConnection();
+            this._connection.ConnectionString = global::Sytavio.RENBETIX.Sidekick.SidekickPC.Properties.Settings.Default.SidekickPCConnectionString;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        private void InitCommandCollection() {
+            this._commandCollection = new global::System.Data.SqlClient.SqlCommand[1];
+            this._commandCollection[0] = new global::System.Data.SqlClient.SqlCommand();
+            this._commandCollection[0].Connection = this.Connection;
+            this._commandCollection[0].CommandText = "dbo.GetPhysicalMemoryReferenceByServiceDataName";
+            this._commandCollection[0].CommandType = global::System.Data.CommandType.StoredProcedure;
+            this._commandCollection[0].Parameters.Add(new global::System.Data.SqlClient.SqlParameter("@serviceDataName", global::System.Data.SqlDbType.VarChar, 50, global::System.Data.ParameterDirection.Input, 0, 0, null, global::System.Data.DataRowVersion.Current, false, null, "", "", ""));
+            this._commandCollection[0].Parameters.Add(new global::System.Data.SqlClient.SqlParameter("@languageID", global::System.Data.SqlDbType.VarChar, 10, global::System.Data.ParameterDirection.Input, 0, 0, null, global::System.Data.DataRowVersion.Current, false, null, "", "", ""));
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.TableAdapter")]
+        [global::System.ComponentModel.DataObjectMethodAttribute(global::System.ComponentModel.DataObjectMethodType.Fill, true)]
+        public virtual int Fill(dsPhysicalMemoryReference.PhysicalMemoryReferenceDataTable dataTable, string serviceDataName, string languageID) {
+            this.Adapter.SelectCommand = this.CommandCollection[0];
+            if ((serviceDataName == null)) {
+                this.Adapter.SelectCommand.Parameters[0].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.SelectCommand.Parameters[0].Value = ((string)(serviceDataName));
+            }
+            if ((languageID == null)) {
+                this.Adapter.SelectCommand.Parameters[1].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.SelectCommand.Parameters[1].Value = ((string)(languageID));
+            }
+            if ((this.ClearBeforeFill == true)) {
+                dataTable.Clear();
+            }
+            int returnValue = this.Adapter.Fill(dataTable);
+            return returnValue;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.TableAdapter")]
+        [global::System.ComponentModel.DataObjectMethodAttribute(global::System.ComponentModel.DataObjectMethodType.Select, true)]
+        public virtual dsPhysicalMemoryReference.PhysicalMemoryReferenceDataTable GetData(string serviceDataName, string languageID) {
+            this.Adapter.SelectCommand = this.CommandCollection[0];
+            if ((serviceDataName == null)) {
+                this.Adapter.SelectCommand.Parameters[0].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.SelectCommand.Parameters[0].Value = ((string)(serviceDataName));
+            }
+            if ((languageID == null)) {
+                this.Adapter.SelectCommand.Parameters[1].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.SelectCommand.Parameters[1].Value = ((string)(languageID));
+            }
+            dsPhysicalMemoryReference.PhysicalMemoryReferenceDataTable dataTable = new dsPhysicalMemoryReference.PhysicalMemoryReferenceDataTable();
+            this.Adapter.Fill(dataTable);
+            return dataTable;
+        }
+        
+        public void SetConnection(global::System.Data.SqlClient.SqlConnection conn, global::System.Data.SqlClient.SqlTransaction transaction, int commandTimeOut) {
+            for (int i = 0; (i < this.CommandCollection.Length); i = (i + 1)) {
+                if ((this.CommandCollection[i] != null)) {
+                    this.CommandCollection[i].Connection = conn;
+                    this.CommandCollection[i].Transaction = transaction;
+                    this.CommandCollection[i].CommandTimeout = commandTimeOut;
+                }
+            }
+        }
+    }
+}
