@@ -1,6 +1,5 @@
 using System;
 using Sytavio.RENBETIX.Sidekick.Common;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.Dal;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {

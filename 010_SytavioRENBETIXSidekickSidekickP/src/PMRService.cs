@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.ModelsLayer;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
