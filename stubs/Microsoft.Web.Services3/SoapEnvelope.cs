@@ -1,7 +1,9 @@
 // Stand-in for Web Services Enhancements 3.0 (not served by any package registry): the SOAP envelope,
-// its per-call context and the filter base class, written from the project's calls.
+// its per-call context, the filter base class and the exception for a response the filters refuse,
+// written from the project's calls.
 using System;
 using System.Collections.Generic;
+using System.Web.Services.Protocols;
 using System.Xml;
 
 namespace Microsoft.Web.Services3
@@ -43,6 +45,41 @@ namespace Microsoft.Web.Services3
         {
             get { return (XmlElement)DocumentElement.GetElementsByTagName("Body", Namespace)[0]; }
         }
+
+        /// <summary>The SOAP fault the body holds, with its faultcode and faultstring; null when it holds none.</summary>
+        public SoapException Fault
+        {
+            get
+            {
+                XmlElement fault = Body == null ? null : (XmlElement)Body.SelectSingleNode("*[local-name()='Fault']");
+                if (fault == null)
+                {
+                    return null;
+                }
+                XmlNode code = fault.SelectSingleNode("*[local-name()='faultcode']");
+                XmlNode text = fault.SelectSingleNode("*[local-name()='faultstring']");
+                XmlNode actor = fault.SelectSingleNode("*[local-name()='faultactor']");
+                XmlQualifiedName faultCode = SoapException.ClientFaultCode;
+                if (code != null)
+                {
+                    string[] parts = code.InnerText.Trim().Split(':');
+                    faultCode = new XmlQualifiedName(parts[parts.Length - 1], parts.Length > 1 ? code.GetNamespaceOfPrefix(parts[0]) : string.Empty);
+                }
+                return new SoapException(text == null ? string.Empty : text.InnerText, faultCode, actor == null ? null : actor.InnerText);
+            }
+        }
+    }
+
+    /// <summary>Thrown when the input filters refuse a response; Response is the message as it came.</summary>
+    public class ResponseProcessingException : Exception
+    {
+        public ResponseProcessingException(string message, Exception innerException, SoapEnvelope response)
+            : base(message, innerException)
+        {
+            Response = response;
+        }
+
+        public SoapEnvelope Response { get; private set; }
     }
 
     public class SoapContext

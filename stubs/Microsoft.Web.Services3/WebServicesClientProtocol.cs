@@ -54,7 +54,19 @@ namespace Microsoft.Web.Services3
                 SoapFilter filter = output
                     ? assertion.CreateClientOutputFilter(new FilterCreationContext())
                     : assertion.CreateClientInputFilter(new FilterCreationContext());
-                if (filter != null && filter.ProcessMessage(envelope) == SoapFilterResult.Terminate)
+                SoapFilterResult outcome;
+                try
+                {
+                    outcome = filter == null ? SoapFilterResult.Continue : filter.ProcessMessage(envelope);
+                }
+                catch (Exception e) when (!output)
+                {
+                    // The exception carries the response as it was received, before any filter changed it.
+                    SoapEnvelope received = new SoapEnvelope(context);
+                    received.Load(new MemoryStream(message));
+                    throw new ResponseProcessingException("WSE: the response message was refused by the client policy: " + e.Message, e, received);
+                }
+                if (outcome == SoapFilterResult.Terminate)
                 {
                     break;
                 }
