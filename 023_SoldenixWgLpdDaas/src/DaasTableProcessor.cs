@@ -80,7 +80,7 @@ namespace Soldenix.Wg.Lpd.Daas {
                     // multi-read or the bank list used below.
                     GeneralResult res = DaasAPI.SendRead(_connectionPort, (uint) (item.Address + item.ByteOffset), (ushort) item.ValueLen, ref data, _bigEndian);
 
-                    if (res == GeneralResult.Error) {
+                    if (res == GeneralResult.DAAS_FAILURE) {
                         // The first failed item aborts the loop; items read before it have already
                         // been updated and stay updated.
                         throw new ReadWriteException("MultipleMemoryRead at port COM" + _connectionPort + " failed");
@@ -129,14 +129,14 @@ namespace Soldenix.Wg.Lpd.Daas {
                 if (externalMemory) {
                     // The block size found during Connect is passed on, so the library can split
                     // the request into frames the board accepts.
-                    res = DaasAPI.MultipleMemoryReadExt(_connectionPort, countItems, _maxReadBlockSize, paiAddrConfig, paiBankMemory, pusValuesSizes,  ref ppui8Buffers, _bigEndian);
-                    if (res == GeneralResult.Error) {
+                    res = DaasAPI.MultipleMemoryReadExt(_connectionPort, countItems, _maxReadBlockSize, paiAddrConfig, paiBankMemory, pusValuesSizes,  out ppui8Buffers, _bigEndian);
+                    if (res == GeneralResult.DAAS_FAILURE) {
                         throw new ReadWriteException("MultipleMemoryReadExt at port COM" + _connectionPort + " failed");
                     }
                 }
                 else {
-                    res = DaasAPI.MultipleMemoryRead(_connectionPort, countItems, _maxReadBlockSize, paiAddrConfig, pusValuesSizes, ref ppui8Buffers, _bigEndian);
-                    if (res == GeneralResult.Error) {
+                    res = DaasAPI.MultipleMemoryRead(_connectionPort, countItems, _maxReadBlockSize, paiAddrConfig, pusValuesSizes, out ppui8Buffers, _bigEndian);
+                    if (res == GeneralResult.DAAS_FAILURE) {
                         throw new ReadWriteException("MultipleMemoryRead at port COM" + _connectionPort + " failed");
                     }
                 }
@@ -167,52 +167,52 @@ namespace Soldenix.Wg.Lpd.Daas {
                 case BaudRate.Baud1200:
                     // The board is told the new speed first. Only when it accepts is the local
                     // port switched, so both sides end up at the same rate.
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud1200);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_1200);
                     break;
                 case BaudRate.Baud2400:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud2400);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_2400);
                     break;
                 case BaudRate.Baud4800:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud4800);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_4800);
                     break;
                 case BaudRate.Baud9600:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud9600);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_9600);
                     break;
                 case BaudRate.Baud19200:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud19200);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_19200);
                     break;
                 case BaudRate.Baud38400:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud38400);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_38400);
                     break;
                 case BaudRate.Baud57600:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud57600);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_57600);
                     break;
                 case BaudRate.Baud76800:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud76800);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_76800);
                     break;
                 case BaudRate.Baud115200:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud115200);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_115200);
                     break;
                 case BaudRate.Baud230400:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud230400);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_230400);
                     break;
                 case BaudRate.Baud460800:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud460800);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_460800);
                     break;
                 case BaudRate.Baud921600:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud921600);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_921600);
                     break;
                 case BaudRate.Baud1843200:
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud1843200);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_1843200);
                     break;
                 default:
                     // Any unlisted rate asks the board for 9600, yet the port itself is still set
                     // to the requested rate below.
-                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.Baud9600);
+                    res = DaasAPI.SendCommand(_connectionPort, Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_BAUD_9600);
                     break;
             }
 
-            if (res != GeneralResult.Ok) {
+            if (res != GeneralResult.DAAS_OK) {
                 throw new ConnectionException("SendCommand on Port COM" + _connectionPort + " failed");
             }
 
@@ -221,7 +221,7 @@ namespace Soldenix.Wg.Lpd.Daas {
             _connectionSpeed = rate;
             res = DaasAPI.ChangeComSpeed(_connectionPort, (uint)rate);
 
-            if (res == GeneralResult.Error) {
+            if (res == GeneralResult.DAAS_FAILURE) {
                 throw new ConnectionException("ChangeComSpeed on Port COM" + _connectionPort + " failed");
             }
         }
@@ -240,18 +240,18 @@ namespace Soldenix.Wg.Lpd.Daas {
 
             Sytavio.RENBETIX.Daas.PortTestResult res = DaasAPI.DaasSetupTest(_connectionPort);
 
-            if (res == Sytavio.RENBETIX.Daas.PortTestResult.NotAvailablePort) {
+            if (res == Sytavio.RENBETIX.Daas.PortTestResult.PORT_NOT_AVAILABLE) {
                 throw new ConnectionException("PORT" + _connectionPort + " NOT_AVAILABLE");
             }
 
             uint stdConSpeed = (uint)BaudRate.Baud9600;
             GeneralResult gRes = DaasAPI.SetupCom(_connectionPort, stdConSpeed, 200);
-            ConnectionTestResult connection = DaasAPI.MachineConnection(_connectionPort, ref _connectionId);
-            ConnectionTestResult connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, ref _connectionId1, 1);
+            ConnectionTestResult connection = DaasAPI.MachineConnection(_connectionPort, out _connectionId);
+            ConnectionTestResult connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, out _connectionId1, 1);
 
             // The link only counts as up when the port opened and both identity queries, index 0
             // and index 1, answered positively.
-            bool result = gRes == GeneralResult.Ok && connection == ConnectionTestResult.PositiveValue && connection1 == ConnectionTestResult.PositiveValue;
+            bool result = gRes == GeneralResult.DAAS_OK && connection == ConnectionTestResult.CONNECTION_OK && connection1 == ConnectionTestResult.CONNECTION_OK;
 
             if (result == false) {
                 // Second try at the stored speed, for a board that stayed at a faster rate from an
@@ -260,9 +260,9 @@ namespace Soldenix.Wg.Lpd.Daas {
                     stdConSpeed = (uint)expectedSpeed;
                     gRes = DaasAPI.ResetCom(_connectionPort);
                     gRes = DaasAPI.SetupCom(_connectionPort, stdConSpeed, 200);
-                    connection = DaasAPI.MachineConnection(_connectionPort, ref _connectionId);
-                    connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, ref _connectionId1, 1);
-                    result = gRes == GeneralResult.Ok && connection == ConnectionTestResult.PositiveValue && connection1 == ConnectionTestResult.PositiveValue;
+                    connection = DaasAPI.MachineConnection(_connectionPort, out _connectionId);
+                    connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, out _connectionId1, 1);
+                    result = gRes == GeneralResult.DAAS_OK && connection == ConnectionTestResult.CONNECTION_OK && connection1 == ConnectionTestResult.CONNECTION_OK;
                 }
 
                 if (result == false && _scanSpeed) {
@@ -272,9 +272,9 @@ namespace Soldenix.Wg.Lpd.Daas {
                         stdConSpeed = (uint)rate;
                         gRes = DaasAPI.ResetCom(_connectionPort);
                         gRes = DaasAPI.SetupCom(_connectionPort, stdConSpeed, 200);
-                        connection = DaasAPI.MachineConnection(_connectionPort, ref _connectionId);
-                        connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, ref _connectionId1, 1);
-                        result = gRes == GeneralResult.Ok && connection == ConnectionTestResult.PositiveValue && connection1 == ConnectionTestResult.PositiveValue;
+                        connection = DaasAPI.MachineConnection(_connectionPort, out _connectionId);
+                        connection1 = DaasAPI.MachineConnectionIdx(_connectionPort, out _connectionId1, 1);
+                        result = gRes == GeneralResult.DAAS_OK && connection == ConnectionTestResult.CONNECTION_OK && connection1 == ConnectionTestResult.CONNECTION_OK;
 
                         if (result == true) {
                             break;
@@ -292,7 +292,7 @@ namespace Soldenix.Wg.Lpd.Daas {
             gRes = DaasAPI.DetectMaxReadBlockSize(_connectionPort, 2, ref _maxReadBlockSize, _bigEndian);
             GeneralResult resW = DaasAPI.DetectMaxWriteBlockSize(_connectionPort, 2, ref _maxWriteBlockSize, _bigEndian);
 
-            if ((gRes != GeneralResult.Ok) || (resW != GeneralResult.Ok)) {
+            if ((gRes != GeneralResult.DAAS_OK) || (resW != GeneralResult.DAAS_OK)) {
                 throw new ConnectionException("PORT" + _connectionPort + " Error detection the maximum read/write sizes");
             }
 
@@ -307,10 +307,10 @@ namespace Soldenix.Wg.Lpd.Daas {
             var mcuEndianRes = DaasAPI.GetEndianness(_connectionPort, ref _bigEndian, ref _dataEndianess);
 
             // Check if the extended memory is available by selecting sector address 0  
-            if ((mcuEndianRes == GeneralResult.Ok) && (DaasAPI.SelectSectorAddress(_connectionPort, 0, Convert.ToByte(_bigEndian)) == GeneralResult.Ok)) {
+            if ((mcuEndianRes == GeneralResult.DAAS_OK) && (DaasAPI.SelectSectorAddress(_connectionPort, 0, Convert.ToByte(_bigEndian)) == GeneralResult.DAAS_OK)) {
                 // A board that accepts sector selection is treated as 32-bit from here on, so Read
                 // takes its per-item path.
-                DaasAPI.SetSectorSelectionMode(_connectionPort, SectorSelectionMode.SectorPlusAddress, 300);
+                DaasAPI.SetSectorSelectionMode(_connectionPort, SectorSelectionMode.AutomaticSectorSelectionOn, 300);
                 Is32bitMicrocontroller = true;
             }
         }
@@ -335,13 +335,13 @@ namespace Soldenix.Wg.Lpd.Daas {
 
             GeneralResult res = DaasAPI.SendCommand(_connectionPort, daasCommand);
 
-            if (res != GeneralResult.Ok) {
+            if (res != GeneralResult.DAAS_OK) {
                 throw new BoardCommandException("SendCommand at port COM" + _connectionPort + " failed " + command);
             }
         }
 
         public void Reset() {
-            SendCommand(CommandCode.Reset);
+            SendCommand(CommandCode.DAAS_CMD_RESTART);
         }
 
         public int ConnectionPort {
@@ -374,7 +374,7 @@ namespace Soldenix.Wg.Lpd.Daas {
 
             res = DaasAPI.SendExecuteRoutine(_connectionPort, (uint)routineAddress, ref byResRoutine, _bigEndian);
 
-            if (res != GeneralResult.Ok) {
+            if (res != GeneralResult.DAAS_OK) {
                 throw new BoardCommandException("ExecuteFirmwareRoutine at port COM" + _connectionPort + " failed.");
             }
 
@@ -389,7 +389,7 @@ namespace Soldenix.Wg.Lpd.Daas {
 
             res = DaasAPI.SendExecuteRoutine(_connectionPort, (uint)routineAddress, ref paramVal, ref byResRoutine, _bigEndian);
 
-            if (res != GeneralResult.Ok) {
+            if (res != GeneralResult.DAAS_OK) {
                 throw new BoardCommandException("ExecuteFirmwareRoutine at port COM" + _connectionPort + " failed.");
             }
 
@@ -412,19 +412,19 @@ namespace Soldenix.Wg.Lpd.Daas {
 
         /// <summary>
         /// Banks 1 to 3 map to EEPROM sectors. Every other value, including 0, means internal
-        /// memory, and Nop marks that case.
+        /// memory, and DAAS_CMD_NONE marks that case.
         /// </summary>
         private static Sytavio.RENBETIX.Daas.CommandCode GetDaasMemoryBank(int itemBank) {
             if (itemBank == 1) {
-                return Sytavio.RENBETIX.Daas.CommandCode.EepromSector1;
+                return Sytavio.RENBETIX.Daas.CommandCode.BANK_1;
             }
             if (itemBank == 2) {
-                return Sytavio.RENBETIX.Daas.CommandCode.EepromSector2;
+                return Sytavio.RENBETIX.Daas.CommandCode.BANK_2;
             }
             if (itemBank == 3) {
-                return Sytavio.RENBETIX.Daas.CommandCode.EepromSector3;
+                return Sytavio.RENBETIX.Daas.CommandCode.BANK_3;
             }
-            return Sytavio.RENBETIX.Daas.CommandCode.Nop;
+            return Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_NONE;
         }
 
         private void WriteDaas(RemoteControlItem item) {
@@ -446,15 +446,15 @@ namespace Soldenix.Wg.Lpd.Daas {
                     aux = auxChange;
                 }
 
-                if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.Nop) {
+                if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_NONE) {
                     res = DaasAPI.SendExternalWrite(_connectionPort, address, (ushort)item.ValueLen, aux, _bigEndian, extMemBank);
-                    if (res != GeneralResult.Ok) {
+                    if (res != GeneralResult.DAAS_OK) {
                         throw new ReadWriteException("SendExternalWrite failed");
                     }
                 }
                 else {
                     res = DaasAPI.SendWrite(_connectionPort, address, (ushort)item.ValueLen, aux, _bigEndian);
-                    if (res != GeneralResult.Ok) {
+                    if (res != GeneralResult.DAAS_OK) {
                         throw new ReadWriteException("SendWrite failed");
                     }
                 }
@@ -480,14 +480,14 @@ namespace Soldenix.Wg.Lpd.Daas {
                 }
 
                 if (_bitWriteFeature) {
-                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.Nop) {
+                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_NONE) {
                         res = DaasAPI.SendExternalWriteBits(_connectionPort, address, (ushort)item.ValueLen, paiValue, paiMask, _bigEndian, extMemBank);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendExternalWriteBits failed");
                         }
                     } else { 
                         res = DaasAPI.SendWriteBits(_connectionPort, address, (ushort)item.ValueLen, paiValue, paiMask, _bigEndian);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendWriteBits failed");
                         }
                     }
@@ -497,15 +497,15 @@ namespace Soldenix.Wg.Lpd.Daas {
                     // on the board side.
                     var aux = new byte[item.ValueLen];
 
-                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.Nop) {
+                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_NONE) {
                         res = DaasAPI.SendExternalRead(_connectionPort, address, (ushort)item.ValueLen, ref aux, _bigEndian, extMemBank);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendExternalRead failed");
                         }
                     } 
                     else {
                         res = DaasAPI.SendRead(_connectionPort, address, (ushort)item.ValueLen, ref aux, _bigEndian);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendRead failed");
                         }
                     }
@@ -517,14 +517,14 @@ namespace Soldenix.Wg.Lpd.Daas {
                         paiValue[i] = (byte)newValue;
                     }
 
-                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.Nop) {
+                    if (extMemBank != Sytavio.RENBETIX.Daas.CommandCode.DAAS_CMD_NONE) {
                         res = DaasAPI.SendExternalWrite(_connectionPort, address, (ushort)item.ValueLen, paiValue, _bigEndian, extMemBank);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendExternalWrite failed");
                         }
                     } else {
                         res = DaasAPI.SendWrite(_connectionPort, address, (ushort)item.ValueLen, paiValue, _bigEndian);
-                        if (res != GeneralResult.Ok) {
+                        if (res != GeneralResult.DAAS_OK) {
                             throw new ReadWriteException("SendWrite failed");
                         }
                     }

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.TypedReadWrite;
-using Sytavio.RENBETIX.Parsing;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 
 

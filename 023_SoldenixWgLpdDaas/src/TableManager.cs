@@ -3,7 +3,6 @@ using System.Threading;
 using Soldenix.Wg.Lpd.Daas;
 using Sytavio.RENBETIX.Utils;
 
-using ConnectionLayer;
 
 namespace Soldenix.Wg.Lpd.Daas
 {

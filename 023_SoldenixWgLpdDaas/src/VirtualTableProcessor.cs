@@ -1,5 +1,4 @@
 using System;
-using Sytavio.RENBETIX.Parsing;
 
 namespace Soldenix.Wg.Lpd.Daas
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.BoardDetector.Services
 {

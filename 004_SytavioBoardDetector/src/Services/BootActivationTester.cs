@@ -13,9 +13,10 @@ namespace Sytavio.BoardDetector.Services
   using Sytavio.MIT.Interfaces.Utilities;
   using Sytavio.Sidekick.Diagnostics.Interfaces;
 
-  using Microsoft.Practices.Unity;
+  using Unity;
 
   using LogLevel = Sytavio.MIT.Interfaces.LogLevel;
+  using IObjectFactory = Sytavio.Sidekick.Diagnostics.Interfaces.IObjectFactory;
 
   internal class BootActivationTester : IBootActivationTester
   {
@@ -104,13 +105,13 @@ namespace Sytavio.BoardDetector.Services
 
     private void ClosePort(ISettings settings)
     {
-      this.RedirectingLogger.Log(LogLevel.Information, "Resetting port...");
+      this.RedirectingLogger.Log(LogLevel.Normal, "Resetting port...");
       DaasAPI.ResetCom(settings.General_DefaultComPort);
     }
 
     private void OpenPort(ISettings settings)
     {
-      this.RedirectingLogger.Log(LogLevel.Information, "Opening port...");
+      this.RedirectingLogger.Log(LogLevel.Normal, "Opening port...");
       // Resetting first clears any state left on the port by an earlier run.
       DaasAPI.ResetCom(settings.General_DefaultComPort);
       // Any nonzero result is treated as failure to open the port.

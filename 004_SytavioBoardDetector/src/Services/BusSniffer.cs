@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using LogLevel = Sytavio.Sidekick.Compliance.LogLevel;
 
 namespace Sytavio.BoardDetector.Services
@@ -99,7 +99,7 @@ namespace Sytavio.BoardDetector.Services
                     result.Add(boardId.Value);
                 else
                     this.DiagnosticsFactory.GetInstance<ILogger>().Log(
-                        LogLevel.Trace,
+                        LogLevel.Low,
                         "The MACS address {0} cannot be translated into an item of {1} enumeration",
                         macsMessage.Source,
                         typeof(BoardId));

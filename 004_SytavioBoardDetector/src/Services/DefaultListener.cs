@@ -3,7 +3,7 @@ namespace Sytavio.BoardDetector.Services
   using Sytavio.BoardDetector.Interfaces;
   using Sytavio.Sidekick.Compliance;
 
-  using Microsoft.Practices.Unity;
+  using Unity;
 
   /// <summary>
   /// Default inspection inspectionListener.
@@ -27,7 +27,7 @@ namespace Sytavio.BoardDetector.Services
     {
       // The logger is fetched on every call rather than cached.
       var logger = this.DiagnosticsFactory.GetInstance<ILogger>();
-      logger.Log(LogLevel.Information, partialReport.ToString());
+      logger.Log(LogLevel.Medium, partialReport.ToString());
     }
   }
 }

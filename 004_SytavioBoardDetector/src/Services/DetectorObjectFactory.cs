@@ -10,7 +10,8 @@ namespace Sytavio.BoardDetector.Services
   using Sytavio.Sidekick.Diagnostics.Services;
   using Sytavio.Sidekick.Diagnostics.Utilities;
 
-  using Microsoft.Practices.Unity;
+  using Unity;
+  using Unity.Lifetime;
 
   /// <summary>
   /// Generic factory class able to instantiate different service providers

@@ -3,7 +3,7 @@ using Sytavio.BoardDetector.Interfaces;
 using System;
 using System.Linq;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Sytavio.BoardDetector.Utilities;
@@ -244,7 +244,7 @@ namespace Sytavio.BoardDetector.Services
                 this.DiagnosticsFactory.GetInstance<IMacsBusController>().Setup();
                 this.DiagnosticsFactory.GetInstance<IMacsBusController>().OnFailure += Inspector_OnFailure;
                 this.DiagnosticsFactory.GetInstance<IMessageLogger>().SetupMessageNotification();
-                this.DiagnosticsFactory.GetInstance<ILogger>().LogLevel = LogLevel.Informational;
+                this.DiagnosticsFactory.GetInstance<ILogger>().LogLevel = LogLevel.Medium;
                 this.IsDeviceConnected = true;
             }
             catch (DiagnosticsException exc)
@@ -256,7 +256,7 @@ namespace Sytavio.BoardDetector.Services
 
         void Inspector_OnFailure(Exception exception)
         {
-            this.DiagnosticsFactory.GetInstance<ILogger>().Log(LogLevel.Critical, "EXCEPTION\nMESSAGE:{0}\nSTACK TRACE: {1}\nINNER EXCEPTION: {2}",
+            this.DiagnosticsFactory.GetInstance<ILogger>().Log(LogLevel.Important, "EXCEPTION\nMESSAGE:{0}\nSTACK TRACE: {1}\nINNER EXCEPTION: {2}",
                 exception.Message, exception.StackTrace, exception.InnerException);
         }
 

@@ -1,7 +1,7 @@
 using Sytavio.BoardDetector.Interfaces;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Advanced;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using System;
 
@@ -23,30 +23,30 @@ namespace Sytavio.BoardDetector.Services
         #region IRedirectingLogger implementation
 
         /// <summary>
-        /// Messages without an explicit level are logged as LEVEL_1, which becomes Informational.
+        /// Messages without an explicit level are logged as Normal, which becomes Medium.
         /// </summary>
         public void Log(string format_str, params object[] parameters)
         {
-            this.Log(LogLevel.LEVEL_1, format_str, parameters);
+            this.Log(LogLevel.Normal, format_str, parameters);
         }
 
         /// <summary>
-        /// Maps LEVEL_0 to Critical, LEVEL_1 to Informational and LEVEL_2 to Trace; any other value
+        /// Maps Concise to Important, Normal to Medium and Verbose to Low; any other value
         /// throws ArgumentOutOfRangeException instead of being logged.
         /// </summary>
         public void Log(LogLevel level, string format_str, params object[] parameters)
         {
-            Sidekick.Compliance.LogLevel levelToLog = Sidekick.Compliance.LogLevel.Informational;
+            Sidekick.Compliance.LogLevel levelToLog = Sidekick.Compliance.LogLevel.Medium;
             switch (level)
             {
-                case LogLevel.LEVEL_0:
-                    levelToLog = Sidekick.Compliance.LogLevel.Critical;
+                case LogLevel.Concise:
+                    levelToLog = Sidekick.Compliance.LogLevel.Important;
                     break;
-                case LogLevel.LEVEL_1:
-                    levelToLog = Sidekick.Compliance.LogLevel.Informational;
+                case LogLevel.Normal:
+                    levelToLog = Sidekick.Compliance.LogLevel.Medium;
                     break;
-                case LogLevel.LEVEL_2:
-                    levelToLog = Sidekick.Compliance.LogLevel.Trace;
+                case LogLevel.Verbose:
+                    levelToLog = Sidekick.Compliance.LogLevel.Low;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -12,10 +12,10 @@ namespace Sytavio.Sidekick.Compliance
         /// Both properties are filled by Unity property injection, so an instance built with plain
         /// new leaves them null.
         /// </summary>
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public Sytavio.MIT.Interfaces.ILogger Logger { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IPlatformRetriever PlatformRetriever { get; set; }
 
         /// <summary>

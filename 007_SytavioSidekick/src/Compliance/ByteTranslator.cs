@@ -1,5 +1,4 @@
 using System.Text;
-using Sytavio.MIT.Interfaces.Tests;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 
 namespace Sytavio.Sidekick.Compliance

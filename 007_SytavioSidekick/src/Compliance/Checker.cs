@@ -1,6 +1,6 @@
 namespace Sytavio.Sidekick.Compliance
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Collections.Generic;
 
@@ -37,7 +37,7 @@ namespace Sytavio.Sidekick.Compliance
 
             List<ComplianceTest> testList = new List<ComplianceTest>(tests);
 
-            // A state is published for every ComplianceTest value, Pending if requested and None
+            // A state is published for every ComplianceTest value, Waiting if requested and Skipped
             // otherwise, so the report lists all tests.
             List<TestInfo> results = this.GetResults(testList);
 
@@ -71,7 +71,7 @@ namespace Sytavio.Sidekick.Compliance
 
             foreach (ComplianceTest test in Enum.GetValues(typeof(ComplianceTest)))
             {
-                TestState state =  tests.Contains(test) ? TestState.Pending : TestState.None;
+                TestState state =  tests.Contains(test) ? TestState.Waiting : TestState.Skipped;
 
                 result.Add(new TestInfo { Test = test, State = state });
             }

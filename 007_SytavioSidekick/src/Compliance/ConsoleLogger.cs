@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -142,7 +142,7 @@ namespace Sytavio.Sidekick.Compliance
         /// <param name="message">Message parameter</param>
         private void WriteToConsole(LogLevel level, string message)
         {
-            if (level == LogLevel.High)
+            if (level == LogLevel.Important)
             {
                 System.Console.ForegroundColor = ConsoleColor.DarkYellow;
             }

@@ -211,7 +211,7 @@ namespace Sytavio.Sidekick.Compliance
         /// Reads from several devices in one pass; each array holds one entry per device and each
         /// device's own outcome goes into the result array.
         /// </summary>
-        GeneralResult ScanDevices(byte ui8DeviceNr, short[] i16PortNr, ushort[] ui16VarNr, ushort[] ui16MaxBlockSize, uint[] ui32MemAddress, ushort[] ui16Size, out byte[,] ppui8Buffers, bool[] bHighByteFirst, out ushort[] ui16DataBlocksout, GeneralResult[] Result);
+        GeneralResult ScanDevices(byte ui8DeviceNr, short[] i16PortNr, ushort[] ui16VarNr, ushort[] ui16MaxBlockSize, uint[] ui32MemAddress, ushort[] ui16Size, out byte[,] ppui8Buffers, bool[] bHighByteFirst, out ushort[] ui16DataBlocks, out GeneralResult[] Result);
         /// <summary>
         /// Holds the line in the given break mode for the stated duration.
         /// </summary>

@@ -1,6 +1,6 @@
 using System.Linq;
 using Sytavio.RENBETIX.Macs;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Compliance
 {
@@ -16,8 +16,8 @@ namespace Sytavio.Sidekick.Compliance
 
         public cMACSMessage[] Extract(byte messageOpCode, cMACSMessage[] messages)
         {
-            // Only messages in the INTERMEDIATE_ANSWER state are considered.
-            return messages.Where((m) => m.Status == RxParallelQueueItemState.INTERMEDIATE_ANSWER && CheckCorrectAnswer(messageOpCode, m.Body)).ToArray();
+            // Only messages in the RC_RX_MSG_REC state are considered.
+            return messages.Where((m) => m.Status == RxParallelQueueItemState.RC_RX_MSG_REC && CheckCorrectAnswer(messageOpCode, m.Body)).ToArray();
         }
 
         public string GetExpectedContents(byte messageOpCode, int displacement, byte[] messageBody)

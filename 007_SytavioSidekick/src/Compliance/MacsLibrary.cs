@@ -1,7 +1,6 @@
 using System.Collections.Specialized;
 using Sytavio.RENBETIX.Macs;
 using Sytavio.Sidekick.Compliance;
-using Sytavio.Sidekick.Compliance.MacsPortMgr.Interfaces;
 
 namespace Sytavio.Sidekick.Compliance
 {
@@ -51,9 +50,7 @@ namespace Sytavio.Sidekick.Compliance
         public GeneralResult SetupDMacsCom(string sDescription, uint ui32LocID, ushort ui16RxQueueLength,
                                            ref short pi16ChannelNr)
         {
-            // The interface takes the channel number by ref while the API returns it as out, so
-            // the value passed in is ignored and overwritten.
-            return MacsAPI.SetupDMacsCom(sDescription, ui32LocID, ui16RxQueueLength, out pi16ChannelNr);
+            return MacsAPI.SetupDMacsCom(sDescription, ui32LocID, ui16RxQueueLength, ref pi16ChannelNr);
         }
 
         public GeneralResult ResetDMacsCom(short i16ChannelNr)
@@ -104,20 +101,14 @@ namespace Sytavio.Sidekick.Compliance
                                             ref byte pui8LSU, ref byte pui8MacsMsgLen, out byte[] ui8MacsMsg,
                                             ref double pdMacsMsgTimeStamp)
         {
-            // An out parameter must be assigned before it can be passed on by ref, so it starts as
-            // null and the API fills it.
-            ui8MacsMsg = null;
-            return MacsAPI.GetMacsMessage(i16ChannelNr, ui16SleepTime, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, ref ui8MacsMsg, ref pdMacsMsgTimeStamp);
+            return MacsAPI.GetMacsMessage(i16ChannelNr, ui16SleepTime, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, out ui8MacsMsg, ref pdMacsMsgTimeStamp);
         }
 
         public GeneralResult GetMacsMessageEx(short i16ChannelNr, ushort ui16SleepTime, ref byte pui8HDR,
                                               ref byte pui8LDU, ref byte pui8LSU, ref byte pui8MacsMsgLen,
                                               out byte[] ui8MacsMsg, ref byte pui8CHK, ref double pdMacsMsgTimeStamp)
         {
-            // As in GetMacsMessage, the out buffer starts as null so it can be handed to the API
-            // by ref.
-            ui8MacsMsg = null;
-            return MacsAPI.GetMacsMessageEx(i16ChannelNr, ui16SleepTime, ref pui8HDR, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, ref ui8MacsMsg, ref pui8CHK, ref pdMacsMsgTimeStamp);
+            return MacsAPI.GetMacsMessageEx(i16ChannelNr, ui16SleepTime, ref pui8HDR, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, out ui8MacsMsg, ref pui8CHK, ref pdMacsMsgTimeStamp);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace Sytavio.Sidekick.Compliance
     using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
     using Sytavio.Sidekick.Compliance.Implementations;
     using Sytavio.Sidekick.Compliance.Interfaces;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -139,7 +139,7 @@ namespace Sytavio.Sidekick.Compliance
             {
                 operationResult.Success = false;
                 operationResult.Message = "No AMI device has been detected! Please check that your AMI device is connected to your computer. If it is connected then please disconnect and reconnect!";
-                operationResult.StatusCode = GeneralResult.DMAC_CMD_NO_CHANNEL;
+                operationResult.StatusCode = GeneralResult.DMACS_CHANNEL_NOT_AVAILABLE;
             }
             else
             {
@@ -172,9 +172,9 @@ namespace Sytavio.Sidekick.Compliance
                 var generalResult = this.MacsLibrary.DMacsSupportTest();
 
                 // driver version mismatch
-                if (generalResult == GeneralResult.DMAC_USB_DRIVER_VERS_UPGRADE_AVAIL || generalResult == GeneralResult.DMAC_USB_DRIVER_VERS_UPGRADE_REQUIRED)
+                if (generalResult == GeneralResult.DMACS_DRIVER_NOT_FOUND || generalResult == GeneralResult.DMACS_FTD2XX_DLL_NOT_FOUND)
                 {
-                    // Both codes differ from Success, so Execute retries and then overwrites this
+                    // Both codes differ from DMACS_OK, so Execute retries and then overwrites this
                     // Message with its generic failure text. Success ends up false either way.
                     result.Success = false;
                     result.Message = "Warning: Please, install latest version of USB driver in order to access the complete set of Diagnostic functionality and the entire range of supported home appliances!";
@@ -216,18 +216,18 @@ namespace Sytavio.Sidekick.Compliance
                     // Setup the new connection
                     this.Execute(ref operationResult, "SetupDMacsCom", () =>
                     {
-                        var generalResult = GeneralResult.Success;
+                        var generalResult = GeneralResult.DMACS_OK;
 
                         if (ch >= this.Devices.Count)
                         {
-                            return GeneralResult.DMAC_CMD_NO_CHANNEL;
+                            return GeneralResult.DMACS_CHANNEL_NOT_AVAILABLE;
                         }
 
                         // ch is passed by reference, so the library may change it, and the later
                         // SetMacsAddress uses the updated value.
                         generalResult = this.MacsLibrary.SetupDMacsCom(description, locationID, 0xFFFF, ref ch);
                         
-                        if (generalResult == GeneralResult.Success)
+                        if (generalResult == GeneralResult.DMACS_OK)
                         {
                             device.Connected = true;
                             this.Selected_Dev = device;
@@ -263,9 +263,9 @@ namespace Sytavio.Sidekick.Compliance
 
                 this.Execute(ref operationResult, "ResetDMacsCom", () => { return this.MacsLibrary.ResetDMacsCom(ch); });
 
-                // An in-progress reset still counts as disconnected here, but Execute has already
+                // A channel already closed still counts as disconnected here, but Execute has already
                 // marked the result as failed for that code.
-                if (operationResult.StatusCode == GeneralResult.Success || operationResult.StatusCode == GeneralResult.DMAC_CMD_IN_PROGRESS)
+                if (operationResult.StatusCode == GeneralResult.DMACS_OK || operationResult.StatusCode == GeneralResult.DMACS_CHANNEL_ALREADY_CLOSE)
                 {
                     this.Selected_Dev.Connected = false;
                 }
@@ -326,7 +326,7 @@ namespace Sytavio.Sidekick.Compliance
         /// <param name="macsFunc">The macs func.</param>
         public void Execute(ref MacsOperationResult result, string functionName, Func<GeneralResult> macsFunc)
         {
-            this.Execute(ref result, functionName, GeneralResult.Success, macsFunc);            
+            this.Execute(ref result, functionName, GeneralResult.DMACS_OK, macsFunc);            
         }
 
         /// <summary>
@@ -465,7 +465,7 @@ namespace Sytavio.Sidekick.Compliance
                         double pdMacsMsgTimeStamp = 0;
 
                         // Get the MAC message by forcing the reception of messages
-                        Execute(ref result, "GetMacsMessage", GeneralResult.DMAC_CMD_MSG_NOT_AVAILABLE, () => { return MacsLibrary.GetMacsMessage(ch, 50, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, out ui8MacsMsg, ref pdMacsMsgTimeStamp); });
+                        Execute(ref result, "GetMacsMessage", GeneralResult.DMACS_OK, () => { return MacsLibrary.GetMacsMessage(ch, 50, ref pui8LDU, ref pui8LSU, ref pui8MacsMsgLen, out ui8MacsMsg, ref pdMacsMsgTimeStamp); });
 
                         if (result.Success)
                         {

@@ -1,5 +1,6 @@
 using System.Reflection;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Sytavio.MIT.Components.DynamicLoading;
 
 namespace Sytavio.Sidekick.Compliance

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sytavio.MIT.Interfaces.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Compliance
 {

@@ -3,12 +3,10 @@ using Sytavio.MIT;
 using Sytavio.MIT.Algorithms.FoodPreparation.InductionHobControl;
 using Sytavio.MIT.Algorithms.FoodPreparation.Renesas2x;
 using Sytavio.MIT.Algorithms.FoodPreparation.Renesas3x;
-using Sytavio.MIT.Components.SRecord;
 using Sytavio.MIT.Components.DynamicLoading;
 using Sytavio.MIT.Interfaces;
-using Sytavio.MIT.Interfaces.Tests;
 using Sytavio.MIT.Interfaces.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Compliance
 {
@@ -49,8 +47,8 @@ namespace Sytavio.Sidekick.Compliance
         public TestInput Parse(string[] cmdLineArgs, ITestSettings settings)
         {
             //First, MIT parsing:
-            ObjectFactory.Instance().Setup(null);
-            IObjectFactory factory = ObjectFactory.Instance();
+            MIT.ObjectFactory.Instance().Setup(null);
+            MIT.Interfaces.IObjectFactory factory = MIT.ObjectFactory.Instance();
             IArgumentsMerger merger = factory.Instantiate<IArgumentsMerger>();
             // Arguments are merged using the "InputFile" argument, so values from a referenced
             // file join those given on the command line.

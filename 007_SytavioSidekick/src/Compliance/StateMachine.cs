@@ -6,7 +6,7 @@ using System.IO.Ports;
 using qf4net;
 using System.Reflection;
 using Sytavio.MIT.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Compliance
 {
@@ -584,7 +584,7 @@ namespace Sytavio.Sidekick.Compliance
 			// not block opening it.
 			DaasLibrary.ResetCom(TestSettings.General_DefaultComPort);
 			var result = DaasLibrary.SetupCom(TestSettings.General_DefaultComPort, TestSettings.General_StartupBaudRate, read_timeout_milliseconds);
-			if (result != Sytavio.RENBETIX.Daas.GeneralResult.OK)
+			if (result != Sytavio.RENBETIX.Daas.GeneralResult.DAAS_OK)
 			{
 				PostFailure("Cannot open port COM{0} at baud rate {1}.", TestSettings.General_DefaultComPort, TestSettings.General_StartupBaudRate);
 			}
@@ -659,7 +659,7 @@ namespace Sytavio.Sidekick.Compliance
 				Algorithm.AlgorithmAdvanced.Appliance.ActivateBoot();
 				ReportSuccess(ComplianceTest.RamLoader_BootActivation);
 			}
-			catch (Utilities.MITException ex)
+			catch (MIT.Interfaces.Utilities.MITException ex)
 			{
 				ReportFailure(ComplianceTest.RamLoader_BootActivation, ex.Message);
 				PostFailure("Failure while activating boot. Error message: {0}", ex.Message);
@@ -695,7 +695,7 @@ namespace Sytavio.Sidekick.Compliance
 				Algorithm.AlgorithmAdvanced.Appliance.SelectNullBoard();
 				ReportSuccess(ComplianceTest.RamLoader_NullBoardSelection);
 			}
-			catch (Utilities.MITException ex)
+			catch (MIT.Interfaces.Utilities.MITException ex)
 			{
 				// The format string has no placeholder, so ex.Message is not included in msg.
 				string msg = string.Format("Null board selection reasonably passed.", ex.Message);
@@ -718,7 +718,7 @@ namespace Sytavio.Sidekick.Compliance
 				ReportSuccess(ComplianceTest.RamLoader_BoardSelection);
 				PostFIFO(Signal.ExecuteTests.Event());
 			}
-			catch (Utilities.MITException ex)
+			catch (MIT.Interfaces.Utilities.MITException ex)
 			{
 				ReportFailure(ComplianceTest.RamLoader_BoardSelection, ex.Message);
 				PostFailure("Failed board selection with following message: {0}", ex.Message);
@@ -801,7 +801,7 @@ namespace Sytavio.Sidekick.Compliance
 			{
 				Algorithm.AlgorithmAdvanced.Appliance.SelectBoard(new byte[] { TestSettings.SilenceCheckingOtherBoard });
 			}
-			catch (Utilities.MITException ex)
+			catch (MIT.Interfaces.Utilities.MITException ex)
 			{
 				PostFailure("Failed board selection with following message: {0}", ex.Message);
 			}
@@ -881,7 +881,7 @@ namespace Sytavio.Sidekick.Compliance
 					action();
 					ReportSuccess(currTest);
 				}
-				catch (Utilities.MITException ex2)
+				catch (MIT.Interfaces.Utilities.MITException ex2)
 				{
 					ReportFailure(currTest, ex2.Message);
 				}

@@ -18,23 +18,23 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 			new Dictionary<FACTORY_ALARM_reply.AlarmCode_Enum, Dictionary<Appliance, string>>()
 			{
 				{
-					FACTORY_ALARM_reply.AlarmCode_Enum.ALM_CONFIG_ERR, new Dictionary<Appliance,string>()
+					FACTORY_ALARM_reply.AlarmCode_Enum.CONFIGURATION_ALARM, new Dictionary<Appliance,string>()
 					{
-						{ Appliance.Cooktop, "Configuration checksum alarm" },
+						{ Appliance.Hob, "Configuration checksum alarm" },
 						{ Appliance.Oven, "ALM_CONFIG_ERR" }
 					}
 				},
 				{
-					FACTORY_ALARM_reply.AlarmCode_Enum.ALM_COMP_HC, new Dictionary<Appliance,string>()
+					FACTORY_ALARM_reply.AlarmCode_Enum.CONFIGURATION_COMPATIBILITY_ALARM, new Dictionary<Appliance,string>()
 					{
-						{ Appliance.Cooktop, "Configuration compatibility alarm" },
+						{ Appliance.Hob, "Configuration compatibility alarm" },
 						{ Appliance.Oven, "ALM_COMP_HC" }
 					}
 				},
 				{
-					FACTORY_ALARM_reply.AlarmCode_Enum.ALM_CL_FAN_NC, new Dictionary<Appliance,string>()
+					FACTORY_ALARM_reply.AlarmCode_Enum.ALM_CL_FAN_NC_DOOR_LOCK_SENSOR_ALARM, new Dictionary<Appliance,string>()
 					{
-						{ Appliance.Cooktop, "Door lock sensor alarm" },
+						{ Appliance.Hob, "Door lock sensor alarm" },
 						{ Appliance.Oven, "ALM_CL_FAN_NC" }
 					}
 				},

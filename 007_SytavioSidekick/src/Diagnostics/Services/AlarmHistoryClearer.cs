@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Protocols;
 
@@ -145,7 +145,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             // Empty means every item holds the NO_ALARMS code. An empty list also counts as empty.
             foreach (var item in result)
             {
-                if (item.Code != FACTORY_ALARM_reply.AlarmCode_Enum.NO_ALARMS)
+                if (item.Code != FACTORY_ALARM_reply.AlarmCode_Enum.ALARM_NULL)
                 {
                     empty = false;
                     break;
@@ -159,8 +159,8 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             IOutgoingQueue queue = OutgoingQueue;
             var message = new FACTORY_ALARM_set
             {
-                Action = FACTORY_ALARM_set.Action_Enum.ClearHistory,
-                Source = Interpreter.Encode(Boards.Info[BoardId.SIDEKICK_PC].Address),
+                Action = FACTORY_ALARM_set.Action_Enum.ERASE_ALARM_HISTORY,
+                Source = Interpreter.Encode(Boards.Info[BoardId.TS1].Address),
                 Destination = Interpreter.Encode(Boards.Info[id].Address)
             };
             queue.Enqueue(message);

@@ -1,11 +1,9 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using System.Collections.Generic;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Compliance;
-using Sytavio.Sidekick.Diagnostics.Protocols.Macs.MACSMessage;
-using Sytavio.Sidekick.Diagnostics.Protocols.Macs.HousekeepingAndSetup;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using System.Linq;
@@ -75,7 +73,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 		public void Setup(DetectionReport report)
 		{
 			// Only boards reported as present are queued; the stack yields them in reverse order.
-			BoardsToExamine = new Stack<BoardId>(report.Detection.Where(i => i.Value == BoardDetectionState.Present).Select(i => i.Key));
+			BoardsToExamine = new Stack<BoardId>(report.Detection.Where(i => i.Value == BoardDetectionState.Detected).Select(i => i.Key));
 		}
 
 		public void Setup(IEnumerable<BoardId> boardsToExamine)
@@ -249,7 +247,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 		{
 			OutgoingQueue.Enqueue(new FACTORY_ALARM_request()
 			{
-				Source = GetAddress(BoardId.SidekickPC),
+				Source = GetAddress(BoardId.TS1),
 				Destination = GetAddress(boardId),
 				AlarmIndex = alarmIndexToGet
 			});
@@ -267,18 +265,18 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 			Byte rawCode = (byte)m.AlarmCode;
 			Byte rawOwner = (byte)m.AlarmOwner;
 
-			// Owner lookup first assumes the BR500 product line.
-			BoardId? id = Boards.RetrieveId(sourceAddress, ProductLine.BR500);
+			// Owner lookup first assumes the FoodPreparation product line.
+			BoardId? id = Boards.RetrieveId(sourceAddress, ProductLine.FoodPreparation);
 
 			//masterboard has different product line
 			if (id == null)
 			{
-				var mb = Boards.Info[BoardId.MasterboardBr500];
+				var mb = Boards.Info[BoardId.ALL];
 				if (mb.Address.Unit == sourceAddress.Unit)
 				{
-					if (Boards.Info[BoardId.MasterboardBr500].Address.Distinctive == sourceAddress.Distinctive)
+					if (Boards.Info[BoardId.ALL].Address.Distinctive == sourceAddress.Distinctive)
 					{
-						id = BoardId.MasterboardBr500;
+						id = BoardId.ALL;
 					}
 				}
 			}

@@ -6,7 +6,7 @@ using Sytavio.Sidekick.Compliance;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {
@@ -104,10 +104,10 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             // three boards give twelve requests.
             foreach (var boardId in this.GetDetectedBoards())
             {
-                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.PN));
-                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.CONF_PN));
-                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.FSW_NAME));
-                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.CONF_FSW_NAME));
+                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.HW_ID));
+                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.CONFIGURATION_ANC));
+                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.FIRMWARE_NAME));
+                result.Add(this.CreateRequest(boardId, ANC_READ_request.ANC_TYPE_Enum.CONFIGURATION_NAME));
             }
 
             return result;
@@ -116,8 +116,8 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         private ANC_READ_request CreateRequest(BoardId board, ANC_READ_request.ANC_TYPE_Enum ancType)
         {
             var request = new ANC_READ_request();
-            // Every request is sent as if from the MandB board, whatever board is queried.
-            request.Source = this.Interpreter.Encode(Boards.Info[BoardId.MandB].Address);
+            // Every request is sent as if from the TS1 board (the tool), whatever board is queried.
+            request.Source = this.Interpreter.Encode(Boards.Info[BoardId.TS1].Address);
             request.Destination = this.Interpreter.Encode(Boards.Info[board].Address);
             request.ANC_TYPE = ancType;
             return request;
@@ -133,7 +133,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             if (this.Report != null)
             {
                 result = this.Report.Detection
-                    .Where(i => i.Value == BoardDetectionState.Replying)
+                    .Where(i => i.Value == BoardDetectionState.Detected)
                     .Select(i => i.Key)
                     .ToList();
             }
@@ -207,18 +207,18 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             {
                 switch (m.ANC_TYPE)
                 {
-                    case ANC_READ_reply.ANC_TYPE_Enum.CONF_PN:
+                    case ANC_READ_reply.ANC_TYPE_Enum.CONFIGURATION_ANC:
                         // Result holds only boards found in detection, so a reply from a
                         // recognised board that was not detected throws here.
                         this.Result[id.Value].Configuration = this.GetString(m);
                         break;
-                    case ANC_READ_reply.ANC_TYPE_Enum.CONF_FSW_NAME:
+                    case ANC_READ_reply.ANC_TYPE_Enum.CONFIGURATION_NAME:
                         this.Result[id.Value].ConfigurationName = this.GetString(m);
                         break;
-                    case ANC_READ_reply.ANC_TYPE_Enum.FSW_NAME:
+                    case ANC_READ_reply.ANC_TYPE_Enum.FIRMWARE_NAME:
                         this.Result[id.Value].FirmwareName = this.GetString(m);
                         break;
-                    case ANC_READ_reply.ANC_TYPE_Enum.PN:
+                    case ANC_READ_reply.ANC_TYPE_Enum.HW_ID:
                         this.Result[id.Value].HWID = this.GetString(m);
                         break;
                     // Reply types beyond the four requested ones are only logged.
@@ -253,12 +253,12 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             {
                 // Only PN and CONF_PN requests are completed here; FSW_NAME and CONF_FSW_NAME
                 // requests are never completed by this listener.
-                if (requestedAncType == ANC_READ_request.ANC_TYPE_Enum.PN && reply.ANC_TYPE == ANC_READ_reply.ANC_TYPE_Enum.PN)
+                if (requestedAncType == ANC_READ_request.ANC_TYPE_Enum.HW_ID && reply.ANC_TYPE == ANC_READ_reply.ANC_TYPE_Enum.HW_ID)
                 {
                     this.Processor.Complete();
                 }
 
-                if (requestedAncType == ANC_READ_request.ANC_TYPE_Enum.CONF_PN && reply.ANC_TYPE == ANC_READ_reply.ANC_TYPE_Enum.CONF_PN)
+                if (requestedAncType == ANC_READ_request.ANC_TYPE_Enum.CONFIGURATION_ANC && reply.ANC_TYPE == ANC_READ_reply.ANC_TYPE_Enum.CONFIGURATION_ANC)
                 {
                     this.Processor.Complete();
                 }

@@ -6,7 +6,7 @@ using Sytavio.Sidekick.Compliance;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {
@@ -84,7 +84,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
                 if (ReplyFromInductionHobController(reply))
                 {
                     Logger.Log(LogLevel.Important, "Applying message interpretaion for induction hobs!");
-                    Instantiator.ApplyIntepretation(Interpretation.Induction);
+                    Instantiator.ApplyIntepretation(Interpretation.Tiger);
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             var id = GetId(m.Destination);
             // Throws if the timed-out destination does not decode to a known board of this product
             // line.
-            TemporaryResult.Detection[id.Value] = BoardDetectionState.NotDetected;
+            TemporaryResult.Detection[id.Value] = BoardDetectionState.NotResponding;
         }
 
         /// <summary>
@@ -132,11 +132,11 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             {
                 if (CTI.Sidekick.SidekickPC.IHostInterface.Boards.Info[id].SidekickEnabled)
                 {
-                    TemporaryResult.Detection[id] = BoardDetectionState.Unknown;
+                    TemporaryResult.Detection[id] = BoardDetectionState.ToDetect;
                 }
                 else 
                 {
-                    TemporaryResult.Detection[id] = BoardDetectionState.NotEnabled;
+                    TemporaryResult.Detection[id] = BoardDetectionState.NotSidekickEnabled;
                 }
             }
         }
@@ -181,8 +181,8 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             {
                 var r = new ANC_READ_request() 
                 {
-                    ANC_TYPE = ANC_READ_request.ANC_TYPE_Enum.EEPROM,
-                    Source = AddressInterpreter.Encode(Boards.Info[BoardId.DisplayBoard].Address),
+                    ANC_TYPE = ANC_READ_request.ANC_TYPE_Enum.FIRMWARE_ANC,
+                    Source = AddressInterpreter.Encode(Boards.Info[BoardId.TS1].Address),
                     Destination = AddressInterpreter.Encode(Boards.Info[id].Address)
                 };
                 requests.Add(r);

@@ -6,7 +6,7 @@ using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {
@@ -248,6 +248,16 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 			this.StoreReport<Oven_Configuration_reply_P3V401, ConfigurationReportOven>(msg, report, (r, m) => r.Part3V401 = m);
 		}
 
+		private void StoreReport<TReply, TReport>(MacsMessage msg, ConfigurationReport report, Action<TReport, TReply> store)
+			where TReply : MacsMessage
+			where TReport : ConfigurationReport
+		{
+			if (msg is TReply && report is TReport)
+			{
+				store((TReport)report, (TReply)msg);
+			}
+		}
+
 		/// <summary>
 		/// Reuses the board's existing report so that later parts land in the same object; the
 		/// first reply for a board creates the report from that reply's message type.
@@ -316,13 +326,13 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 				{
 					switch (Boards.Info[boardId].Appl)
 					{
-						case Appliance.BakeFryOven:
-							Requests.Add(new Oven_Configuration_request { Source = EncodeAddress(boardId), Destination = EncodeAddress(BoardId.ControlPanel) });
+						case Appliance.Oven:
+							Requests.Add(new Oven_Configuration_request { Source = EncodeAddress(boardId), Destination = EncodeAddress(BoardId.OUI1) });
 							break;
 						case Appliance.Hob:
 							// Hob configuration is requested through the power management board,
 							// starting at index 0.
-							Requests.Add(new HC_CONFIG_request { Source = EncodeAddress(boardId), Destination = EncodeAddress(BoardId.PowerManagementBoard), Index = 0x00 });
+							Requests.Add(new HC_CONFIG_request { Source = EncodeAddress(boardId), Destination = EncodeAddress(BoardId.HUI1), Index = 0x00 });
 							break;
 						default:
 							// Any other appliance stops request preparation with an exception, so

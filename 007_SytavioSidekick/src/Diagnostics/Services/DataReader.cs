@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 
-using Sytavio.Sidekick.Diagnostics.Odc.Server.Interfaces.Data;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
@@ -25,25 +24,25 @@ namespace Sytavio.Sidekick.Diagnostics.Services
     {
         bool cancel;
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ISRecordChunkMerger ChunkMerger { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IDiagnosticsSettings Settings { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IMessageNotifier MessageNotifier { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ILogger Logger { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ITimeService TimeService { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IOutgoingQueue OutgoingQueue { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IMacsAddressInterpreter Interpreter { get; set; }
 
         private DateTime StartTime { get; set; }
@@ -118,7 +117,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             
             // Areas read while cancel was set add no chunk, so the merge receives only completed
             // areas.
-            return ChunkMerger.Merge(contents.ToArray(), MemoryType.DataFlash);
+            return ChunkMerger.Merge(contents.ToArray(), MemoryType.FlashInternal);
             
         }
 
@@ -240,7 +239,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         {
             // The size must fit in one byte, so a range longer than 255 bytes throws here.
             byte size = Convert.ToByte(last_address - first_address + 1);
-            byte[] address = new ByteConversion(Endiannes.Little).GetBytes(first_address);
+            byte[] address = new ByteConversion(Endiannes.LittleEndian).GetBytes(first_address);
             Trace.Assert(address.Length == 4);
             // Only the two low address bytes fit in the request, so addresses must be below
             // 0x10000. The asserts check that the little-endian high bytes are zero.
@@ -252,7 +251,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
                     ADDRESS_MSB = address[2],
                     ADDRESS_LSB = address[3],
                     SIZE = size,
-                    Source = Interpreter.Encode(Boards.Info[BoardId.DIAG1].Address),
+                    Source = Interpreter.Encode(Boards.Info[BoardId.TS1].Address),
                     Destination = Interpreter.Encode(Boards.Info[board].Address)
                 }
                 );

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Sytavio.Sidekick.Diagnostics.Odc.Server.Interfaces.Data;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Compliance;
@@ -14,16 +13,16 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 {
     public class DataWriter : IDataWriter, ILongOperation
     {
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IDiagnosticsSettings Settings { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ILogger Logger { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ITimeService TimeService { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IMemorySetSender Sender { get { return sender; } set { sender = value; } }
 
         private bool _cancel = false;

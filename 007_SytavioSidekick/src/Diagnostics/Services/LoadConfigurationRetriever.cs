@@ -6,7 +6,7 @@ using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {
@@ -212,21 +212,21 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             var part1 = config.Part1;
             // A load is considered only when its cavity is not Unused. The cavity name and load
             // code together form the load's display name.
-            AddLoadOven(part1.Load1.CAVITY != Oven_Configuration_reply_P1.Load1_Mask.CAVITY_Enum.Unused, part1, part1.Load1.LOAD_CODE, part1.Load1.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load2.CAVITY != Oven_Configuration_reply_P1.Load2_Mask.CAVITY_Enum.Unused, part1, part1.Load2.LOAD_CODE, part1.Load2.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load3.CAVITY != Oven_Configuration_reply_P1.Load3_Mask.CAVITY_Enum.Unused, part1, part1.Load3.LOAD_CODE, part1.Load3.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load4.CAVITY != Oven_Configuration_reply_P1.Load4_Mask.CAVITY_Enum.Unused, part1, part1.Load4.LOAD_CODE, part1.Load4.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load5.CAVITY != Oven_Configuration_reply_P1.Load5_Mask.CAVITY_Enum.Unused, part1, part1.Load5.LOAD_CODE, part1.Load5.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load6.CAVITY != Oven_Configuration_reply_P1.Load6_Mask.CAVITY_Enum.Unused, part1, part1.Load6.LOAD_CODE, part1.Load6.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load7.CAVITY != Oven_Configuration_reply_P1.Load7_Mask.CAVITY_Enum.Unused, part1, part1.Load7.LOAD_CODE, part1.Load7.CAVITY.ToString(), result);
-            AddLoadOven(part1.Load8.CAVITY != Oven_Configuration_reply_P1.Load8_Mask.CAVITY_Enum.Unused, part1, part1.Load8.LOAD_CODE, part1.Load8.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load1.CAVITY != Oven_Configuration_reply_P1.Load1_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load1.LOAD_CODE, part1.Load1.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load2.CAVITY != Oven_Configuration_reply_P1.Load2_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load2.LOAD_CODE, part1.Load2.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load3.CAVITY != Oven_Configuration_reply_P1.Load3_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load3.LOAD_CODE, part1.Load3.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load4.CAVITY != Oven_Configuration_reply_P1.Load4_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load4.LOAD_CODE, part1.Load4.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load5.CAVITY != Oven_Configuration_reply_P1.Load5_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load5.LOAD_CODE, part1.Load5.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load6.CAVITY != Oven_Configuration_reply_P1.Load6_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load6.LOAD_CODE, part1.Load6.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load7.CAVITY != Oven_Configuration_reply_P1.Load7_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load7.LOAD_CODE, part1.Load7.CAVITY.ToString(), result);
+            AddLoadOven(part1.Load8.CAVITY != Oven_Configuration_reply_P1.Load8_Mask.CAVITY_Enum.NOT_USED, part1, part1.Load8.LOAD_CODE, part1.Load8.CAVITY.ToString(), result);
 
             var part2 = config.Part2;
-            AddLoadOven(part2.Load9.CAVITY != Oven_Configuration_reply_P2.Load9_Mask.CAVITY_Enum.Unused, part2, part2.Load9.LOAD_CODE, part2.Load9.CAVITY.ToString(), result);
-            AddLoadOven(part2.Load10.CAVITY != Oven_Configuration_reply_P2.Load10_Mask.CAVITY_Enum.Unused, part2, part2.Load10.LOAD_CODE, part2.Load10.CAVITY.ToString(), result);
-            AddLoadOven(part2.Load11.CAVITY != Oven_Configuration_reply_P2.Load11_Mask.CAVITY_Enum.Unused, part2, part2.Load11.LOAD_CODE, part2.Load11.CAVITY.ToString(), result);
-            AddLoadOven(part2.Load12.CAVITY != Oven_Configuration_reply_P2.Load12_Mask.CAVITY_Enum.Unused, part2, part2.Load12.LOAD_CODE, part2.Load12.CAVITY.ToString(), result);
-            AddLoadOven(part2.Load13.CAVITY != Oven_Configuration_reply_P2.Load13_Mask.CAVITY_Enum.Unused, part2, part2.Load13.LOAD_CODE, part2.Load13.CAVITY.ToString(), result);
+            AddLoadOven(part2.Load9.CAVITY != Oven_Configuration_reply_P2.Load9_Mask.CAVITY_Enum.NOT_USED, part2, part2.Load9.LOAD_CODE, part2.Load9.CAVITY.ToString(), result);
+            AddLoadOven(part2.Load10.CAVITY != Oven_Configuration_reply_P2.Load10_Mask.CAVITY_Enum.NOT_USED, part2, part2.Load10.LOAD_CODE, part2.Load10.CAVITY.ToString(), result);
+            AddLoadOven(part2.Load11.CAVITY != Oven_Configuration_reply_P2.Load11_Mask.CAVITY_Enum.NOT_USED, part2, part2.Load11.LOAD_CODE, part2.Load11.CAVITY.ToString(), result);
+            AddLoadOven(part2.Load12.CAVITY != Oven_Configuration_reply_P2.Load12_Mask.CAVITY_Enum.NOT_USED, part2, part2.Load12.LOAD_CODE, part2.Load12.CAVITY.ToString(), result);
+            AddLoadOven(part2.Load13.CAVITY != Oven_Configuration_reply_P2.Load13_Mask.CAVITY_Enum.NOT_USED, part2, part2.Load13.LOAD_CODE, part2.Load13.CAVITY.ToString(), result);
             return result;
         }
 
@@ -323,9 +323,9 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             Dictionary<BoardId, byte> boardIndexes =
                 new Dictionary<BoardId, byte>
                     {
-                        { BoardId.IBP, 0x00 },
-                        { BoardId.SIDEBOARD, 0x01 },
-                        { BoardId.BUTTON_2, 0x02 },
+                        { BoardId.HC1, 0x00 },
+                        { BoardId.HC2, 0x01 },
+                        { BoardId.HC3, 0x02 },
                     };
 
             Dictionary<string, byte> indexes =
@@ -466,12 +466,12 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         private T GetFactoryTestMessage<T>(BoardId destination)
             where T : FACTORY_TEST_LOAD_set, new()
         {
-            // Every factory test message is sent from the HMI board to the target board, with
+            // Every factory test message is sent from the TS1 board (the tool) to the target board, with
             // factory test mode enabled by default.
             var message = new T
                               {
                                   Source = AddressInterpreter.Encode(
-                                      Boards.Info[BoardId.HMI].Address),
+                                      Boards.Info[BoardId.TS1].Address),
                                   Destination =
                                       AddressInterpreter.Encode(
                                           Boards.Info[destination].

@@ -14,7 +14,7 @@ using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 #endregion
 
@@ -280,7 +280,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
       while (messageIndex++ < maxMessageToExtract) {
         var result = this.GetMacsMessage(ref ui8AmiLdu, ref ui8AmiLsu, ref ui8MacsMsgLen, out ui8MacsMsg, ref dMacsMsgTimeStamp);
 
-        if (result != GeneralResult.CTI_MACS_SUCCESSFUL) {
+        if (result != GeneralResult.DMACS_OK) {
           break;
         }
 
@@ -352,7 +352,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
       {
           // An invalid device id during teardown is treated as success; any other failure throws
           // from the polling thread.
-          if (resultTeardown.StatusCode == GeneralResult.CTI_MACS_INVAILD_DEVICE_ID)
+          if (resultTeardown.StatusCode == GeneralResult.DMACS_INVALID_PARAMETERS)
           {
               resultTeardown.Success = true;
           }

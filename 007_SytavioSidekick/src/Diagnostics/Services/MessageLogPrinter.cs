@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 using Sytavio.Sidekick.Diagnostics.Protocols;

@@ -9,7 +9,7 @@ using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 #endregion
 

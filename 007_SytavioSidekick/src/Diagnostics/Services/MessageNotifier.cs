@@ -2,7 +2,7 @@ using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -37,9 +37,9 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 
         public void ActivateToken(RegistrationToken token)
         {
-            // Only LIMBO tokens can be activated. Queuing them means the tokens dictionary is
+            // Only Listening tokens can be activated. Queuing them means the tokens dictionary is
             // never changed while Notify iterates over it.
-            if (token.State != TokenState.LIMBO)
+            if (token.State != TokenState.Listening)
             {
                 throw new DiagnosticsException("Cannot activate a token that is in state {0}", token.State);
             }

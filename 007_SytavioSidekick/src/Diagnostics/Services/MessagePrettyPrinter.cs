@@ -7,7 +7,7 @@ using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.Sidekick.Compliance;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {
@@ -192,15 +192,15 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 
         private string GetId(byte address)
         {
-            // The GE line is tried first, so an address valid in both product lines is shown under
-            // its GE board name.
-            var boardId = Boards.RetrieveId(AddressInterpreter.Decode(address), ProductLine.GE);
+            // Both lookups use the FoodPreparation line, so an address is shown under
+            // its FoodPreparation board name.
+            var boardId = Boards.RetrieveId(AddressInterpreter.Decode(address), ProductLine.FoodPreparation);
             if (!boardId.HasValue)
             {
-                boardId = Boards.RetrieveId(AddressInterpreter.Decode(address), ProductLine.Tiger);
+                boardId = Boards.RetrieveId(AddressInterpreter.Decode(address), ProductLine.FoodPreparation);
             }
             var hexa = string.Format("0x{0:X2}", address);
-            // For example "DisplayBoard[0x1A]", or "UNK[0x1A]" when the address belongs to no
+            // For example "HC1[0x1A]", or "UNK[0x1A]" when the address belongs to no
             // board.
             if (boardId.HasValue)
                 return string.Format("{0}[{1}]", boardId.Value.ToString(), hexa);

@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 using Sytavio.Sidekick.Diagnostics.Interfaces;
-using Sytavio.Sidekick.Diagnostics.Odc.Server.Interfaces.Data;
 using Sytavio.Sidekick.Compliance;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
@@ -165,11 +165,11 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             // support only for first level derived types
             if (interfaces.Length == 2)
             {
-                if (interfaces[0].GetInterfaces()[0] == interfaces[1])
+                if (interfaces[0].GetInterfaces().FirstOrDefault() == interfaces[1])
                 {
                     derivedType = interfaces[0];
                 }
-                else if (interfaces[1].GetInterfaces()[0] == interfaces[0])
+                else if (interfaces[1].GetInterfaces().FirstOrDefault() == interfaces[0])
                 {
                     derivedType = interfaces[1];
                 }

@@ -3,7 +3,7 @@ using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
 using Sytavio.Sidekick.Diagnostics.Utilities;
 using System.Text.RegularExpressions;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Services
 {

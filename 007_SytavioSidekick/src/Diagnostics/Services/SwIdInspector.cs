@@ -15,7 +15,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 	/// </summary>
 	internal class SwIdInspector : ISwIdInspector
 	{
-		[Microsoft.Practices.Unity.Dependency]
+		[Unity.Dependency]
 		public IObjectFactory DiagnosticsFactory { get; set; }
 
 		private bool CancelRequested { get; set; }
@@ -62,7 +62,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 		public void Setup(DetectionReport report)
 		{
 			// The query stays lazy, so it is evaluated against the report each time Execute runs.
-			BoardsToExamine = report.Detection.Where(i => i.Value == BoardDetectionState.Present).Select(i => i.Key);
+			BoardsToExamine = report.Detection.Where(i => i.Value == BoardDetectionState.Detected).Select(i => i.Key);
 			ExitAfterFirstBoardFound = false;
 		}
 
@@ -79,15 +79,15 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 
 			var readEepromCommand = new SW_ID_1_request_with_id
 			{
-				Source = addressInterpreter.Encode(Boards.Info[BoardId.SidekickMicrodevice].Address),
+				Source = addressInterpreter.Encode(Boards.Info[BoardId.TS1].Address),
 				Destination = addressInterpreter.Encode(Boards.Info[boardId].Address),
-				SW_ID_INDEX = SW_ID_1_request_with_id.SW_ID_INDEX_Enum.IndexMSW
+				SW_ID_INDEX = SW_ID_1_request_with_id.SW_ID_INDEX_Enum.FW_ID
 			};
 			var readFwCommand = new SW_ID_2_request_with_id
 			{
-				Source = addressInterpreter.Encode(Boards.Info[BoardId.SidekickMicrodevice].Address),
+				Source = addressInterpreter.Encode(Boards.Info[BoardId.TS1].Address),
 				Destination = addressInterpreter.Encode(Boards.Info[boardId].Address),
-				SW_ID_INDEX = SW_ID_2_request_with_id.SW_ID_INDEX_Enum.IndexMSW
+				SW_ID_INDEX = SW_ID_2_request_with_id.SW_ID_INDEX_Enum.FW_ID
 			};
 			// Fw is set only if the reply callback runs; a board that does not answer leaves Fw
 			// null and gets no entry in Result.
@@ -108,8 +108,8 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 
 				// Both commands are reused for the second half of the identifier by switching the
 				// index; the Fw reads must already be done.
-				readEepromCommand.SW_ID_INDEX = SW_ID_1_request_with_id.SW_ID_INDEX_Enum.IndexLSB;
-				readFwCommand.SW_ID_INDEX = SW_ID_2_request_with_id.SW_ID_INDEX_Enum.IndexLSB;
+				readEepromCommand.SW_ID_INDEX = SW_ID_1_request_with_id.SW_ID_INDEX_Enum.EEPROM_OD;
+				readFwCommand.SW_ID_INDEX = SW_ID_2_request_with_id.SW_ID_INDEX_Enum.EEPROM_OD;
 				inspectorEeprom.Inspect(readEepromCommand, m =>
 				{
 					var id = translator.GetAsciiInterpretation(new byte[] { m.CHAR_1, m.CHAR_2, m.CHAR_3, m.CHAR_4 });

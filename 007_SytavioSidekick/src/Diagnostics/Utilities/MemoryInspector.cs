@@ -6,7 +6,7 @@ using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 #endregion
 

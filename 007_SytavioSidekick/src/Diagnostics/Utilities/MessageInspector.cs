@@ -3,7 +3,7 @@ using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using Sytavio.Sidekick.Diagnostics.Protocols;
 
 namespace Sytavio.Sidekick.Diagnostics.Utilities

@@ -5,7 +5,7 @@ using System.Threading;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Utilities
 {

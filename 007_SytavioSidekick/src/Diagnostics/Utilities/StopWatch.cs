@@ -1,6 +1,6 @@
 using System;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Sytavio.Sidekick.Diagnostics.Utilities
 {

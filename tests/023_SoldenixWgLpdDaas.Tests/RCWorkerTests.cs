@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using Sytavio.RENBETIX.Daas;
+using Xunit;
+
+namespace Soldenix.Wg.Lpd.Daas.Tests
+{
+    // The DAAS tests run against the DaasComm.dll stand-in (stubs/native/DaasComm.c), one simulated board.
+    public class RCWorkerTests
+    {
+        private static RemoteControlItem Item(string id, int address, int byteLen)
+        {
+            return new RemoteControlItem { Id = id, Address = address, ByteLen = byteLen, DeltaMS = 33 };
+        }
+
+        private static RciCollection List(string id, params RemoteControlItem[] items)
+        {
+            RciCollection c = new RciCollection(id);
+            foreach (RemoteControlItem i in items) c.Add(i);
+            return c;
+        }
+
+        // Pumps the UI thread, where the worker posts its events, until the condition holds.
+        private static bool PumpUntil(Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < 5000)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
+            return done();
+        }
+
+        [Fact]
+        public void DaasWorkerReadsItemsFromBoardMemoryAndWritesOne()
+        {
+            const short port = 11;
+            DaasAPI.SetupCom(port, 9600, 1000);
+            DaasAPI.SendWrite(port, 0x4000, 3, new byte[] { 0x34, 0x12, 0x7E });
+
+            using (RCWorker worker = new RCWorker(port, new DaasTableProcessor()))
+            {
+                worker.CreateControl();
+                IntPtr h = worker.Handle;
+                var seen = new Dictionary<string, int>();
+                var steps = new List<string>();
+                worker.NewValueAvailable += (s, e) => { lock (seen) seen[e.Rci.Id] = e.Rci.Value; };
+                worker.CurrentSequenceStep += (s, e) => steps.Add(e.SequenceId + ":" + e.Rci.Id);
+
+                RemoteControlItem word = Item("word", 0x4000, 2);
+                RemoteControlItem flag = Item("flag", 0x4002, 1);
+                worker.StartReading(List("poll", word, flag));
+                Assert.True(PumpUntil(() => seen.Count == 2));
+                Assert.Equal(0x1234, seen["word"]);
+                Assert.Equal(0x7E, seen["flag"]);
+
+                RemoteControlItem set = Item("set", 0x4002, 1);
+                set.Value = 0x55;
+                worker.StartWriting(List("seq", set));
+                Assert.True(PumpUntil(() => steps.Contains("seq:set")));
+                Assert.True(PumpUntil(() => { lock (seen) return seen["flag"] == 0x55; }));
+
+                byte[] mem = new byte[1];
+                DaasAPI.SendRead(port, 0x4002, 1, ref mem);
+                Assert.Equal(0x55, mem[0]);
+
+                // The board goes away: the next poll fails and is reported, not thrown.
+                Exception error = null;
+                worker.ErrorOccured += (s, e) => error = e.Exception;
+                DaasAPI.ResetCom(port);
+                Assert.True(PumpUntil(() => error != null));
+                Assert.IsType<ReadWriteException>(error);
+            }
+        }
+
+        [Fact]
+        public void VirtualWorkerReportsEachReadAndWriteStepInConsoleMode()
+        {
+            using (RCWorker worker = new RCWorker(5, new VirtualTableProcessor(), WorkerConfiguration.Console))
+            {
+                var read = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
+                var steps = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                worker.NewValueAvailable += (s, e) => read[e.Rci.Id] = e.Rci.Value;
+                worker.CurrentSequenceStep += (s, e) => steps.Enqueue(e.SequenceId + ":" + e.Rci.Id);
+                Assert.Equal(5, worker.ConnectionPort);
+
+                RemoteControlItem a = Item("a", 0x10, 1);
+                a.Value = 7;
+                RemoteControlItem b = Item("b", 0x20, 2);
+                worker.StartReading(List("poll", a, b));
+                Assert.True(PumpUntil(() => read.Count == 2));
+                Assert.Equal(7, read["a"]);
+
+                worker.StartWriting(List("seq", Item("w", 0x30, 1)));
+                Assert.True(PumpUntil(() => steps.Contains("seq:w")));
+            }
+        }
+
+        [Fact]
+        public void MacsWorkerReportsAnItemWithoutBoardIdAsError()
+        {
+            // The item is rejected before the bus is asked, so the factory is never set up.
+            var factory = new Sytavio.Sidekick.Diagnostics.Services.ObjectFactory();
+            using (RCWorker worker = new RCWorker(new MacsTableProcessor(factory), WorkerConfiguration.Console))
+            {
+                Exception error = null;
+                worker.ErrorOccured += (s, e) => error = e.Exception;
+                worker.StartReading(List("poll", Item("noBoard", 0x10, 1)));
+                Assert.True(PumpUntil(() => error != null));
+                Assert.IsType<ReadWriteException>(error);
+                Assert.Contains("noBoard", error.Message);
+            }
+        }
+    }
+}
