@@ -105,13 +105,13 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					switch (updateType)
 					{
 						case (int)UpdateType.UPLOAD_LOG:
-							success = u.ExecuteUploadLog(ref exception, ref lastUpdateTime);
+							success = u.ExecuteUploadLog(out exception, out lastUpdateTime);
 							break;
 						case (int)UpdateType.PNC_UPDATE:
-							success = u.ExecutePncUpdate(ref exception, ref lastUpdateTime);
+							success = u.ExecutePncUpdate(out exception, out lastUpdateTime);
 							break;
 						case (int)UpdateType.INCREMENTAL_UPDATE:
-							success = u.ExecuteIncrementalUpdate(ref exception, ref lastUpdateTime);
+							success = u.ExecuteIncrementalUpdate(out exception, ref lastUpdateTime);
 							break;
 						case (int)UpdateType.FULL_UPDATE:
 						// Any unrecognised update type number falls through to a full update.

@@ -9,13 +9,10 @@ using NPlot.Windows;
 using NPlot;
 using System.ServiceProcess;
 using System.Management;
-using cDiagnostic;
 
 using Sytavio.RENBETIX.Sidekick.SidekickPC;
 using System.Drawing.Imaging;
 using System.Windows.Forms.Layout;
-using Sytavio.RENBETIX.Diagnostics;
-using Sytavio.RENBETIX.Diagnostics.IO;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {

@@ -21,9 +21,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     using Sytavio.MIT;
     using Sytavio.MIT.Interfaces;
     using Sytavio.MIT.Interfaces.Utilities;
-    using Sytavio.MIT.Model;
     using global::SidekickPC.Localization;
     using BoardId = Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId;
+    using ProductLine = Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.ProductLine;
+    using CommandCode = Soldenix.Wg.Lpd.Daas.CommandCode;
 
     public class HostImplementation : IHostInterface3
     {
@@ -602,7 +603,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
                 // Calculated references are stored as real-typed with multiplier 1 and offset 0,
                 // so shown and stored values are the same.
-                this.AddVariable(referenceName, type, initialValue, minGraphLimit, maxGraphLimit, minValue, maxValue, checkLimits, valPrecision, this.GetShowModeType(showMode), units, description, enumerationName, referenceName, 0, 0, DataType.vtReal, 1, 0, 1, 0, referenceName, false, string.Empty, 0, 8, VariableType.vrtNormal, null, OriginType.dmSidekick, ProductLine.plDishwasher, null);
+                this.AddVariable(referenceName, type, initialValue, minGraphLimit, maxGraphLimit, minValue, maxValue, checkLimits, valPrecision, this.GetShowModeType(showMode), units, description, enumerationName, referenceName, 0, 0, DataType.vtReal, 1, 0, 1, 0, referenceName, false, string.Empty, 0, 8, VariableType.vrtNormal, null, OriginType.dmSidekick, ProductLine.DishCare, null);
             }
             else
             {
@@ -1562,7 +1563,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
                 // Washer references take their service data from the board, with the alarm
                 // fallback; other product lines use the globally selected one.
-                if (productLine == ProductLine.plWasher)
+                if (productLine == ProductLine.FabricCare)
                 {
                     PMR.ServiceData = this.IsAlarmEnumSpecialCase(enumerationName, board);
                 }

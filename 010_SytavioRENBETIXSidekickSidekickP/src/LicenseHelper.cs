@@ -1,6 +1,5 @@
 using Sytavio.RENBETIX.Sidekick.Common;
 using Sytavio.Sidekick.LicenseManager;
-using Sytavio.Sidekick.LicenseManager.Exceptions;
 using SidekickPC.Localization;
 using System;
 using System.Configuration;
@@ -271,14 +270,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             // Goes online whenever the local check did not give Activated. A successful online
             // check stamps the check date, which starts a new window.
-            if (status != LicenseStatus.Activated)
+            if (status != LicenseStatus.Valid)
             {
                 try
                 {
                     status = Execute(a =>
                     {
                         var result = a.CheckLicense(settings.LicenseNumber);
-                        if (result == LicenseStatus.Activated)
+                        if (result == LicenseStatus.Valid)
                         {
                             ApplicationSettings.LastLicenseCheckDate = currentDate;
                         }
@@ -304,7 +303,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 {
                     if (authorizer.IsLicensed && GetLicenseExpirationLeftDays(DateTime.Now, settings.LicenseExpirationDate) > 0)
                     {
-                        status = LicenseStatus.Activated;
+                        status = LicenseStatus.Valid;
                     }
                 }
                 else
@@ -340,20 +339,20 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             switch (licenseStatus)
             {
-                case LicenseStatus.Activated:
+                case LicenseStatus.Valid:
                     message = Resources.LicenseStatus_Activated;
                     break;
-                case LicenseStatus.AllowedActivationsExceeded:
+                case LicenseStatus.Exceeded:
                     {
                         message = string.Format(Resources.LicenseStatus_Exceeded, authorizer.AllowedActivations);
                         break;
                     }
-                case LicenseStatus.LicenseIsExpired:
+                case LicenseStatus.Expired:
                     {
                         message = Resources.frmMain_LicenseExpired;
                         break;
                     }
-                case LicenseStatus.NotActivated:
+                case LicenseStatus.Invalid:
                     {
                         message = Resources.LicenseStatus_NotActivated; ;
                         break;
@@ -405,7 +404,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 var status = LicenseStatus.Undefined;
                 var checkresult = Check(skipLocalCheck);
                 status = checkresult.Status;
-                if (status == LicenseStatus.Activated)
+                if (status == LicenseStatus.Valid)
                 {
                     var leftdays = GetLicenseExpirationLeftDays(DateTime.Now, ApplicationSettings.LicenseExpirationDate);
                     // Warns when the days left are at or below LicenseExpirationWarningTime. For
@@ -447,7 +446,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             return Execute(a =>
             {
                 var status = a.ActivateLicense(parmLicenseCode);
-                if (status == LicenseStatus.Activated)
+                if (status == LicenseStatus.Valid)
                 {
                     ApplicationSettings.LastLicenseCheckDate = DateTime.Now;
                     ApplicationSettings.LicenseExpirationDate = authorizer.ExpirationDate;

@@ -76,7 +76,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // Seeded because the incremental call takes this by ref and it must be
                     // assigned first. The full call sets it as an out parameter.
                     updateDateTimeOut = DateTime.Now;
-                    isBehindServerVersion = localDbUpdater.ExecuteIncrementalUpdate(ref exOut, ref updateDateTimeOut);
+                    isBehindServerVersion = localDbUpdater.ExecuteIncrementalUpdate(out exOut, ref updateDateTimeOut);
                 }
                 else
                 {

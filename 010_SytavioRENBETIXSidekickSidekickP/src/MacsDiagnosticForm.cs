@@ -8,10 +8,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC {
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
-    using TracingPlot;
 
     using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
-    using Sytavio.RENBETIX.Sidekick.SidekickPC.BoardInspection;
     using Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl;
     using global::SidekickPC.Localization;
 
@@ -500,7 +498,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC {
             { BoardDetectionState.Absent, Resources.BoardDetectionState_Absent },
             { BoardDetectionState.Detected, Resources.BoardDetectionState_Detected },
             { BoardDetectionState.NotResponding,Resources.BoardDetectionState_NotResponding },
-            { BoardDetectionState.NotSKEnabled, Resources.BoardDetectionState_NotSKEnabled },
+            { BoardDetectionState.NotSidekickEnabled, Resources.BoardDetectionState_NotSKEnabled },
             { BoardDetectionState.ToDetect,Resources.BoardDetectionState_ToDetect } };
 
 
@@ -652,7 +650,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC {
                 case BoardDetectionState.Absent:
                     value = 0;
                     break;
-                case BoardDetectionState.NotSKEnabled:
+                case BoardDetectionState.NotSidekickEnabled:
                     value = 0;
                     break;
                 case BoardDetectionState.ToDetect:

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.BoardInspection;
-using Sytavio.Sidekick.Diagnostics.Helper;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {

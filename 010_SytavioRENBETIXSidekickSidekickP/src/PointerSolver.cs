@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Soldenix.Wg.Lpd.Daas;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.Form;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.Import;
 
-using DescripterService;
 using Sytavio.RENBETIX.Symbol;
-using StDllWrapper;
-using cDiagnostic;
 using System.Linq;
 using SidekickPC.Localization;
 

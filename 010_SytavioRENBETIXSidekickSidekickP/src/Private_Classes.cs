@@ -106,23 +106,23 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             switch (CommunicationSpeed)
             {
                 case 1200:
-                    return BaudRate.BAUD_RATE_1200;
+                    return BaudRate.Baud1200;
                 case 2400:
-                    return BaudRate.BAUD_RATE_2400;
+                    return BaudRate.Baud2400;
                 case 4800:
-                    return BaudRate.BAUD_RATE_4800;
+                    return BaudRate.Baud4800;
                 case 9600:
-                    return BaudRate.BAUD_RATE_9600;
+                    return BaudRate.Baud9600;
                 case 19200:
-                    return BaudRate.BAUD_RATE_19200;
+                    return BaudRate.Baud19200;
                 case 38400:
                 case 57600:
                 case 76800:
                 case 115200:
                 case 230400:
-                    return BaudRate.BAUD_RATE_38400;
+                    return BaudRate.Baud38400;
                 default:
-                    return BaudRate.BAUD_RATE_115200;
+                    return BaudRate.Baud115200;
             }
         }
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Sytavio.RENBETIX.Symbol;
-using Sytavio.RENBETIX.Sidekick.Protocols.SidekickPCHandler;
 using Soldenix.Wg.Lpd.Daas;
 using Sytavio.MIT.Interfaces.Utilities;
-using Sytavio.RENBETIX.Sidekick.Protocols.Constants;
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
     public class RciCollectionPreparer

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using SidekickPC.Localization;
-using Sytavio.RENBETIX.Sidekick.Protocols.Constants;
-using Sytavio.RENBETIX.Sidekick.Protocols.SidekickPCHandler;
-using Sytavio.Wg.Lpd.Daas;
 using Sytavio.MIT.Interfaces.Utilities;
 using Soldenix.Wg.Lpd.Daas;
 

@@ -3,7 +3,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     using Soldenix.Wg.Lpd.Daas;
     using Sytavio.RENBETIX.Sidekick.Common;
     using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
-    using SidekickPC.Localization;
+    using global::SidekickPC.Localization;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -18,7 +18,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         private const double RC_WORKER_ERROR_TIME = 10.0;
         public Alarm CurrentAlarm;
         private BusUnitService service = new BusUnitService();
-        private MacsAddressInterpreter AddressInterpreter = new MacsAddressInterpreter();
+        private IHostInterface.MacsAddressInterpreter AddressInterpreter = new IHostInterface.MacsAddressInterpreter();
         public int maxRCWorkerErrorCount = 5;
         private DateTime lastRCWorkerErrorTime = DateTime.MinValue;
         private ReceivedAlarmHandler evReceivedAlarm;
@@ -453,7 +453,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         /// <param name="form">The form.</param>
         private void StartRCWorker(Form form)
         {
-            this.rcWorkerPmrIO = new RCWorker(ApplicationSettings.Communication_SerialPort, Program.protocol.TableProcessor, WorkerConfiguration.rwcPMRIO);
+            this.rcWorkerPmrIO = new RCWorker(ApplicationSettings.Communication_SerialPort, Program.protocol.TableProcessor, WorkerConfiguration.WindowsForms);
             this.rcWorkerPmrIO.TimeResolution = 100;
 
             this.rcWorkerPmrIO.NewValueAvailable += new RciEventHandler(Worker_NewValueAvailable);

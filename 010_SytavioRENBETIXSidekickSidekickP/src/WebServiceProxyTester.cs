@@ -6,12 +6,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using Sytavio.RENBETIX.Sidekick.Common;
-using Sytavio.RENBETIX.Sidekick.Common.Security;
-using Sytavio.RENBETIX.Sidekick.Common.Security.DataProtection;
-using Sytavio.RENBETIX.Sidekick.Common.Security.Certificates;
-using Sytavio.RENBETIX.Sidekick.Common.Security.RSA;
-using Microsoft.Practices.Unity;
-using Sytavio.RENBETIX.Sidekick.Diagnostics;
 using System.Net.Security;
 using System.Security.Policy;
 using System.IO.Compression;
@@ -40,7 +34,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 try
                 {
-                    SytavioTools.DbUpdater.DbUpdater nbu = new SytavioTools.DbUpdater.DbUpdater(null, null, true);
+                    DbUpdater nbu = new DbUpdater(null, null, true);
                     nbu.Ping();
                 }
                 catch (System.Web.Services.Protocols.SoapException soapException)

@@ -1,4 +1,4 @@
-using DaasDotNet;
+using Sytavio.RENBETIX.Daas;
 using Sytavio.Bridge;
 using Sytavio.RENBETIX.Symbol;
 using SidekickPC.Localization;

@@ -12,7 +12,6 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     using System.Threading;
     using System.Windows.Forms;
     using Soldenix.Wg.Lpd.Daas;
-    using Sytavio.RENBETIX.Sidekick.SkcHelper;
     using IClientInterface;
     using IPHostTypes = IHostInterface.DataType;
 

@@ -2,11 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Updater;
-using Sytavio.Bridge.Commands;
-using Sytavio.Bridge.Core;
-using Microsoft.Practices.Unity;
 using System.Data;
-using Sytavio.MIT.Core;
 using Sytavio.RENBETIX.Sidekick.Common;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC

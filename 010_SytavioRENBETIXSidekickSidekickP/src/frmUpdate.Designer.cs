@@ -56,7 +56,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             this.rb_IncrementalUpdate = new System.Windows.Forms.RadioButton();
             this.rb_QuickUpdate = new System.Windows.Forms.RadioButton();
             this.chk_EnableLog = new System.Windows.Forms.CheckBox();
-            this.newProgressBar1 = new Sytavio.CTI.Sidekick.SidekickPC.CustomControl.NewProgressBar();
+            this.newProgressBar1 = new Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.NewProgressBar();
             this.lbl_PercentDone = new System.Windows.Forms.Label();
             this.btn_StartUpdate = new System.Windows.Forms.Button();
             this.lbl_FeedBackMsg2 = new System.Windows.Forms.Label();
@@ -99,10 +99,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             this.txt_RemoteWS_URL = new System.Windows.Forms.TextBox();
             this.btn_RemoteWS_Test = new System.Windows.Forms.Button();
             this.btn_AutoUpdate_Test = new System.Windows.Forms.Button();
-            this.txt_RemoteWS_Password = new Sytavio.CTI.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox();
+            this.txt_RemoteWS_Password = new Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox();
             this.lbl_RemoteWS_Timeout = new System.Windows.Forms.Label();
             this.WebServiceLabel = new System.Windows.Forms.Label();
-            this.txt_RemoteWS_UserName = new Sytavio.CTI.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox();
+            this.txt_RemoteWS_UserName = new Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblUserValue = new System.Windows.Forms.Label();
             this.lblUser = new System.Windows.Forms.Label();
@@ -1487,10 +1487,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         private System.Windows.Forms.Button btn_RemoteWS_Test;
         private System.Windows.Forms.Button btn_LocalDB_Test;
         private System.Windows.Forms.Button btn_AutoUpdate_Test;
-        private Sytavio.CTI.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox txt_RemoteWS_UserName;
-        private Sytavio.CTI.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox txt_RemoteWS_Password;
+        private Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox txt_RemoteWS_UserName;
+        private Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.PlaceholderTextBox txt_RemoteWS_Password;
         private System.ComponentModel.BackgroundWorker bgwSQLConnectionChecker;
-        public Sytavio.CTI.Sidekick.SidekickPC.CustomControl.NewProgressBar newProgressBar1;
+        public Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl.NewProgressBar newProgressBar1;
         private System.Windows.Forms.RadioButton rb_UploadLog;
         private System.Windows.Forms.Label lbl_FeedBackMsg1;
         private TaltaTia.CollapsiblePanel.CollapsiblePanel collapsibleDatabasePanel;

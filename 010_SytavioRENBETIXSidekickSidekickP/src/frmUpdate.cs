@@ -281,11 +281,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             // Each radio button compares against the stored type separately, so an UploadLog or
             // NotDefined setting leaves all three unchecked.
             rb_QuickUpdate.Checked = (ApplicationSettings.UpdateSettings_UpdateType == (int)Sytavio.
-                CTI.Sidekick.Common.Settings.Constants.DBUpdateType.Quick);
+                RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.Quick);
             rb_IncrementalUpdate.Checked = (ApplicationSettings.UpdateSettings_UpdateType == (int)Sytavio.
-                CTI.Sidekick.Common.Settings.Constants.DBUpdateType.Incremental);
+                RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.Incremental);
             rb_PNCUpdate.Checked = (ApplicationSettings.UpdateSettings_UpdateType == (int)Sytavio.
-                CTI.Sidekick.Common.Settings.Constants.DBUpdateType.PNC);
+                RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.PNC);
             // Formatted with the program's language, not the thread culture, so day and month
             // names match the rest of the interface.
             lbl_LastUpdateValue.Text = ApplicationSettings.LastUpdateDate.ToString
@@ -475,7 +475,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             catch (Exception ex)
             {
                 // The translated message is the first argument and the raw exception the second.
-                string sMessage = Program.Diagnostic.GetErrorMessage(Sytavio.CTI.Sidekick.SidekickPC.ExceptionTranslator.Translate(ex), ex);               
+                string sMessage = Program.Diagnostic.GetErrorMessage(Sytavio.RENBETIX.Sidekick.SidekickPC.ExceptionTranslator.Translate(ex), ex);               
                 btn_RemoteWS_Test.Image = Localization.Resources.exclamation_mark16x16;
                 MessageBox.Show(sMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);               
             }
@@ -778,7 +778,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             updateType = GetUpdateType();
             
             args.Add("updateType", updateType);
-            if (updateType == (int)Sytavio.CTI.Sidekick.Common.Settings.
+            if (updateType == (int)Sytavio.RENBETIX.Sidekick.Common.Settings.
                 Constants.DBUpdateType.PNC)
             {
                 // Every early return re-enables the controls but leaves the button text unchanged;
@@ -1121,14 +1121,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             // Checked in this order, so UploadLog wins over the others; with nothing checked the
             // result is NotDefined.
             if (rb_UploadLog.Checked)
-                return (int)Sytavio.CTI.Sidekick.Common.Settings.Constants.DBUpdateType.UploadLog;
+                return (int)Sytavio.RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.UploadLog;
             else if (rb_PNCUpdate.Checked)
-                return (int)Sytavio.CTI.Sidekick.Common.Settings.Constants.DBUpdateType.PNC;
+                return (int)Sytavio.RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.PNC;
             else if (rb_IncrementalUpdate.Checked)
-                return (int)Sytavio.CTI.Sidekick.Common.Settings.Constants.DBUpdateType.Incremental;
+                return (int)Sytavio.RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.Incremental;
             else if (rb_QuickUpdate.Checked)
-                return (int)Sytavio.CTI.Sidekick.Common.Settings.Constants.DBUpdateType.Quick;
-            return (int)Sytavio.CTI.Sidekick.Common.Settings.Constants.DBUpdateType.NotDefined;
+                return (int)Sytavio.RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.Quick;
+            return (int)Sytavio.RENBETIX.Sidekick.Common.Settings.Constants.DBUpdateType.NotDefined;
         }
 
         /// <summary>

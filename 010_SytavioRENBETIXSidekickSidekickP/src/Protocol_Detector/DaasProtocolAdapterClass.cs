@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sytavio.RENBETIX.Sidekick.Diagnostics;
 using Soldenix.Wg.Lpd.Daas;
 using Soldenix.Wg.Lpd;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
@@ -45,47 +44,47 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             {
                 case 1200:
                     {
-                        return BaudRate.BR_1200;
+                        return BaudRate.Baud1200;
                     }
                 case 2400:
                     {
-                        return BaudRate.BR_2400;
+                        return BaudRate.Baud2400;
                     }
                 case 4800:
                     {
-                        return BaudRate.BR_4800;
+                        return BaudRate.Baud4800;
                     }
                 case 9600:
                     {
-                        return BaudRate.BR_9600;
+                        return BaudRate.Baud9600;
                     }
                 case 19200:
                     {
-                        return BaudRate.BR_19200;
+                        return BaudRate.Baud19200;
                     }
                 case 38400:
                     {
-                        return BaudRate.BR_38400;
+                        return BaudRate.Baud38400;
                     }
                 case 57600:
                     {
-                        return BaudRate.BR_38400;
+                        return BaudRate.Baud38400;
                     }
                 case 76800:
                     {
-                        return BaudRate.BR_38400;
+                        return BaudRate.Baud38400;
                     }
                 case 115200:
                     {
-                        return BaudRate.BR_38400;
+                        return BaudRate.Baud38400;
                     }
                 case 230400:
                     {
-                        return BaudRate.BR_38400;
+                        return BaudRate.Baud38400;
                     }
                 default:
                     {
-                        return BaudRate.BR_115200;
+                        return BaudRate.Baud115200;
                     }
 
             }
@@ -194,7 +193,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
                      Platform = db.CandidatePlatform,
                      ServiceData = db.ServiceDataFound
                 }, 
-                    ProductL = ProductLine.Cooking
+                    ProductL = ProductLine.FoodPreparation
                 }
             };
 
@@ -207,6 +206,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             return ConnectedBoards = connectedBoards;
         }
         #endregion
+
+        // DAAS logs no bus traffic: only the MACS adapter has messages to give.
+        public IEnumerable<TimestampedMessage> GetLoggedMessages() { return new TimestampedMessage[0]; }
+        public string GetPrintLoggedMessages() { return string.Empty; }
 
         private void Print(string text, params object[] parameters)
         {

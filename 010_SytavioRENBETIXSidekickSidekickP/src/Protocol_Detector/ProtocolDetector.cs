@@ -152,7 +152,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
         /// <returns>List of adresses of available devices</returns>
         private IEnumerable<BoardId> GetBoardsToExamine()
         {
-           return Boards.Info.Where(i => i.Value.ProductLine == ProductLine.CookingProduct &&
+           return Boards.Info.Where(i => i.Value.ProductLine == ProductLine.FoodPreparation &&
                                          (i.Key == BoardId.PowerLoadBoard ||
                                          i.Key == BoardId.FryPanController ||
                                          i.Key == BoardId.ConvectionOptions ||

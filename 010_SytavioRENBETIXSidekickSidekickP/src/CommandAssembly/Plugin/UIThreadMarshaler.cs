@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Sytavio.RENBETIX.Sidekick.SidekickPC.CommandAssembly.Symbol;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.CommandAssembly.Plugin
 {

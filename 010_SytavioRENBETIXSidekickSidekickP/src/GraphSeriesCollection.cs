@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sytavio.RENBETIX.CDWizard;
+
+namespace Sytavio.RENBETIX.Sidekick.SidekickPC
+{
+    public delegate void UpdateSeriesHandler();
+
+    /// <summary>
+    /// The graph series of the monitored variables, one per variable name. AddXY adds the
+    /// current value of every variable at the seconds elapsed since the first point.
+    /// </summary>
+    public class GraphSeriesCollection : List<Series>
+    {
+        private DateTime? start;
+
+        public event UpdateSeriesHandler UpdateSeries;
+
+        public Series this[string name]
+        {
+            get { return this.FirstOrDefault(s => s.Name == name); }
+        }
+
+        public void AddSerie(string name)
+        {
+            if (this[name] == null)
+                this.Add(new Series(name));
+        }
+
+        public void AddXY()
+        {
+            DateTime now = DateTime.Now;
+            if (start == null)
+                start = now;
+            float x = (float)(now - start.Value).TotalSeconds;
+            if (Program.VariablesToMonitored != null)
+            {
+                foreach (Series series in this)
+                {
+                    MonitoredVariable pmr = Program.VariablesToMonitored.FirstOrDefault(v => v.UniqueName == series.Name);
+                    if (pmr != null)
+                        series.Add(new XYPoint(x, (float)pmr.EngUnitValue));
+                }
+            }
+            UpdateSeries?.Invoke();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Interfaces
+{
+    public interface IDetectionListener
+    {
+    }
+}

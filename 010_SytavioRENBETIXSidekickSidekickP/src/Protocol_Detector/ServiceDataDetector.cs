@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Linq;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.DataSource;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.DataSource.dsServiceDataTableAdapters;
+
+namespace Sytavio.RENBETIX.Sidekick.SidekickPC
+{
+    /// <summary>
+    /// Finds the service data of a board from the platforms its firmware belongs to: the first
+    /// platform that an enabled ServiceData row names wins.
+    /// </summary>
+    public class ServiceDataDetector
+    {
+        public string CandidatePlatform { get; private set; }
+        public string ServiceDataFound { get; private set; }
+
+        public void get(IEnumerable platforms, string firmware)
+        {
+            CandidatePlatform = string.Empty;
+            ServiceDataFound = string.Empty;
+            dsServiceData.ServiceDataDataTable serviceData = new ServiceDataTableAdapter().GetData();
+            foreach (object platform in platforms)
+            {
+                string name = platform.ToString();
+                dsServiceData.ServiceDataRow row = serviceData.Rows.Cast<dsServiceData.ServiceDataRow>().FirstOrDefault(r => !r.IsPlatformNull() && r.Platform == name && r.Enabled);
+                if (row != null)
+                {
+                    CandidatePlatform = name;
+                    ServiceDataFound = row.ServiceDataName;
+                    return;
+                }
+            }
+        }
+    }
+}
