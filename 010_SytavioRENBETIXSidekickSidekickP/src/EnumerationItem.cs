@@ -11,7 +11,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         public string ItemName { get; set; }
         public string ItemDisplayName { get; set; }
         public string Code { get; set; }
-        public double Value { get; set; }
+        public int Value { get; set; }
         public string Description { get; set; }
         public string ServiceData { get; set; }
     }

@@ -165,7 +165,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 MessageBox.Show(he.Source + Environment.NewLine + he.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch (SideKickException se)
+            catch (cDiagnostic.SideKickException se)
             {
                 MessageBox.Show(se.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

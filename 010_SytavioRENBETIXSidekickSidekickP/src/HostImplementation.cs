@@ -874,7 +874,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
                 string tempFileName = System.IO.Path.GetTempFileName();
                 ISRecordSerializer moSerializer =
-                    ObjectFactory.Instance().Instantiate<ISRecordSerializer>().Setup(Environment.NewLine, 0x1E, SRecordFormatCodes.Ending_S8_S9);
+                    ObjectFactory.Instance().Instantiate<ISRecordSerializer>().Setup(Environment.NewLine, 0x1E, SRecordFormatCodes.S2_S8_FORMAT);
                 moSerializer.Serialize(result, tempFileName, false);
                 string contents = string.Join(Environment.NewLine, System.IO.File.ReadAllLines(tempFileName));
 
@@ -1605,7 +1605,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 if (serviceData == string.Empty || serviceData == "Unknown")
                 {
-                    var lastDetection = Program.DetectionReport.Detection.Where(d => d.Value == BoardDetectionState.detection);
+                    var lastDetection = Program.DetectionReport.Detection.Where(d => d.Value == BoardDetectionState.Detected);
 
                     foreach (KeyValuePair<BoardId, BoardDetectionState> item in lastDetection)
                     {
@@ -1875,31 +1875,19 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             switch (commres)
             {
-                case GeneralResult.OK:
+                case GeneralResult.DAAS_OK:
                     result = CommandResult.cdrOK;
                     break;
 
-                case GeneralResult.COLD_RESET:
-                    result = CommandResult.cdrColdReset;
-                    break;
-
-                case GeneralResult.INVALID_PARAM:
-                    result = CommandResult.cdrInvalidParam;
-                    break;
-
-                case GeneralResult.NO_RESPONSE:
+                case GeneralResult.NOT_COMPLETE:
                     result = CommandResult.cdrNoResponse;
                     break;
 
-                case GeneralResult.NOT_IMPLEMENTED:
+                case GeneralResult.NOT_SUPPORTED:
                     result = CommandResult.cdrNotImplemented;
                     break;
 
-                case GeneralResult.NOT_IN_BOOT:
-                    result = CommandResult.cdrNotInBoot;
-                    break;
-
-                case GeneralResult.ERROR:
+                case GeneralResult.DAAS_FAILURE:
                     result = CommandResult.cdrError;
                     break;
             }

@@ -149,6 +149,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     #endregion
                 }
                 this.Items.Add(item);
+                if (AutoScroll)
+                    item.EnsureVisible();
 
             }
 

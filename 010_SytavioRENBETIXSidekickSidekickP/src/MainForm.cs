@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Drawing;
-using Sytavio.RENBETIX.Sidekick.Core;
 using System.Diagnostics;
 using System.IO;
 
@@ -12,6 +11,7 @@ using Sytavio.Sidekick.Diagnostics;
 using Sytavio.RENBETIX.Sidekick.Common;
 using System.Text.RegularExpressions;
 using SidekickPC.Localization;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.Interfaces;
 using System.Linq;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC

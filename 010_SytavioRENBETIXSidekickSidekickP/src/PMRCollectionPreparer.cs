@@ -112,14 +112,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					SDFReturnCodes retCode = sdfManager.LoadData(pmrDB, board.SWIdentity.Platform);
 					// If the SDF load fails or the algorithm is unsupported, MCUMemoryArea is left
 					// as it was and no error is raised.
-					if (retCode == SDFReturnCodes.NoError)
+					if (retCode == SDFReturnCodes.MEM_MAP_OK)
 					{
 						// Only the first SDF interface decides the algorithm and the memory map.
 						string algorithmType = sdfManager.Interfaces[0].Algorithm;
-						bool supportedType = SDFInterface.Info.IsSupportedAlgorithm(ProductLine.PF2, algorithmType);
+						bool supportedType = SDFInterface.Info.IsSupportedAlgorithm(ProductLine.FoodPreparation, algorithmType);
 						if (supportedType == true)
 						{
-							string Algo = SDFInterface.Info.GetMitPlatform(ProductLine.PF2, sdfManager.Interfaces[0].Algorithm);
+							string Algo = SDFInterface.Info.GetMitPlatform(ProductLine.FoodPreparation, sdfManager.Interfaces[0].Algorithm);
 							ISettings mitSettings = ObjectFactory.Instance().InstantiateSettings(Algo);
 							board.MCUMemoryArea = mitSettings.Firmware_MemoryMaps;
 						}

@@ -70,7 +70,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 }
                 else
                 {
-                    throw new SideKickException(Resources.Global_SymbolNotFound + ": " + pmr.ReferenceSymbol);
+                    throw new cDiagnostic.SideKickException(Resources.Global_SymbolNotFound + ": " + pmr.ReferenceSymbol);
                 }
             }
             else if (ListOfPointerReference == null)

@@ -81,7 +81,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
         public static Dictionary<IHostInterface.BoardId, string> dataFlashContents = null;
 
-        public static IHostInterface.ProductLine productLine = IHostInterface.ProductLine.None;
+        public static IHostInterface.ProductLine productLine = IHostInterface.ProductLine.Null;
         public static Plugin.PluginRegistry plugin_registry = new Plugin.PluginRegistry();
 
         public static List<string> UserComment = new List<string>();

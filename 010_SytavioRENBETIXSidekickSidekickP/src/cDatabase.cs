@@ -180,7 +180,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // encrypted.
                     if (ApplicationSettings.LocalDatabaseEncrypted)
                     {
-                        SidekickEncryptor.SymmCrypto sampleCrypto = new SidekickEncryptor.SymmCrypto(SidekickEncryptor.SymmCrypto.SymmProvEnum.Scramble);
+                        Sytavio.ClientDbUpdater.Encryption.SymmCrypto sampleCrypto = new Sytavio.ClientDbUpdater.Encryption.SymmCrypto(Sytavio.ClientDbUpdater.Encryption.SymmCrypto.SymmProvEnum.Scramble);
                         sdf = sampleCrypto.DecryptString(sdf);
                     }
                     return sdf;

@@ -1,3 +1,4 @@
+using IClientInterface;
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
     using System;
@@ -12,7 +13,6 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     using System.Threading;
     using System.Windows.Forms;
     using Soldenix.Wg.Lpd.Daas;
-    using IClientInterface;
     using IPHostTypes = IHostInterface.DataType;
 
     internal class cDiagnostic
@@ -502,7 +502,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // and must be decrypted before parsing.
                     if (ApplicationSettings.LocalDatabaseEncrypted)
                     {
-                        Sidekick.SidekickEncryptor.SymmCrypto encrypter = new Sidekick.SidekickEncryptor.SymmCrypto(Sytavio.RENBETIX.Sidekick.SidekickEncryptor.SymmCrypto.SymmProvEnum.Scramble);
+                        Sytavio.ClientDbUpdater.Encryption.SymmCrypto encrypter = new Sytavio.ClientDbUpdater.Encryption.SymmCrypto(Sytavio.ClientDbUpdater.Encryption.SymmCrypto.SymmProvEnum.Scramble);
 
                         symbolStr = encrypter.DecryptString(symbolStr);
                     }

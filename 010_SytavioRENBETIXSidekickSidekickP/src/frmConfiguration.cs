@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Sytavio.MIT.Core;
 using System.Collections;
 
 using System.Text;
@@ -21,14 +20,14 @@ using Sytavio.Bridge.Utilities;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Configuration_Forms;
 using System.IO;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
-using Sytavio.RENBETIX.Sidekick.SidekickEncryptor;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.Interfaces;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.Services;
-using Sytavio.RENBETIX.Sidekick.SidekickPC.Configuration;
 using System.Security;
 using System.Reflection;
 using SKCHelper;
+using Sytavio.ClientDbUpdater.Encryption;
+using Sytavio.RENBETIX.Sidekick.SRecords;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
@@ -273,7 +272,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 if (b0PDB != null)
                 {
                     macsaddressinterpreter = SidekickFactory.Instance.GetService<IMacsAddressInterpreter>();
-                    info.defaultBoardId = Boards.RetrieveId(macsaddressinterpreter.Decode(b0PDB.Value), ProductLine.ElFwk);
+                    info.defaultBoardId = Boards.RetrieveId(macsaddressinterpreter.Decode(b0PDB.Value), ProductLine.FoodPreparation);
                     info.defaultBoardId = boardid = info.defaultBoardId;
                     unitToScan = Boards.Info[boardid.Value].Address.Unit;
                 }
@@ -897,7 +896,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 Program.currentStatus.COMPort = global::SidekickPC.Localization.Resources.StatusBar_COMPort + ApplicationSettings.Communication_SerialPort + " " + global::SidekickPC.Localization.Resources.StatusBar_COMPortAt + " " + ApplicationSettings.Communication_MaximumSpeed.ToString() + " bps";
 
                 PlatformDetector boardplatformdetector = new PlatformDetector(TableProcessorForConfiguration.ConnectionID);
-                List<PlatformData> PlatformDataList = boardplatformdetector.getList();
+                ArrayList PlatformDataList = boardplatformdetector.getList();
                 ServiceDataDetector servicedatadetector = new ServiceDataDetector();
                 servicedatadetector.get(PlatformDataList, TableProcessorForConfiguration.ConnectionID);
                 this.serviceData = servicedatadetector.ServiceDataFound;
@@ -1032,7 +1031,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 if (BoardIdOverride != null)
                 {
                     IMacsAddressInterpreter macsaddressinterpreter = SidekickFactory.Instance.GetService<IMacsAddressInterpreter>();
-                    var nd = Boards.RetrieveId(macsaddressinterpreter.Decode(BoardIdOverride.Value), ProductLine.ElFwk);
+                    var nd = Boards.RetrieveId(macsaddressinterpreter.Decode(BoardIdOverride.Value), ProductLine.FoodPreparation);
                     NewExtraInfo =
                         string.Format(Resources.Global_RetryBoardProgramming,
                             nd.Value.ToString());

@@ -1,3 +1,5 @@
+using Sytavio.RENBETIX.Sidekick.SRecords;
+
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
   partial class frmLabel

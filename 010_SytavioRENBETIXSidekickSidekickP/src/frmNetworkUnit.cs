@@ -20,6 +20,7 @@ using SidekickPC.Localization;
 using Sytavio.RENBETIX.Symbol.Interop;
 
 using RENDANOR.FUMS.Api;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.Interfaces;
 #endregion
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
@@ -405,7 +406,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         {
                             if (ApplicationSettings.LocalDatabaseEncrypted)
                             {
-                                var crypto = new Sytavio.ClientDbUpdater.Encryption.SymmCrypto(Sytavio.ClientDbUpdater.Encryption.SymmCrypto.SymmProvEnum.ClientDecryption);
+                                var crypto = new Sytavio.ClientDbUpdater.Encryption.SymmCrypto(Sytavio.ClientDbUpdater.Encryption.SymmCrypto.SymmProvEnum.Scramble);
                                 symbolsBuffer = Encoding.ASCII.GetBytes(crypto.DecryptString(row.ExtraInfo));
                             }
                             else
@@ -465,7 +466,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
 			bool success = false;
 
-			SymbolResult symbolResult = SymbolResult.RESULT_NULL;
+			SymbolResult symbolResult = SymbolResult.Failure;
 			byte[] symbolsBuffer;
 			string symbolsFile;
 
@@ -487,7 +488,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 symbolResult = SymbolAPI.LoadSymbolFile(symbolsFile, 0);
                 // Only IO and not-found errors trigger the ".sym" retry. The partially loaded
                 // tables are discarded first so the retry starts empty.
-                if (symbolResult == SymbolResult.RESULT_ERROR_IO || symbolResult == SymbolResult.RESULT_ERROR_NOT_FOUND)
+                if (symbolResult == SymbolResult.Failure)
                 {
                     symbolsFile = GetSymbolsFile(firmwareID, ".sym");
                     SymbolAPI.DiscardAllSymbolFiles();
@@ -495,12 +496,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 }
             }
 
-			// Only DUPLICATE and EMPTY fail at once. Every other result goes on to the symbol
+			// Only a failed load stops at once. Every other result goes on to the symbol
 			// lookups, which then decide success.
 			switch (symbolResult)
 			{
-				case SymbolResult.RESULT_DUPLICATE:
-				case SymbolResult.RESULT_EMPTY:
+				case SymbolResult.Failure:
 					break;
 
 				default:
@@ -509,17 +509,17 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					if (!isLoaderV2)
 					{
 						// In case we don't have a loader v2
-						if (SymbolAPI.GetSymbolInfoEx("pnc", ref pncAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.RESULT_ERROR_NOT_FOUND)
+						if (SymbolAPI.GetSymbolInfoEx("pnc", ref pncAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.Failure)
 						{
 							success = false;
 						}
 
-						if (SymbolAPI.GetSymbolInfoEx("elc", ref elcAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.RESULT_ERROR_NOT_FOUND)
+						if (SymbolAPI.GetSymbolInfoEx("elc", ref elcAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.Failure)
 						{
 							success = false;
 						}
 
-						if (SymbolAPI.GetSymbolInfoEx("serialnumber", ref snAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.RESULT_ERROR_NOT_FOUND)
+						if (SymbolAPI.GetSymbolInfoEx("serialnumber", ref snAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.Failure)
 						{
 							success = false;
 						}
@@ -527,7 +527,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					else
 					{
 						// In case we have a loader v2
-						if (SymbolAPI.GetSymbolInfoEx("connectivity_machine_id", ref pncAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.RESULT_ERROR_NOT_FOUND)
+						if (SymbolAPI.GetSymbolInfoEx("connectivity_machine_id", ref pncAddress, ref baseAddress, ref type, ref propertiesFlags, stuff) == SymbolResult.Failure)
 						{
 							success = false;
 						}
@@ -566,9 +566,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			// BitConverter produces little-endian bytes on Windows, and reversing them sends the
 			// value most-significant byte first. For example, 123456789 (0x075BCD15) is sent as 07
 			// 5B CD 15.
-			byte[] dataBuffer = BitConverter.GetBytes(data).Reverse().ToArray();
+			byte[] dataBuffer = Enumerable.Reverse(BitConverter.GetBytes(data)).ToArray();
 
-			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer, 0) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer, 0) != GeneralResult.DAAS_OK)
 			{
 				txtMessages_Update("Writing PNC: " + data + " (ERROR)");
 				return false;
@@ -584,7 +584,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
 			// Writes stop at the first failure, so an ELC failure leaves the PNC already written
 			// and the SN untouched.
-			if (DaasAPI.SendWrite(comPort, address, (ushort)1, dataBuffer) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)1, dataBuffer) != GeneralResult.DAAS_OK)
 			{
 				txtMessages_Update("Writing ELC: " + data1 + " (ERROR)");
 				return false;
@@ -594,9 +594,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			// SN
 			address = (uint)snAddress;
 			uint data2 = uint.Parse(SN);
-			dataBuffer = BitConverter.GetBytes(data2).Reverse().ToArray();
+			dataBuffer = Enumerable.Reverse(BitConverter.GetBytes(data2)).ToArray();
 
-			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.DAAS_OK)
 			{
 				txtMessages_Update("Writing SN: " + data2 + " (ERROR)");
 				return false;
@@ -623,9 +623,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			// PNC
 			uint address = (uint)pncAddress;
 			uint data = uint.Parse(PNC);
-			byte[] dataBuffer = BitConverter.GetBytes(data).Reverse().ToArray();
+			byte[] dataBuffer = Enumerable.Reverse(BitConverter.GetBytes(data)).ToArray();
 
-			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.DAAS_OK)
 			{
                 txtMessages_Update("Writing PNC: " + data + " (ERROR)");
 				return false;
@@ -636,9 +636,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			address = (uint)elcAddress;
 			// Unlike the dryer, the washing machine stores ELC as a full 4-byte big-endian word.
 			uint data1 = uint.Parse(ELC);
-			dataBuffer = BitConverter.GetBytes(data1).Reverse().ToArray();
+			dataBuffer = Enumerable.Reverse(BitConverter.GetBytes(data1)).ToArray();
 
-			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.DAAS_OK)
 			{
                 txtMessages_Update("Writing ELC: " + data1 + " (ERROR)");
 				return false;
@@ -648,9 +648,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			// SN
 			address = (uint)snAddress;
 			uint data2 = uint.Parse(SN);
-			dataBuffer = BitConverter.GetBytes(data2).Reverse().ToArray();
+			dataBuffer = Enumerable.Reverse(BitConverter.GetBytes(data2)).ToArray();
 
-			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.RESULT_SUCCESS)
+			if (DaasAPI.SendWrite(comPort, address, (ushort)4, dataBuffer) != GeneralResult.DAAS_OK)
 			{
                 txtMessages_Update("Writing SN: " + data2 + " (ERROR)");
 				return false;
@@ -847,7 +847,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 				{
 					// Opens the serial port at 9600 baud. ResetCom below runs on every path once
 					// setup has succeeded.
-					if (DaasAPI.SetupCom(comPort, 9600, 3000) == GeneralResult.RESULT_SUCCESS)
+					if (DaasAPI.SetupCom(comPort, 9600, 3000) == GeneralResult.DAAS_OK)
 					{
 						string firmwareID;
 
@@ -858,7 +858,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 						bool isDryer = firmwareID.StartsWith("TR");
 
                         // (ushort)0x14 / 1 evaluates to 20.
-                        if (DaasAPI.SetSectorSelectionMode(comPort, SectorSelectionMode.TYPE_NIUX, (ushort)0x14 / 1) == GeneralResult.RESULT_SUCCESS)
+                        if (DaasAPI.SetSectorSelectionMode(comPort, SectorSelectionMode.TYPE_NIUX, (ushort)0x14 / 1) == GeneralResult.DAAS_OK)
                         {
                             if (isDryer)
                             {
@@ -874,7 +874,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                             txtMessages_Update("Error while setting the sector selection mode.");
                         }
 
-						if (DaasAPI.ResetCom(comPort) != GeneralResult.RESULT_SUCCESS)
+						if (DaasAPI.ResetCom(comPort) != GeneralResult.DAAS_OK)
 						{
 							txtMessages_Update("Error while closing the COM port.");
 						}

@@ -9,9 +9,9 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Data.SqlClient;
-using DaasDotNet;
+using Sytavio.RENBETIX.Daas;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.CommandAssembly.Plugin;
-using Sytavio.Diagnostics;
+using Sytavio.ClientDbUpdater;
 using ICSharpCode.SharpZipLib.Zip;
 using RENDANOR.FUMS.Api;
 using TaltaTia.CollapsiblePanel;
@@ -1195,9 +1195,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             string message1Translated = translator.TranslateUpdateSteps(message1);
             // Message ID and Version Translation Processing
             string message1Translated2 = translator.TranslateUpdateSteps(message1);
-            // For MessageReplace steps the translated text is a format string and message2 is put
+            // For the chunk-size step the translated text is a format string and message2 is put
             // into its {0}.
-            if(message1 == Sytavio.ClientDbUpdater.UpdateSteps.MessageReplace)
+            if(message1 == Sytavio.ClientDbUpdater.UpdateSteps.Chunk_size)
                     message1Translated2 = string.Format(message1Translated, message2);
             // The order of the three strings is what bgwUpdate_ProgressChanged reads by index 0, 1
             // and 2.

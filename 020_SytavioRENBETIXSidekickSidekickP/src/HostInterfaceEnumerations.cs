@@ -53,6 +53,13 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         Pointer,
         GroupReference,
         GenericReference,
+        // Remote-control groups: HMI items are read once (static group), mother-board items polled.
+        HMI_CONTROL,
+        HMI_DISPLAY_OUT,
+        HMI_DISPLAY_IN,
+        SERVICE_MODE_HMI,
+        MOTHER_BOARD_CONTROL,
+        SERVICE_MODE_MB,
     }
 
     /// <summary>Data type of a reference's value.</summary>
@@ -68,6 +75,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         DataType_String,
         vtReal,
         BLOB,
+        bits,
         // The same types under their memory-size names.
         BYTE = DataType_UInt8,
         Char = DataType_Int8,
@@ -75,6 +83,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         SHORT = DataType_Int16,
         DWORD = DataType_UInt32,
         LONG = DataType_Int32,
+        // ... and under the names the service data stores (cDiagnostic parses them).
+        unsigned4 = DataType_UInt8,
+        signed4 = DataType_Int8,
+        unsigned8 = DataType_UInt16,
+        signed8 = DataType_Int16,
+        unsigned16 = DataType_UInt32,
+        signed16 = DataType_Int32,
+        floating32 = DataType_Float,
     }
 
     /// <summary>How a reference is laid out and reached.</summary>

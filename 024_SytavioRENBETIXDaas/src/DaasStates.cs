@@ -302,7 +302,9 @@ namespace Sytavio.RENBETIX.Daas
 	{
 		AutomaticSectorSelectionOff = 0,
 		AutomaticSectorSelectionOn = 1,
-		AutomaticSectorSelectionAuto = 2
+		AutomaticSectorSelectionAuto = 2,
+		// Sector selection for the network interface unit's memory (frmNetworkUnit serialization).
+		TYPE_NIUX = 3
 	}
 	
 	#endregion

@@ -6,6 +6,11 @@ namespace IClientInterface
     /// </summary>
     public interface IClientInterface
     {
+        /// <summary>
+        /// Runs the command for the event, with the parameter value its database row gives, through
+        /// the host's API.
+        /// </summary>
+        Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.TestResult Execute(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.IHostInterface3 host, Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.EventType assemblyEvent, double parameterValue);
     }
 
     public interface IClientInterface2 : IClientInterface

@@ -108,16 +108,16 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
           Sytavio.Sidekick.Compliance.MacsOperationResult result = (Sytavio.Sidekick.Compliance.MacsOperationResult)param[0];
           string message = string.Empty;
 
-          if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.MacConnectionFailed ||
-              result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.MacCommunicationFailed)
+          if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.DMACS_NO_CONNECTION ||
+              result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.DMACS_DRIVER_NOT_FOUND)
           {
              message = global::SidekickPC.Localization.Resources.No_USB_Driver;
           }
-          else if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.NoAMIDetected)
+          else if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.DMACS_CHANNEL_NOT_AVAILABLE)
           {
              message = global::SidekickPC.Localization.Resources.No_AMI_Detected;
           }
-          else if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.MacLinkFailure)
+          else if (result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.DMACS_CONNECTION_ERROR)
           {
              //Retry connection
              message = global::SidekickPC.Localization.Resources.RetryConnectionMsg;
@@ -181,8 +181,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             foreach (BoardId address in addresses)
             {
                var request = new ANC_READ_request();
-               request.ANC_TYPE = ANC_READ_request.ANC_TYPE_Enum.HardwareOptions;
-               request.Source = this.AddressInterpreter.Encode(Boards.Info[BoardId.Interface].Address);
+               request.ANC_TYPE = ANC_READ_request.ANC_TYPE_Enum.HARDWARE_1;
+               request.Source = this.AddressInterpreter.Encode(Boards.Info[BoardId.TS1].Address);
                request.Destination = this.AddressInterpreter.Encode(Boards.Info[address].Address);
                requests.Add(request);
             }
@@ -191,7 +191,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             {
                 this.result = new Sytavio.Sidekick.Compliance.MacsOperationResult() { Success = true };
                 this.result = controller.SendMessage(request);
-                if (this.result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.Success)
+                if (this.result.StatusCode == Sytavio.RENBETIX.Macs.GeneralResult.DMACS_OK)
                 {
                     determinedProtocol = ProtocolTypes.MACS_PROTOCOL;
                     break;

@@ -30,7 +30,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Services
                 return boards.First();
             }
             
-            return IHostInterface.BoardId.Unknown;
+            return IHostInterface.BoardId.UNKNOWN;
         }
     }
 }

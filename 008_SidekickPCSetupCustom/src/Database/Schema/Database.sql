@@ -54,6 +54,14 @@ CREATE TABLE [dbo].[SpareBoard] (
     [Image] varbinary(max) NULL
 )
 GO
+CREATE TABLE [dbo].[BoardHistory] (
+    [BoardCode] varchar(20) NOT NULL,
+    [SparePartCode] varchar(20) NOT NULL,
+    [ReplacedSparePartCode] varchar(20) NULL,
+    [Comment] nvarchar(255) NULL,
+    [ModifiedDate] datetime NOT NULL
+)
+GO
 CREATE TABLE [dbo].[ConnectionKitItem] (
     [PartCode] varchar(20) NOT NULL PRIMARY KEY,
     [Description] nvarchar(255) NULL,

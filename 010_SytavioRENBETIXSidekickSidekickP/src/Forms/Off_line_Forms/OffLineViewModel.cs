@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using SidekickPC.Localization;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl;
+using Sytavio.RENBETIX.Sidekick.Common.Tools;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
 {
@@ -304,23 +305,23 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
             // It is passed on as shown, spaces included.
             if ((param == global::SidekickPC.Localization.Resources.frmBoardInformation_SparePartCode) && (value != "-"))
             {
-                Forms.MainForm form = (MainForm)Application.OpenForms.OfType<MainForm>().Last();
+                MainForm form = (MainForm)Application.OpenForms.OfType<MainForm>().Last();
                 var boardInformation = form.MdiChildren.OfType<frmBoardInformation>();
                 // The board view is reused if one is already open: only its search criteria are
                 // updated. Otherwise a new one is created under the last open MainForm.
                 if (!boardInformation.Any())
                 {
-                    new Forms.frmBoardInformation()
+                    new frmBoardInformation()
                     {
                         MdiParent = (MainForm)Application.OpenForms.OfType<MainForm>().Last(),
-                        SearchBy = Forms.frmBoardInformation.SearchByEnum.BOARDCODE,
+                        SearchBy = frmBoardInformation.SearchByEnum.BOARDCODE,
                         SparesCode = value
                     }.Visualize();
                 }
                 else
                 {
                     var boardInfo = boardInformation.LastOrDefault();
-                    boardInfo.SearchBy = Forms.frmBoardInformation.SearchByEnum.BOARDCODE;
+                    boardInfo.SearchBy = frmBoardInformation.SearchByEnum.BOARDCODE;
                     boardInfo.SparesCode = value;
                 }
             }

@@ -7,13 +7,11 @@ using System.Collections;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.CustomControl;
 using Sytavio.RENBETIX.Sidekick.SidekickPC.DataSource;
 using Sytavio.Sidekick.Diagnostics.Protocols;
-using Sytavio.ClientDbUpdater.Downloader;
 using Sytavio.RENBETIX.Sidekick.Common;
 using Sytavio.Sidekick.Diagnostics;
 using Sytavio.ClientDbUpdater;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Sytavio.Sidekick.Diagnostics.Application;
 using SidekickPC.Localization;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms

@@ -22,6 +22,11 @@ namespace Sytavio.RENBETIX.Symbol.Interop
         /// </summary>
         public const int MAX_SYMBOL_FILES = 5;
         /// <summary>
+        /// Address and property flags that no symbol has: the value of an address or flags not looked up yet.
+        /// </summary>
+        public const int SYM_INVALID_ADDRESS = -1;
+        public const int SYM_INVALID_FLAGS = -1;
+        /// <summary>
         /// The maximum number of possible dimensions of an array type
         /// </summary>
         public const int MAX_SYMBOL_ARRAY_DIM = 10;

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Threading;
+using Soldenix.Wg.Lpd.Daas;
+using Sytavio.RENBETIX.Sidekick.SidekickPC;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector;
+using Sytavio.RENBETIX.Symbol;
+using Xunit;
+using H = Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface;
+
+namespace SidekickPC.Tests
+{
+    [Collection("Program state")]
+    public class PmrFormattingTests
+    {
+        public PmrFormattingTests()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+
+        [Fact]
+        public void DisplayValue_NarrowsScalesAndLabels()
+        {
+            var direct = new MonitoredVariable { Type = H.DataType.DataType_UInt8, VariableReferenceType = H.VariableType.VariableType_Direct,
+                ValMultiplier = 0.5, ValOffSet = -10, ValPrecision = 1, ShowMode = H.ShowMode.ShowMode_Dec, Units = "C", Code = "" };
+            // 300 read as a byte is 44; 44 * 0.5 - 10 = 12
+            Assert.Equal("12.0 C", PMRVariableFormatter.DisplayValue(direct, 300));
+
+            var hex = new MonitoredVariable { Type = H.DataType.DataType_UInt16, Size = 2, ShowMode = H.ShowMode.ShowMode_Hex, Units = "", Code = "" };
+            Assert.Equal("001F Hex", PMRVariableFormatter.DisplayValue(hex, 31));
+
+            Program.EnumItemDisplay = new List<EnumerationItem> { new EnumerationItem { Name = "Door", ServiceData = "SD", Value = 3, ItemDisplayName = "Open" } };
+            var enumerated = new MonitoredVariable { Type = H.DataType.DataType_UInt8, EnumerationName = "Door", ServiceData = "SD", Units = "", Code = "E3" };
+            Assert.Equal("E3 : Open", PMRVariableFormatter.DisplayValue(enumerated, 3));
+        }
+
+        [Fact]
+        public void PointerSolver_ReadsThePointerAndShiftsHighOffsets()
+        {
+            var symbols = new Symbols();
+            symbols.Variables["ptr"] = new Variable { VariableName = "ptr", PhysicalAddress = 0x200, Size = 2 };
+            Program.protocol = new FakeProtocol(symbols, 0x0100);
+            Program.VariablesToMonitored = new BindingList<MonitoredVariable>();
+
+            var pmr = new MonitoredVariable { Name = "level", ReferenceSymbol = "ptr", Id = H.BoardId.HC1, ServiceData = "SD", Size = 2, MemoryOffSet = 4 };
+            Variable solved = new PointerSolver().Prepare(pmr);
+            Assert.Equal("level", solved.VariableName);
+            Assert.Equal(0x0100u, solved.PhysicalAddress);
+
+            pmr.MemoryOffSet = 70000;
+            Assert.Equal(0x10100u, new PointerSolver().Prepare(pmr).PhysicalAddress);
+
+            pmr.ReferenceSymbol = "missing";
+            Assert.Throws<cDiagnostic.SideKickException>(() => new PointerSolver().Prepare(pmr));
+        }
+
+        /// <summary>One board whose table processor answers every read with the same value.</summary>
+        private class FakeProtocol : IProtocol, ITableProcessor
+        {
+            private readonly int value;
+
+            public FakeProtocol(Symbols symbols, int value)
+            {
+                this.value = value;
+                TableProcessor = this;
+                ConnectedBoards = new List<ConnectedBoard> { new ConnectedBoard { Id = H.BoardId.HC1, SWIdentity = new H.Identification { ServiceData = "SD" }, SymbolVariables = symbols } };
+            }
+
+            public void Read(RemoteControlItem item) { item.Value = value; }
+            public bool Is32bitMicrocontroller { get; set; } = true;
+            public ITableProcessor TableProcessor { get; set; }
+            public List<ConnectedBoard> ConnectedBoards { get; set; }
+            public int CommunicationSpeed { get; set; }
+            public bool IsConnected { get; set; }
+            public event OnProtocolFailureHandler OnProtocolFailure { add { } remove { } }
+            public BaudRate getBaudRate() { return default(BaudRate); }
+            public List<ConnectedBoard> Connect() { return ConnectedBoards; }
+            public void Disconnect() { }
+            public void Reset() { }
+            public IEnumerable<Sytavio.Sidekick.Diagnostics.Utilities.TimestampedMessage> GetLoggedMessages() { return null; }
+            public string GetPrintLoggedMessages() { return null; }
+            public void Start() { }
+            public void Stop() { }
+            public void Write(RciCollection items) { }
+            public void Write(RemoteControlItem item) { }
+            public void Read(RciCollection items) { }
+            public void SetConnectionSpeed(BaudRate rate) { }
+            public void Connect(int port) { }
+            public void SendCommand(CommandCode command) { }
+            public int ConnectionPort { get { return 0; } }
+            public string ConnectionID { get { return "fake"; } }
+            public string ConnectionID1 { get { return "fake"; } }
+            public BaudRate ConnectionSpeed { get { return default(BaudRate); } }
+        }
+    }
+}
