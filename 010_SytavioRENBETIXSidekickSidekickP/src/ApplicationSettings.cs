@@ -2081,9 +2081,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // ForceSave makes config.Save write the section even though the only change is
                     // an added element.
                     section.SectionInformation.ForceSave = true;
+                    // Read before saving: Mono's configuration clears the element's ValueXml when it saves.
+                    string createdValue = element.Value.ValueXml.InnerText;
                     config.Save();
 
-                    return element.Value.ValueXml.InnerText;
+                    return createdValue;
                 }
                 else
                 {
@@ -2150,9 +2152,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // ForceSave is needed so the newly added element is written out by
                     // config.Save.
                     section.SectionInformation.ForceSave = true;
+                    // Read before saving: Mono's configuration clears the element's ValueXml when it saves.
+                    string createdValue = element.Value.ValueXml.InnerText;
                     config.Save();
 
-                    return element.Value.ValueXml.InnerText;
+                    return createdValue;
                 }
                 else
                 {
