@@ -2085,7 +2085,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     string createdValue = element.Value.ValueXml.InnerText;
                     config.Save();
 
-                    return createdValue;
+                    // The caller gets the plain value, as from an existing entry.
+                    return decrypt ? SecurityHelper.DecryptString(createdValue) : createdValue;
                 }
                 else
                 {
@@ -2156,7 +2157,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     string createdValue = element.Value.ValueXml.InnerText;
                     config.Save();
 
-                    return createdValue;
+                    // The caller gets the plain value, as from an existing entry.
+                    return decrypt ? SecurityHelper.DecryptString(createdValue) : createdValue;
                 }
                 else
                 {
