@@ -38,6 +38,12 @@ namespace TobyEmden.Security.Encryption
         public static void DecryptString()
         {
             byte[] cipher = FromText(Content ?? string.Empty);
+            // No cipher text (an empty setting) reads back as no text.
+            if (cipher.Length == 0)
+            {
+                Content = string.Empty;
+                return;
+            }
             using (SymmetricAlgorithm alg = CreateAlgorithm())
             using (ICryptoTransform t = alg.CreateDecryptor())
             {
