@@ -14,12 +14,16 @@ namespace SidekickPC.Tests
         // settings from this program's configuration file (010's app.config), as SidekickPC.exe does.
         // The start-up checks refuse here (no licence, no database): each message box they show is
         // counted and closed, then the window is closed.
-        public static int Main()
+        public static int Main(string[] args)
         {
             // What Program.Main sets up before it runs the main window.
             Program.Diagnostic = new cDiagnostic();
             Program.commandLineOptions = new CmdLine(Environment.CommandLine);
             typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 0)
+            {
+                return LookUpUserCode(args[0]);
+            }
             var form = new MainForm();
             int messages = 0;
             var timer = new Timer { Interval = 200 };
@@ -43,10 +47,23 @@ namespace SidekickPC.Tests
             return form.IsDisposed ? 0 : 1;
         }
 
-        [Fact]
-        public void MainWindowLoadsWithItsMenusReportsTheRefusedStartupChecksAndCloses()
+        // The lookup frmConfiguration makes for a code typed in: the code is parsed, then the board's data is
+        // read from the database, which is not there, and the error is shown (and closed here).
+        private static int LookUpUserCode(string code)
         {
-            var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\"")
+            var form = new frmConfiguration();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Text == Application.ProductName).ToList().ForEach(box => box.Close());
+            timer.Start();
+            var found = (bool)typeof(frmConfiguration).GetMethod("DatabaseLookupSuccess", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { code });
+            Func<string, object> field = name => typeof(frmConfiguration).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Console.WriteLine("found={0} skc={1} pnc={2} elc={3}", found, field("ServiceKit"), field("PNC"), field("ELC"));
+            return 0;
+        }
+
+        private static string Run(string arguments)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -57,11 +74,24 @@ namespace SidekickPC.Tests
                 string output = program.StandardOutput.ReadToEnd();
                 string errors = program.StandardError.ReadToEnd();
                 program.WaitForExit();
-
                 Assert.True(program.ExitCode == 0, output + errors);
-                Assert.Contains("menus=File,Options,Commands,Window,Utility-,Help", output);
-                Assert.DoesNotContain("messages=0", output);
+                return output;
             }
+        }
+
+        [Fact]
+        public void ConfigurationParsesAServiceKitCodeBeforeItsDatabaseLookup()
+        {
+            Assert.Contains("found=False skc=973123456789011 pnc=123456789 elc=01", Run("\"973 123456789-01 1\""));
+            Assert.Contains("found=False skc=982140123456789 pnc= elc=", Run("982140123456789"));
+        }
+
+        [Fact]
+        public void MainWindowLoadsWithItsMenusReportsTheRefusedStartupChecksAndCloses()
+        {
+            string output = Run(string.Empty);
+            Assert.Contains("menus=File,Options,Commands,Window,Utility-,Help", output);
+            Assert.DoesNotContain("messages=0", output);
         }
     }
 }
