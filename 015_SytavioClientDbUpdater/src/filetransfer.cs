@@ -203,7 +203,7 @@ namespace Sytavio.ClientDbUpdater
                         fileData = this.proxy.GetFullUpdateFile(this.RemoteFileName, this.UserGUID);
                         break;
                 }
-                LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
+                LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
 
                 File.WriteAllBytes(LocalFilePath, fileData);
 
@@ -273,7 +273,7 @@ namespace Sytavio.ClientDbUpdater
                 this.NumRetries = 0;
                 byte[] chunkData = new byte[0];
 
-                this.LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
+                this.LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
 
                 //If new download, clear out existing file
                 if (this.Offset == 0 && File.Exists(this.LocalFilePath))
@@ -478,7 +478,7 @@ namespace Sytavio.ClientDbUpdater
             try
             {
 
-                this.LocalFilePath = Path.Combine(this.LocalSaveFolder, this.RemoteFileName);
+                this.LocalFilePath = this.LocalSaveFolder.TrimEnd(new char[] { '\\' }) + @"\" + this.RemoteFileName;
 
                 this.worker = worker;
 
