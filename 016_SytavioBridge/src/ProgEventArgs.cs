@@ -1,4 +1,5 @@
 using System;
+using Sytavio.Bridge.Protocols;
 
 namespace Sytavio.Bridge
 {
@@ -6,14 +7,8 @@ namespace Sytavio.Bridge
     /// Progress snapshot raised by the Programmer through ProgrammingStatus: the protocol's
     /// progress values plus the firmware identification and program number of the algorithm.
     /// </summary>
-    public class ProgEventArgs : System.EventArgs
+    public class ProgEventArgs : ProtocolEventArgs
     {
-        private string _description;
-        private int _percent;
-        private int _startAddress;
-        private int _endAddress;
-        private int _currentAddress;
-        private int _baudRate;
         private string _firmwareID;
         private int _prog;
 
@@ -37,45 +32,10 @@ namespace Sytavio.Bridge
             string firmwareID,
             int prog
             )
+            : base(description, percent, startAddress, endAddress, currentAddress, baudRate)
         {
-            _description = description;
-            _percent = percent;
-            _startAddress = startAddress;
-            _endAddress = endAddress;
-            _currentAddress = currentAddress;
-            _baudRate = baudRate;
             _firmwareID = firmwareID ?? "";
             _prog = prog;
-        }
-
-        public string Description
-        {
-            get { return _description; }
-        }
-
-        public int PercentDone
-        {
-            get { return _percent; }
-        }
-
-        public int StartAddress
-        {
-            get { return _startAddress; }
-        }
-
-        public int EndAddress
-        {
-            get { return _endAddress; }
-        }
-
-        public int CurrentAddress
-        {
-            get { return _currentAddress; }
-        }
-
-        public int BaudRate
-        {
-            get { return _baudRate; }
         }
 
         public string FirmwareID
