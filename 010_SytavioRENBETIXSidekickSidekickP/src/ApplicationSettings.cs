@@ -459,7 +459,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 string password = ApplicationSettings.GetSettingValue("password", false, string.Empty);
                 // The main section's password acts as the fallback when the web service section's
                 // entry is missing or blank.
-                string settingValue = GetSettingValue("password", true, password, GetSection("applicationSettings", "SidekickWebServiceConfiguration"));
+                string settingValue = GetSettingValue("password", false, password, GetSection("applicationSettings", "SidekickWebServiceConfiguration"));
 
                 return settingValue;
             }

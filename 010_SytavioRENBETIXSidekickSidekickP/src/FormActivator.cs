@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms;
 
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
@@ -16,7 +17,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 form = new T();
                 form.MdiParent = Application.OpenForms.OfType<MainForm>().LastOrDefault();
-                form.Show();
+                // A form marked [ViewModel(true)] is run by its view model, which shows it.
+                if (typeof(T).GetCustomAttributes(typeof(ViewModelAttribute), false).Cast<ViewModelAttribute>().Any(a => a.Activated))
+                    new OffLineViewModel(form as frmOffLineIdentification);
+                else
+                    form.Show();
             }
             else
             {

@@ -9,7 +9,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
     /// <summary>
     /// The graph series of the monitored variables, one per variable name. AddXY adds the
-    /// current value of every variable at the seconds elapsed since the first point.
+    /// current value of every variable (its series made on first use) at the seconds elapsed
+    /// since the first point.
     /// </summary>
     public class GraphSeriesCollection : List<Series>
     {
@@ -36,11 +37,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             float x = (float)(now - start.Value).TotalSeconds;
             if (Program.VariablesToMonitored != null)
             {
-                foreach (Series series in this)
+                foreach (MonitoredVariable pmr in Program.VariablesToMonitored.ToList())
                 {
-                    MonitoredVariable pmr = Program.VariablesToMonitored.FirstOrDefault(v => v.UniqueName == series.Name);
-                    if (pmr != null)
-                        series.Add(new XYPoint(x, (float)pmr.EngUnitValue));
+                    AddSerie(pmr.UniqueName);
+                    this[pmr.UniqueName].Add(new XYPoint(x, (float)pmr.EngUnitValue));
                 }
             }
             UpdateSeries?.Invoke();

@@ -64,6 +64,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             this.SetupCollaborators();
 
             Program.currentEvent = IHostInterface.EventType.hevOpen;
+            Program.seriesList = new GraphSeriesCollection();
 
             PMRCollectionPreparer pmrPreparer = new PMRCollectionPreparer();
             // Boards whose ServiceData is empty or "Unknown" get no PMR collection. The identity

@@ -20,6 +20,10 @@ namespace SidekickPC.Tests
             Program.Diagnostic = new cDiagnostic();
             Program.commandLineOptions = new CmdLine(Environment.CommandLine);
             typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 1 && args[0] == "/job")
+            {
+                return JobTests.Job(args[1]);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
@@ -61,7 +65,7 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        private static string Run(string arguments)
+        internal static string Run(string arguments)
         {
             var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {
@@ -69,6 +73,11 @@ namespace SidekickPC.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
+            // As the README starts the program: Mono's visual styles (the progress bars paint with them)
+            // and ALSA's null device as the sound card (stubs/alsa).
+            start.EnvironmentVariables["MONO_VISUAL_STYLES"] = "gtkplus";
+            start.EnvironmentVariables["ALSA_CONFIG_PATH"] = System.IO.Path.GetFullPath(System.IO.Path.Combine(
+                System.IO.Path.GetDirectoryName(typeof(MainFormTests).Assembly.Location), "../../../../../stubs/alsa/asoundrc"));
             using (Process program = Process.Start(start))
             {
                 string output = program.StandardOutput.ReadToEnd();
