@@ -618,7 +618,7 @@ namespace PellaTix
                         else
                         {
                             LinuxFileHelper.TurnFileToLinuxEOL(File.LocalFullPath);
-                            scpClient.Upload(new FileInfo(File.LocalFullPath), File.RemotePath);
+                            scpClient.Upload(new FileInfo(File.LocalFullPath), File.RemotePath.EndsWith("/") ? File.RemotePath + Path.GetFileName(File.LocalFullPath) : File.RemotePath);
                         }
                     }
                 }
