@@ -1,7 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using NativeWifi;
 using PellaTix;
 using Xunit;
@@ -72,6 +76,7 @@ namespace PellaTix.Tests
         }
     }
 
+    [Collection("Wlan")]
     public class ConnectToWifiTests
     {
         [Fact]
@@ -112,6 +117,90 @@ namespace PellaTix.Tests
             {
                 Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, null);
                 foreach (var p in wlan.GetProfiles()) wlan.DeleteProfile(p.profileName);
+            }
+        }
+    }
+
+    [Collection("Wlan")]
+    public class WifiUnitTests : IDisposable
+    {
+        private readonly string unit = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        private Process sshd;
+
+        public void Dispose()
+        {
+            if (sshd != null)
+            {
+                Process.Start("kill", sshd.Id.ToString()).WaitForExit();
+                sshd.WaitForExit(5000);
+            }
+            Process.Start("rm", "-rf " + unit + " " + unit + ".sshd").WaitForExit();
+        }
+
+        private string UnitFile(string path) => Path.Combine(unit, path);
+
+        [Fact]
+        public void SerializesTheUnitOverSshAndUploadsIntoItsFolder()
+        {
+            foreach (string d in new[] { "etc/config", "root/niux", "usr/bin", "tmp" })
+                Directory.CreateDirectory(UnitFile(d));
+            File.WriteAllText(UnitFile("etc/openwrt_version"), "OpenWrt 15.05\n");
+            File.WriteAllText(UnitFile("root/niux/swanc"), "080-10001\n");
+            File.WriteAllText(UnitFile("root/niux/swancrev"), "01\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs/WifiUnit/start.sh")))
+                dir = Path.GetDirectoryName(dir);
+            sshd = Process.Start(new ProcessStartInfo("sh", $"{dir}/stubs/WifiUnit/start.sh {unit} {port} unit pw") { UseShellExecute = false });
+            for (int i = 0; i < 100 && !Listening(port); i++)
+                Thread.Sleep(100);
+
+            var info = new ApplianceInfo("784561924BA6", "911539187", "00", "12345678", "", true, "A03418401B");
+            var cfg = new EngineConfiguration { Purpose = ApplicationPurpose.SparesConfiguration, WriteModuleAnc = true, MinotiaSerialize = true,
+                ManufacturingState = 2, SSHPort = port, MinotiaLogin = "unit", MinotiaPassword = "pw", APConnectAttempts = 1, DelayAfterWiFiConnect = 0 };
+            string progress = "";
+            Func<bool> doTest = () =>
+            {
+                var engine = new PellaTixEngine();
+                engine.TestProgress += (s, e) => progress += e.Step + " - " + e.Message;
+                return engine.DoTest(info, cfg);
+            };
+            try
+            {
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, "NIUX_78:45:61:92:4b:a6,127.0.0.1,192.168.0.2");
+                Assert.True(doTest(), progress);
+                Assert.Equal("A03418401B-080-1000101", File.ReadAllText(UnitFile("root/niux/anc")));
+                Assert.Equal(new[] { "911539187", "00", "12345678", "2" },
+                    new[] { "root/pi/pnc", "root/pi/elc", "root/pi/sn", "root/niux/mps" }.Select(f => File.ReadAllText(UnitFile(f))));
+                // mpstoone.sh goes to the folder "/tmp/" under its own name
+                Assert.Equal(new[] { "mpstoone.sh" }, Directory.GetFiles(UnitFile("tmp")).Select(Path.GetFileName));
+
+                // No software ANC on the unit: the module ANC is refused.
+                File.WriteAllText(UnitFile("root/niux/swanc"), "");
+                File.WriteAllText(UnitFile("root/niux/swancrev"), "");
+                progress = "";
+                Assert.Equal("Error", Assert.Throws<FactoryServiceException>(() => doTest()).Message);
+                Assert.Contains("INVALID ancA03418401B-", progress);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(WlanClient.NetworksVariable, null);
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port))
+                    return true;
+            }
+            catch (SocketException)
+            {
+                return false;
             }
         }
     }
