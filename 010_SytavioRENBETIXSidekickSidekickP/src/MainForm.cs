@@ -34,6 +34,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 			SetBackGroundColorofMDIForm();
 			Program.Diagnostic = new cDiagnostic();
 			Program.Test = new Sytavio.RENBETIX.Sidekick.SidekickPC.cTest();
+			Program.TroubleShooting = new cTroubleshooting();
 			// The shared tables and the adapters on the local database, for every screen after this.
 			DataSetManager.Initialize();
 			DataSetManager.setConnection();

@@ -79,7 +79,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                             var.OrderNumber = Convert.ToInt32(dr["OrderNumber"]);
                             // A non-empty BRName marks the record as part of a data record. An
                             // empty one marks it as a simple variable.
-                            var.VariableReferenceType = !string.IsNullOrEmpty(dr["BRName"].ToString()) ? IHostInterface.VariableType.DataRecord : IHostInterface.VariableType.Simple;
+                            var.VariableReferenceType = !string.IsNullOrEmpty(dr["BRName"].ToString()) ? IHostInterface.VariableType.BITFIELD : IHostInterface.VariableType.SINGLE;
                         }
                         // Rows read here always count as proxy variables that are not calculated.
                         var.Origin = IHostInterface.OriginType.Proxy;

@@ -16,14 +16,11 @@ namespace SidekickPC.Tests
         // counted and closed, then the window is closed.
         public static int Main(string[] args)
         {
-            // What Program.Main sets up before it runs the main window.
-            Program.Diagnostic = new cDiagnostic();
-            Program.commandLineOptions = new CmdLine(Environment.CommandLine);
-            typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
             if (args.Length > 1 && args[0] == "/job")
             {
                 return JobTests.Job(args[1]);
             }
+            SetUp();
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
@@ -49,6 +46,14 @@ namespace SidekickPC.Tests
             Application.Run(form);
             Console.WriteLine("messages=" + messages);
             return form.IsDisposed ? 0 : 1;
+        }
+
+        // What Program.Main sets up before it runs the main window.
+        internal static void SetUp()
+        {
+            Program.Diagnostic = new cDiagnostic();
+            Program.commandLineOptions = new CmdLine(Environment.CommandLine);
+            typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
         }
 
         // The lookup frmConfiguration makes for a code typed in: the code is parsed, then the board's data is
@@ -80,8 +85,10 @@ namespace SidekickPC.Tests
                 System.IO.Path.GetDirectoryName(typeof(MainFormTests).Assembly.Location), "../../../../../stubs/alsa/asoundrc"));
             using (Process program = Process.Start(start))
             {
+                // Both pipes read at once, so a program writing much to one does not wait on the other.
+                var errorText = program.StandardError.ReadToEndAsync();
                 string output = program.StandardOutput.ReadToEnd();
-                string errors = program.StandardError.ReadToEnd();
+                string errors = errorText.Result;
                 program.WaitForExit();
                 Assert.True(program.ExitCode == 0, output + errors);
                 return output;

@@ -115,6 +115,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
                     ApplianceInfoDao applianceInfoDao = new ApplianceInfoDao(PNC, ELC);
                     ApplianceInfo appliance_info = applianceInfoDao.GetApplianceInfo();
                     List<ApplianceDetails> boardsInformation = applianceInfoDao.GetBoardDetails().ToList<ApplianceDetails>();
+                    // "Tests and Alarms" finds the service data from this firmware (its first board's).
+                    Program.firmware = boardsInformation.Select(b => b.Firmware.Split(' ')[0]).FirstOrDefault() ?? string.Empty;
 
                     AddApplianceInformationItems(appliance_info);
                     AddBoardInformationItems(boardsInformation);
