@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Sytavio.ClientDbUpdater.Tests
+{
+    /// <summary>
+    /// The update and FUMS stand-in server (stubs/SidekickServer) in this process on a free loopback port,
+    /// with a data folder the test writes. Its certificate, for the host names below, is made with openssl
+    /// and trusted with Mono's cert-sync --user once per test run, as the README says; the clients reach
+    /// the server through it as their proxy (CONNECT host:443).
+    /// </summary>
+    public sealed class TestServer : IDisposable
+    {
+        public const string Hosts = "portal.example,fleet-server.example";
+        private static readonly Lazy<string> Certificate = new Lazy<string>(MakeCertificate);
+        private readonly SidekickServer.Server server;
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "sidekickserver-" + Guid.NewGuid());
+        public readonly string Proxy;
+
+        public TestServer(string users)
+        {
+            Directory.CreateDirectory(Data);
+            File.Copy(Certificate.Value, Path.Combine(Data, "server.pfx"));
+            Write("users.xml", "<users>" + users + "</users>");
+            server = new SidekickServer.Server(Data);
+            Proxy = "http://127.0.0.1:" + server.Start(0);
+        }
+
+        /// <summary>A user of users.xml with its settings; the password is "secret".</summary>
+        public static string User(string name, string flags = "")
+        {
+            return "<user name=\"" + name + "\" password=\"secret\" maximumNoUpdateTime=\"30\" updateWarningTime=\"5\" licenseExpirationDate=\"2031-01-31\" licenseExpirationWarningTime=\"15\" " + flags + " />";
+        }
+
+        public string Write(string file, string text)
+        {
+            string path = Path.Combine(Data, file);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        private static string MakeCertificate()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sidekickserver-certificate");
+            string pfx = Path.Combine(folder, "server.pfx");
+            if (!File.Exists(pfx))
+            {
+                Directory.CreateDirectory(folder);
+                Run(folder, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 3650 -subj \"/CN=SidekickServer test " + Guid.NewGuid() + "\"" +
+                    " -addext subjectAltName=DNS:" + Hosts.Replace(",", ",DNS:") + " -addext basicConstraints=critical,CA:TRUE");
+                Run(folder, "openssl", "pkcs12 -export -in cert.pem -inkey key.pem -out server.pfx -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+            }
+            Run(folder, "cert-sync", "--user cert.pem");
+            return pfx;
+        }
+
+        private static void Run(string folder, string program, string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(program, arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new InvalidOperationException(program + " " + arguments + ": " + output);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            Directory.Delete(Data, true);
+        }
+    }
+}
