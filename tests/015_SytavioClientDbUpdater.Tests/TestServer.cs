@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 
 namespace Sytavio.ClientDbUpdater.Tests
 {
@@ -52,7 +53,16 @@ namespace Sytavio.ClientDbUpdater.Tests
                     " -addext subjectAltName=DNS:" + Hosts.Replace(",", ",DNS:") + " -addext basicConstraints=critical,CA:TRUE");
                 Run(folder, "openssl", "pkcs12 -export -in cert.pem -inkey key.pem -out server.pfx -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
             }
-            Run(folder, "cert-sync", "--user cert.pem");
+            // cert-sync makes the user's trusted certificates those of the file it is given, so the file
+            // also holds the ones already trusted.
+            StringBuilder bundle = new StringBuilder(File.ReadAllText(Path.Combine(folder, "cert.pem")));
+            string trusted = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "certs", "Trust");
+            foreach (string file in Directory.Exists(trusted) ? Directory.GetFiles(trusted, "*.cer") : new string[0])
+            {
+                bundle.Append("-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(File.ReadAllBytes(file), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
+            }
+            File.WriteAllText(Path.Combine(folder, "trust.pem"), bundle.ToString());
+            Run(folder, "cert-sync", "--user trust.pem");
             return pfx;
         }
 
