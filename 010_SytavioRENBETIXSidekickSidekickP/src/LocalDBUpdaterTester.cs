@@ -63,9 +63,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 UpdateSettings x = SetupUpdateSettings();
                 FileTransferSettings fileTransferSettings = SetupFileTransferSettings();
                 WebServiceProxySettings webServiceProxySettings = SetupWebServiceProxySettings();
-                // An empty support folder is passed here, and the same folder is later given to
+                // The support folder Program set up for /test; the same folder is later given to
                 // TemporaryFileDeleter.
-                UpdateSettings ss = SetupUpdaterSettings("");
+                UpdateSettings ss = SetupUpdaterSettings(Program.supportFilesFolder);
 
                 LocalDBUpdater localDbUpdater = new LocalDBUpdater(ss, fileTransferSettings, webServiceProxySettings, ConsoleReportProgress);
 

@@ -380,6 +380,11 @@ namespace SidekickServer
                     changed.ImportRow(row);
                 }
             }
+            // The date of a row's last change is the server's own record; the client's table hasn't it.
+            if (table.HasAttribute("dateColumn"))
+            {
+                changed.Columns.Remove(table.GetAttribute("dateColumn"));
+            }
             return changed;
         }
 
