@@ -415,10 +415,9 @@ namespace SidekickServer
         private void CreateChangedFile(Session session, string tableName)
         {
             XmlElement table = Tables().First(t => t.GetAttribute("name") == tableName);
-            string xml = Path.Combine(session.Folder, tableName + ".xml");
-            File.WriteAllBytes(xml, ToXml(Changed(session, table)));
+            byte[] xml = ToXml(Changed(session, table));
             string zip = Path.Combine(session.Folder, tableName + ".zip");
-            new FastZip().CreateZip(zip, session.Folder, false, "^" + System.Text.RegularExpressions.Regex.Escape(tableName) + @"\.xml$");
+            File.WriteAllBytes(zip, Zip(tableName + ".xml", xml));
             session.Files.RemoveAll(f => f.TableName == tableName);
             session.Files.Add(new IncrementalUpdateZipFile
             {
@@ -426,7 +425,7 @@ namespace SidekickServer
                 FileName = tableName + ".zip",
                 FileSize = new FileInfo(zip).Length,
                 XmlFileName = tableName + ".xml",
-                XmlFileSize = new FileInfo(xml).Length
+                XmlFileSize = xml.Length
             });
         }
 
@@ -453,12 +452,16 @@ namespace SidekickServer
                     deleted.ImportRow(row);
                 }
             }
+            return Zip(tableName + "_del.xml", ToXml(deleted));
+        }
+
+        private static byte[] Zip(string name, byte[] data)
+        {
             MemoryStream result = new MemoryStream();
             using (ZipOutputStream output = new ZipOutputStream(result))
             {
-                output.PutNextEntry(new ZipEntry(tableName + "_del.xml"));
-                byte[] xml = ToXml(deleted);
-                output.Write(xml, 0, xml.Length);
+                output.PutNextEntry(new ZipEntry(name));
+                output.Write(data, 0, data.Length);
             }
             return result.ToArray();
         }

@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Text;
 using Sytavio.ClientDbUpdater;
 using Xunit;
 
@@ -7,11 +13,14 @@ namespace Sytavio.ClientDbUpdater.Tests
 {
     /// <summary>
     /// The updater's jobs against the stand-in server, reached as in the program: an https address with
-    /// the server as proxy, the certificate checked, the WS-Security policy of SidekickPC.
+    /// the server as proxy, the certificate checked, the WS-Security policy of SidekickPC; the local
+    /// database is the SQL Server stand-in.
     /// </summary>
-    public class UpdateServiceTests
+    public class UpdateServiceTests : IDisposable
     {
         private const string Url = "https://portal.example/SidekickService2/Sidekickservice.asmx";
+        private readonly string support = Path.Combine(Path.GetTempPath(), "sidekick-support-" + Guid.NewGuid());
+        private SqlServerStandIn.SqlServer database;
 
         // Runs as the entry program of its own application domain, as the updater runs in SidekickPC:
         // the client's policy reads the web-service user from the entry program's configuration.
@@ -20,7 +29,7 @@ namespace Sytavio.ClientDbUpdater.Tests
             string result;
             try
             {
-                result = Run(args[0], args[1]);
+                result = Run(args);
             }
             catch (Exception e)
             {
@@ -30,43 +39,107 @@ namespace Sytavio.ClientDbUpdater.Tests
             return 0;
         }
 
-        private static string Run(string proxyAddress, string job)
+        /// <summary>args: proxy address, job, local database server, support folder, job argument.</summary>
+        private static string Run(string[] args)
         {
             var settings = new UpdateSettings
             {
                 ApplicationName = "Sidekick",
                 ApplicationVersion = new Version(1, 0),
                 Worker = new BackgroundWorker(),
-                Event_arguments = new DoWorkEventArgs(null),
+                Event_arguments = new DoWorkEventArgs(new ListDictionary { { "pncList", args.Length > 4 ? args[4] : "" } }),
                 Ws_url = Url,
                 Ws_user = "tech",
                 Ws_password = "secret",
-                Ws_connection_timeout = 30
+                Ws_connection_timeout = 30,
+                Datasource = args.Length > 2 ? args[2] : "",
+                Initial_catalog = "SidekickPC",
+                Db_user = "sa",
+                Db_password = "pw",
+                Connection_timeout = 15,
+                Db_command_timeout = 30,
+                Ex_Program_supportFilesFolder = args.Length > 3 ? args[3] : "",
+                Ex_ApplicationSettings_LastUpdateDate = DateTime.Now.AddDays(-10),
+                Ex_ApplicationSettings_SDFDebug = true,
+                ProgrammingLogTable = "ProgrammingLog"
             };
-            var proxy = new WebServiceProxySettings { Update_ConnectionType = ConnectionType.Manual, Update_ProxyAddress = proxyAddress, Update_ProxyDefaultCredential = true };
+            var proxy = new WebServiceProxySettings { Update_ConnectionType = ConnectionType.Manual, Update_ProxyAddress = args[0], Update_ProxyDefaultCredential = true };
             var updater = new LocalDBUpdater(settings, new FileTransferSettings { ChunkSize = 1024, MaxRetries = 2 }, proxy, null);
-            switch (job)
+            Exception error;
+            DateTime date;
+            switch (args[1])
             {
                 case "ping":
                     updater.GetWebServiceProxy().Ping();
                     var license = updater.licenseSettings;
                     return string.Join(" ", license.Ex_ApplicationSettings_MaximumNoUpdateTime, license.Ex_ApplicationSettings_UpdateWarningTime,
                         license.Ex_ApplicationSettings_LicenseExpirationDate.ToString("yyyy-MM-dd"), license.Ex_ApplicationSettings_LicenseExpirationWarningTime);
+                case "full":
+                    return updater.ExecuteFullUpdate(out error, out date) + " " + (error == null ? "" : error.Message);
+                case "pnc":
+                    return updater.ExecutePncUpdate(out error, out date) + " " + error.GetType().Name + ": " + error.Message;
+                case "upload":
+                    return updater.ExecuteUploadLog(out error, out date) + " " + (error == null ? "" : error.Message);
             }
-            throw new NotSupportedException(job);
+            throw new NotSupportedException(args[1]);
         }
 
-        private static string Client(TestServer server, string job)
+        private string Client(TestServer server, string job, string argument = "")
         {
             AppDomain domain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.ExecuteAssembly(typeof(UpdateServiceTests).Assembly.Location, new[] { server.Proxy, job });
+                domain.ExecuteAssembly(typeof(UpdateServiceTests).Assembly.Location,
+                    new[] { server.Proxy, job, database == null ? "" : "127.0.0.1," + database.Port, support, argument });
                 return (string)domain.GetData("result");
             }
             finally
             {
                 AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>The local database on the SQL Server stand-in, with the given tables.</summary>
+        private void Database(params string[] statements)
+        {
+            Directory.CreateDirectory(support);
+            database = new SqlServerStandIn.SqlServer(0, Path.Combine(support, "sql"), "sa", "pw");
+            database.Start();
+            Sql("master", "CREATE DATABASE SidekickPC");
+            foreach (string statement in statements)
+            {
+                Sql("SidekickPC", statement);
+            }
+        }
+
+        private List<string> Sql(string catalog, string statement, params SqlParameter[] parameters)
+        {
+            using (var connection = new SqlConnection("Data Source=127.0.0.1," + database.Port + ";Initial Catalog=" + catalog + ";User ID=sa;Password=pw"))
+            using (var command = new SqlCommand(statement, connection))
+            {
+                connection.Open();
+                command.Parameters.AddRange(parameters);
+                var rows = new List<string>();
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        rows.Add(string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue)));
+                    }
+                }
+                return rows;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (database != null)
+            {
+                database.Stop();
+            }
+            if (Directory.Exists(support))
+            {
+                Directory.Delete(support, true);
             }
         }
 
@@ -85,6 +158,35 @@ namespace Sytavio.ClientDbUpdater.Tests
             using (var server = new TestServer(TestServer.User("tech", "locked=\"true\"")))
             {
                 Assert.Equal("SoapException: Your account has been locked", Client(server, "ping"));
+            }
+        }
+
+        [Fact]
+        public void UnknownPncIsRefused()
+        {
+            Database("CREATE TABLE BillOfMaterial (PNC varchar(9) NOT NULL, ELC varchar(2) NOT NULL, PRIMARY KEY (PNC, ELC))");
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                server.Write("tables.xml", "<tables><table name=\"BillOfMaterial\" keys=\"PNC,ELC\" pncColumn=\"PNC\" /></tables>");
+                server.Write("tables/BillOfMaterial.xml", "<NewDataSet><xs:schema id=\"NewDataSet\" xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns:msdata=\"urn:schemas-microsoft-com:xml-msdata\">" +
+                    "<xs:element name=\"NewDataSet\" msdata:IsDataSet=\"true\"><xs:complexType><xs:choice minOccurs=\"0\" maxOccurs=\"unbounded\"><xs:element name=\"BillOfMaterial\"><xs:complexType><xs:sequence>" +
+                    "<xs:element name=\"PNC\" type=\"xs:string\" /><xs:element name=\"ELC\" type=\"xs:string\" /></xs:sequence></xs:complexType></xs:element></xs:choice></xs:complexType></xs:element></xs:schema>" +
+                    "<BillOfMaterial><PNC>911539187</PNC><ELC>00</ELC></BillOfMaterial></NewDataSet>");
+
+                Assert.Equal("False SoapException: PNC Not Found:123456789", Client(server, "pnc", "123456789"));
+            }
+        }
+
+        [Fact]
+        public void ProgrammingLogIsUploadedAndUnpackedOnTheServer()
+        {
+            Database("CREATE TABLE ProgrammingLog (EventID int IDENTITY(1,1) NOT NULL PRIMARY KEY, UserName nvarchar(50) NOT NULL, EventDate datetime NOT NULL, Description nvarchar(max) NULL)");
+            Sql("SidekickPC", "INSERT INTO ProgrammingLog (UserName, EventDate, Description) VALUES ('tech', @date, 'Board 911539187 programmed')", new SqlParameter("@date", DateTime.Now.AddDays(-1)));
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                Assert.Equal("True ", Client(server, "upload"));
+                string log = Directory.GetFiles(Path.Combine(server.Data, "uploads", "tech"), "ProgrammingLog.xml", SearchOption.AllDirectories).Single();
+                Assert.Contains("<Description>Board 911539187 programmed</Description>", File.ReadAllText(log));
             }
         }
     }
