@@ -20,6 +20,10 @@ namespace SidekickPC.Tests
             Program.Diagnostic = new cDiagnostic();
             Program.commandLineOptions = new CmdLine(Environment.CommandLine);
             typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 1 && args[0] == "autoupdate")
+            {
+                return SoftwareUpdateTests.Update(args[1]);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
@@ -61,7 +65,7 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        private static string Run(string arguments)
+        internal static string Run(string arguments, string proxy = null)
         {
             var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {
@@ -69,6 +73,10 @@ namespace SidekickPC.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
+            if (proxy != null)
+            {
+                start.EnvironmentVariables["http_proxy"] = proxy;
+            }
             using (Process program = Process.Start(start))
             {
                 string output = program.StandardOutput.ReadToEnd();
