@@ -640,7 +640,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=(local)\\SQLEXPRESS;Initial Catalog=SidekickPC;Integrated Security=True")]
         public string SidekickPCConnectionString {
             get {
-                return ((string)(this["SidekickPCConnectionString"]));
+                // the configuration keeps it under the name ApplicationSettings reads and writes
+                return global::Sytavio.RENBETIX.Sidekick.SidekickPC.ApplicationSettings.LocalDB_ConnectionString;
             }
         }
         
