@@ -324,7 +324,9 @@ namespace SqlServerStandIn
                 for (int i = 0; i < names.Length; i++) prms[names[i]] = DBNull.Value;
                 for (int i = 0; i < values.Count; i++) prms[values[i].Key.Length > 0 ? values[i].Key : names[i]] = values[i].Value;
             }
+            bool fmt = fmtOnly, br = browse; // SET options inside a procedure or sp_executesql end with it
             bool ok = Exec(body, prms, true);
+            fmtOnly = fmt; browse = br;
             Token(0x79, BitConverter.GetBytes(0));
             Done(ok ? 0 : 0x02, 0, 0, 0xFE);
         }

@@ -20,6 +20,10 @@ namespace SidekickPC.Tests
             Program.Diagnostic = new cDiagnostic();
             Program.commandLineOptions = new CmdLine(Environment.CommandLine);
             typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 1 && args[0] == "--database")
+            {
+                return DatabaseTests.Run(args);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
