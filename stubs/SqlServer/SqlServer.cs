@@ -581,13 +581,13 @@ namespace SqlServerStandIn
                     c.CommandText = "PRAGMA table_info(\"" + tb.Replace("\"", "\"\"") + "\")";
                     using (var r = c.ExecuteReader())
                         while (r.Read())
-                            if (Regex(r.GetValue(2) as string)) set.Add(r.GetString(1));
+                            if (IsTextType(r.GetValue(2) as string)) set.Add(r.GetString(1));
                 }
             }
             return textColumns = set;
         }
 
-        static bool Regex(string type) { type = (type ?? "").ToLowerInvariant(); return type.Contains("char") || type.Contains("text"); }
+        static bool IsTextType(string type) { type = (type ?? "").ToLowerInvariant(); return type.Contains("char") || type.Contains("text"); }
 
         void CreateProcedure(List<TSql.Tok> t)
         {
@@ -620,16 +620,25 @@ namespace SqlServerStandIn
             }
             field = field.Replace("\\t", "\t").Replace("\\n", "\r\n"); row = row.Replace("\\t", "\t").Replace("\\n", "\r\n");
             string text = File.ReadAllText(file.Replace('\\', Path.DirectorySeparatorChar), Encoding.Unicode);
-            int n = 0, cols;
+            if (!text.Contains(row)) row = row.Replace("\r\n", "\n"); // a file written with bare newlines
+            var names = new List<string>(); var binary = new List<bool>();
             using (var c = Command("SELECT * FROM \"" + table + "\"", null))
-            using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly)) cols = r.FieldCount;
-            string ins = "INSERT INTO \"" + table + "\" VALUES (" + string.Join(",", Enumerable.Range(0, cols).Select(k => "@p" + k)) + ")";
+            using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly))
+                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); }
+            int n = 0;
             foreach (var line in text.Split(new[] { row }, StringSplitOptions.RemoveEmptyEntries))
             {
+                // empty fields are left out, so that the columns take their defaults
                 var f = line.Split(new[] { field }, StringSplitOptions.None);
-                using (var c = Command(ins, null))
+                var given = Enumerable.Range(0, Math.Min(f.Length, names.Count)).Where(k => f[k].Length > 0).ToList();
+                using (var c = Command("INSERT INTO \"" + table + "\" (" + string.Join(",", given.Select(k => "\"" + names[k] + "\"")) + ") VALUES (" +
+                                       string.Join(",", given.Select(k => "@p" + k)) + ")", null))
                 {
-                    for (int k = 0; k < cols; k++) c.Parameters.AddWithValue("@p" + k, k < f.Length && f[k].Length > 0 ? (object)f[k] : DBNull.Value);
+                    foreach (int k in given)
+                    {
+                        string h = f[k].StartsWith("0x") ? f[k].Substring(2) : f[k]; // binary fields are hexadecimal text
+                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray() : f[k]);
+                    }
                     n += c.ExecuteNonQuery();
                 }
             }
@@ -661,6 +670,10 @@ namespace SqlServerStandIn
                 SetType(c, decl, rows.Select(v => v[i]).Where(v => !(v is DBNull)));
                 cols.Add(c);
             }
+            // a table's columns are key columns only when the result holds its whole primary key
+            foreach (var g in cols.Where(c => c.Key).GroupBy(c => c.Table, StringComparer.OrdinalIgnoreCase).ToList())
+                if (g.Select(c => c.BaseName).Distinct(StringComparer.OrdinalIgnoreCase).Count() != KeyCount(g.Key))
+                    foreach (var c in g) c.Key = false;
             var meta = new MemoryStream();
             meta.WriteByte(0x81); meta.Write(BitConverter.GetBytes((ushort)cols.Count), 0, 2);
             foreach (var c in cols)
@@ -699,6 +712,17 @@ namespace SqlServerStandIn
                 for (int i = 0; i < cols.Count; i++) Value(cols[i], v[i]);
             }
             return rows.Count;
+        }
+
+        int KeyCount(string table)
+        {
+            int n = 0;
+            using (var c = con.CreateCommand())
+            {
+                c.CommandText = "PRAGMA table_info(\"" + table.Replace("\"", "\"\"") + "\")";
+                using (var r = c.ExecuteReader()) while (r.Read()) if (Convert.ToInt32(r.GetValue(5)) > 0) n++;
+            }
+            return n;
         }
 
         static void SetType(Col c, string decl, IEnumerable<object> values)
