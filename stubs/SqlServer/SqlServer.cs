@@ -665,6 +665,7 @@ namespace SqlServerStandIn
                     c.Key = true.Equals(schema.Rows[i]["IsKey"]);
                     c.Nullable = !false.Equals(schema.Rows[i]["AllowDBNull"]);
                 }
+                if (c.Table == null && c.Name.Contains("(")) c.Name = ""; // an expression without a name, as SQL Server sends it
                 string decl = r.GetDataTypeName(i) ?? "";
                 c.Identity = decl == "INTEGER";
                 SetType(c, decl, rows.Select(v => v[i]).Where(v => !(v is DBNull)));
