@@ -16,7 +16,7 @@ namespace SqlServerStandIn
         public class Tok { public string Text, Source; public char Kind; public int End; }
 
         static readonly HashSet<string> Starts = new HashSet<string> { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "DROP", "ALTER", "USE", "SET",
-            "EXEC", "EXECUTE", "BULK", "TRUNCATE", "BEGIN", "COMMIT", "ROLLBACK", "DECLARE", "IF", "ELSE", "PRINT", "GRANT" };
+            "EXEC", "EXECUTE", "BULK", "TRUNCATE", "BEGIN", "COMMIT", "ROLLBACK", "DECLARE", "IF", "PRINT", "GRANT" };
         static readonly HashSet<string> Continuing = new HashSet<string> { "BULK", "UNION", "ALL", "AS", "EXCEPT", "INTERSECT", "WITH", "ON", "(" };
         static readonly HashSet<string> TextTypes = new HashSet<string> { "VARCHAR", "NVARCHAR", "CHAR", "NCHAR", "TEXT", "NTEXT" };
 
