@@ -24,6 +24,10 @@ namespace SidekickPC.Tests
             {
                 return SoftwareUpdateTests.Update(args[1]);
             }
+            if (args.Length > 1 && args[0] == "--database")
+            {
+                return DatabaseTests.Run(args);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
