@@ -162,6 +162,22 @@ namespace Sytavio.ClientDbUpdater.Tests
         }
 
         [Fact]
+        public void FullUpdateBulkInsertsTheServersTextFiles()
+        {
+            Database("CREATE TABLE ServiceData (ServiceDataName varchar(50) NOT NULL PRIMARY KEY, Platform varchar(10) NULL, Enabled bit NOT NULL DEFAULT 1)",
+                "CREATE PROCEDURE TruncateTableData AS DELETE FROM [ServiceData]",
+                "INSERT INTO ServiceData VALUES ('OLD', 'EWM', 1)");
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                server.Write("tables.xml", "<tables><table name=\"ServiceData\" keys=\"ServiceDataName\" /></tables>");
+                File.WriteAllText(server.Write("full/ServiceData/ServiceData_0.txt", ""), "SDF_A|EWM|1~\r\nSDF_B|EDW|0~\r\n", Encoding.Unicode);
+
+                Assert.Equal("True ", Client(server, "full"));
+                Assert.Equal(new[] { "SDF_A|EWM|True", "SDF_B|EDW|False" }, Sql("SidekickPC", "SELECT * FROM ServiceData ORDER BY ServiceDataName"));
+            }
+        }
+
+        [Fact]
         public void UnknownPncIsRefused()
         {
             Database("CREATE TABLE BillOfMaterial (PNC varchar(9) NOT NULL, ELC varchar(2) NOT NULL, PRIMARY KEY (PNC, ELC))");
