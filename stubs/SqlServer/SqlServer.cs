@@ -680,12 +680,13 @@ namespace SqlServerStandIn
             foreach (var c in cols)
             {
                 meta.Write(new byte[4], 0, 4);
-                // nullable, updatable (0x08: read/write as SqlClient reads it), identity
-                ushort flags = (ushort)(0x01 | 0x08 | (c.Identity ? 0x10 : 0));
+                // nullable (not a key column: FillSchema makes a primary key only of columns that aren't),
+                // updatable (0x08: read/write as SqlClient reads it), identity; a key int goes as INT1/2/4/8
+                ushort flags = (ushort)((NotNull(c) ? 0 : 0x01) | 0x08 | (c.Identity ? 0x10 : 0));
                 meta.Write(BitConverter.GetBytes(flags), 0, 2);
-                meta.WriteByte(c.Type);
+                meta.WriteByte(NotNull(c) && c.Type == 0x26 ? (byte)(c.Size == 1 ? 0x30 : c.Size == 2 ? 0x34 : c.Size == 4 ? 0x38 : 0x7F) : c.Type);
                 if (c.Type == 0xA7 || c.Type == 0xE7 || c.Type == 0xA5) { meta.Write(BitConverter.GetBytes((ushort)(c.Plp ? 0xFFFF : c.Size)), 0, 2); if (c.Type != 0xA5) meta.Write(Collation, 0, 5); }
-                else meta.WriteByte((byte)c.Size);
+                else if (!NotNull(c)) meta.WriteByte((byte)c.Size);
                 BVarChar(meta, c.Name);
             }
             if (browse)
@@ -714,6 +715,8 @@ namespace SqlServerStandIn
             }
             return rows.Count;
         }
+
+        static bool NotNull(Col c) { return c.Key && (c.Type == 0x26 || c.Type == 0xA7 || c.Type == 0xE7 || c.Type == 0xA5); }
 
         int KeyCount(string table)
         {
@@ -763,7 +766,7 @@ namespace SqlServerStandIn
             {
                 case 0x26:
                     if (nul) { o.WriteByte(0); return; }
-                    o.WriteByte((byte)c.Size);
+                    if (!NotNull(c)) o.WriteByte((byte)c.Size);
                     long l = Convert.ToInt64(v, CultureInfo.InvariantCulture);
                     o.Write(BitConverter.GetBytes(l), 0, c.Size); return;
                 case 0x68:

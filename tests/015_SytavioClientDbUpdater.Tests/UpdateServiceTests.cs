@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -76,8 +77,11 @@ namespace Sytavio.ClientDbUpdater.Tests
                         license.Ex_ApplicationSettings_LicenseExpirationDate.ToString("yyyy-MM-dd"), license.Ex_ApplicationSettings_LicenseExpirationWarningTime);
                 case "full":
                     return updater.ExecuteFullUpdate(out error, out date) + " " + (error == null ? "" : error.Message);
+                case "incremental":
+                    date = settings.Ex_ApplicationSettings_LastUpdateDate;
+                    return updater.ExecuteIncrementalUpdate(out error, ref date) + " " + (error == null ? "" : error.Message);
                 case "pnc":
-                    return updater.ExecutePncUpdate(out error, out date) + " " + error.GetType().Name + ": " + error.Message;
+                    return updater.ExecutePncUpdate(out error, out date) + " " + (error == null ? "" : error.GetType().Name + ": " + error.Message);
                 case "upload":
                     return updater.ExecuteUploadLog(out error, out date) + " " + (error == null ? "" : error.Message);
             }
@@ -177,18 +181,69 @@ namespace Sytavio.ClientDbUpdater.Tests
             }
         }
 
+        /// <summary>A table's rows on the server: tables/&lt;table&gt;.xml, DataSet XML with its schema.</summary>
+        private static void Rows(TestServer server, string table, string[] columns, Type[] types, params object[][] rows)
+        {
+            var data = new DataTable(table);
+            for (int i = 0; i < columns.Length; i++)
+            {
+                data.Columns.Add(columns[i], types[i]);
+            }
+            foreach (object[] row in rows)
+            {
+                data.Rows.Add(row);
+            }
+            var set = new DataSet();
+            set.Tables.Add(data);
+            set.WriteXml(server.Write("tables/" + table + ".xml", ""), XmlWriteMode.WriteSchema);
+        }
+
+        [Fact]
+        public void IncrementalUpdateBringsTheRowsChangedSinceTheLastUpdateAndDeletesTheOnesGone()
+        {
+            Database("CREATE TABLE ServiceData (ServiceDataName varchar(50) NOT NULL PRIMARY KEY, Platform varchar(10) NULL, Enabled bit NOT NULL DEFAULT 1)",
+                "INSERT INTO ServiceData VALUES ('SDF_A', 'EWM', 1)", "INSERT INTO ServiceData VALUES ('SDF_B', 'EDW', 1)", "INSERT INTO ServiceData VALUES ('SDF_C', 'ERF', 1)");
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                server.Write("tables.xml", "<tables><table name=\"ServiceData\" keys=\"ServiceDataName\" dateColumn=\"LastChange\" /></tables>");
+                Rows(server, "ServiceData", new[] { "ServiceDataName", "Platform", "Enabled", "LastChange" }, new[] { typeof(string), typeof(string), typeof(bool), typeof(DateTime) },
+                    new object[] { "SDF_A", "XXX", true, DateTime.Now.AddYears(-1) },
+                    new object[] { "SDF_B", "EDW2", true, DateTime.Now.AddDays(-1) },
+                    new object[] { "SDF_D", "PC3", true, DateTime.Now.AddDays(-1) });
+
+                Assert.Equal("True ", Client(server, "incremental"));
+                Assert.Equal(new[] { "SDF_A|EWM|True", "SDF_B|EDW2|True", "SDF_D|PC3|True" }, Sql("SidekickPC", "SELECT * FROM ServiceData ORDER BY ServiceDataName"));
+            }
+        }
+
+        private void BillOfMaterial(TestServer server)
+        {
+            Database("CREATE TABLE BillOfMaterial (PNC varchar(9) NOT NULL, ELC varchar(2) NOT NULL, Prog int NOT NULL, BoardName nvarchar(50) NULL, PRIMARY KEY (PNC, ELC, Prog))",
+                "INSERT INTO BillOfMaterial VALUES ('911539187', '00', 1, 'Main board')");
+            server.Write("tables.xml", "<tables><table name=\"BillOfMaterial\" keys=\"PNC,ELC,Prog\" pncColumn=\"PNC\" /></tables>");
+            Rows(server, "BillOfMaterial", new[] { "PNC", "ELC", "Prog", "BoardName" }, new[] { typeof(string), typeof(string), typeof(int), typeof(string) },
+                new object[] { "911539187", "00", 1, "Main board rev B" },
+                new object[] { "911539187", "00", 2, "Display board" },
+                new object[] { "944188001", "01", 1, "Oven board" });
+        }
+
+        [Fact]
+        public void PncUpdateBringsTheRowsOfItsPncs()
+        {
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                BillOfMaterial(server);
+                Assert.Equal("True ", Client(server, "pnc", "911539187"));
+                Assert.Equal(new[] { "911539187|00|1|Main board rev B", "911539187|00|2|Display board" }, Sql("SidekickPC", "SELECT * FROM BillOfMaterial ORDER BY PNC, Prog"));
+            }
+        }
+
         [Fact]
         public void UnknownPncIsRefused()
         {
-            Database("CREATE TABLE BillOfMaterial (PNC varchar(9) NOT NULL, ELC varchar(2) NOT NULL, PRIMARY KEY (PNC, ELC))");
             using (var server = new TestServer(TestServer.User("tech")))
             {
-                server.Write("tables.xml", "<tables><table name=\"BillOfMaterial\" keys=\"PNC,ELC\" pncColumn=\"PNC\" /></tables>");
-                server.Write("tables/BillOfMaterial.xml", "<NewDataSet><xs:schema id=\"NewDataSet\" xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns:msdata=\"urn:schemas-microsoft-com:xml-msdata\">" +
-                    "<xs:element name=\"NewDataSet\" msdata:IsDataSet=\"true\"><xs:complexType><xs:choice minOccurs=\"0\" maxOccurs=\"unbounded\"><xs:element name=\"BillOfMaterial\"><xs:complexType><xs:sequence>" +
-                    "<xs:element name=\"PNC\" type=\"xs:string\" /><xs:element name=\"ELC\" type=\"xs:string\" /></xs:sequence></xs:complexType></xs:element></xs:choice></xs:complexType></xs:element></xs:schema>" +
-                    "<BillOfMaterial><PNC>911539187</PNC><ELC>00</ELC></BillOfMaterial></NewDataSet>");
-
+                BillOfMaterial(server);
                 Assert.Equal("False SoapException: PNC Not Found:123456789", Client(server, "pnc", "123456789"));
             }
         }
