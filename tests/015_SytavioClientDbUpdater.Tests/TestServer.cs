@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Threading;
 
 namespace Sytavio.ClientDbUpdater.Tests
 {
@@ -46,9 +47,34 @@ namespace Sytavio.ClientDbUpdater.Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), "sidekickserver-certificate");
             string pfx = Path.Combine(folder, "server.pfx");
+            Directory.CreateDirectory(folder);
+            // Test programs run side by side: one at a time makes the certificate and syncs the trust.
+            string lockFile = Path.Combine(folder, "lock");
+            for (DateTime end = DateTime.Now.AddMinutes(1); DateTime.Now < end; Thread.Sleep(100))
+            {
+                try
+                {
+                    File.Open(lockFile, FileMode.CreateNew).Dispose();
+                    break;
+                }
+                catch (IOException)
+                {
+                }
+            }
+            try
+            {
+                return TrustCertificate(folder, pfx);
+            }
+            finally
+            {
+                File.Delete(lockFile);
+            }
+        }
+
+        private static string TrustCertificate(string folder, string pfx)
+        {
             if (!File.Exists(pfx))
             {
-                Directory.CreateDirectory(folder);
                 Run(folder, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 3650 -subj \"/CN=SidekickServer test " + Guid.NewGuid() + "\"" +
                     " -addext subjectAltName=DNS:" + Hosts.Replace(",", ",DNS:") + " -addext basicConstraints=critical,CA:TRUE");
                 Run(folder, "openssl", "pkcs12 -export -in cert.pem -inkey key.pem -out server.pfx -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
