@@ -146,7 +146,7 @@ namespace SqlServerStandIn
         {
             fmtOnly = browse = false;
             if (tran != null) { tran.Rollback(); tran = null; }
-            if (db != null && !db.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
+            if (db != null) Use(loginDb); // reopened, in case the database was dropped and created again meanwhile
             Env(18, new byte[0], new byte[0]);
         }
 
