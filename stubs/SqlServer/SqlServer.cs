@@ -234,6 +234,7 @@ namespace SqlServerStandIn
             string old = db ?? "master";
             db = name;
             Env(1, name, old);
+            Error(5701, "Changed database context to '" + name + "'.", 0);
         }
 
         SqliteConnection Open(string name)
@@ -825,7 +826,7 @@ namespace SqlServerStandIn
             var m = new MemoryStream();
             m.Write(BitConverter.GetBytes(number), 0, 4); m.WriteByte(1); m.WriteByte(cls);
             USVarChar(m, message); BVarChar(m, "SqlServerStandIn"); BVarChar(m, ""); m.Write(BitConverter.GetBytes(1), 0, 4);
-            Token(0xAA, m.ToArray());
+            Token((byte)(cls > 10 ? 0xAA : 0xAB), m.ToArray()); // ERROR, or INFO below class 11
         }
 
         void Done(int status, int curCmd, long count, int token)
