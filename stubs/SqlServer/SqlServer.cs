@@ -622,10 +622,10 @@ namespace SqlServerStandIn
             field = field.Replace("\\t", "\t").Replace("\\n", "\r\n"); row = row.Replace("\\t", "\t").Replace("\\n", "\r\n");
             string text = File.ReadAllText(file.Replace('\\', Path.DirectorySeparatorChar), Encoding.Unicode);
             if (!text.Contains(row)) row = row.Replace("\r\n", "\n"); // a file written with bare newlines
-            var names = new List<string>(); var binary = new List<bool>();
+            var names = new List<string>(); var binary = new List<bool>(); var bit = new List<bool>();
             using (var c = Command("SELECT * FROM \"" + table + "\"", null))
             using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly))
-                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); }
+                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); bit.Add(r.GetDataTypeName(k).ToLowerInvariant() == "bit"); }
             int n = 0;
             foreach (var line in text.Split(new[] { row }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -638,7 +638,8 @@ namespace SqlServerStandIn
                     foreach (int k in given)
                     {
                         string h = f[k].StartsWith("0x") ? f[k].Substring(2) : f[k]; // binary fields are hexadecimal text
-                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray() : f[k]);
+                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray()
+                            : bit[k] ? (object)(f[k] == "1" || f[k].Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : 0) : f[k]);
                     }
                     n += c.ExecuteNonQuery();
                 }
