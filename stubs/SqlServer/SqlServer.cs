@@ -649,7 +649,7 @@ namespace SqlServerStandIn
 
         // ---- results ----
 
-        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity, Nullable = true; }
+        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity; }
 
         int Result(SqliteDataReader r)
         {
@@ -665,7 +665,6 @@ namespace SqlServerStandIn
                 {
                     c.Table = (string)schema.Rows[i]["BaseTableName"]; c.BaseName = (string)schema.Rows[i]["BaseColumnName"];
                     c.Key = true.Equals(schema.Rows[i]["IsKey"]);
-                    c.Nullable = !false.Equals(schema.Rows[i]["AllowDBNull"]);
                 }
                 if (c.Table == null && c.Name.Contains("(")) c.Name = ""; // an expression without a name, as SQL Server sends it
                 string decl = r.GetDataTypeName(i) ?? "";
