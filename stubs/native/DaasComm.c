@@ -6,11 +6,21 @@
  * port number from 1 to 255:
  *   - opening, resetting, baud changes, break and power states, boot activation and board
  *     selection succeed and only keep their settings;
- *   - the board's memory is one sparse 32-bit space that starts erased (0xFF). Writes store bytes,
- *     reads return what is stored, page programming writes pages, erase calls set ranges back
- *     to 0xFF. Bank and flag bytes select no separate memory;
- *   - the board runs no code: routines and plug-ins are acknowledged but not executed, burst
- *     streams are refused (NOT_SUPPORTED) and there is no user-data area.
+ *   - the board's memory is a sparse 32-bit space per bank (the low two bits of a bank-and-flags
+ *     byte; plain reads, writes and burst streams use bank 0) that starts erased (0xFF). Writes
+ *     store bytes, reads return what is stored, page programming writes pages, erase calls set
+ *     ranges back to 0xFF. An address of 16 bits lies in the sector SelectSectorAddress chose
+ *     (sector << 16); a wider address is taken whole. ResetCom selects sector 0 again;
+ *   - burst streams (after StartBurstProg) are decoded as 012's StreamPacket writes them: data
+ *     packets [len][addrHi][addrLo][data][xor of all before], control packets [2][char][xor],
+ *     0x00 padding between them; the data goes to the selected sector of bank 0;
+ *   - DAAS_STANDIN_PRESET names an S-record file (S1/S2/S3 records, bank 0): whenever SetupCom
+ *     sees a new value, the board starts over with that memory (and the default ID);
+ *   - a routine does what the memory at its address holds: "SUM8" and a 16-bit pointer p makes
+ *     it an 8-bit additive sum over [start, end) (16-bit big-endian words at p and p + 2), the
+ *     result byte; eight printable characters are a program that starts there and answers later
+ *     connection tests with them; anything else is a routine that is done (result 0x00);
+ *   - plug-ins are acknowledged but not executed and there is no user-data area.
  * Result codes follow 024's enums: GeneralResult DAAS_OK = 0, DAAS_FAILURE = 1,
  * NOT_PERFORMED = 2, NOT_SUPPORTED = 4; ConnectionTestResult / BootActivationResult
  * CONNECTION_OK = 2, CONNECTION_ERROR = 1; BOOTACTIVATION_SELECTION_OK = 3; PortTestResult
@@ -21,6 +31,7 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <stdio.h>
 
 typedef int16_t res_t;
 enum { OK = 0, FAILURE = 1, NOT_PERFORMED = 2, NOT_SUPPORTED = 4 };
@@ -28,8 +39,10 @@ enum { CONN_ERROR = 1, CONN_OK = 2, SELECTION_OK = 3, PORT_NOT_AVAILABLE = 0, DA
 enum { CMD_GET_USER_DATA = 0x46, MASS_ERASE_FLAG = 0x04, MAX_VAR_SIZE = 250, MAX_VAR_NR = 16,
        MAX_TAB_VAR_SIZE = 15, MAX_BLOCK = 250, ERASED = 0xFF };
 
-/* ---- the board's memory: 65536 chunks of 64 KiB, allocated on first write ---- */
-static uint8_t *chunks[65536];
+/* ---- the board's memory: per bank 65536 chunks of 64 KiB, allocated on first write ---- */
+static uint8_t *banks[4][65536];
+static uint8_t **chunks = banks[0];
+static char running[9];   /* the ID of a program a routine started, "" while none */
 
 static void mem_write(uint32_t a, const uint8_t *src, uint32_t n)
 {
@@ -75,6 +88,39 @@ static uint16_t relaxingTime;
 static port_t *P(int16_t p) { return (p >= 1 && p <= 255) ? &ports[p] : 0; }
 static port_t *OPEN(int16_t p) { port_t *s = P(p); return s && s->open ? s : 0; }
 
+/* Selects the bank and turns a 16-bit address into one in the selected sector. */
+static uint32_t AT(port_t *s, uint8_t bankAndFlags, uint32_t a)
+{
+    chunks = banks[bankAndFlags & 3];
+    return a > 0xFFFF ? a : ((uint32_t)s->sector << 16) | a;
+}
+
+static int hexb(const char *h) { int v = 0; sscanf(h, "%2x", &v); return v; }
+
+/* A new preset file: every bank erased, no program running, then the file's data records. */
+static void preset(void)
+{
+    static char loaded[4096];
+    const char *name = getenv("DAAS_STANDIN_PRESET");
+    if (!name || !strcmp(name, loaded)) return;
+    strncpy(loaded, name, sizeof loaded - 1);
+    for (int b = 0; b < 4; b++)
+        for (int k = 0; k < 65536; k++) { free(banks[b][k]); banks[b][k] = 0; }
+    running[0] = 0;
+    chunks = banks[0];
+    FILE *f = fopen(name, "r");
+    char line[600];
+    while (f && fgets(line, sizeof line, f)) {
+        int w = line[1] - '0' + 1, n;   /* S1, S2, S3: 2, 3, 4 address bytes */
+        if (line[0] != 'S' || w < 2 || w > 4) continue;
+        n = hexb(line + 2) - w - 1;
+        uint32_t a = 0;
+        for (int i = 0; i < w; i++) a = a << 8 | hexb(line + 4 + 2 * i);
+        for (int i = 0; i < n; i++) { uint8_t b = hexb(line + 4 + 2 * (w + i)); mem_write(a + i, &b, 1); }
+    }
+    if (f) fclose(f);
+}
+
 void SetCOMRelaxingTime(uint16_t d) { relaxingTime = d; }
 uint16_t GetCOMRelaxingTime(void) { return relaxingTime; }
 void GetDAASLibraryVersion(uint16_t *major, uint16_t *minor) { *major = 0; *minor = 0; }
@@ -94,6 +140,7 @@ res_t SetupCom(int16_t p, uint32_t baud, uint32_t timeout)
     port_t *s = P(p);
     if (!s) return FAILURE;
     s->open = 1; s->baud = baud; s->timeout = timeout;
+    preset();
     return OK;
 }
 
@@ -101,7 +148,7 @@ res_t ResetCom(int16_t p)
 {
     port_t *s = P(p);
     if (!s) return FAILURE;
-    s->open = 0; s->paging = 0;
+    s->open = 0; s->paging = 0; s->sector = 0;
     return OK;
 }
 
@@ -116,7 +163,7 @@ static int16_t connect(int16_t p, char *id)
 {
     if (!OPEN(p)) return CONN_ERROR;
     const char *env = getenv("DAAS_STANDIN_ID");
-    strncpy(id, env ? env : "STANDIN", 8);
+    strncpy(id, running[0] ? running : env ? env : "STANDIN", 8);
     id[8] = 0;
     return CONN_OK;
 }
@@ -133,30 +180,57 @@ res_t SendCommand(int16_t p, uint8_t cmd, uint16_t len, uint8_t *data, uint8_t e
     return cmd == CMD_GET_USER_DATA ? NOT_SUPPORTED : OK;
 }
 
-/* The board runs no code, so a routine leaves its return value untouched. */
-res_t SendExecuteRoutine(int16_t p, uint32_t addr, uint8_t *par, uint8_t *ret, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
+/* What the routine at addr does follows from the memory there (see the top of this file). */
+res_t SendExecuteRoutine(int16_t p, uint32_t addr, uint8_t *par, uint8_t *ret, uint8_t hbf)
+{
+    port_t *s = OPEN(p);
+    uint8_t code[8], w[4], sum = 0;
+    int text = 1;
+    if (!s) return FAILURE;
+    mem_read(AT(s, 0, addr), code, 8);
+    for (int i = 0; i < 8; i++) text &= code[i] >= 0x20 && code[i] < 0x7F;
+    if (!memcmp(code, "SUM8", 4)) {
+        mem_read(AT(s, 0, (uint32_t)code[4] << 8 | code[5]), w, 4);
+        for (uint32_t a = (uint32_t)w[0] << 8 | w[1]; a < ((uint32_t)w[2] << 8 | w[3]); a++) {
+            uint8_t b;
+            mem_read(AT(s, 0, a), &b, 1);
+            sum += b;
+        }
+    } else if (text) {
+        memcpy(running, code, 8); running[8] = 0;
+    }
+    if (ret) *ret = sum;
+    return OK;
+}
 
 /* ---- memory access ---- */
+res_t SendExternalRead(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank, uint16_t *read)
+{
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    mem_read(AT(s, bank, a), buf, n); *read = n;
+    return OK;
+}
 res_t SendRead(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint16_t *read)
 {
-    if (!OPEN(p)) return FAILURE;
-    mem_read(a, buf, n); *read = n;
-    return OK;
+    return SendExternalRead(p, a, n, buf, hbf, 0, read);
 }
-res_t SendExternalRead(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank, uint16_t *read) { return SendRead(p, a, n, buf, hbf, read); }
 
-res_t SendWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf)
+res_t SendExternalWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank)
 {
-    if (!OPEN(p)) return FAILURE;
-    mem_write(a, buf, n);
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    mem_write(AT(s, bank, a), buf, n);
     return OK;
 }
-res_t SendExternalWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf, uint8_t bank) { return SendWrite(p, a, n, buf, hbf); }
+res_t SendWrite(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t hbf) { return SendExternalWrite(p, a, n, buf, hbf, 0); }
 
 /* Only the bits set in the mask take the new value. */
-res_t SendWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf)
+res_t SendExternalWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf, uint8_t bank)
 {
-    if (!OPEN(p)) return FAILURE;
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    a = AT(s, bank, a);
     for (uint16_t i = 0; i < n; i++) {
         uint8_t b;
         mem_read(a + i, &b, 1);
@@ -165,7 +239,7 @@ res_t SendWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bi
     }
     return OK;
 }
-res_t SendExternalWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf, uint8_t bank) { return SendWriteBits(p, a, n, buf, bits, hbf); }
+res_t SendWriteBits(int16_t p, uint32_t a, uint16_t n, uint8_t *buf, uint8_t *bits, uint8_t hbf) { return SendExternalWriteBits(p, a, n, buf, bits, hbf, 0); }
 
 /* ---- sampling table: SendTable sets variable slots, GetSamples reads them from memory ---- */
 res_t SendTable(int16_t p, uint16_t a, uint8_t size, uint8_t pos, uint8_t hbf)
@@ -184,7 +258,7 @@ int16_t GetSamples(int16_t p, uint8_t *flags, uint8_t *bufs, uint8_t *overrun, d
     if (!s) return 1; /* GET_SAMPLES_ERROR */
     for (int i = 0; i < MAX_VAR_NR; i++) {
         flags[i] = (uint8_t)s->table[i].used;
-        if (s->table[i].used) { mem_read(s->table[i].addr, bufs + i * MAX_TAB_VAR_SIZE, s->table[i].size); any = 1; }
+        if (s->table[i].used) { mem_read(AT(s, 0, s->table[i].addr), bufs + i * MAX_TAB_VAR_SIZE, s->table[i].size); any = 1; }
     }
     *overrun = 0; *sampleTime = s->rate;
     return any ? 3 : 2; /* GOOD_SAMPLE_RECEIVED : VOID_SAMPLE_RECEIVED */
@@ -208,7 +282,7 @@ res_t StartPAGEProgrammingExt(int16_t p, uint32_t a, uint16_t pages, uint32_t pa
 {
     port_t *s = OPEN(p);
     if (!s) return FAILURE;
-    s->paging = 1; s->pageBase = a; s->pageSize = pageSize;
+    s->paging = 1; s->pageBase = a = AT(s, flags, a); s->pageSize = pageSize;
     if ((flags & MASS_ERASE_FLAG) && pages && pageSize)
         mem_erase(a, a + (uint32_t)pages * pageSize - 1);
     return OK;
@@ -218,7 +292,7 @@ res_t ProgramPage(int16_t p, uint32_t a, uint32_t n, uint8_t *buf, uint8_t retri
 {
     port_t *s = OPEN(p);
     if (!s || !s->paging) return NOT_PERFORMED;
-    mem_write(a, buf, n);
+    mem_write(AT(s, flags, a), buf, n);
     return OK;
 }
 
@@ -230,14 +304,16 @@ res_t ErasePageOrSector(int16_t p, uint16_t page, uint8_t bank, uint8_t enq)
     port_t *s = OPEN(p);
     if (!s || !s->pageSize) return NOT_PERFORMED;
     uint32_t first = s->pageBase + (uint32_t)page * s->pageSize;
+    chunks = banks[bank & 3];
     mem_erase(first, first + s->pageSize - 1);
     return OK;
 }
 
 res_t EraseRangeExt(int16_t p, uint8_t bank, uint32_t first, uint32_t last, uint32_t timeout, uint8_t enq, uint8_t hbf)
 {
-    if (!OPEN(p)) return FAILURE;
-    mem_erase(first, last);
+    port_t *s = OPEN(p);
+    if (!s) return FAILURE;
+    mem_erase(AT(s, bank, first), AT(s, bank, last));
     return OK;
 }
 res_t EraseRange(int16_t p, uint8_t bank, uint16_t first, uint16_t last, uint32_t timeout, uint8_t enq, uint8_t hbf) { return EraseRangeExt(p, bank, first, last, timeout, enq, hbf); }
@@ -274,12 +350,29 @@ res_t StartBurstProg(int16_t p, uint8_t pv, uint8_t v, uint8_t pd, uint16_t div,
 res_t GetBaudParameter(int16_t p, uint32_t *param, uint8_t hbf) { return NOT_SUPPORTED; }
 res_t SetCustomBaudRate(int16_t p, uint16_t div, uint8_t hbf) { return OPEN(p) ? OK : FAILURE; }
 
-/* Burst streams are decoded by plug-in code on a real board, which is not simulated. */
+/* Decodes the packets of a burst stream into the selected sector; a bad checksum or length
+   stops it with the DAAS error code (PROCESS_SENDSTREAM_ERR_MSG_CHKS 22 / _MSG_LEN 21). */
 res_t SendStream(int16_t p, uint8_t *buf, uint32_t size, uint16_t *written, uint8_t *maxByteTime,
                  int16_t *errorCode, uint16_t *flashErrorAt, uint16_t *lastOkAt)
 {
-    *written = 0;
-    return NOT_SUPPORTED;
+    port_t *s = OPEN(p);
+    uint32_t i = 0;
+    if (!s) return FAILURE;
+    *errorCode = 0; *maxByteTime = 1;
+    while (i < size) {
+        uint8_t len = buf[i], x = 0;
+        if (len == 0) { i++; continue; }
+        if (len < 2 || i + len >= size) { *errorCode = 21; break; }
+        for (uint32_t k = i; k < i + len; k++) x ^= buf[k];
+        if (x != buf[i + len]) { *errorCode = 22; break; }
+        if (len > 2) {
+            mem_write(AT(s, 0, (uint32_t)buf[i + 1] << 8 | buf[i + 2]), buf + i + 3, len - 3);
+            *lastOkAt = (uint16_t)(buf[i + 1] << 8 | buf[i + 2]) + len - 4;
+        }
+        i += len + 1;
+    }
+    *written = (uint16_t)i;
+    return OK;
 }
 
 /* ---- multiple reads: one row of MAX_VAR_SIZE bytes per variable ---- */
@@ -288,7 +381,7 @@ res_t MultipleMemoryReadExt(int16_t p, uint16_t nVars, uint16_t maxBlock, uint32
 {
     if (!OPEN(p)) return FAILURE;
     for (int i = 0; i < nVars; i++)
-        mem_read(addr[i], bufs + i * MAX_VAR_SIZE, size[i] < MAX_VAR_SIZE ? size[i] : MAX_VAR_SIZE);
+        mem_read(AT(P(p), bank ? bank[i] : 0, addr[i]), bufs + i * MAX_VAR_SIZE, size[i] < MAX_VAR_SIZE ? size[i] : MAX_VAR_SIZE);
     *blocks = 1;
     return OK;
 }
