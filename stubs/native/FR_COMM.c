@@ -1,8 +1,13 @@
 /* Stand-in for FR_COMM.dll, the FlashRunner programmer's communication library, which can't be had here.
  * A plain replacement built into libFR_COMM.so: no device is opened. It keeps the programmer's SD card
  * as a table of files in memory: a file sent (FR_SendFile*) is stored there and a file fetched
- * (FR_GetFile*) is written back from it. Commands are acknowledged with ">"; the FSDEL/FSRD commands
- * remove stored files. Both the ANSI (A) and UTF-16 (W) entry points 016 imports are exported. */
+ * (FR_GetFile*) is written back from it. It also keeps the target's memory (per memory type F and E, a
+ * sparse space that starts erased, 0xFF). Commands are answered as 016 sends them: SPING with "PONG>";
+ * FSCD selects a folder, FSLS lists its files ("NAME.EXT size mm/dd/yyyy  hh:mm:ss" lines), FSRF removes
+ * one; TPSETSRC FILE picks the FRB file (32-byte header, then the data) in \BINARIES; TPCMD PROGRAM,
+ * VERIFY (memory, [R,] file offset, address, length), BLANKCHECK and MASSERASE/CHIP_ERASE act on the
+ * target's memory. Others are acknowledged with ">"; a failure answers "<reason>!".
+ * Both the ANSI (A) and UTF-16 (W) entry points 016 imports are exported. */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -21,6 +26,15 @@ static sd_file card[MAX_FILES];
 static char last_error[256] = "";
 static char answer[1024] = "";
 static int handle_token;
+static char cwd[MAX_NAME] = "\\", source[MAX_NAME] = "";
+static uint8_t *target[2][65536];   /* F and E: 64 KiB chunks, allocated on first write */
+
+static uint8_t *cell(int mem, uint32_t a, int create)
+{
+    uint8_t **c = &target[mem][a >> 16];
+    if (!*c && create) { *c = malloc(65536); memset(*c, 0xFF, 65536); }
+    return *c ? *c + (a & 0xFFFF) : NULL;
+}
 
 static void set_error(const char *msg) { snprintf(last_error, sizeof last_error, "%s", msg); }
 
@@ -101,15 +115,60 @@ static uint32_t get_file(const char *src, const char *dst, FR_FileTransferProgre
     return ERR_NONE;
 }
 
+/* One TPCMD on the target's memory; returns the failure reason, or NULL. */
+static const char *target_command(const char *cmd)
+{
+    char op[32], m = 'F', r;
+    unsigned off = 0, addr = 0, len = 0;
+    int n = sscanf(cmd, "TPCMD %31s %c", op, &m), mem = m == 'E';
+    if (n < 1) return NULL;
+    if (!strcmp(op, "MASSERASE") || !strcmp(op, "CHIP_ERASE")) {
+        for (int k = 0; k < 65536; k++) { free(target[mem][k]); target[mem][k] = NULL; }
+    } else if (!strcmp(op, "BLANKCHECK")) {
+        if (sscanf(cmd, "TPCMD %*s %*c %u %u", &addr, &len) == 2)
+            for (unsigned i = 0; i < len; i++) { uint8_t *c = cell(mem, addr + i, 0); if (c && *c != 0xFF) return "Blank check failed"; }
+    } else if (!strcmp(op, "PROGRAM") || !strcmp(op, "VERIFY")) {
+        char name[MAX_NAME];
+        int args = op[0] == 'P' ? sscanf(cmd, "TPCMD %*s %*c %u %u %u", &off, &addr, &len)
+                                : sscanf(cmd, "TPCMD %*s %*c %c %u %u %u", &r, &off, &addr, &len) - 1;
+        snprintf(name, sizeof name, "\\BINARIES\\%s", source);
+        sd_file *f = find(name, 0);
+        if (args != 3) return "Bad arguments";
+        if (!f || 32 + (uint64_t)off + len > f->size) return "Source file not found or too short";
+        for (unsigned i = 0; i < len; i++) {
+            uint8_t b = f->data[32 + off + i], *c = cell(mem, addr + i, op[0] == 'P');
+            if (op[0] == 'P') *c = b;
+            else if ((c ? *c : 0xFF) != b) return "Verify failed";
+        }
+    }
+    return NULL;
+}
+
 static uint32_t command(void *handle, const char *cmd)
 {
+    const char *error = NULL;
     if (!handle) { set_error("Communication not open"); return ERR_GENERIC; }
-    /* FSDEL <file> removes a stored file; every command is acknowledged. */
-    if (strncmp(cmd, "FSDEL ", 6) == 0) {
-        sd_file *f = find(cmd + 6, 0);
-        if (f) { free(f->data); f->data = NULL; f->size = 0; }
-    }
     snprintf(answer, sizeof answer, ">");
+    if (strcmp(cmd, "SPING") == 0) {
+        snprintf(answer, sizeof answer, "PONG>");
+    } else if (strncmp(cmd, "FSCD ", 5) == 0) {
+        snprintf(cwd, sizeof cwd, "%s", cmd + 5);
+    } else if (strncmp(cmd, "FSRF ", 5) == 0) {
+        sd_file *f = find(cmd + 5, 0);
+        if (f) { free(f->data); f->data = NULL; f->size = 0; }
+    } else if (strcmp(cmd, "FSLS") == 0) {
+        size_t used = 0, dir = strlen(cwd);
+        for (int i = 0; i < MAX_FILES; i++) {
+            const char *n = card[i].name + dir + (cwd[dir - 1] != '\\');
+            if (card[i].data && !strncmp(card[i].name, cwd, dir) && n[-1] == '\\' && !strchr(n, '\\'))
+                used += snprintf(answer + used, sizeof answer - used, "%s %u 01/01/2024  00:00:%02d\r", n, card[i].size, i % 60);
+        }
+        snprintf(answer + used, sizeof answer - used, ">");
+    } else if (strncmp(cmd, "TPSETSRC FILE ", 14) == 0) {
+        snprintf(source, sizeof source, "%s", cmd + 14);
+    } else if ((error = target_command(cmd))) {
+        snprintf(answer, sizeof answer, "%s!", error);
+    }
     return ERR_NONE;
 }
 

@@ -1,10 +1,14 @@
 /* Stand-in for wn_comm.dll, the WriteNow programmer's communication library, which can't be had here.
  * A plain replacement built into libwn_comm.so: no device is opened. It keeps the programmer's storage
- * as a table of files in memory and the target's memory as one image: a file sent (WN_SendFileW) is
- * stored under its folder, "#exec -o prj ..." programs the target with the last image sent to \images,
- * and WN_ReceiveFileW writes a stored file, or "\target" for the target's memory, back to the PC.
- * Commands are answered with an acknowledge (0x3E); an unknown project or missing image with a
- * not-acknowledge (0x21) and the error text that "#status -o get -p err" returns. Strings are UTF-16. */
+ * as a table of files in memory and the target's memory as a sparse space that starts erased (0xFF):
+ * a file sent (WN_SendFileW) is stored under its folder, WN_ReceiveFileW writes a stored file back to
+ * the PC, and "#exec -o prj -f <project>" runs the stored project's lines: "data -o set -c in -t file
+ * -f <image>" picks the image, "prog -o cmd -c erase|program|verify" erases the target, writes the
+ * image into it or compares the image with it (connect and the others only succeed). An image is what
+ * the wn_bin2wni stand-in writes: a 4-byte big-endian start address, then the bytes from there on.
+ * Commands are answered with an acknowledge (0x3E); an unknown project, missing image or a verify
+ * mismatch with a not-acknowledge (0x21) and the error text that "#status -o get -p err" returns.
+ * Strings are UTF-16. */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -21,8 +25,7 @@ typedef uint32_t (*WN_FileTransferProgressProc)(uint32_t file_size, uint32_t fil
 typedef struct { char name[MAX_NAME]; uint8_t *data; uint32_t size; } wn_file;
 
 static wn_file storage[MAX_FILES];
-static wn_file target = { "\\target", NULL, 0 };
-static char last_image[MAX_NAME] = "";
+static uint8_t *target[65536];   /* 64 KiB chunks of the target's memory, allocated on first write */
 static char last_error[512] = "";
 static int handle_token;
 
@@ -50,7 +53,6 @@ static const char *base_name(const char *path)
 
 static wn_file *find(const char *name, int create)
 {
-    if (strcmp(name, target.name) == 0) return &target;
     for (int i = 0; i < MAX_FILES; i++) if (storage[i].data && strcmp(storage[i].name, name) == 0) return &storage[i];
     if (!create) return NULL;
     for (int i = 0; i < MAX_FILES; i++)
@@ -87,6 +89,28 @@ uint32_t WN_GetFrameW(void *handle, uint16_t *frame, uint32_t maxlen, uint32_t t
     return 0;
 }
 
+/* Runs one "prog -o cmd -c" step with the image; returns the error text, or NULL. */
+static const char *step(const char *op, const wn_file *image)
+{
+    if (strncmp(op, "erase", 5) == 0) {
+        for (int k = 0; k < 65536; k++) { free(target[k]); target[k] = NULL; }
+        return NULL;
+    }
+    if (strncmp(op, "program", 7) && strncmp(op, "verify", 6)) return NULL;
+    if (!image || image->size < 4) return "No image to program";
+    uint32_t a = (uint32_t)image->data[0] << 24 | image->data[1] << 16 | image->data[2] << 8 | image->data[3];
+    for (uint32_t i = 4; i < image->size; i++, a++) {
+        uint8_t **c = &target[(a >> 16) & 0xFFFF];
+        if (*op == 'p') {
+            if (!*c) { *c = malloc(65536); memset(*c, 0xFF, 65536); }
+            (*c)[a & 0xFFFF] = image->data[i];
+        } else if ((*c ? (*c)[a & 0xFFFF] : 0xFF) != image->data[i]) {
+            return "Verify failed";
+        }
+    }
+    return NULL;
+}
+
 static uint32_t execute(void *handle, const char *cmd, uint16_t *answer, uint32_t maxlen, int32_t *type)
 {
     const char *reply = "";
@@ -95,17 +119,22 @@ static uint32_t execute(void *handle, const char *cmd, uint16_t *answer, uint32_
     if (strncmp(cmd, "#status -o get -p err", 21) == 0) {
         reply = last_error;
     } else if (strncmp(cmd, "#exec -o prj", 12) == 0) {
-        const char *f = strstr(cmd, "-f ");
-        char project[MAX_NAME] = "";
+        const char *f = strstr(cmd, "-f "), *error = "Project not found";
+        char project[MAX_NAME] = "", line[MAX_NAME], name[MAX_NAME];
         if (f) sscanf(f + 3, "%511s", project);
-        wn_file *image = last_image[0] ? find(last_image, 0) : NULL;
-        if (!find(project, 0) || !image) {
-            snprintf(last_error, sizeof last_error, "%s", image ? "Project not found" : "No image to program");
-            *type = WN_ANSWER_NACK;
-        } else {
-            put(&target, image->data, image->size);
-            last_error[0] = 0;
+        wn_file *prj = find(project, 0), *image = NULL;
+        for (uint32_t i = 0, n; prj && i < prj->size; i += n + 1) {
+            const char *at, *end = memchr(prj->data + i, '\n', prj->size - i);
+            n = end ? (uint32_t)(end - (const char *)prj->data) - i : prj->size - i;
+            snprintf(line, sizeof line, "%.*s", (int)(n < MAX_NAME ? n : MAX_NAME - 1), (const char *)prj->data + i);
+            error = NULL;
+            if ((at = strstr(line, "data -o set -c in -t file -f ")) && sscanf(at + 29, "%511s", name) == 1)
+                image = find(name, 0);
+            else if ((at = strstr(line, "prog -o cmd -c ")) && (error = step(at + 15, image)))
+                break;
         }
+        snprintf(last_error, sizeof last_error, "%s", error ? error : "");
+        if (error) *type = WN_ANSWER_NACK;
     }
     widen(reply, answer, maxlen);
     return 0;
@@ -148,12 +177,11 @@ uint32_t WN_SendFileW(void *handle, const uint16_t *protocol, const uint16_t *sr
     if (!f) { free(buf); snprintf(last_error, sizeof last_error, "Storage full"); return 1; }
     put(f, buf, (uint32_t)got);
     free(buf);
-    if (strcmp(d, "\\images") == 0) snprintf(last_image, sizeof last_image, "%s", name);
     if (progress) progress((uint32_t)got, (uint32_t)got);
     return 0;
 }
 
-/* The stored file src (or "\target") is written into the PC folder dst. */
+/* The stored file src is written into the PC folder dst. */
 uint32_t WN_ReceiveFileW(void *handle, const uint16_t *protocol, const uint16_t *src, const uint16_t *dst,
                          int32_t force_transfer, WN_FileTransferProgressProc progress)
 {
