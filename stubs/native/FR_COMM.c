@@ -6,7 +6,8 @@
  * FSCD selects a folder, FSLS lists its files ("NAME.EXT size mm/dd/yyyy  hh:mm:ss" lines), FSRF removes
  * one; TPSETSRC FILE picks the FRB file (32-byte header, then the data) in \BINARIES; TPCMD PROGRAM,
  * VERIFY (memory, [R,] file offset, address, length), BLANKCHECK and MASSERASE/CHIP_ERASE act on the
- * target's memory. Others are acknowledged with ">"; a failure answers "<reason>!".
+ * target's memory. Others are acknowledged with ">"; a failure answers with the device's error code and
+ * "!" ("$1B3A!" for a verify mismatch), the codes 016's table of FlashRunner errors describes.
  * Both the ANSI (A) and UTF-16 (W) entry points 016 imports are exported. */
 #include <stdint.h>
 #include <stdio.h>
@@ -115,7 +116,7 @@ static uint32_t get_file(const char *src, const char *dst, FR_FileTransferProgre
     return ERR_NONE;
 }
 
-/* One TPCMD on the target's memory; returns the failure reason, or NULL. */
+/* One TPCMD on the target's memory; returns the FlashRunner error code of a failure, or NULL. */
 static const char *target_command(const char *cmd)
 {
     char op[32], m = 'F', r;
@@ -126,19 +127,19 @@ static const char *target_command(const char *cmd)
         for (int k = 0; k < 65536; k++) { free(target[mem][k]); target[mem][k] = NULL; }
     } else if (!strcmp(op, "BLANKCHECK")) {
         if (sscanf(cmd, "TPCMD %*s %*c %u %u", &addr, &len) == 2)
-            for (unsigned i = 0; i < len; i++) { uint8_t *c = cell(mem, addr + i, 0); if (c && *c != 0xFF) return "Blank check failed"; }
+            for (unsigned i = 0; i < len; i++) { uint8_t *c = cell(mem, addr + i, 0); if (c && *c != 0xFF) return "$1B32"; }
     } else if (!strcmp(op, "PROGRAM") || !strcmp(op, "VERIFY")) {
         char name[MAX_NAME];
         int args = op[0] == 'P' ? sscanf(cmd, "TPCMD %*s %*c %u %u %u", &off, &addr, &len)
                                 : sscanf(cmd, "TPCMD %*s %*c %c %u %u %u", &r, &off, &addr, &len) - 1;
         snprintf(name, sizeof name, "\\BINARIES\\%s", source);
         sd_file *f = find(name, 0);
-        if (args != 3) return "Bad arguments";
-        if (!f || 32 + (uint64_t)off + len > f->size) return "Source file not found or too short";
+        if (args != 3) return op[0] == 'P' ? "$1B33" : "$1B37";
+        if (!f || 32 + (uint64_t)off + len > f->size) return op[0] == 'P' ? "$1B35" : "$1B39";
         for (unsigned i = 0; i < len; i++) {
             uint8_t b = f->data[32 + off + i], *c = cell(mem, addr + i, op[0] == 'P');
             if (op[0] == 'P') *c = b;
-            else if ((c ? *c : 0xFF) != b) return "Verify failed";
+            else if ((c ? *c : 0xFF) != b) return "$1B3A";
         }
     }
     return NULL;
