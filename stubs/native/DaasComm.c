@@ -16,10 +16,11 @@
  *     0x00 padding between them; the data goes to the selected sector of bank 0;
  *   - DAAS_STANDIN_PRESET names an S-record file (S1/S2/S3 records, bank 0): whenever SetupCom
  *     sees a new value, the board starts over with that memory (and the default ID);
- *   - a routine does what the memory at its address holds: "SUM8" and a 16-bit pointer p makes
- *     it an 8-bit additive sum over [start, end) (16-bit big-endian words at p and p + 2), the
- *     result byte; eight printable characters are a program that starts there and answers later
- *     connection tests with them; anything else is a routine that is done (result 0x00);
+ *   - a routine does what the memory at its address holds: "SUM8", a 16-bit pointer p and a bank
+ *     byte make it an 8-bit additive sum over [start, end) of that bank (16-bit big-endian words at
+ *     p and p + 2), the result byte; eight printable characters are a program that starts there
+ *     and answers later connection tests with them, until a restart (command 0x02 or the end of
+ *     page programming); anything else is a routine that is done (result 0x00);
  *   - plug-ins are acknowledged but not executed and there is no user-data area.
  * Result codes follow 024's enums: GeneralResult DAAS_OK = 0, DAAS_FAILURE = 1,
  * NOT_PERFORMED = 2, NOT_SUPPORTED = 4; ConnectionTestResult / BootActivationResult
@@ -36,7 +37,7 @@
 typedef int16_t res_t;
 enum { OK = 0, FAILURE = 1, NOT_PERFORMED = 2, NOT_SUPPORTED = 4 };
 enum { CONN_ERROR = 1, CONN_OK = 2, SELECTION_OK = 3, PORT_NOT_AVAILABLE = 0, DAAS_SETUP = 30 };
-enum { CMD_GET_USER_DATA = 0x46, MASS_ERASE_FLAG = 0x04, MAX_VAR_SIZE = 250, MAX_VAR_NR = 16,
+enum { CMD_RESTART = 0x02, CMD_GET_USER_DATA = 0x46, MASS_ERASE_FLAG = 0x04, MAX_VAR_SIZE = 250, MAX_VAR_NR = 16,
        MAX_TAB_VAR_SIZE = 15, MAX_BLOCK = 250, ERASED = 0xFF };
 
 /* ---- the board's memory: per bank 65536 chunks of 64 KiB, allocated on first write ---- */
@@ -172,11 +173,13 @@ int16_t MachineConnectionWithDelay(int16_t p, char *id, uint16_t d) { return con
 int16_t MachineConnectionIdx(int16_t p, char *id, uint8_t idx) { return connect(p, id); }
 int16_t MachineConnectionIdxWithDelay(int16_t p, char *id, uint16_t d, uint8_t idx) { return connect(p, id); }
 
-/* Commands are acknowledged with no answer bytes; the simulated board has no user-data area. */
+/* Commands are acknowledged with no answer bytes (a restart ends a program a routine started);
+   the simulated board has no user-data area. */
 res_t SendCommand(int16_t p, uint8_t cmd, uint16_t len, uint8_t *data, uint8_t enq, uint16_t *resBytes)
 {
     if (!OPEN(p)) return FAILURE;
     *resBytes = 0;
+    if (cmd == CMD_RESTART) running[0] = 0;
     return cmd == CMD_GET_USER_DATA ? NOT_SUPPORTED : OK;
 }
 
@@ -193,7 +196,7 @@ res_t SendExecuteRoutine(int16_t p, uint32_t addr, uint8_t *par, uint8_t *ret, u
         mem_read(AT(s, 0, (uint32_t)code[4] << 8 | code[5]), w, 4);
         for (uint32_t a = (uint32_t)w[0] << 8 | w[1]; a < ((uint32_t)w[2] << 8 | w[3]); a++) {
             uint8_t b;
-            mem_read(AT(s, 0, a), &b, 1);
+            mem_read(AT(s, code[6], a), &b, 1);
             sum += b;
         }
     } else if (text) {
@@ -296,7 +299,7 @@ res_t ProgramPage(int16_t p, uint32_t a, uint32_t n, uint8_t *buf, uint8_t retri
     return OK;
 }
 
-res_t EndPAGEProgramming(int16_t p) { port_t *s = OPEN(p); if (!s) return FAILURE; s->paging = 0; return OK; }
+res_t EndPAGEProgramming(int16_t p) { port_t *s = OPEN(p); if (!s) return FAILURE; s->paging = 0; running[0] = 0; return OK; }
 
 /* Pages are numbered from the base address of the last page programming start. */
 res_t ErasePageOrSector(int16_t p, uint16_t page, uint8_t bank, uint8_t enq)
