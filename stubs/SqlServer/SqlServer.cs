@@ -146,7 +146,7 @@ namespace SqlServerStandIn
         {
             fmtOnly = browse = false;
             if (tran != null) { tran.Rollback(); tran = null; }
-            if (db != null && !db.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
+            if (db != null) Use(loginDb); // reopened, in case the database was dropped and created again meanwhile
             Env(18, new byte[0], new byte[0]);
         }
 
@@ -234,6 +234,7 @@ namespace SqlServerStandIn
             string old = db ?? "master";
             db = name;
             Env(1, name, old);
+            Error(5701, "Changed database context to '" + name + "'.", 0);
         }
 
         SqliteConnection Open(string name)
@@ -621,10 +622,10 @@ namespace SqlServerStandIn
             field = field.Replace("\\t", "\t").Replace("\\n", "\r\n"); row = row.Replace("\\t", "\t").Replace("\\n", "\r\n");
             string text = File.ReadAllText(file.Replace('\\', Path.DirectorySeparatorChar), Encoding.Unicode);
             if (!text.Contains(row)) row = row.Replace("\r\n", "\n"); // a file written with bare newlines
-            var names = new List<string>(); var binary = new List<bool>();
+            var names = new List<string>(); var binary = new List<bool>(); var bit = new List<bool>();
             using (var c = Command("SELECT * FROM \"" + table + "\"", null))
             using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly))
-                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); }
+                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); bit.Add(r.GetDataTypeName(k).ToLowerInvariant() == "bit"); }
             int n = 0;
             foreach (var line in text.Split(new[] { row }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -637,7 +638,8 @@ namespace SqlServerStandIn
                     foreach (int k in given)
                     {
                         string h = f[k].StartsWith("0x") ? f[k].Substring(2) : f[k]; // binary fields are hexadecimal text
-                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray() : f[k]);
+                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray()
+                            : bit[k] ? (object)(f[k] == "1" || f[k].Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : 0) : f[k]);
                     }
                     n += c.ExecuteNonQuery();
                 }
@@ -647,7 +649,7 @@ namespace SqlServerStandIn
 
         // ---- results ----
 
-        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity, Nullable = true; }
+        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity; }
 
         int Result(SqliteDataReader r)
         {
@@ -663,7 +665,6 @@ namespace SqlServerStandIn
                 {
                     c.Table = (string)schema.Rows[i]["BaseTableName"]; c.BaseName = (string)schema.Rows[i]["BaseColumnName"];
                     c.Key = true.Equals(schema.Rows[i]["IsKey"]);
-                    c.Nullable = !false.Equals(schema.Rows[i]["AllowDBNull"]);
                 }
                 if (c.Table == null && c.Name.Contains("(")) c.Name = ""; // an expression without a name, as SQL Server sends it
                 string decl = r.GetDataTypeName(i) ?? "";
@@ -828,7 +829,7 @@ namespace SqlServerStandIn
             var m = new MemoryStream();
             m.Write(BitConverter.GetBytes(number), 0, 4); m.WriteByte(1); m.WriteByte(cls);
             USVarChar(m, message); BVarChar(m, "SqlServerStandIn"); BVarChar(m, ""); m.Write(BitConverter.GetBytes(1), 0, 4);
-            Token(0xAA, m.ToArray());
+            Token((byte)(cls > 10 ? 0xAA : 0xAB), m.ToArray()); // ERROR, or INFO below class 11
         }
 
         void Done(int status, int curCmd, long count, int token)
