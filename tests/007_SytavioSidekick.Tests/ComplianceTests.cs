@@ -62,6 +62,11 @@ namespace Sytavio.Sidekick.Tests
             Assert.Equal("N/A", report.Extra["HW ID"]);
             Assert.Equal(TestState.Skipped, StateOf(ComplianceTest.RamLoader_Erase));
             Assert.All(suite, t => Assert.NotEqual(TestState.Waiting, StateOf(t)));
+            // the log is written by the state machine's own thread, after the report
+            while (!(File.Exists(logFile) && File.ReadAllText(logFile).Contains("COMPLETED!")) && watch.Elapsed < TimeSpan.FromMinutes(1))
+            {
+                Thread.Sleep(100);
+            }
             Assert.Contains("COMPLETED!", File.ReadAllText(logFile));
         }
     }
