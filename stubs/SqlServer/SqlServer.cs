@@ -146,7 +146,7 @@ namespace SqlServerStandIn
         {
             fmtOnly = browse = false;
             if (tran != null) { tran.Rollback(); tran = null; }
-            if (db != null && !db.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
+            if (db != null) Use(loginDb); // reopened, in case the database was dropped and created again meanwhile
             Env(18, new byte[0], new byte[0]);
         }
 
@@ -234,6 +234,7 @@ namespace SqlServerStandIn
             string old = db ?? "master";
             db = name;
             Env(1, name, old);
+            Error(5701, "Changed database context to '" + name + "'.", 0);
         }
 
         SqliteConnection Open(string name)
@@ -324,7 +325,9 @@ namespace SqlServerStandIn
                 for (int i = 0; i < names.Length; i++) prms[names[i]] = DBNull.Value;
                 for (int i = 0; i < values.Count; i++) prms[values[i].Key.Length > 0 ? values[i].Key : names[i]] = values[i].Value;
             }
+            bool fmt = fmtOnly, br = browse; // SET options inside a procedure or sp_executesql end with it
             bool ok = Exec(body, prms, true);
+            fmtOnly = fmt; browse = br;
             Token(0x79, BitConverter.GetBytes(0));
             Done(ok ? 0 : 0x02, 0, 0, 0xFE);
         }
@@ -579,13 +582,13 @@ namespace SqlServerStandIn
                     c.CommandText = "PRAGMA table_info(\"" + tb.Replace("\"", "\"\"") + "\")";
                     using (var r = c.ExecuteReader())
                         while (r.Read())
-                            if (Regex(r.GetValue(2) as string)) set.Add(r.GetString(1));
+                            if (IsTextType(r.GetValue(2) as string)) set.Add(r.GetString(1));
                 }
             }
             return textColumns = set;
         }
 
-        static bool Regex(string type) { type = (type ?? "").ToLowerInvariant(); return type.Contains("char") || type.Contains("text"); }
+        static bool IsTextType(string type) { type = (type ?? "").ToLowerInvariant(); return type.Contains("char") || type.Contains("text"); }
 
         void CreateProcedure(List<TSql.Tok> t)
         {
@@ -618,16 +621,26 @@ namespace SqlServerStandIn
             }
             field = field.Replace("\\t", "\t").Replace("\\n", "\r\n"); row = row.Replace("\\t", "\t").Replace("\\n", "\r\n");
             string text = File.ReadAllText(file.Replace('\\', Path.DirectorySeparatorChar), Encoding.Unicode);
-            int n = 0, cols;
+            if (!text.Contains(row)) row = row.Replace("\r\n", "\n"); // a file written with bare newlines
+            var names = new List<string>(); var binary = new List<bool>(); var bit = new List<bool>();
             using (var c = Command("SELECT * FROM \"" + table + "\"", null))
-            using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly)) cols = r.FieldCount;
-            string ins = "INSERT INTO \"" + table + "\" VALUES (" + string.Join(",", Enumerable.Range(0, cols).Select(k => "@p" + k)) + ")";
+            using (var r = c.ExecuteReader(CommandBehavior.SchemaOnly))
+                for (int k = 0; k < r.FieldCount; k++) { names.Add(r.GetName(k)); binary.Add(r.GetDataTypeName(k).ToLowerInvariant().Contains("binary")); bit.Add(r.GetDataTypeName(k).ToLowerInvariant() == "bit"); }
+            int n = 0;
             foreach (var line in text.Split(new[] { row }, StringSplitOptions.RemoveEmptyEntries))
             {
+                // empty fields are left out, so that the columns take their defaults
                 var f = line.Split(new[] { field }, StringSplitOptions.None);
-                using (var c = Command(ins, null))
+                var given = Enumerable.Range(0, Math.Min(f.Length, names.Count)).Where(k => f[k].Length > 0).ToList();
+                using (var c = Command("INSERT INTO \"" + table + "\" (" + string.Join(",", given.Select(k => "\"" + names[k] + "\"")) + ") VALUES (" +
+                                       string.Join(",", given.Select(k => "@p" + k)) + ")", null))
                 {
-                    for (int k = 0; k < cols; k++) c.Parameters.AddWithValue("@p" + k, k < f.Length && f[k].Length > 0 ? (object)f[k] : DBNull.Value);
+                    foreach (int k in given)
+                    {
+                        string h = f[k].StartsWith("0x") ? f[k].Substring(2) : f[k]; // binary fields are hexadecimal text
+                        c.Parameters.AddWithValue("@p" + k, binary[k] ? (object)Enumerable.Range(0, h.Length / 2).Select(b => Convert.ToByte(h.Substring(b * 2, 2), 16)).ToArray()
+                            : bit[k] ? (object)(f[k] == "1" || f[k].Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : 0) : f[k]);
+                    }
                     n += c.ExecuteNonQuery();
                 }
             }
@@ -636,7 +649,7 @@ namespace SqlServerStandIn
 
         // ---- results ----
 
-        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity, Nullable = true; }
+        class Col { public string Name, Table, BaseName; public byte Type; public int Size; public bool Plp, Key, Identity; }
 
         int Result(SqliteDataReader r)
         {
@@ -652,24 +665,29 @@ namespace SqlServerStandIn
                 {
                     c.Table = (string)schema.Rows[i]["BaseTableName"]; c.BaseName = (string)schema.Rows[i]["BaseColumnName"];
                     c.Key = true.Equals(schema.Rows[i]["IsKey"]);
-                    c.Nullable = !false.Equals(schema.Rows[i]["AllowDBNull"]);
                 }
+                if (c.Table == null && c.Name.Contains("(")) c.Name = ""; // an expression without a name, as SQL Server sends it
                 string decl = r.GetDataTypeName(i) ?? "";
                 c.Identity = decl == "INTEGER";
                 SetType(c, decl, rows.Select(v => v[i]).Where(v => !(v is DBNull)));
                 cols.Add(c);
             }
+            // a table's columns are key columns only when the result holds its whole primary key
+            foreach (var g in cols.Where(c => c.Key).GroupBy(c => c.Table, StringComparer.OrdinalIgnoreCase).ToList())
+                if (g.Select(c => c.BaseName).Distinct(StringComparer.OrdinalIgnoreCase).Count() != KeyCount(g.Key))
+                    foreach (var c in g) c.Key = false;
             var meta = new MemoryStream();
             meta.WriteByte(0x81); meta.Write(BitConverter.GetBytes((ushort)cols.Count), 0, 2);
             foreach (var c in cols)
             {
                 meta.Write(new byte[4], 0, 4);
-                // nullable, updatable (0x08: read/write as SqlClient reads it), identity
-                ushort flags = (ushort)(0x01 | 0x08 | (c.Identity ? 0x10 : 0));
+                // nullable (not a key column: FillSchema makes a primary key only of columns that aren't),
+                // updatable (0x08: read/write as SqlClient reads it), identity; a key int goes as INT1/2/4/8
+                ushort flags = (ushort)((NotNull(c) ? 0 : 0x01) | 0x08 | (c.Identity ? 0x10 : 0));
                 meta.Write(BitConverter.GetBytes(flags), 0, 2);
-                meta.WriteByte(c.Type);
+                meta.WriteByte(NotNull(c) && c.Type == 0x26 ? (byte)(c.Size == 1 ? 0x30 : c.Size == 2 ? 0x34 : c.Size == 4 ? 0x38 : 0x7F) : c.Type);
                 if (c.Type == 0xA7 || c.Type == 0xE7 || c.Type == 0xA5) { meta.Write(BitConverter.GetBytes((ushort)(c.Plp ? 0xFFFF : c.Size)), 0, 2); if (c.Type != 0xA5) meta.Write(Collation, 0, 5); }
-                else meta.WriteByte((byte)c.Size);
+                else if (!NotNull(c)) meta.WriteByte((byte)c.Size);
                 BVarChar(meta, c.Name);
             }
             if (browse)
@@ -697,6 +715,19 @@ namespace SqlServerStandIn
                 for (int i = 0; i < cols.Count; i++) Value(cols[i], v[i]);
             }
             return rows.Count;
+        }
+
+        static bool NotNull(Col c) { return c.Key && (c.Type == 0x26 || c.Type == 0xA7 || c.Type == 0xE7 || c.Type == 0xA5); }
+
+        int KeyCount(string table)
+        {
+            int n = 0;
+            using (var c = con.CreateCommand())
+            {
+                c.CommandText = "PRAGMA table_info(\"" + table.Replace("\"", "\"\"") + "\")";
+                using (var r = c.ExecuteReader()) while (r.Read()) if (Convert.ToInt32(r.GetValue(5)) > 0) n++;
+            }
+            return n;
         }
 
         static void SetType(Col c, string decl, IEnumerable<object> values)
@@ -736,7 +767,7 @@ namespace SqlServerStandIn
             {
                 case 0x26:
                     if (nul) { o.WriteByte(0); return; }
-                    o.WriteByte((byte)c.Size);
+                    if (!NotNull(c)) o.WriteByte((byte)c.Size);
                     long l = Convert.ToInt64(v, CultureInfo.InvariantCulture);
                     o.Write(BitConverter.GetBytes(l), 0, c.Size); return;
                 case 0x68:
@@ -798,7 +829,7 @@ namespace SqlServerStandIn
             var m = new MemoryStream();
             m.Write(BitConverter.GetBytes(number), 0, 4); m.WriteByte(1); m.WriteByte(cls);
             USVarChar(m, message); BVarChar(m, "SqlServerStandIn"); BVarChar(m, ""); m.Write(BitConverter.GetBytes(1), 0, 4);
-            Token(0xAA, m.ToArray());
+            Token((byte)(cls > 10 ? 0xAA : 0xAB), m.ToArray()); // ERROR, or INFO below class 11
         }
 
         void Done(int status, int curCmd, long count, int token)

@@ -21,6 +21,14 @@ namespace SidekickPC.Tests
                 return JobTests.Job(args[1]);
             }
             SetUp();
+            if (args.Length > 1 && args[0] == "autoupdate")
+            {
+                return SoftwareUpdateTests.Update(args[1]);
+            }
+            if (args.Length > 1 && args[0] == "--database")
+            {
+                return DatabaseTests.Run(args);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
@@ -70,7 +78,7 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        internal static string Run(string arguments)
+        internal static string Run(string arguments, string proxy = null)
         {
             var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {
@@ -83,6 +91,10 @@ namespace SidekickPC.Tests
             start.EnvironmentVariables["MONO_VISUAL_STYLES"] = "gtkplus";
             start.EnvironmentVariables["ALSA_CONFIG_PATH"] = System.IO.Path.GetFullPath(System.IO.Path.Combine(
                 System.IO.Path.GetDirectoryName(typeof(MainFormTests).Assembly.Location), "../../../../../stubs/alsa/asoundrc"));
+            if (proxy != null)
+            {
+                start.EnvironmentVariables["http_proxy"] = proxy;
+            }
             using (Process program = Process.Start(start))
             {
                 // Both pipes read at once, so a program writing much to one does not wait on the other.
