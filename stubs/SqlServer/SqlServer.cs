@@ -162,7 +162,9 @@ namespace SqlServerStandIn
                         Exec(Encoding.Unicode.GetString(m, p, m.Length - p), new Dictionary<string, object>(), false);
                         break;
                     }
-                case 0x03: Rpc(m); break;
+                // SqlClient sends the SET FMTONLY OFF of a schema-only read ahead of its next SQL batch
+                // only, so an RPC (a command builder's INSERT) starts with those options off.
+                case 0x03: fmtOnly = browse = false; Rpc(m); break;
                 case 0x0E: TransactionRequest(m); break;
                 case 0x06: Done(0x20, 0, 0, 0xFD); break;
                 default: throw new SqlError(50000, "Unsupported TDS request " + type);
