@@ -81,7 +81,7 @@ namespace SidekickServer
             }
         }
 
-        /// <summary>The user of the username token; the token carries the password as the client's configuration holds it, encrypted.</summary>
+        /// <summary>The user of the username token; the token carries the password as the client's configuration holds it, plain as 008's installer writes it.</summary>
         private XmlElement Authenticate(XmlElement token)
         {
             string name = token == null ? null : token.GetElementsByTagName("Username", WsseNs)[0].InnerText;
@@ -91,18 +91,7 @@ namespace SidekickServer
                 throw new Exception("Account not found");
             }
             XmlElement password = (XmlElement)token.GetElementsByTagName("Password", WsseNs)[0];
-            string plain;
-            try
-            {
-                lock (typeof(TobyEmden.Security.Encryption.Crypto))
-                {
-                    plain = SecurityHelper.DecryptString(password == null ? "" : password.InnerText);
-                }
-            }
-            catch (Exception)
-            {
-                plain = null;
-            }
+            string plain = password == null ? "" : password.InnerText;
             if (plain != user.GetAttribute("password"))
             {
                 throw new Exception("Account not valid");
