@@ -129,11 +129,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     ?? ProtocolFactory.getProtocol(ProtocolTypes.DAAS_PROTOCOL);
                 if (Program.protocol is MacsProtocolAdapterClass)
                 {
-                    if (Program.factory == null)
-                    {
-                        Program.factory = new Sytavio.Sidekick.Diagnostics.Services.ObjectFactory();
-                        Program.factory.Setup();
-                    }
+                    // The detection's requests go out on the bus that Connect starts.
+                    Program.protocol.Connect();
                     var viewModel = new MacsDiagnosticViewModel();
                     var detection = new MacsDiagnosticForm { MacsDiagnosticViewModel = viewModel };
                     detection.Visualize();

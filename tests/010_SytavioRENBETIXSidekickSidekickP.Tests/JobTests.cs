@@ -173,6 +173,12 @@ namespace SidekickPC.Tests
                     Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(port, 0x100, 3, new byte[] { 40, 0, 16 });
                     Sytavio.RENBETIX.Daas.DaasAPI.ResetCom(port);
                     return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
+                case "macs":
+                    // The MACS bus stand-in: the HC1 board answers the tool's firmware ANC request.
+                    string boards = Path.GetTempFileName();
+                    File.WriteAllLines(boards, new[] { AncAnswer(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.HC1, "F01") });
+                    Environment.SetEnvironmentVariable("DIRECTMACS_BOARDS", boards);
+                    return RunProgram(Macs);
                 case "offline":
                     return RunProgram(OffLine, Appliance.Concat(ServiceData).ToArray());
             }
@@ -282,6 +288,40 @@ namespace SidekickPC.Tests
             Console.WriteLine("graph=" + graph.SelectedPMR.DisplayName + " " + string.Join(",", plot.Series.Cast<Sytavio.RENBETIX.CDWizard.Series>().Where(x => x.IsVisible).Select(x => x.Name)));
         }
 
+        static string AncAnswer(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId board, string firmware)
+        {
+            var a = new Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.MacsAddressInterpreter();
+            Func<Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId, byte> address = id => a.Encode(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.Boards.Info[id].Address);
+            var tool = Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.TS1;
+            var request = new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request { Source = address(tool), Destination = address(board), ANC_TYPE = Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum.FIRMWARE_ANC };
+            var reply = new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply { Source = address(board), Destination = address(tool), ANC_TYPE = Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply.ANC_TYPE_Enum.FIRMWARE_ANC,
+                CHAR_1 = (byte)firmware[0], CHAR_2 = (byte)firmware[1], CHAR_3 = (byte)firmware[2] };
+            Func<Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage, string> hex = m => string.Join(" ", new[] { m.Destination, m.Source }.Concat(m.Body).Select(b => b.ToString("X2")));
+            return hex(request) + " = " + hex(reply);
+        }
+
+        // Start page > Diagnostic for cooking: the bus interface found, the boards detected, Next.
+        static void Macs(MainForm main)
+        {
+            var watch = new Timer { Interval = 300 };
+            watch.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<MacsDiagnosticForm>().FirstOrDefault();
+                if (form == null || !((Button)Get(form, "buttonNext")).Visible)
+                    return;
+                watch.Stop();
+                Console.WriteLine("detected=" + string.Join(";", ((TreeView)Get(form, "treeViewBoards")).Nodes.Cast<TreeNode>().Select(n => n.Text + ":" + string.Join(",", n.Nodes.Cast<TreeNode>().Select(c => c.Text)))));
+                ((Button)Get(form, "buttonNext")).PerformClick();
+            };
+            watch.Start();
+            FormActivator.Open<frmStart>();
+            Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic4Cooking_Click");
+            var report = Sytavio.RENBETIX.Sidekick.SidekickPC.Program.DetectionReport;
+            Console.WriteLine("report=" + (report == null ? "none" : report.ProductLine + " " + string.Join(",", report.Detection.Where(d => d.Value == Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardDetectionState.Detected).Select(d => d.Key))));
+            Console.WriteLine("connected=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.protocol.ConnectedBoards.Select(b => b.Id)));
+            Console.WriteLine("monitor=" + Application.OpenForms.OfType<MonitorForm>().Any());
+        }
+
         static string Rows(ListView list)
         {
             return string.Join(";", list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))));
@@ -330,6 +370,15 @@ namespace SidekickPC.Tests
             Assert.Contains("after=Alarm=E10 : 0(0);Drain pump=1(1);Water temperature=(40);", output);
             Assert.Contains("series=Alarm:0,Pump:1,Temperature:40,", output);
             Assert.Contains("graph=Water temperature Temperature", output);
+        }
+
+        [Fact]
+        public void DiagnosticForCookingDetectsTheBoardThatAnswersOnTheMacsBus()
+        {
+            string output = RunJob("macs");
+            Assert.Contains("detected=Boards:HC1[Hob Controller 1] => Detected,HC2[Hob Controller 2] => Not responding,", output);
+            Assert.Contains("report=FoodPreparation HC1" + Environment.NewLine, output);
+            Assert.Contains("connected=HC1" + Environment.NewLine, output);
         }
 
         [Fact]
