@@ -8,6 +8,7 @@ using Xunit;
 
 namespace SidekickPC.Tests
 {
+    [Collection("Program configuration")]
     public class MainFormTests
     {
         // Runs as a program of its own (this test assembly started by Mono), so that MainForm reads its
@@ -20,6 +21,10 @@ namespace SidekickPC.Tests
             Program.Diagnostic = new cDiagnostic();
             Program.commandLineOptions = new CmdLine(Environment.CommandLine);
             typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 0 && args[0] == "/label")
+                return LabelTests.LabelScreen();
+            if (args.Length > 0 && args[0] == "/servicekit")
+                return LabelTests.ServiceKitLabel(args[1]);
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
@@ -61,7 +66,7 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        private static string Run(string arguments)
+        internal static string Run(string arguments)
         {
             var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {

@@ -73,7 +73,7 @@ namespace Sytavio.RENBETIX.Sidekick.SRecords
 
         /// <summary>
         /// Opens the layout of layoutFile for editing, with a preview of sample values. A file
-        /// that does not exist starts from a default layout and is created on saving.
+        /// that does not exist starts from a default layout and is created, with its folder, on saving.
         /// </summary>
         public void LabelLayoutDesigner(string layoutFile, DesignerMetrics metrics)
         {
@@ -98,6 +98,8 @@ namespace Sytavio.RENBETIX.Sidekick.SRecords
 
                 if (designer.ShowDialog(Control.FromHandle(ownerHandle)) == DialogResult.OK)
                 {
+                    // The default layout path names a folder ("Sample Labels") the installer makes.
+                    Directory.CreateDirectory(Path.GetDirectoryName(layoutFile));
                     File.WriteAllText(layoutFile, editor.Text);
                 }
             }
