@@ -25,6 +25,8 @@ namespace SidekickPC.Tests
                 return LabelTests.LabelScreen();
             if (args.Length > 0 && args[0] == "/servicekit")
                 return LabelTests.ServiceKitLabel(args[1]);
+            if (args.Length > 0 && args[0] == "/networkunit")
+                return NetworkUnitScreen.Run(args);
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
