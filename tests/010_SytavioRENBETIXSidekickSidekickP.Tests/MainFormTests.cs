@@ -25,8 +25,12 @@ namespace SidekickPC.Tests
                 return LabelTests.LabelScreen();
             if (args.Length > 0 && args[0] == "/servicekit")
                 return LabelTests.ServiceKitLabel(args[1]);
-            if (args.Length > 0 && args[0] == "/networkunit")
+            if (args.Length > 0 && (args[0] == "/networkunit" || args[0] == "/database"))
                 return NetworkUnitScreen.Run(args);
+            if (args.Length > 1 && args[0] == "--database")
+            {
+                return DatabaseTests.Run(args);
+            }
             if (args.Length > 0)
             {
                 return LookUpUserCode(args[0]);
