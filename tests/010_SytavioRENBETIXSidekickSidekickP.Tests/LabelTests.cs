@@ -21,7 +21,9 @@ namespace SidekickPC.Tests
     // The printer's stand-in (stubs/Printer: CUPS with its PDF printer) on a free loopback port.
     public sealed class PrinterStandIn : IDisposable
     {
-        public readonly string PdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+        // cups-pdf writes into the PDF folder of the job's user's home (getpwnam, not $HOME).
+        public readonly string PdfFolder = Path.Combine(Process.Start(new ProcessStartInfo("sh", "-c \"getent passwd $(id -u) | cut -d: -f6\"")
+            { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd().Trim(), "PDF");
         readonly Process cupsd;
         readonly string folder;
 
