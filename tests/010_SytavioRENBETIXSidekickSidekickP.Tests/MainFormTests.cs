@@ -27,6 +27,10 @@ namespace SidekickPC.Tests
                 return LabelTests.ServiceKitLabel(args[1]);
             if (args.Length > 0 && (args[0] == "/networkunit" || args[0] == "/database"))
                 return NetworkUnitScreen.Run(args);
+            if (args.Length > 1 && args[0] == "autoupdate")
+            {
+                return SoftwareUpdateTests.Update(args[1]);
+            }
             if (args.Length > 1 && args[0] == "--database")
             {
                 return DatabaseTests.Run(args);
@@ -72,7 +76,7 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        internal static string Run(string arguments)
+        internal static string Run(string arguments, string proxy = null)
         {
             var start = new ProcessStartInfo("mono", "\"" + typeof(MainFormTests).Assembly.Location + "\" " + arguments)
             {
@@ -80,6 +84,10 @@ namespace SidekickPC.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
+            if (proxy != null)
+            {
+                start.EnvironmentVariables["http_proxy"] = proxy;
+            }
             using (Process program = Process.Start(start))
             {
                 string output = program.StandardOutput.ReadToEnd();
