@@ -69,7 +69,6 @@ namespace SidekickPC.Tests
         }
     }
 
-    [Collection("Program configuration")]
     public class LabelTests : IClassFixture<PrinterStandIn>
     {
         const string Layout = "# X;Y;FontSize;Text\n20;20;14;Service kit {ServiceKit}\n20;90;8;Codes {Line2}\n20;130;7;Made {Line3}\n";
@@ -86,8 +85,6 @@ namespace SidekickPC.Tests
         {
             ApplicationSettings.Label_LayoutFile = "";
             string folder = Path.Combine(Application.StartupPath, "Sample Labels");
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
             var main = new Form { IsMdiContainer = true };
             main.Show();
             var configuration = new frmConfiguration { MdiParent = main };
@@ -178,11 +175,25 @@ namespace SidekickPC.Tests
             return dark;
         }
 
+        // The test program in a folder of its own: no layout saved there yet, and its own settings.
+        static string Run(string arguments)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "label-" + Guid.NewGuid())).FullName;
+            try
+            {
+                return NetworkUnitScreen.Mono(folder, $"\"{NetworkUnitScreen.CopyProgram(folder)}\" {arguments}");
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void LabelPrintFindsTheLayoutTheDesignerSavedPreviewsAndPrintsIt()
         {
             string output = null;
-            string pdf = printer.NextPdfText(() => output = MainFormTests.Run("/label"));
+            string pdf = printer.NextPdfText(() => output = Run("/label"));
             Assert.Contains("message=The layout file was not found.", output);
             Assert.Contains("saved=" + Layout.Replace("\n", "/"), output);
             Assert.Matches("preview=[1-9]", output);
@@ -192,8 +203,7 @@ namespace SidekickPC.Tests
         [Fact]
         public void ConfigurationPrintsTheServiceKitLabelWithItsLines()
         {
-            string layoutFile = Path.Combine(Path.GetTempPath(), "servicekit.lbl");
-            string pdf = printer.NextPdfText(() => MainFormTests.Run("/servicekit \"" + layoutFile + "\""));
+            string pdf = printer.NextPdfText(() => Run("/servicekit servicekit.lbl"));
             Assert.Contains("Service kit 973911539187001", pdf);
             Assert.Contains("Codes 00-3-P1.2-B3.4-F123.7", pdf);
             Assert.Contains("Made ID = 4711 created with", pdf);

@@ -8,7 +8,6 @@ using Xunit;
 
 namespace SidekickPC.Tests
 {
-    [Collection("Program configuration")]
     public class MainFormTests
     {
         // Runs as a program of its own (this test assembly started by Mono), so that MainForm reads its

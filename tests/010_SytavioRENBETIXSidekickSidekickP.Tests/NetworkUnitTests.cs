@@ -32,8 +32,7 @@ namespace SidekickPC.Tests
             public readonly string Work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "networkunit-" + Guid.NewGuid())).FullName;
             public readonly string Root = AppDomain.CurrentDomain.BaseDirectory;
             readonly SqlServerStandIn.SqlServer sql;
-            readonly string Exe = typeof(NetworkUnitScreen).Assembly.Location;
-            readonly string configuration;
+            readonly string Exe;
 
             public StandIns()
             {
@@ -45,7 +44,7 @@ namespace SidekickPC.Tests
                 string connection = "Data Source=127.0.0.1," + sql.Port + ";User ID=SidekickPCUser;Password=SidekickPCUser;Initial Catalog=";
                 using (var schema = typeof(DBCustomAction).Assembly.GetManifestResourceStream("SidekickPCSetupCustom.Database.Schema.Database.sql"))
                     DBCustomAction.PrepareDatabase(Work, false, true, new SqlConnection(connection + "master"), "SidekickPC", new StreamReader(schema).ReadToEnd(), new StreamWriter(Stream.Null));
-                configuration = File.ReadAllText(Exe + ".config");
+                Exe = CopyProgram(Work);
                 Mono(Work, $"\"{Exe}\" /database \"{connection}SidekickPC\"");
                 Process.Start("cp", $"-r \"{Path.Combine(Root, "010_SytavioRENBETIXSidekickSidekickP", output, "PellaTix.CLI")}\" \"{Work}\"").WaitForExit();
                 Directory.CreateDirectory(Path.Combine(Work, "SymbolFiles"));
@@ -61,27 +60,39 @@ namespace SidekickPC.Tests
                 return Mono(Work, $"\"{Exe}\" /networkunit {Fums.Proxy}/fums/Api/V1/Management/ " + string.Join(" ", steps));
             }
 
-            public static string Mono(string folder, string arguments)
-            {
-                var start = new ProcessStartInfo("mono", arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-                // the firmware ID the board stand-in answers
-                start.EnvironmentVariables["DAAS_STANDIN_ID"] = "WM000042";
-                using (Process program = Process.Start(start))
-                {
-                    string errors = program.StandardError.ReadToEndAsync().Result;
-                    string output = program.StandardOutput.ReadToEnd();
-                    program.WaitForExit();
-                    Assert.True(program.ExitCode == 0, output + errors);
-                    return output;
-                }
-            }
-
             public void Dispose()
             {
-                File.WriteAllText(Exe + ".config", configuration);
                 Fums.Dispose();
                 sql.Stop();
                 Directory.Delete(Work, true);
+            }
+        }
+
+        static readonly string Original = typeof(NetworkUnitScreen).Assembly.Location;
+
+        // A copy of this test program in folder with its own configuration file, so that other tests'
+        // runs keep theirs; it loads the assemblies beside the original (MONO_PATH below).
+        public static string CopyProgram(string folder)
+        {
+            string exe = Path.Combine(folder, Path.GetFileName(Original));
+            File.Copy(Original, exe);
+            File.Copy(Original + ".config", exe + ".config");
+            return exe;
+        }
+
+        public static string Mono(string folder, string arguments)
+        {
+            var start = new ProcessStartInfo("mono", arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            // the firmware ID the board stand-in answers
+            start.EnvironmentVariables["DAAS_STANDIN_ID"] = "WM000042";
+            start.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(Original);
+            using (Process program = Process.Start(start))
+            {
+                string errors = program.StandardError.ReadToEndAsync().Result;
+                string output = program.StandardOutput.ReadToEnd();
+                program.WaitForExit();
+                Assert.True(program.ExitCode == 0, output + errors);
+                return output;
             }
         }
 
@@ -139,7 +150,6 @@ namespace SidekickPC.Tests
         }
     }
 
-    [Collection("Program configuration")]
     public class NetworkUnitTests : IClassFixture<NetworkUnitScreen.StandIns>
     {
         const string Appliance = "pnc=911539187 elc=00 sn=12345678";
