@@ -4,6 +4,7 @@
 # Usage: start.sh <dir> <port>. cupsd keeps its files under <dir> and listens on 127.0.0.1:<port>;
 # one printer, "PDF", the default, writes each job as a PDF into ~/PDF (Debian's cups-pdf.conf),
 # named after the document. Programs reach it with CUPS_SERVER=127.0.0.1:<port>. Needs root, as cupsd does.
+# Stops on SIGTERM, or after an hour.
 set -e
 dir=$(realpath -m "$1"); port=$2
 mkdir -p "$dir/etc/ppd" "$dir/spool" "$dir/cache" "$dir/state" "$dir/log"
@@ -43,4 +44,4 @@ Accepting Yes
 Shared No
 </DefaultPrinter>
 CONF
-exec /usr/sbin/cupsd -f -c "$dir/etc/cupsd.conf" -s "$dir/etc/cups-files.conf"
+exec timeout 3600 /usr/sbin/cupsd -f -c "$dir/etc/cupsd.conf" -s "$dir/etc/cups-files.conf"
