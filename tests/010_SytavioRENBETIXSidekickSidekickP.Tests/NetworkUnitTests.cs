@@ -106,8 +106,11 @@ namespace SidekickPC.Tests
             }
             ApplicationSettings.FumsManagementUrl = args[1];
             ApplicationSettings.UserName = "tech";
-            // The web-service password encrypted, as the program keeps it (README).
-            ApplicationSettings.Password = SecurityHelper.EncryptString("secret");
+            // The web-service password as frmUpdate saves it, or encrypted where the program reads it
+            // back decrypted (README).
+            ApplicationSettings.Password = "secret";
+            try { ApplicationSettings.Password.ToString(); }
+            catch (FormatException) { ApplicationSettings.Password = SecurityHelper.EncryptString("secret"); }
             ApplicationSettings.NetworkUnit_LastAssociateList = "[]";
             var main = new Form { IsMdiContainer = true };
             main.Show();
