@@ -16,10 +16,11 @@ namespace SidekickPC.Tests
         // counted and closed, then the window is closed.
         public static int Main(string[] args)
         {
-            // What Program.Main sets up before it runs the main window.
-            Program.Diagnostic = new cDiagnostic();
-            Program.commandLineOptions = new CmdLine(Environment.CommandLine);
-            typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+            if (args.Length > 1 && args[0] == "/job")
+            {
+                return JobTests.Job(args[1]);
+            }
+            SetUp();
             if (args.Length > 0 && args[0] == "/label")
                 return LabelTests.LabelScreen();
             if (args.Length > 0 && args[0] == "/servicekit")
@@ -61,6 +62,14 @@ namespace SidekickPC.Tests
             return form.IsDisposed ? 0 : 1;
         }
 
+        // What Program.Main sets up before it runs the main window.
+        internal static void SetUp()
+        {
+            Program.Diagnostic = new cDiagnostic();
+            Program.commandLineOptions = new CmdLine(Environment.CommandLine);
+            typeof(Program).GetMethod("SetupSupportDirectory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+        }
+
         // The lookup frmConfiguration makes for a code typed in: the code is parsed, then the board's data is
         // read from the database, which is not there, and the error is shown (and closed here).
         private static int LookUpUserCode(string code)
@@ -83,14 +92,21 @@ namespace SidekickPC.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
+            // As the README starts the program: Mono's visual styles (the progress bars paint with them)
+            // and ALSA's null device as the sound card (stubs/alsa).
+            start.EnvironmentVariables["MONO_VISUAL_STYLES"] = "gtkplus";
+            start.EnvironmentVariables["ALSA_CONFIG_PATH"] = System.IO.Path.GetFullPath(System.IO.Path.Combine(
+                System.IO.Path.GetDirectoryName(typeof(MainFormTests).Assembly.Location), "../../../../../stubs/alsa/asoundrc"));
             if (proxy != null)
             {
                 start.EnvironmentVariables["http_proxy"] = proxy;
             }
             using (Process program = Process.Start(start))
             {
+                // Both pipes read at once, so a program writing much to one does not wait on the other.
+                var errorText = program.StandardError.ReadToEndAsync();
                 string output = program.StandardOutput.ReadToEnd();
-                string errors = program.StandardError.ReadToEnd();
+                string errors = errorText.Result;
                 program.WaitForExit();
                 Assert.True(program.ExitCode == 0, output + errors);
                 return output;
