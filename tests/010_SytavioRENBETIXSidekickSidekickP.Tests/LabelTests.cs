@@ -56,7 +56,10 @@ namespace SidekickPC.Tests
                     string output = text.StandardOutput.ReadToEnd();
                     text.WaitForExit();
                     if (text.ExitCode == 0 && output.Trim().Length > 0)
+                    {
+                        File.Delete(pdf);
                         return output;
+                    }
                 }
             return null;
         }
