@@ -21,6 +21,12 @@ namespace SidekickPC.Tests
                 return JobTests.Job(args[1]);
             }
             SetUp();
+            if (args.Length > 0 && args[0] == "/label")
+                return LabelTests.LabelScreen();
+            if (args.Length > 0 && args[0] == "/servicekit")
+                return LabelTests.ServiceKitLabel(args[1]);
+            if (args.Length > 0 && (args[0] == "/networkunit" || args[0] == "/database"))
+                return NetworkUnitScreen.Run(args);
             if (args.Length > 1 && args[0] == "autoupdate")
             {
                 return SoftwareUpdateTests.Update(args[1]);
