@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using SidekickPC.Localization;
@@ -46,22 +45,9 @@ namespace SidekickPC.Tests
             return 0;
         }
 
-        static string Program(string folder, string arguments)
+        static string Program(string exe, string arguments)
         {
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, Path.GetFileName(typeof(DatabaseTests).Assembly.Location)) + "\" " + arguments)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            start.EnvironmentVariables["MONO_PATH"] = Path.GetDirectoryName(typeof(DatabaseTests).Assembly.Location);
-            using (Process program = Process.Start(start))
-            {
-                string output = program.StandardOutput.ReadToEnd() + program.StandardError.ReadToEnd();
-                program.WaitForExit();
-                Assert.True(program.ExitCode == 0, output);
-                return output;
-            }
+            return NetworkUnitScreen.Mono(Path.GetDirectoryName(exe), "\"" + exe + "\" " + arguments);
         }
 
         static void Insert(SqlConnection con, string sql, params object[] values)
@@ -85,13 +71,11 @@ namespace SidekickPC.Tests
                     script = new StreamReader(s).ReadToEnd();
                 DBCustomAction.PrepareDatabase(folder, false, true, new SqlConnection(master), "SidekickPC", script, new StreamWriter(Stream.Null));
 
-                string exe = typeof(DatabaseTests).Assembly.Location;
-                File.Copy(exe, Path.Combine(folder, Path.GetFileName(exe)));
-                File.Copy(exe + ".config", Path.Combine(folder, Path.GetFileName(exe) + ".config"));
+                string exe = NetworkUnitScreen.CopyProgram(folder);
                 string database = master.Replace("master", "SidekickPC");
 
-                Assert.Contains("check=" + Resources.frmMain_EmptyDatabase + "\n", Program(folder, "--database \"" + database + "\" check"));
-                string refused = Program(folder, "--database \"" + database.Replace("Stand-in#1", "wrong") + "\" check");
+                Assert.Contains("check=" + Resources.frmMain_EmptyDatabase + "\n", Program(exe, "--database \"" + database + "\" check"));
+                string refused = Program(exe, "--database \"" + database.Replace("Stand-in#1", "wrong") + "\" check");
                 Assert.Contains("check=" + Resources.frmUpdate_msgLocalDBError + "\n<", refused);
                 Assert.Contains("Login failed for user 'SidekickPCUser'", refused);
 
@@ -106,7 +90,7 @@ namespace SidekickPC.Tests
                     Insert(con, "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev) VALUES (@p0, @p1, 1, @p2, @p3)", "911539187", "00", "F0001", "A");
                     Insert(con, "INSERT INTO ServiceData (ServiceDataName, Platform) VALUES (@p0, @p1)", "SD1", "P1");
                 }
-                string read = Program(folder, "--database \"" + database + "\"");
+                string read = Program(exe, "--database \"" + database + "\"");
                 Assert.Contains("steps=S1:Apri la porta|S2:Check the pump", read);
                 Assert.Contains("languages=it-IT,en-US\n", read);
                 Assert.Contains("pncelc=91153918700\n", read);

@@ -91,7 +91,7 @@ namespace SidekickPC.Tests
             var main = new Form { IsMdiContainer = true };
             main.Show();
             var configuration = new frmConfiguration { MdiParent = main };
-            Invoke(configuration, "menuItem_OptionsBarcode_Click");
+            JobTests.Click(configuration, "menuItem_OptionsBarcode_Click");
             var label = Application.OpenForms.OfType<frmLabel>().Single();
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (sender, e) =>
@@ -111,12 +111,12 @@ namespace SidekickPC.Tests
                 }
             };
             timer.Start();
-            Invoke(label, "btnPrint_Click");
-            Invoke(label, "btnDesigner_Click");
+            JobTests.Click(label, "btnPrint_Click");
+            JobTests.Click(label, "btnDesigner_Click");
             Console.WriteLine("saved=" + File.ReadAllText(Path.Combine(folder, "SidekickPC.lbl")).Replace("\n", "/"));
-            Invoke(label, "btnPrint_Click");
-            Field<RadioButton>(label, "rbPrint2").Checked = true;
-            Invoke(label, "btnPrint_Click");
+            JobTests.Click(label, "btnPrint_Click");
+            ((RadioButton)JobTests.Get(label, "rbPrint2")).Checked = true;
+            JobTests.Click(label, "btnPrint_Click");
             return 0;
         }
 
@@ -151,16 +151,6 @@ namespace SidekickPC.Tests
                 object value = call.MethodName == "get_SelectedRecord" ? (object)record : 4711;
                 return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
             }
-        }
-
-        static void Invoke(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         // The preview's page, drawn as the preview draws it: the pixels the label's text darkens.
