@@ -439,6 +439,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 if (pmrIndex >= 0)
                 {
                     Program.VariablesToMonitored[pmrIndex].Value = newValue;
+                    Program.VariablesToMonitored[pmrIndex].Code = PMRVariableFormatter.getEnumItemCode(Program.VariablesToMonitored[pmrIndex].EnumerationName, Program.VariablesToMonitored[pmrIndex].ServiceData, newValue);
                     Program.VariablesToMonitored[pmrIndex].DisplayValue = PMRVariableFormatter.DisplayValue(Program.VariablesToMonitored[pmrIndex], newValue);
                     Program.VariablesToMonitored[pmrIndex].EngUnitValue = PMRVariableFormatter.getEngValue(Program.VariablesToMonitored[pmrIndex], newValue);
                 }

@@ -212,6 +212,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 if (procedures.Count == 1)
                 {
                     Program.currentTroubleshootingProcedure = procedures[0].Name;
+                    Program.currentTroubleshootingProcedureDisplayName = procedures[0].DisplayName;
                     TroubleshootingProcedureStepForm stepForm = Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().LastOrDefault();
                     if (stepForm == null)
                     {

@@ -86,6 +86,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             try
             {
                 Program.currentTroubleshootingProcedure = ((TroubleshootingProcedure)listViewProcedures.SelectedItems[0].Tag).Name;
+                Program.currentTroubleshootingProcedureDisplayName = ((TroubleshootingProcedure)listViewProcedures.SelectedItems[0].Tag).DisplayName;
                 TroubleshootingProcedureStepForm stepForm = Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().LastOrDefault();
                 if (stepForm == null)
                 {

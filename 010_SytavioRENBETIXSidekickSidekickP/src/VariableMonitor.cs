@@ -107,6 +107,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     Program.VariablesToMonitored.Add(BoardName_PMRVar(board));
                 }
             }
+            // Each variable has its graph series from the start: a Graph window takes the series
+            // that exist when it opens.
+            foreach (MonitoredVariable variable in Program.VariablesToMonitored)
+                Program.seriesList.AddSerie(variable.UniqueName);
             DiagnosticHeaderLogger.PrintPMRs(IHostInterface.ReferenceType.rtfPMR);
             DiagnosticHeaderLogger.PrintPMRs(IHostInterface.ReferenceType.rtfRCI);
             DiagnosticHeaderLogger.PrintPMRs(IHostInterface.ReferenceType.rtfTDG);

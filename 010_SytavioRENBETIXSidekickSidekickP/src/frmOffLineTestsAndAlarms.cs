@@ -331,6 +331,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     // The chosen procedure name is stored before the step form is created or
                     // reloaded.
                     Program.currentTroubleshootingProcedure = firstProcedureName;
+                    Program.currentTroubleshootingProcedureDisplayName = Program.dtTroubleshootingProcedure.Rows[0]["ProcedureDisplayName"].ToString();
                     // Check to see if the TroubleshootingProcedureStepForm is already open
                     if (!Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().Any())
                     {

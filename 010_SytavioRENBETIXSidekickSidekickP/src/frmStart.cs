@@ -92,6 +92,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 return;
             }
+            // The troubleshooting steps run no board commands while no board is connected.
+            Program.isOffLine = true;
             FormActivator.Open<frmOffLineIdentification>();
         }
 
@@ -121,6 +123,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 return;
             }
 
+            Program.isOffLine = false;
             Cursor = Cursors.WaitCursor;
             try
             {
@@ -140,10 +143,18 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     }
                     Program.DetectionReport = viewModel.PartialReport.DetectionReport;
                     Program.productLine = Program.DetectionReport.ProductLine;
+                    // The boards' names and platforms, found from their ANCs, and their software ids
+                    // identify the boards that Connect lists.
+                    Program.BusUnits = new System.ComponentModel.BindingList<BusUnit>(new BusUnitService().GetBusUnits(viewModel.PartialReport.ANCs));
+                    ((MacsProtocolAdapterClass)Program.protocol).SoftwareIds = viewModel.PartialReport.SwIds;
                 }
                 Program.protocol.Connect();
                 Program.currentStatus.Update(ActivityTypes.Idle, string.Empty, StatusTypes.Connected);
                 FormActivator.Open<MonitorForm>();
+            }
+            catch (cDiagnostic.SideKickException sEx)
+            {
+                MessageBox.Show(sEx.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {

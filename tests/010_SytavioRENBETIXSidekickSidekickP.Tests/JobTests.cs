@@ -174,11 +174,23 @@ namespace SidekickPC.Tests
                     Sytavio.RENBETIX.Daas.DaasAPI.ResetCom(port);
                     return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
                 case "macs":
-                    // The MACS bus stand-in: the HC1 board answers the tool's firmware ANC request.
+                    // The MACS bus stand-in: the HC1 board answers the detection, its codes and its
+                    // software ids; the rows name its service data and firmware.
                     string boards = Path.GetTempFileName();
-                    File.WriteAllLines(boards, new[] { AncAnswer(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.HC1, "F01") });
+                    File.WriteAllLines(boards, HobAnswers());
                     Environment.SetEnvironmentVariable("DIRECTMACS_BOARDS", boards);
-                    return RunProgram(Macs);
+                    return RunProgram(Macs, "INSERT INTO FPrep_Configuration_Info VALUES ('H7A1', '559200101', '_00', '559200201', '_00', 'HOB_SD1', 'hob.hex')",
+                        "INSERT INTO ServiceData VALUES ('HOB_SD1', 'HOB1', 1)",
+                        "INSERT INTO Firmware (FirmwareResourceId, Firmware, FirmwareRev, Platform) VALUES (3, 'HB010203', 'A', 'HOB1')",
+                        "INSERT INTO DiagnosticTest (ServiceDataName, TestName, TestDisplayName, OrderNumber) VALUES ('HOB_SD1', 'SoftwareId', 'Software id', 1)",
+                        "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('SoftwareId', 'HOB_SD1', 'ReadSwId', 'EV_START', 0)",
+                        "INSERT INTO Event VALUES ('EV_START', 'Test start')",
+                        // The command asks the board for its software id over the bus, and fails unless
+                        // the board's identification begins with it.
+                        Command("ReadSwId", "var a = new MacsAddressInterpreter(); string id = null; " +
+                            "host.MACS_GetMessageInspector<SW_ID_1_reply>().Inspect(new SW_ID_1_request_with_id { Source = a.Encode(Boards.Info[BoardId.TS1].Address), Destination = a.Encode(Boards.Info[BoardId.HC1].Address) }, " +
+                            "m => id = new string(new[] { (char)m.CHAR_1, (char)m.CHAR_2, (char)m.CHAR_3, (char)m.CHAR_4 })); " +
+                            "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }"));
                 case "offline":
                     return RunProgram(OffLine, Appliance.Concat(ServiceData).ToArray());
             }
@@ -234,21 +246,21 @@ namespace SidekickPC.Tests
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('DrainPump', 'RX2_SD1', 'SetPump', 'EV_START', 1)",
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('_RESET_ALARM', 'RX2_SD1', 'ClearAlarm', 'EV_START', 0)",
             "INSERT INTO Event VALUES ('EV_START', 'Test start')",
-            Command("SetPump", "Pump"),
-            Command("ClearAlarm", "Alarm") };
+            Command("SetPump", "host.WriteReference(\"Pump\", value);"),
+            Command("ClearAlarm", "host.WriteReference(\"Alarm\", value);") };
         }
 
         static readonly System.Collections.Generic.List<object[]> Commands = new System.Collections.Generic.List<object[]>();
 
-        // A command assembly implementing IClientInterface: it writes its parameter into one variable.
-        static string Command(string name, string variable)
+        // A command assembly implementing IClientInterface: it runs the body given, then ends the test passed.
+        static string Command(string name, string body)
         {
             var compiler = new Microsoft.CSharp.CSharpCodeProvider();
-            var options = new System.CodeDom.Compiler.CompilerParameters(new[] { typeof(MainForm).Assembly.Location, typeof(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.IHostInterface3).Assembly.Location });
+            var options = new System.CodeDom.Compiler.CompilerParameters(new[] { typeof(MainForm).Assembly.Location, typeof(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.IHostInterface3).Assembly.Location, typeof(Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage).Assembly.Location });
             options.OutputAssembly = Path.Combine(Path.GetTempPath(), name + Guid.NewGuid().ToString("N") + ".dll");
             var result = compiler.CompileAssemblyFromSource(options,
-                "using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface; public class " + name + " : IClientInterface.IClientInterface { " +
-                "public TestResult Execute(IHostInterface3 host, EventType e, double value) { host.WriteReference(\"" + variable + "\", value); host.TestEnd(TestResult.trPassed); return TestResult.trPassed; } }");
+                "using Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface; using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation; public class " + name + " : IClientInterface.IClientInterface { " +
+                "public TestResult Execute(IHostInterface3 host, EventType e, double value) { " + body + " host.TestEnd(TestResult.trPassed); return TestResult.trPassed; } }");
             if (result.Errors.HasErrors) throw new Exception(result.Errors[0].ToString());
             byte[] assembly = File.ReadAllBytes(options.OutputAssembly);
             byte[] hash = System.Security.Cryptography.SHA1.Create().ComputeHash(assembly);
@@ -288,16 +300,36 @@ namespace SidekickPC.Tests
             Console.WriteLine("graph=" + graph.SelectedPMR.DisplayName + " " + string.Join(",", plot.Series.Cast<Sytavio.RENBETIX.CDWizard.Series>().Where(x => x.IsVisible).Select(x => x.Name)));
         }
 
-        static string AncAnswer(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId board, string firmware)
+        static string Answer(Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage request, Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage reply)
         {
             var a = new Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.MacsAddressInterpreter();
             Func<Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId, byte> address = id => a.Encode(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.Boards.Info[id].Address);
-            var tool = Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.TS1;
-            var request = new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request { Source = address(tool), Destination = address(board), ANC_TYPE = Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum.FIRMWARE_ANC };
-            var reply = new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply { Source = address(board), Destination = address(tool), ANC_TYPE = Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply.ANC_TYPE_Enum.FIRMWARE_ANC,
-                CHAR_1 = (byte)firmware[0], CHAR_2 = (byte)firmware[1], CHAR_3 = (byte)firmware[2] };
+            request.Source = reply.Destination = address(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.TS1);
+            request.Destination = reply.Source = address(Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardId.HC1);
             Func<Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage, string> hex = m => string.Join(" ", new[] { m.Destination, m.Source }.Concat(m.Body).Select(b => b.ToString("X2")));
             return hex(request) + " = " + hex(reply);
+        }
+
+        // The HC1 board's answers: its firmware ANC (the detection's request), configuration ANC and
+        // hardware id, then its software id, four characters to each request.
+        static string[] HobAnswers()
+        {
+            Func<Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum, string, string> anc = (type, code) =>
+            {
+                var reply = new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply_ext { ANC_TYPE = (Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply.ANC_TYPE_Enum)type };
+                for (int i = 0; i < code.Length; i++)
+                    reply.Body[Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_reply.DataIndex + 1 + i] = (byte)code[i];
+                return Answer(new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request { ANC_TYPE = type }, reply);
+            };
+            Func<byte, string, string> swId1 = (index, id) => Answer(new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_1_request_with_id { SW_ID_INDEX = (Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_1_request_with_id.SW_ID_INDEX_Enum)index },
+                new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_1_reply { CHAR_1 = (byte)id[0], CHAR_2 = (byte)id[1], CHAR_3 = (byte)id[2], CHAR_4 = (byte)id[3] });
+            Func<byte, string, string> swId2 = (index, id) => Answer(new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_2_request_with_id { SW_ID_INDEX = (Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_2_request_with_id.SW_ID_INDEX_Enum)index },
+                new Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.SW_ID_2_reply { CHAR_5 = (byte)id[0], CHAR_6 = (byte)id[1], CHAR_7 = (byte)id[2], CHAR_8 = (byte)id[3] });
+            return new[] {
+                anc(Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum.FIRMWARE_ANC, "55920010100"),
+                anc(Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum.CONFIGURATION_ANC, "55920020100"),
+                anc(Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.ANC_READ_request.ANC_TYPE_Enum.HW_ID, "H7A1"),
+                swId1(0, "HB01"), swId2(0, "0203"), swId1(1, "EE00"), swId2(1, "0001") };
         }
 
         // Start page > Diagnostic for cooking: the bus interface found, the boards detected, Next.
@@ -318,8 +350,14 @@ namespace SidekickPC.Tests
             Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic4Cooking_Click");
             var report = Sytavio.RENBETIX.Sidekick.SidekickPC.Program.DetectionReport;
             Console.WriteLine("report=" + (report == null ? "none" : report.ProductLine + " " + string.Join(",", report.Detection.Where(d => d.Value == Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface.BoardDetectionState.Detected).Select(d => d.Key))));
-            Console.WriteLine("connected=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.protocol.ConnectedBoards.Select(b => b.Id)));
-            Console.WriteLine("monitor=" + Application.OpenForms.OfType<MonitorForm>().Any());
+            Console.WriteLine("boards=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.protocol.ConnectedBoards.Select(b => b.Id + ":" + b.SWIdentity.ServiceData + " " + b.SWIdentity.Platform + " " + b.SWIdentity.HwId)));
+            var monitor = Application.OpenForms.OfType<MonitorForm>().Single();
+            Console.WriteLine("monitor=" + Variables());
+            var tests = (ComboBox)Get(monitor, "comboBoxTest");
+            Console.WriteLine("tests=" + string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
+            tests.SelectedIndex = tests.Items.Count - 1;
+            Click(monitor, "btnStartTest_Click");
+            Until(() => false, 5);
         }
 
         static string Rows(ListView list)
@@ -367,18 +405,21 @@ namespace SidekickPC.Tests
             Assert.Contains("board=RX200001 RX2 RX2_SD1", output);
             Assert.Contains("variables=Alarm=E10 : E10(16);Drain pump=P1 : 0(0);Water temperature=(40);Platform=RX2(0);", output);
             Assert.Contains("message: Test passed.", output);
-            Assert.Contains("after=Alarm=E10 : 0(0);Drain pump=1(1);Water temperature=(40);", output);
+            Assert.Contains("after=Alarm=0(0);Drain pump=1(1);Water temperature=(40);", output);
             Assert.Contains("series=Alarm:0,Pump:1,Temperature:40,", output);
             Assert.Contains("graph=Water temperature Temperature", output);
         }
 
         [Fact]
-        public void DiagnosticForCookingDetectsTheBoardThatAnswersOnTheMacsBus()
+        public void DiagnosticForCookingDetectsTheBoardThatAnswersOnTheMacsBusAndMonitorsIt()
         {
             string output = RunJob("macs");
             Assert.Contains("detected=Boards:HC1[Hob Controller 1] => Detected,HC2[Hob Controller 2] => Not responding,", output);
+            Assert.Contains(";ANCs:HC1;SW IDs:HC1: [FW:\"HB010203\", EEPROM:\"EE000001\"]", output);
             Assert.Contains("report=FoodPreparation HC1" + Environment.NewLine, output);
-            Assert.Contains("connected=HC1" + Environment.NewLine, output);
+            Assert.Contains("boards=HC1:HOB_SD1 HOB1 H7A1" + Environment.NewLine, output);
+            Assert.Contains("monitor=Platform=HOB1(0);Firmware=HB010203, EE000001(0)" + Environment.NewLine, output);
+            Assert.Contains("tests=No test selected,Software id" + Environment.NewLine + "message: Test passed.", output);
         }
 
         [Fact]
@@ -429,9 +470,9 @@ namespace SidekickPC.Tests
             Assert.Contains("User interface [Washer] - UI1|Firmware|559123403 A;", output);
             Assert.Contains("tests=,Drain pump" + Environment.NewLine, output);
             Assert.Contains("alarms=:,E10:No water from the inlet,E20:Water not drained" + Environment.NewLine, output);
-            Assert.Contains("step=TapOpen Water tap -  Yes/No", output);
+            Assert.Contains("step=TapOpen Water tap - Water inlet check Yes/No", output);
             Assert.Contains("instructions=True", output);
-            Assert.Contains("next=HoseFree Inlet hose -  Finish", output);
+            Assert.Contains("next=HoseFree Inlet hose - Water inlet check Finish", output);
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
         public ITableProcessor TableProcessor { get; set; }
         public List<ConnectedBoard> ConnectedBoards { get; set; } = new List<ConnectedBoard>();
         public bool IsConnected { get; set; }
+        /// <summary>The software ids that the board detection read, by board.</summary>
+        public IDictionary<BoardId, SoftwareId> SoftwareIds { get; set; }
 
         public BaudRate getBaudRate()
         {
@@ -48,7 +50,26 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             if (Program.DetectionReport != null)
             {
                 foreach (var board in Program.DetectionReport.Detection.Where(d => d.Value == BoardDetectionState.Detected))
-                    ConnectedBoards.Add(new ConnectedBoard() { Id = board.Key, ProductL = Program.DetectionReport.ProductLine });
+                {
+                    // The bus unit names the board's service data and platform; a board without one,
+                    // or without a software id, keeps those parts empty.
+                    BusUnit unit = Program.BusUnits == null ? null : Program.BusUnits.LastOrDefault(u => u.ID == board.Key);
+                    SoftwareId swId = null;
+                    SoftwareIds?.TryGetValue(board.Key, out swId);
+                    ConnectedBoards.Add(new ConnectedBoard()
+                    {
+                        Id = board.Key,
+                        ProductL = Program.DetectionReport.ProductLine,
+                        SWIdentity = new Identification()
+                        {
+                            ServiceData = unit == null ? string.Empty : unit.BoardName,
+                            Platform = unit == null ? string.Empty : unit.Platform,
+                            HwId = unit == null ? string.Empty : unit.HwId,
+                            Firmware = swId == null ? string.Empty : swId.Fw,
+                            Firmware1 = swId == null ? string.Empty : swId.Eeprom
+                        }
+                    });
+                }
             }
             return ConnectedBoards;
         }
