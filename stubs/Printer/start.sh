@@ -2,8 +2,9 @@
 # The printer's stand-in: Debian's CUPS scheduler (cupsd, package cups) with its PDF printer
 # (cups-pdf, package printer-driver-cups-pdf), started as a plain process in the foreground.
 # Usage: start.sh <dir> <port>. cupsd keeps its files under <dir> and listens on 127.0.0.1:<port>;
-# one printer, "PDF", the default, writes each job as a PDF into ~/PDF (Debian's cups-pdf.conf),
-# named after the document. Programs reach it with CUPS_SERVER=127.0.0.1:<port>. Needs root, as cupsd does.
+# one printer, "PDF", the default, writes each job as a PDF named after the document into PDF in the
+# home folder that the printing user's passwd entry names (Debian's cups-pdf.conf: Out ${HOME}/PDF).
+# Programs reach it with CUPS_SERVER=127.0.0.1:<port>. Needs root, as cupsd does.
 # Stops on SIGTERM, or after an hour.
 set -e
 dir=$(realpath -m "$1"); port=$2
