@@ -124,6 +124,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                                                                            Ws_url = ApplicationSettings.WebServiceUrl,
                                                                            Ws_user = ApplicationSettings.UserName,
                                                                            Ws_password = ApplicationSettings.Password,
+                                                                           ProgrammingLogTable = "ProgrammingLog",
                                                                            Ex_ApplicationSettings_LastUpdateDate = ApplicationSettings.LastUpdateDate,
                                                                            Ex_ApplicationSettings_SDFDebug = true,
                                                                            Ex_Program_commandLineOptions_WebLoadTestMode = false,

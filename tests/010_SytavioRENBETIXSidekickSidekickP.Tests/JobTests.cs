@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SidekickPCSetupCustom;
+using Sytavio.ClientDbUpdater.Tests;
 using Sytavio.RENBETIX.Sidekick.SidekickPC;
 using Xunit;
 
@@ -89,7 +90,7 @@ namespace SidekickPC.Tests
         }
 
         // Runs a job as the program, its database setting pointed at a free port of this machine.
-        static string RunJob(string name)
+        static string RunJob(string name, string proxy = null)
         {
             var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             free.Start();
@@ -100,7 +101,7 @@ namespace SidekickPC.Tests
             string shipped = setting.ConnectionString;
             setting.ConnectionString = "Data Source=127.0.0.1," + port + ";Initial Catalog=SidekickPC;User ID=sa;Password=Sidekick1;Pooling=false";
             config.Save();
-            try { return MainFormTests.Run("/job " + name + " " + port); }
+            try { return MainFormTests.Run("/job " + name + " " + port, proxy); }
             finally
             {
                 setting.ConnectionString = shipped;
@@ -192,7 +193,23 @@ namespace SidekickPC.Tests
                             "m => id = new string(new[] { (char)m.CHAR_1, (char)m.CHAR_2, (char)m.CHAR_3, (char)m.CHAR_4 })); " +
                             "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }"));
                 case "offline":
-                    return RunProgram(OffLine, Appliance.Concat(ServiceData).ToArray());
+                    // A button panel with no service data is listed before the control board.
+                    return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')" }).ToArray());
+                case "selftest":
+                    // SidekickPC.exe /test with the web-service user and the update service's address set, a
+                    // programming log row to upload.
+                    Database(new[] { "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('tech', GETDATE(), 'PRG', '973911539187002')" });
+                    string url = ApplicationSettings.WebServiceUrl;
+                    ApplicationSettings.WebServiceUrl = "https://portal.example/SidekickService2/Sidekickservice.asmx";
+                    ApplicationSettings.UserName = "tech";
+                    ApplicationSettings.Password = "secret";
+                    try { Call(typeof(Sytavio.RENBETIX.Sidekick.SidekickPC.Program), "Main"); }
+                    finally
+                    {
+                        ApplicationSettings.WebServiceUrl = url;
+                        ApplicationSettings.UserName = ApplicationSettings.Password = string.Empty;
+                    }
+                    return 0;
             }
             return 2;
         }
@@ -468,11 +485,33 @@ namespace SidekickPC.Tests
             Assert.Contains("appliance=Appliance Information|PNC|911539187;Appliance Information|ELC|00;Appliance Information|Prog|2;", output);
             Assert.Contains("Control board [Washer] - RX2|Spare part code|140022222;", output);
             Assert.Contains("User interface [Washer] - UI1|Firmware|559123403 A;", output);
+            Assert.Contains("boards=Button panel [Washer] - UI2|", output);
             Assert.Contains("tests=,Drain pump" + Environment.NewLine, output);
             Assert.Contains("alarms=:,E10:No water from the inlet,E20:Water not drained" + Environment.NewLine, output);
             Assert.Contains("step=TapOpen Water tap - Water inlet check Yes/No", output);
             Assert.Contains("instructions=True", output);
             Assert.Contains("next=HoseFree Inlet hose - Water inlet check Finish", output);
+        }
+
+        // The self test's checks: the web service, a full update from the update service stand-in, then the
+        // programming log uploaded to it.
+        [Fact]
+        public void SelfTestPassesItsChecksAndUploadsTheProgrammingLog()
+        {
+            string log = Path.GetTempFileName();
+            using (var server = new TestServer(TestServer.User("tech")))
+            {
+                server.Write("tables.xml", "<tables><table name=\"Language\" keys=\"LanguageID\" /></tables>");
+                File.WriteAllText(server.Write("full/Language/Language_0.txt", ""), "en-US|English|1|1~\r\n", System.Text.Encoding.Unicode);
+                RunJob("selftest /test /logpath=" + log, server.Proxy);
+                string result = File.ReadAllText(log);
+                File.Delete(log);
+                Assert.Contains("WebService: OK", result);
+                Assert.Contains("Local DB update: OK", result);
+                Assert.Contains("Application test passed", result);
+                string upload = Directory.GetFiles(Path.Combine(server.Data, "uploads", "tech"), "ProgrammingLog.xml", SearchOption.AllDirectories).Single();
+                Assert.Contains("<ServiceKit>973911539187002</ServiceKit>", File.ReadAllText(upload));
+            }
         }
 
         [Fact]

@@ -115,8 +115,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
                     ApplianceInfoDao applianceInfoDao = new ApplianceInfoDao(PNC, ELC);
                     ApplianceInfo appliance_info = applianceInfoDao.GetApplianceInfo();
                     List<ApplianceDetails> boardsInformation = applianceInfoDao.GetBoardDetails().ToList<ApplianceDetails>();
-                    // "Tests and Alarms" finds the service data from this firmware (its first board's).
-                    Program.firmware = boardsInformation.Select(b => b.Firmware.Split(' ')[0]).FirstOrDefault() ?? string.Empty;
+                    // "Tests and Alarms" finds the service data from this firmware, as it finds it: the first
+                    // board's that has a service data, else the first board's.
+                    List<string> firmwares = boardsInformation.Select(b => b.Firmware.Split(' ')[0]).Distinct().ToList();
+                    ServiceDataDetector serviceData = new ServiceDataDetector();
+                    Program.firmware = firmwares.FirstOrDefault(f => { serviceData.get(new PlatformDetector(f).getList(), f); return serviceData.ServiceDataFound != string.Empty; }) ?? firmwares.FirstOrDefault() ?? string.Empty;
 
                     AddApplianceInformationItems(appliance_info);
                     AddBoardInformationItems(boardsInformation);
