@@ -21,6 +21,10 @@
  *     p and p + 2), the result byte; eight printable characters are a program that starts there
  *     and answers later connection tests with them, until a restart (command 0x02 or the end of
  *     page programming); anything else is a routine that is done (result 0x00);
+ *   - a command is answered from the file DAAS_STANDIN_COMMANDS names, as DirectMacs.c's boards
+ *     file: one line per answer, '#' starts a comment, hex bytes of the command code and the data
+ *     sent with it, '=', hex bytes of the answer, e.g. "F0 = FF 00" (read again at every command;
+ *     the first line that matches answers). A command with no line is acknowledged with no bytes;
  *   - plug-ins are acknowledged but not executed and there is no user-data area.
  * Result codes follow 024's enums: GeneralResult DAAS_OK = 0, DAAS_FAILURE = 1,
  * NOT_PERFORMED = 2, NOT_SUPPORTED = 4; ConnectionTestResult / BootActivationResult
@@ -33,12 +37,13 @@
 #include <stdlib.h>
 #include <string.h>
 #include <stdio.h>
+#include "hexbytes.h"
 
 typedef int16_t res_t;
 enum { OK = 0, FAILURE = 1, NOT_PERFORMED = 2, NOT_SUPPORTED = 4 };
 enum { CONN_ERROR = 1, CONN_OK = 2, SELECTION_OK = 3, PORT_NOT_AVAILABLE = 0, DAAS_SETUP = 30 };
 enum { CMD_RESTART = 0x02, CMD_GET_USER_DATA = 0x46, MASS_ERASE_FLAG = 0x04, MAX_VAR_SIZE = 250, MAX_VAR_NR = 16,
-       MAX_TAB_VAR_SIZE = 15, MAX_BLOCK = 250, ERASED = 0xFF };
+       MAX_TAB_VAR_SIZE = 15, MAX_BLOCK = 250, MAX_EXTRA_DATA_SIZE = 1023, ERASED = 0xFF };
 
 /* ---- the board's memory: per bank 65536 chunks of 64 KiB, allocated on first write ---- */
 static uint8_t *banks[4][65536];
@@ -173,14 +178,37 @@ int16_t MachineConnectionWithDelay(int16_t p, char *id, uint16_t d) { return con
 int16_t MachineConnectionIdx(int16_t p, char *id, uint8_t idx) { return connect(p, id); }
 int16_t MachineConnectionIdxWithDelay(int16_t p, char *id, uint16_t d, uint8_t idx) { return connect(p, id); }
 
-/* Commands are acknowledged with no answer bytes (a restart ends a program a routine started);
-   the simulated board has no user-data area. */
+/* The answer of the commands file's first line whose request is the command code and its data;
+   no bytes when no line matches. */
+static uint16_t command_answer(uint8_t cmd, uint16_t len, const uint8_t *data, uint8_t *out)
+{
+    const char *path = getenv("DAAS_STANDIN_COMMANDS");
+    FILE *f = path ? fopen(path, "r") : NULL;
+    char line[8192];
+    uint8_t req[1 + MAX_EXTRA_DATA_SIZE];
+    int n = -1;
+    while (f && n < 0 && fgets(line, sizeof line, f)) {
+        char *p = line;
+        if (parse_bytes(&p, req, sizeof req) != len + 1 || *p != '=' || req[0] != cmd || (len && memcmp(req + 1, data, len)))
+            continue;
+        p++;
+        n = parse_bytes(&p, out, MAX_EXTRA_DATA_SIZE);
+    }
+    if (f) fclose(f);
+    return n < 0 ? 0 : (uint16_t)n;
+}
+
+/* Commands are answered from the commands file (a restart also ends a program a routine
+   started); the simulated board has no user-data area. */
 res_t SendCommand(int16_t p, uint8_t cmd, uint16_t len, uint8_t *data, uint8_t enq, uint16_t *resBytes)
 {
+    uint8_t out[MAX_EXTRA_DATA_SIZE];
     if (!OPEN(p)) return FAILURE;
-    *resBytes = 0;
     if (cmd == CMD_RESTART) running[0] = 0;
-    return cmd == CMD_GET_USER_DATA ? NOT_SUPPORTED : OK;
+    if (cmd == CMD_GET_USER_DATA) { *resBytes = 0; return NOT_SUPPORTED; }
+    *resBytes = command_answer(cmd, len, data, out);
+    if (data) memcpy(data, out, *resBytes); else *resBytes = 0;
+    return OK;
 }
 
 /* What the routine at addr does follows from the memory there (see the top of this file). */

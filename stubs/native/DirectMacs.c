@@ -26,6 +26,7 @@
 #include <string.h>
 #include <time.h>
 #include <unistd.h>
+#include "hexbytes.h"
 
 enum { OK = 0, FAILURE, NOT_PERFORMED, INSUFFICIENT_RESOURCES, CHANNEL_ALREADY_OPEN, CHANNEL_ALREADY_CLOSE,
        CHANNEL_CLOSE, CHANNEL_ERROR, CHANNEL_NOT_AVAILABLE, INVALID_PARAMETERS, NO_MESSAGE_RECEIVED = 16,
@@ -88,21 +89,6 @@ static void receive(int16_t ch, const uint8_t *frame, int n)
     if (c->count < c->size) c->queue[(c->head + c->count++) % c->size] = m;
     else c->lost++;
     notify(c->receiver, ch, &m);
-}
-
-/* Reads hex bytes up to '=' or the end of the line; returns their count, -1 on a bad token. */
-static int parse_bytes(char **p, uint8_t *out, int max)
-{
-    int n = 0;
-    for (;;) {
-        while (**p == ' ' || **p == '\t') (*p)++;
-        if (!**p || **p == '\n' || **p == '\r' || **p == '=' || **p == '#') return n;
-        char *end;
-        long v = strtol(*p, &end, 16);
-        if (end == *p || v < 0 || v > 255 || n == max) return -1;
-        out[n++] = (uint8_t)v;
-        *p = end;
-    }
 }
 
 /* Every line of the boards file whose request is the frame sent gives its reply. */

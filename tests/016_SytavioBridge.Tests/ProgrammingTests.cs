@@ -9,7 +9,7 @@ using Xunit;
 namespace Sytavio.Bridge.Tests
 {
     // Program, then verify, through Programmer as 010's configuration screen calls it, on the board
-    // stand-ins (DaasComm, FR_COMM, wn_comm); a changed image then fails its verify.
+    // stand-ins (DaasComm, FR_COMM, wn_comm); a changed image (firmware or parameters) then fails its verify.
     public class ProgrammingTests
     {
         static string Record(string type, IEnumerable<byte> body)
@@ -43,22 +43,22 @@ namespace Sytavio.Bridge.Tests
             "[" + algorithm + "]\r\n" + extra;
 
         static void ProgramThenVerify(string platform, string firmwareCode, string sdf, Func<byte, string> firmware,
-            string mcf, string ccf, int port, ProgrammingDevice device, string failure)
+            Func<byte, string> mcf, string ccf, int port, ProgrammingDevice device, string failure)
         {
-            Func<string, BridgeDataSet> dataSet = fw =>
+            Func<byte, BridgeDataSet> dataSet = change =>
             {
                 var ds = Programmer.GetEmptyDataSet();
-                ds.BridgeDataTable.AddBridgeDataTableRow("855000000", "01", 1, platform, firmwareCode, "B01", fw, sdf, "", mcf, ccf, "");
+                ds.BridgeDataTable.AddBridgeDataTableRow("855000000", "01", 1, platform, firmwareCode, "B01", firmware(change), sdf, "", mcf(change), ccf, "");
                 return ds;
             };
             var programmer = new Programmer(port);
             var events = new List<string>();
             programmer.ProgrammingStatus += (s, e) => events.Add(e.Description);
-            programmer.DoProgramming(dataSet(firmware(0)), "", 100, device);
-            programmer.VerifyProgramming(dataSet(firmware(0)), "", 100, device);
+            programmer.DoProgramming(dataSet(0), "", 100, device);
+            programmer.VerifyProgramming(dataSet(0), "", 100, device);
             Assert.Contains("Board Configuration Done", events);
 
-            var changed = Assert.ThrowsAny<Exception>(() => programmer.VerifyProgramming(dataSet(firmware(0x5A)), "", 100, device));
+            var changed = Assert.ThrowsAny<Exception>(() => programmer.VerifyProgramming(dataSet(0x5A), "", 100, device));
             Assert.Contains(failure, changed.ToString());
         }
 
@@ -67,7 +67,7 @@ namespace Sytavio.Bridge.Tests
         {
             Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "P1234567");
             ProgramThenVerify("EDW", "P1234567", Sdf("MKE15Z128 - EDW1953 4G", 0, 0x20000),
-                change => S(0x1000, Image(0x11000, change), 4), S(0x1F000, Image(64), 4), S(0, new byte[0]), 7,
+                change => S(0x1000, Image(0x11000, change), 4), _ => S(0x1F000, Image(64), 4), S(0, new byte[0]), 7,
                 ProgrammingDevice.DefaultProgrammingDevice, "readout contents are not correct");
         }
 
@@ -82,7 +82,7 @@ namespace Sytavio.Bridge.Tests
             ProgramThenVerify("P10", "P10A0001", Sdf("P10", 0x2000, 0x1E000, "BootInformationAddress=FC00\r\n")
                     .Replace("StopAddress0=1FFFF", "StopAddress0=F9FF\r\nStartAddress1=10000\r\nStopAddress1=1FFFF"),
                 change => S(0x3000, Image(0x400), 4).Replace("S70500000000FA\r\n", "") + S(0x10000, Image(0x400, change), 4).Substring(18),
-                S(0xF000, Image(64), 4), S(0, new byte[0]), 8, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: 103FFH");
+                _ => S(0xF000, Image(64), 4), S(0, new byte[0]), 8, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: 103FFH");
         }
 
         [Fact]
@@ -93,15 +93,32 @@ namespace Sytavio.Bridge.Tests
             Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "DIV00001");
             string mcfS0 = "XXXXXXXXXXXX" + "DIVA2PLT" + "YYYYYYYYYYYYYYYY" + "DIV00001" + "F000" + "0000" + "00" + "MCF4|8|8|10|6|8|10";
             ProgramThenVerify("DIVA2PLT", "DIV00001", Sdf("DIVA2", 0x8000, 0x8000, "ResetAfterProgrDelay=0\r\n"),
-                change => S(0x8000, Image(0x1000, change)), S(0xE000, Image(64), 2, mcfS0, true), S(0, new byte[0], 2, new string('C', 60), true),
+                change => S(0x8000, Image(0x1000, change)), _ => S(0xE000, Image(64), 2, mcfS0, true), S(0, new byte[0], 2, new string('C', 60), true),
                 9, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: 8FFFH");
+        }
+
+        [Fact]
+        public void ErfAlgorithmAsksTheBoardsFirmwareWhereItsStorageSpaceIsAndProgramsTheParametersThere()
+        {
+            // The firmware answers command F0 with the address of its storage description block
+            // (FF00), whose version 2 keys 01 and 02 give the storage space: F000, 400 bytes.
+            string board = Path.Combine(Path.GetTempPath(), "erf-board.s19"), commands = Path.Combine(Path.GetTempPath(), "erf-commands.txt");
+            File.WriteAllText(board, S(0xFF00, new byte[] { 0, 2, 1, 2, 0xF0, 0, 2, 2, 4, 0, 0xFF }));
+            File.WriteAllText(commands, "F0 = FF 00 # storage description block\n");
+            Environment.SetEnvironmentVariable("DAAS_STANDIN_PRESET", board);
+            Environment.SetEnvironmentVariable("DAAS_STANDIN_COMMANDS", commands);
+            Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "ERF25001");
+            // The parameters: one storage entry of version 1 (its size, 0010, then a version byte at offset 6).
+            ProgramThenVerify("ERF2500", "ERF25001", Sdf("ERF2500", 0x8000, 0x8000, "FirmwareID=ERF25001\r\n"), _ => S(0x8000, Image(0x1000), 2, "ERF25001"),
+                change => S(0, new byte[] { 0, 0x10, 1, 2, 3, 4, 1 }.Concat(Image(9, change)).ToArray(), 2, "MCF"), S(0, new byte[0]),
+                12, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: F00FH");
         }
 
         [Fact]
         public void FlashRunnerProgramsTheTargetAndItsVerifyComparesIt()
         {
             ProgramThenVerify("EDW1----", "C0100001", Sdf("EDW1", 0x8000, 0x8000), change => S(0x8000, Image(0x8000, change)),
-                S(0, new byte[0]), S(0, new byte[0]), 10, ProgrammingDevice.FlashRunner, "Flash verify error");
+                _ => S(0, new byte[0]), S(0, new byte[0]), 10, ProgrammingDevice.FlashRunner, "Flash verify error");
         }
 
         [Fact]
@@ -109,7 +126,7 @@ namespace Sytavio.Bridge.Tests
         {
             // The firmware's S0 holds the board's hardware ID (TI1, an R5F21276) at position 32.
             ProgramThenVerify("EDW1----", "C0100001", Sdf("Renesas2x", 0x8000, 0x8000), change => S(0x8000, Image(0x1000, change), 2, new string('W', 32) + "TI1"),
-                S(0, new byte[0]), S(0, new byte[0]), 11, ProgrammingDevice.WriteNow, "Verify failed");
+                _ => S(0, new byte[0]), S(0, new byte[0]), 11, ProgrammingDevice.WriteNow, "Verify failed");
         }
     }
 }
