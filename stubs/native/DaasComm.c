@@ -178,9 +178,9 @@ int16_t MachineConnectionWithDelay(int16_t p, char *id, uint16_t d) { return con
 int16_t MachineConnectionIdx(int16_t p, char *id, uint8_t idx) { return connect(p, id); }
 int16_t MachineConnectionIdxWithDelay(int16_t p, char *id, uint16_t d, uint8_t idx) { return connect(p, id); }
 
-/* The answer of the commands file's first line whose request is the command code and its data;
-   no bytes when no line matches. */
-static uint16_t command_answer(uint8_t cmd, uint16_t len, const uint8_t *data, uint8_t *out)
+/* Puts the answer of the commands file's first line whose request is the command code and its
+   data in place of the data; no bytes when no line matches. */
+static uint16_t command_answer(uint8_t cmd, uint16_t len, uint8_t *data)
 {
     const char *path = getenv("DAAS_STANDIN_COMMANDS");
     FILE *f = path ? fopen(path, "r") : NULL;
@@ -192,7 +192,7 @@ static uint16_t command_answer(uint8_t cmd, uint16_t len, const uint8_t *data, u
         if (parse_bytes(&p, req, sizeof req) != len + 1 || *p != '=' || req[0] != cmd || (len && memcmp(req + 1, data, len)))
             continue;
         p++;
-        n = parse_bytes(&p, out, MAX_EXTRA_DATA_SIZE);
+        n = parse_bytes(&p, data, MAX_EXTRA_DATA_SIZE);
     }
     if (f) fclose(f);
     return n < 0 ? 0 : (uint16_t)n;
@@ -202,12 +202,11 @@ static uint16_t command_answer(uint8_t cmd, uint16_t len, const uint8_t *data, u
    started); the simulated board has no user-data area. */
 res_t SendCommand(int16_t p, uint8_t cmd, uint16_t len, uint8_t *data, uint8_t enq, uint16_t *resBytes)
 {
-    uint8_t out[MAX_EXTRA_DATA_SIZE];
     if (!OPEN(p)) return FAILURE;
+    *resBytes = 0;
     if (cmd == CMD_RESTART) running[0] = 0;
-    if (cmd == CMD_GET_USER_DATA) { *resBytes = 0; return NOT_SUPPORTED; }
-    *resBytes = command_answer(cmd, len, data, out);
-    if (data) memcpy(data, out, *resBytes); else *resBytes = 0;
+    if (cmd == CMD_GET_USER_DATA) return NOT_SUPPORTED;
+    if (data) *resBytes = command_answer(cmd, len, data);
     return OK;
 }
 
