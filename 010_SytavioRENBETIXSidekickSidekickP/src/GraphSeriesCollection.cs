@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using Sytavio.RENBETIX.CDWizard;
 
@@ -26,7 +27,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         public void AddSerie(string name)
         {
             if (this[name] == null)
-                this.Add(new Series(name));
+                this.Add(new Series(name, Color.DarkOrange));
         }
 
         public void AddXY()

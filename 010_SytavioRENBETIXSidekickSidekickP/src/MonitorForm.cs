@@ -86,6 +86,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             variablesView.SourceLists.Add(Program.VariablesToMonitored);
             variablesView.ApplyFilter(var => var.IsVisible && var.ShowMode != IHostInterface.ShowMode.ModuleOnly);
             variablesBindingSource.DataSource = variablesView;
+            // Mono's DataGridView binds its columns only when its DataSource is set after the list.
+            dataGridViewVariables.DataSource = null;
+            dataGridViewVariables.DataSource = variablesBindingSource;
         }
 
         /// <summary>The visible tests, reserved ones (named "_...") left out, after a "no test" entry.</summary>

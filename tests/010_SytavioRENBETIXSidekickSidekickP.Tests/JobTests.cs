@@ -273,6 +273,12 @@ namespace SidekickPC.Tests
             return string.Join(";", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.VariablesToMonitored.ToList().Select(v => v.DisplayName + "=" + v.DisplayValue + "(" + v.Value + ")"));
         }
 
+        // What the Monitor's grid shows: each row's cells as formatted for the screen.
+        static string Grid(MonitorForm monitor)
+        {
+            return string.Join(";", ((DataGridView)Get(monitor, "dataGridViewVariables")).Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue))));
+        }
+
         // Start page > Diagnostic: the board stand-in is connected, its service data found, the Monitor
         // reads the variables; the drain pump test, the alarm reset, then the graph of the variables.
         static void Daas(MainForm main)
@@ -284,6 +290,7 @@ namespace SidekickPC.Tests
             Console.WriteLine("board=" + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.firmware + " " + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.platform + " " + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.serviceDataName);
             Until(() => Variables().Contains("Water temperature=(40)"), 20);
             Console.WriteLine("variables=" + Variables());
+            Console.WriteLine("grid=" + Grid(monitor));
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
             Console.WriteLine("tests=" + string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
             tests.SelectedIndex = 1;
@@ -292,12 +299,23 @@ namespace SidekickPC.Tests
             Click(monitor, "btnResetAlarm_Click");
             Until(() => Variables().Contains("Alarm=0"), 10);
             Console.WriteLine("after=" + Variables());
+            Console.WriteLine("grid after=" + Grid(monitor));
             Click(monitor, "btnGraph_Click");
             var graph = Application.OpenForms.OfType<GraphForm>().Single();
             Until(() => Sytavio.RENBETIX.Sidekick.SidekickPC.Program.seriesList.Any(x => x.Count > 2), 10);
             Console.WriteLine("series=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.seriesList.Select(x => x.Name + ":" + x.Last.Y)));
             var plot = (Sytavio.RENBETIX.CDWizard.TracingPlotControl)Get(Get(graph, "Graph"), "Plot");
             Console.WriteLine("graph=" + graph.SelectedPMR.DisplayName + " " + string.Join(",", plot.Series.Cast<Sytavio.RENBETIX.CDWizard.Series>().Where(x => x.IsVisible).Select(x => x.Name)));
+            // The plot as it is painted on the screen: pixels of the line's colour, apart from the background.
+            var surface = plot.BasePlot.PlotSurface;
+            var image = new System.Drawing.Bitmap(surface.Width, surface.Height);
+            surface.DrawToBitmap(image, surface.ClientRectangle);
+            int line = plot.Series[graph.SelectedPMR.UniqueName].Color.ToArgb(), pixels = 0;
+            for (int x = 0; x < image.Width; x++)
+                for (int y = 0; y < image.Height; y++)
+                    if (image.GetPixel(x, y).ToArgb() == line && line != surface.PlotBackColor.ToArgb())
+                        pixels++;
+            Console.WriteLine("plot=" + string.Join(",", surface.Drawables.OfType<NPlot.LinePlot>().Select(l => l.Label)) + " drawn=" + (pixels > 0));
         }
 
         static string Answer(Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage request, Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage reply)
@@ -353,6 +371,7 @@ namespace SidekickPC.Tests
             Console.WriteLine("boards=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.protocol.ConnectedBoards.Select(b => b.Id + ":" + b.SWIdentity.ServiceData + " " + b.SWIdentity.Platform + " " + b.SWIdentity.HwId)));
             var monitor = Application.OpenForms.OfType<MonitorForm>().Single();
             Console.WriteLine("monitor=" + Variables());
+            Console.WriteLine("grid=" + Grid(monitor));
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
             Console.WriteLine("tests=" + string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
             tests.SelectedIndex = tests.Items.Count - 1;
@@ -406,8 +425,11 @@ namespace SidekickPC.Tests
             Assert.Contains("variables=Alarm=E10 : E10(16);Drain pump=P1 : 0(0);Water temperature=(40);Platform=RX2(0);", output);
             Assert.Contains("message: Test passed.", output);
             Assert.Contains("after=Alarm=0(0);Drain pump=1(1);Water temperature=(40);", output);
+            Assert.Contains("grid=Alarm|E10 : E10|0|64;Drain pump|P1 : 0|0|1;Water temperature||0|100;Platform|RX2|0|0;Firmware|RX200001, RX200001|0|0" + Environment.NewLine, output);
+            Assert.Contains("grid after=Alarm|0|0|64;Drain pump|1|0|1;Water temperature||0|100;", output);
             Assert.Contains("series=Alarm:0,Pump:1,Temperature:40,", output);
             Assert.Contains("graph=Water temperature Temperature", output);
+            Assert.Contains("plot=Temperature drawn=True", output);
         }
 
         [Fact]
@@ -419,6 +441,7 @@ namespace SidekickPC.Tests
             Assert.Contains("report=FoodPreparation HC1" + Environment.NewLine, output);
             Assert.Contains("boards=HC1:HOB_SD1 HOB1 H7A1" + Environment.NewLine, output);
             Assert.Contains("monitor=Platform=HOB1(0);Firmware=HB010203, EE000001(0)" + Environment.NewLine, output);
+            Assert.Contains("grid=Platform|HOB1|0|0;Firmware|HB010203, EE000001|0|0" + Environment.NewLine, output);
             Assert.Contains("tests=No test selected,Software id" + Environment.NewLine + "message: Test passed.", output);
         }
 
