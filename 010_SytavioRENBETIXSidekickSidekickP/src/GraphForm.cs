@@ -111,6 +111,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             // Assigning the list makes its first entry Current, so the one-minute span is selected
             // at startup.
             this.graphTimeBindingSource.DataSource = times;
+            // Mono's drop-down list selects nothing for a list bound after its DataSource was set.
+            this.comboBoxTime.SelectedIndex = this.graphTimeBindingSource.Position;
             this.SelectedTime = this.graphTimeBindingSource.Current as GraphTime;
         }
 

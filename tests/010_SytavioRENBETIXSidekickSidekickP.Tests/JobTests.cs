@@ -305,6 +305,7 @@ namespace SidekickPC.Tests
             Until(() => Sytavio.RENBETIX.Sidekick.SidekickPC.Program.seriesList.Any(x => x.Count > 2), 10);
             Console.WriteLine("series=" + string.Join(",", Sytavio.RENBETIX.Sidekick.SidekickPC.Program.seriesList.Select(x => x.Name + ":" + x.Last.Y)));
             var plot = (Sytavio.RENBETIX.CDWizard.TracingPlotControl)Get(Get(graph, "Graph"), "Plot");
+            Console.WriteLine("time=" + ((ComboBox)Get(graph, "comboBoxTime")).Text);
             Console.WriteLine("graph=" + graph.SelectedPMR.DisplayName + " " + string.Join(",", plot.Series.Cast<Sytavio.RENBETIX.CDWizard.Series>().Where(x => x.IsVisible).Select(x => x.Name)));
             // The plot as it is painted on the screen: pixels of the line's colour, apart from the background.
             var surface = plot.BasePlot.PlotSurface;
@@ -428,6 +429,7 @@ namespace SidekickPC.Tests
             Assert.Contains("grid=Alarm|E10 : E10|0|64;Drain pump|P1 : 0|0|1;Water temperature||0|100;Platform|RX2|0|0;Firmware|RX200001, RX200001|0|0" + Environment.NewLine, output);
             Assert.Contains("grid after=Alarm|0|0|64;Drain pump|1|0|1;Water temperature||0|100;", output);
             Assert.Contains("series=Alarm:0,Pump:1,Temperature:40,", output);
+            Assert.Contains("time=1" + Environment.NewLine, output);
             Assert.Contains("graph=Water temperature Temperature", output);
             Assert.Contains("plot=Temperature drawn=True", output);
         }
