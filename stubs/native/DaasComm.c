@@ -85,7 +85,7 @@ typedef struct {
     int16_t openOpen, closeOpen;
     uint8_t eraseCmd, sectorMode;
     uint16_t eraseTime, sectorDelay, sector, rate;
-    int paging; uint32_t pageBase, pageSize;
+    int paging; uint32_t pageSize;
     struct { uint16_t addr; uint8_t size; int used; } table[16];
 } port_t;
 static port_t ports[256];
@@ -312,7 +312,7 @@ res_t StartPAGEProgrammingExt(int16_t p, uint32_t a, uint16_t pages, uint32_t pa
 {
     port_t *s = OPEN(p);
     if (!s) return FAILURE;
-    s->paging = 1; s->pageBase = a = AT(s, flags, a); s->pageSize = pageSize;
+    s->paging = 1; a = AT(s, flags, a); s->pageSize = pageSize;
     if ((flags & MASS_ERASE_FLAG) && pages && pageSize)
         mem_erase(a, a + (uint32_t)pages * pageSize - 1);
     return OK;
@@ -328,12 +328,13 @@ res_t ProgramPage(int16_t p, uint32_t a, uint32_t n, uint8_t *buf, uint8_t retri
 
 res_t EndPAGEProgramming(int16_t p) { port_t *s = OPEN(p); if (!s) return FAILURE; s->paging = 0; running[0] = 0; return OK; }
 
-/* Pages are numbered from the base address of the last page programming start. */
+/* Pages are numbered as the caller counts them, from address 0 of the bank given: page n starts at
+   n * the page size of the last page programming start. */
 res_t ErasePageOrSector(int16_t p, uint16_t page, uint8_t bank, uint8_t enq)
 {
     port_t *s = OPEN(p);
     if (!s || !s->pageSize) return NOT_PERFORMED;
-    uint32_t first = s->pageBase + (uint32_t)page * s->pageSize;
+    uint32_t first = (uint32_t)page * s->pageSize;
     chunks = banks[bank & 3];
     mem_erase(first, first + s->pageSize - 1);
     return OK;

@@ -101,9 +101,10 @@ namespace Sytavio.Bridge.Tests
         public void ErfAlgorithmAsksTheBoardsFirmwareWhereItsStorageSpaceIsAndProgramsTheParametersThere()
         {
             // The firmware answers command F0 with the address of its storage description block
-            // (FF00), whose version 2 keys 01 and 02 give the storage space: F000, 400 bytes.
+            // (FF00), whose version 2 keys 01 and 02 give the storage space: F000, 400 bytes, which
+            // holds old parameters (0x11 at F000-F03F) that its page erases must clear.
             string board = Path.Combine(Path.GetTempPath(), "erf-board.s19"), commands = Path.Combine(Path.GetTempPath(), "erf-commands.txt");
-            File.WriteAllText(board, S(0xFF00, new byte[] { 0, 2, 1, 2, 0xF0, 0, 2, 2, 4, 0, 0xFF }));
+            File.WriteAllText(board, S(0xF000, Enumerable.Repeat((byte)0x11, 0x40).ToArray()) + S(0xFF00, new byte[] { 0, 2, 1, 2, 0xF0, 0, 2, 2, 4, 0, 0xFF }));
             File.WriteAllText(commands, "F0 = FF 00 # storage description block\n");
             Environment.SetEnvironmentVariable("DAAS_STANDIN_PRESET", board);
             Environment.SetEnvironmentVariable("DAAS_STANDIN_COMMANDS", commands);
