@@ -126,6 +126,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                                                                            Ws_password = ApplicationSettings.Password,
                                                                            ProgrammingLogTable = "ProgrammingLog",
                                                                            Ex_ApplicationSettings_LastUpdateDate = ApplicationSettings.LastUpdateDate,
+                                                                           Ex_ApplicationSettings_MaximumNoUpdateTime = ApplicationSettings.MaximumNoUpdateTime,
                                                                            Ex_ApplicationSettings_SDFDebug = true,
                                                                            Ex_Program_commandLineOptions_WebLoadTestMode = false,
                                                                            Ex_Program_supportFilesFolder = supportDir

@@ -75,8 +75,8 @@ namespace SidekickPC.Tests
         }
 
         // The stand-in on the port the test gave (the program's setting points there), the database made
-        // by the installer's own step, then the rows.
-        static void Database(string[] inserts)
+        // by the installer's own step, then the rows; its connection string.
+        static string Database(string[] inserts)
         {
             int port = int.Parse(Environment.GetCommandLineArgs().Last());
             string master = "Data Source=127.0.0.1," + port + ";Initial Catalog=master;User ID=sa;Password=Sidekick1;Pooling=false";
@@ -86,7 +86,9 @@ namespace SidekickPC.Tests
             using (var s = typeof(DBCustomAction).Assembly.GetManifestResourceStream("SidekickPCSetupCustom.Database.Schema.Database.sql"))
                 script = new StreamReader(s).ReadToEnd();
             DBCustomAction.PrepareDatabase(Environment.CurrentDirectory, false, true, new SqlConnection(master), "SidekickPC", script, new StreamWriter(Stream.Null));
-            Rows(master.Replace("Initial Catalog=master", "Initial Catalog=SidekickPC"), inserts);
+            string local = master.Replace("Initial Catalog=master", "Initial Catalog=SidekickPC");
+            Rows(local, inserts);
+            return local;
         }
 
         // Runs a job as the program, its database setting pointed at a free port of this machine.
@@ -197,9 +199,14 @@ namespace SidekickPC.Tests
                     return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')" }).ToArray());
                 case "selftest":
                     // SidekickPC.exe /test with the web-service user and the update service's address set, a
-                    // programming log row to upload.
-                    Database(new[] { "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('tech', GETDATE(), 'PRG', '973911539187002')" });
+                    // programming log row to upload; the log is kept the user's 10 days (from the server): a row of
+                    // 5 days ago and another user's row stay, a row of 15 days ago goes. The rows left are printed.
+                    string local = Database(new[] { "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('tech', GETDATE(), 'PRG', '973911539187002')",
+                        "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('tech', '" + DateTime.Now.AddDays(-5).ToString("yyyy-MM-dd HH:mm:ss.fff") + "', 'PRG', '973911539187003')",
+                        "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('other', GETDATE(), 'PRG', '973911539187004')",
+                        "INSERT INTO ProgrammingLog (UserName, EventDate, EventType, ServiceKit) VALUES ('tech', '" + DateTime.Now.AddDays(-15).ToString("yyyy-MM-dd HH:mm:ss.fff") + "', 'PRG', '973911539187001')" });
                     string url = ApplicationSettings.WebServiceUrl;
+                    int days = ApplicationSettings.MaximumNoUpdateTime;
                     ApplicationSettings.WebServiceUrl = "https://portal.example/SidekickService2/Sidekickservice.asmx";
                     ApplicationSettings.UserName = "tech";
                     ApplicationSettings.Password = "secret";
@@ -208,6 +215,15 @@ namespace SidekickPC.Tests
                     {
                         ApplicationSettings.WebServiceUrl = url;
                         ApplicationSettings.UserName = ApplicationSettings.Password = string.Empty;
+                        ApplicationSettings.MaximumNoUpdateTime = days;
+                    }
+                    using (var con = new SqlConnection(local))
+                    {
+                        con.Open();
+                        var kits = new SqlCommand("SELECT ServiceKit FROM ProgrammingLog ORDER BY ServiceKit", con).ExecuteReader();
+                        string left = "log left=";
+                        while (kits.Read()) left += kits.GetString(0) + ",";
+                        Console.WriteLine(left);
                     }
                     return 0;
             }
@@ -524,11 +540,11 @@ namespace SidekickPC.Tests
         public void SelfTestPassesItsChecksAndUploadsTheProgrammingLog()
         {
             string log = Path.GetTempFileName();
-            using (var server = new TestServer(TestServer.User("tech")))
+            using (var server = new TestServer(TestServer.User("tech").Replace("maximumNoUpdateTime=\"30\"", "maximumNoUpdateTime=\"10\"")))
             {
                 server.Write("tables.xml", "<tables><table name=\"Language\" keys=\"LanguageID\" /></tables>");
                 File.WriteAllText(server.Write("full/Language/Language_0.txt", ""), "en-US|English|1|1~\r\n", System.Text.Encoding.Unicode);
-                RunJob("selftest /test /logpath=" + log, server.Proxy);
+                string output = RunJob("selftest /test /logpath=" + log, server.Proxy);
                 string result = File.ReadAllText(log);
                 File.Delete(log);
                 Assert.Contains("WebService: OK", result);
@@ -536,6 +552,7 @@ namespace SidekickPC.Tests
                 Assert.Contains("Application test passed", result);
                 string upload = Directory.GetFiles(Path.Combine(server.Data, "uploads", "tech"), "ProgrammingLog.xml", SearchOption.AllDirectories).Single();
                 Assert.Contains("<ServiceKit>973911539187002</ServiceKit>", File.ReadAllText(upload));
+                Assert.Contains("log left=973911539187002,973911539187003,973911539187004," + Environment.NewLine, output);
             }
         }
 
