@@ -151,6 +151,8 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             // so Setup can be retried.
             this.SupportTest();
           this.SetupMacsLibrary();
+          // Set before the thread starts, so a Teardown that comes before the thread runs stops it.
+          this.mainLoopActive = true;
           this.BusPollingThread = new Thread(this.BusPollingLoop);
           this.BusPollingThread.Start();
         }
@@ -211,10 +213,6 @@ namespace Sytavio.Sidekick.Diagnostics.Services
     /// </summary>
     /// <exception cref="DiagnosticsException">Thrown when the bus polling loop fails.</exception>
     private void BusPollingLoop() {
-      // The flag is set here on the new thread, so a Teardown that runs before the thread starts
-      // is overwritten and the loop keeps running.
-      this.mainLoopActive = true;
-
       while (this.mainLoopActive) {
         // Each pass sends at most one outgoing message and reads at most one incoming one, so
         // throughput is bounded by the polling period.
