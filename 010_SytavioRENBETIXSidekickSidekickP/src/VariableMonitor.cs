@@ -65,6 +65,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             Program.currentEvent = IHostInterface.EventType.hevOpen;
             Program.seriesList = new GraphSeriesCollection();
+            // Empty shared tables: the preparer merges this session's boards into them.
+            DataSetManager.Initialize();
 
             PMRCollectionPreparer pmrPreparer = new PMRCollectionPreparer();
             // Boards whose ServiceData is empty or "Unknown" get no PMR collection. The identity

@@ -116,7 +116,8 @@ namespace SidekickPC.Tests
         }
 
         // The program's main window on the database, started as Program.Main starts it; once its start-up
-        // checks are over (refused, here), the job runs in it. Every message box is printed and closed.
+        // checks are over (refused, here) and their message boxes closed (a form behind a modal box can't
+        // close), the job runs in it. Every message box is printed and closed.
         static int RunProgram(Action<MainForm> job, params string[] inserts)
         {
             Database(inserts);
@@ -135,7 +136,8 @@ namespace SidekickPC.Tests
             var start = new Timer { Interval = 500 };
             start.Tick += (s, e) =>
             {
-                if (((System.ComponentModel.BackgroundWorker)Get(main, "backgroundWorker1")).IsBusy || Application.OpenForms.OfType<SplashScreen>().Any())
+                if (((System.ComponentModel.BackgroundWorker)Get(main, "backgroundWorker1")).IsBusy || Application.OpenForms.OfType<SplashScreen>().Any()
+                    || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"))
                     return;
                 start.Stop();
                 try { job(main); }
@@ -176,22 +178,23 @@ namespace SidekickPC.Tests
                     return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
                 case "macs":
                     // The MACS bus stand-in: the HC1 board answers the detection, its codes and its
-                    // software ids; the rows name its service data and firmware.
+                    // software ids; the rows name its service data and firmware. The DAAS board of the
+                    // "daas" job is connected too, with its rows.
                     string boards = Path.GetTempFileName();
                     File.WriteAllLines(boards, HobAnswers());
                     Environment.SetEnvironmentVariable("DIRECTMACS_BOARDS", boards);
-                    return RunProgram(Macs, "INSERT INTO FPrep_Configuration_Info VALUES ('H7A1', '559200101', '_00', '559200201', '_00', 'HOB_SD1', 'hob.hex')",
+                    Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "RX200001");
+                    return RunProgram(Macs, ServiceData.Concat(Monitor()).Concat(new[] { "INSERT INTO FPrep_Configuration_Info VALUES ('H7A1', '559200101', '_00', '559200201', '_00', 'HOB_SD1', 'hob.hex')",
                         "INSERT INTO ServiceData VALUES ('HOB_SD1', 'HOB1', 1)",
                         "INSERT INTO Firmware (FirmwareResourceId, Firmware, FirmwareRev, Platform) VALUES (3, 'HB010203', 'A', 'HOB1')",
                         "INSERT INTO DiagnosticTest (ServiceDataName, TestName, TestDisplayName, OrderNumber) VALUES ('HOB_SD1', 'SoftwareId', 'Software id', 1)",
                         "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('SoftwareId', 'HOB_SD1', 'ReadSwId', 'EV_START', 0)",
-                        "INSERT INTO Event VALUES ('EV_START', 'Test start')",
                         // The command asks the board for its software id over the bus, and fails unless
                         // the board's identification begins with it.
                         Command("ReadSwId", "var a = new MacsAddressInterpreter(); string id = null; " +
                             "host.MACS_GetMessageInspector<SW_ID_1_reply>().Inspect(new SW_ID_1_request_with_id { Source = a.Encode(Boards.Info[BoardId.TS1].Address), Destination = a.Encode(Boards.Info[BoardId.HC1].Address) }, " +
                             "m => id = new string(new[] { (char)m.CHAR_1, (char)m.CHAR_2, (char)m.CHAR_3, (char)m.CHAR_4 })); " +
-                            "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }"));
+                            "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }") }).ToArray());
                 case "offline":
                     // A button panel with no service data is listed before the control board.
                     return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')" }).ToArray());
@@ -368,9 +371,15 @@ namespace SidekickPC.Tests
                 swId1(0, "HB01"), swId2(0, "0203"), swId1(1, "EE00"), swId2(1, "0001") };
         }
 
-        // Start page > Diagnostic for cooking: the bus interface found, the boards detected, Next.
+        // Start page > Diagnostic on the DAAS board, its Monitor closed; then Diagnostic for cooking: the
+        // bus interface found, the boards detected, Next.
         static void Macs(MainForm main)
         {
+            FormActivator.Open<frmStart>();
+            Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic_Click");
+            var daas = Application.OpenForms.OfType<MonitorForm>().Single();
+            Console.WriteLine("daas tests=" + string.Join(",", ((ComboBox)Get(daas, "comboBoxTest")).Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
+            daas.Close();
             var watch = new Timer { Interval = 300 };
             watch.Tick += (s, e) =>
             {
@@ -455,6 +464,7 @@ namespace SidekickPC.Tests
         public void DiagnosticForCookingDetectsTheBoardThatAnswersOnTheMacsBusAndMonitorsIt()
         {
             string output = RunJob("macs");
+            Assert.Contains("daas tests=No test selected,Drain pump" + Environment.NewLine, output);
             Assert.Contains("detected=Boards:HC1[Hob Controller 1] => Detected,HC2[Hob Controller 2] => Not responding,", output);
             Assert.Contains(";ANCs:HC1;SW IDs:HC1: [FW:\"HB010203\", EEPROM:\"EE000001\"]", output);
             Assert.Contains("report=FoodPreparation HC1" + Environment.NewLine, output);
