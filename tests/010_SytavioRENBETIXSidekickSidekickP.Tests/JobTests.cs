@@ -315,11 +315,16 @@ namespace SidekickPC.Tests
             return string.Join(";", ((DataGridView)Get(monitor, "dataGridViewVariables")).Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue))));
         }
 
+        // The Monitor's test list as shown.
+        static string Tests(ComboBox tests)
+        {
+            return string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName));
+        }
+
         // Start page > Diagnostic: the board stand-in is connected, its service data found, the Monitor
         // reads the variables; the drain pump test, the alarm reset, then the graph of the variables.
         static void Daas(MainForm main)
         {
-            var P = typeof(MainForm).Assembly.GetType("Sytavio.RENBETIX.Sidekick.SidekickPC.Program");
             FormActivator.Open<frmStart>();
             Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic_Click");
             var monitor = Application.OpenForms.OfType<MonitorForm>().Single();
@@ -328,7 +333,7 @@ namespace SidekickPC.Tests
             Console.WriteLine("variables=" + Variables());
             Console.WriteLine("grid=" + Grid(monitor));
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
-            Console.WriteLine("tests=" + string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
+            Console.WriteLine("tests=" + Tests(tests));
             tests.SelectedIndex = 1;
             Click(monitor, "btnStartTest_Click");
             Until(() => Variables().Contains("Drain pump=1"), 10);
@@ -394,7 +399,7 @@ namespace SidekickPC.Tests
             FormActivator.Open<frmStart>();
             Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic_Click");
             var daas = Application.OpenForms.OfType<MonitorForm>().Single();
-            Console.WriteLine("daas tests=" + string.Join(",", ((ComboBox)Get(daas, "comboBoxTest")).Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
+            Console.WriteLine("daas tests=" + Tests((ComboBox)Get(daas, "comboBoxTest")));
             daas.Close();
             var watch = new Timer { Interval = 300 };
             watch.Tick += (s, e) =>
@@ -416,7 +421,7 @@ namespace SidekickPC.Tests
             Console.WriteLine("monitor=" + Variables());
             Console.WriteLine("grid=" + Grid(monitor));
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
-            Console.WriteLine("tests=" + string.Join(",", tests.Items.Cast<DiagnosticTest>().Select(t => t.DisplayName)));
+            Console.WriteLine("tests=" + Tests(tests));
             tests.SelectedIndex = tests.Items.Count - 1;
             Click(monitor, "btnStartTest_Click");
             Until(() => false, 5);
