@@ -39,6 +39,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 		private dsDiagnosticTest.DiagnosticTestDataTable dtDiagnosticTest { get; set; }
 		private dsTroubleshootingProcedure.TroubleshootingProcedureDataTable dtTroubleshootingProcedure { get; set; }
 		private dsDiagnosticTestCommand.DiagnosticTestCommandDataTable dtDiagnosticTestCommand { get; set; }
+		private dsTroubleshootingProcedureStep.TroubleshootingProcedureStepDataTable dtTroubleshootingProcedureStep { get; set; }
 
 		private void PrepareRciCollection(List<ConnectedBoard> detectedBoards)
 		{
@@ -48,10 +49,12 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 				// contents, even when loading fails partway through.
 				Collection = new BindingList<MonitoredVariable>();
 
-				// Commands and events are filled once, not per board, because these fills take no
-				// service-data filter.
+				// Commands, events, troubleshooting steps and step commands are filled once, not per
+				// board, because these fills take no service-data filter.
 				DataSetManager.commandTableAdapter.Fill(Program.dtCommand);
 				DataSetManager.eventTableAdapter.Fill(Program.dtEvent);
+				DataSetManager.troubleshootingStepTableAdapter.Fill(Program.dtTroubleshootingStep, ApplicationSettings.Program_LanguageID);
+				DataSetManager.troubleshootingStepCommandTableAdapter.Fill(Program.dtTroubleshootingStepCommand);
 
 				foreach (ConnectedBoard board in detectedBoards)
 				{
@@ -66,6 +69,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					dtDiagnosticTest = new dsDiagnosticTest.DiagnosticTestDataTable();
 					dtTroubleshootingProcedure = new dsTroubleshootingProcedure.TroubleshootingProcedureDataTable();
 					dtDiagnosticTestCommand = new dsDiagnosticTestCommand.DiagnosticTestCommandDataTable();
+					dtTroubleshootingProcedureStep = new dsTroubleshootingProcedureStep.TroubleshootingProcedureStepDataTable();
 
 					DataSetManager.enumerationTableAdapter.Fill(dtEnumeration, board.SWIdentity.ServiceData);
 					DataSetManager.enumerationItemTableAdapter.Fill(dtEnumerationItem, board.SWIdentity.ServiceData, ApplicationSettings.Program_LanguageID);
@@ -76,6 +80,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					DataSetManager.diagnosticTestTableAdapter.Fill(dtDiagnosticTest, board.SWIdentity.ServiceData, ApplicationSettings.Program_LanguageID);
 					DataSetManager.troubleshootingProcedureTableAdapter.Fill(dtTroubleshootingProcedure, board.SWIdentity.ServiceData, ApplicationSettings.Program_LanguageID);
 					DataSetManager.diagnosticTestCommandTableAdapter.Fill(dtDiagnosticTestCommand, board.SWIdentity.ServiceData);
+					DataSetManager.troubleshootingProcedureStepTableAdapter.Fill(dtTroubleshootingProcedureStep, board.SWIdentity.ServiceData);
 
 					PMRService pmrSrv = new PMRService();
 					// Clearing the filter lets the PMR service see every row of this board's PMR
@@ -98,6 +103,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 					Program.dtDiagnosticTest.Merge(dtDiagnosticTest);
 					Program.dtDiagnosticTestCommand.Merge(dtDiagnosticTestCommand);
 					Program.dtTroubleshootingProcedure.Merge(dtTroubleshootingProcedure);
+					Program.dtTroubleshootingProcedureStep.Merge(dtTroubleshootingProcedureStep);
 
 					board.SymbolVariables = Program.Diagnostic.GetSymbolsFromDataBase(board.SWIdentity.Firmware,
 																					   board.SWIdentity.Firmware1,

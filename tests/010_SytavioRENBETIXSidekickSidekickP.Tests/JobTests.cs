@@ -332,6 +332,8 @@ namespace SidekickPC.Tests
             Until(() => Variables().Contains("Water temperature=(40)"), 20);
             Console.WriteLine("variables=" + Variables());
             Console.WriteLine("grid=" + Grid(monitor));
+            Click(monitor, "btnTroubleshoot_Click");
+            Console.WriteLine("troubleshoot=" + Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().Single().Text);
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
             Console.WriteLine("tests=" + Tests(tests));
             tests.SelectedIndex = 1;
@@ -471,6 +473,7 @@ namespace SidekickPC.Tests
             string output = RunJob("daas");
             Assert.Contains("board=RX200001 RX2 RX2_SD1", output);
             Assert.Contains("variables=Alarm=E10 : E10(16);Drain pump=P1 : 0(0);Water temperature=(40);Platform=RX2(0);", output);
+            Assert.Contains("troubleshoot=Water tap - Water inlet check" + Environment.NewLine, output);
             Assert.Contains("message: Test passed.", output);
             Assert.Contains("after=Alarm=0(0);Drain pump=1(1);Water temperature=(40);", output);
             Assert.Contains("grid=Alarm|E10 : E10|0|64;Drain pump|P1 : 0|0|1;Water temperature||0|100;Platform|RX2|0|0;Firmware|RX200001, RX200001|0|0" + Environment.NewLine, output);
