@@ -136,6 +136,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     Program.protocol.Connect();
                     var viewModel = new MacsDiagnosticViewModel();
                     var detection = new MacsDiagnosticForm { MacsDiagnosticViewModel = viewModel };
+                    Console.SetOut(ListViewStreamWriter.Instance);
                     detection.Visualize();
                     if (viewModel.PartialReport == null || viewModel.PartialReport.DetectionReport == null)
                     {

@@ -396,6 +396,7 @@ namespace SidekickPC.Tests
         // bus interface found, the boards detected, Next.
         static void Macs(MainForm main)
         {
+            var stdout = Console.Out;
             FormActivator.Open<frmStart>();
             Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic_Click");
             var daas = Application.OpenForms.OfType<MonitorForm>().Single();
@@ -408,6 +409,9 @@ namespace SidekickPC.Tests
                 if (form == null || !((Button)Get(form, "buttonNext")).Visible)
                     return;
                 watch.Stop();
+                // The program's console writes into the window's message list now; the job prints on its own.
+                Console.SetOut(stdout);
+                Console.WriteLine("bus messages=" + Rows((ListView)Get(form, "macsMessagesListView")));
                 Console.WriteLine("detected=" + string.Join(";", ((TreeView)Get(form, "treeViewBoards")).Nodes.Cast<TreeNode>().Select(n => n.Text + ":" + string.Join(",", n.Nodes.Cast<TreeNode>().Select(c => c.Text)))));
                 ((Button)Get(form, "buttonNext")).PerformClick();
             };
@@ -486,6 +490,8 @@ namespace SidekickPC.Tests
         {
             string output = RunJob("macs");
             Assert.Contains("daas tests=No test selected,Drain pump" + Environment.NewLine, output);
+            // The board's firmware ANC reply in three columns as the logger prints it, then the time.
+            Assert.Contains("bus messages=ANC_READ_reply_ext | HC1[0x24] -> UNK[0x22] | 14 [F603013535393230303130313030]|", output);
             Assert.Contains("detected=Boards:HC1[Hob Controller 1] => Detected,HC2[Hob Controller 2] => Not responding,", output);
             Assert.Contains(";ANCs:HC1;SW IDs:HC1: [FW:\"HB010203\", EEPROM:\"EE000001\"]", output);
             Assert.Contains("report=FoodPreparation HC1" + Environment.NewLine, output);
