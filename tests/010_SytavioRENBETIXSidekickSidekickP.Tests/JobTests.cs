@@ -198,8 +198,10 @@ namespace SidekickPC.Tests
                             "m => id = new string(new[] { (char)m.CHAR_1, (char)m.CHAR_2, (char)m.CHAR_3, (char)m.CHAR_4 })); " +
                             "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }") }).ToArray());
                 case "offline":
-                    // A button panel with no service data is listed before the control board.
-                    return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')" }).ToArray());
+                    // A button panel with no service data is listed before the control board, whose firmware's
+                    // platform RX9 has service data only under its alias RX2 (the test's ServiceDataAliases.xml).
+                    return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')",
+                        "UPDATE Firmware SET Platform = 'RX9' WHERE Firmware = '559123402'" }).ToArray());
                 case "selftest":
                     // SidekickPC.exe /test with the web-service user and the update service's address set, a
                     // programming log row to upload; the log is kept the user's 10 days (from the server): a row of
@@ -537,7 +539,10 @@ namespace SidekickPC.Tests
         [Fact]
         public void ApplianceInformationSearchTestsAndAlarmsAndTroubleshootingStepsRunOffLine()
         {
-            string output = RunJob("offline");
+            string aliases = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "ServiceDataAliases.xml"), shipped = File.ReadAllText(aliases), output;
+            File.WriteAllText(aliases, "<ServiceDataList><ServiceData ID=\"RX9\"><Alias ID=\"RX2\" /></ServiceData></ServiceDataList>");
+            try { output = RunJob("offline"); }
+            finally { File.WriteAllText(aliases, shipped); }
             Assert.Contains("appliance=Appliance Information|PNC|911539187;Appliance Information|ELC|00;Appliance Information|Prog|2;", output);
             Assert.Contains("Control board [Washer] - RX2|Spare part code|140022222;", output);
             Assert.Contains("User interface [Washer] - UI1|Firmware|559123403 A;", output);

@@ -6,20 +6,20 @@ using Sytavio.RENBETIX.Sidekick.SidekickPC.DataSource.dsServiceDataTableAdapters
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
     /// <summary>
-    /// Finds the service data of a board from the platforms its firmware belongs to: the first
-    /// platform that an enabled ServiceData row names wins.
+    /// Finds the service data of a board from the platforms its firmware belongs to, then from their
+    /// alias platforms (ServiceDataAlias): the first platform that an enabled ServiceData row names wins.
     /// </summary>
     public class ServiceDataDetector
     {
         public string CandidatePlatform { get; private set; }
         public string ServiceDataFound { get; private set; }
 
-        public void get(IEnumerable platforms, string firmware)
+        public void get(ArrayList platforms, string firmware)
         {
             CandidatePlatform = string.Empty;
             ServiceDataFound = string.Empty;
             dsServiceData.ServiceDataDataTable serviceData = new ServiceDataTableAdapter().GetData();
-            foreach (object platform in platforms)
+            foreach (object platform in platforms.ToArray().Concat(ServiceDataAlias.get(platforms).ToArray()))
             {
                 string name = platform.ToString();
                 dsServiceData.ServiceDataRow row = serviceData.Rows.Cast<dsServiceData.ServiceDataRow>().FirstOrDefault(r => !r.IsPlatformNull() && r.Platform == name && r.Enabled);
