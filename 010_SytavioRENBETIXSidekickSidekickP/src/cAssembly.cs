@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -8,12 +9,22 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     /// <summary>
     /// Runs a command assembly stored in the database (table Command: Assembly, Hash,
     /// AssemblyFileName). The assembly runs only when its hash matches the stored one; it is
-    /// loaded once per session and kept in Program.plugin_registry under that hash.
+    /// loaded once per session and kept in Program.plugin_registry under that hash. In SDF debug mode a
+    /// file of the DLL load folder may run instead (see VerifyAndRun).
     /// </summary>
     public class cAssembly
     {
         public IHostInterface.TestResult VerifyAndRun(byte[] assembly, byte[] hash, string assemblyFileName, double parameterValue)
         {
+            // SDF debug mode: a file named like the command's assembly in the DLL load folder (the one the
+            // title bar names) runs instead of the stored bytes. The stored hash belongs to the stored bytes,
+            // so no hash check applies to this file; its own SHA-1 only keys it in the plug-in registry.
+            string folder = ApplicationSettings.SDFDebug ? ApplicationSettings.DllDebugFolder : null;
+            if (Directory.Exists(folder) && File.Exists(Path.Combine(folder, assemblyFileName)))
+            {
+                assembly = File.ReadAllBytes(Path.Combine(folder, assemblyFileName));
+                hash = SHA1.Create().ComputeHash(assembly);
+            }
             if (!Verify(assembly, hash))
             {
                 throw new cDiagnostic.SideKickException(assemblyFileName + ": the command assembly does not match its hash.");

@@ -358,6 +358,21 @@ namespace SidekickPC.Tests
                     if (image.GetPixel(x, y).ToArgb() == line && line != surface.PlotBackColor.ToArgb())
                         pixels++;
             Console.WriteLine("plot=" + string.Join(",", surface.Drawables.OfType<NPlot.LinePlot>().Select(l => l.Label)) + " drawn=" + (pixels > 0));
+            // SDF debug mode, its DLL load folder holding a ClearAlarm.dll that sets alarm E20: the alarm reset
+            // runs it instead of the stored command. The settings are restored.
+            bool sdf = ApplicationSettings.SDFDebug;
+            string folder = ApplicationSettings.DllDebugFolder, debug = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            Command("ClearAlarm", "host.WriteReference(\"Alarm\", 32);");
+            File.WriteAllBytes(Path.Combine(debug, "ClearAlarm.dll"), (byte[])Commands.Last()[2]);
+            ApplicationSettings.SDFDebug = true;
+            ApplicationSettings.DllDebugFolder = debug;
+            try
+            {
+                Click(monitor, "btnResetAlarm_Click");
+                Until(() => Variables().Contains("Alarm=E20"), 10);
+            }
+            finally { ApplicationSettings.SDFDebug = sdf; ApplicationSettings.DllDebugFolder = folder; }
+            Console.WriteLine("debug=" + Variables());
         }
 
         static string Answer(Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage request, Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage reply)
@@ -479,6 +494,7 @@ namespace SidekickPC.Tests
             Assert.Contains("time=1" + Environment.NewLine, output);
             Assert.Contains("graph=Water temperature Temperature", output);
             Assert.Contains("plot=Temperature drawn=True", output);
+            Assert.Contains("debug=Alarm=E20 : E20(32);", output);
         }
 
         [Fact]
