@@ -65,8 +65,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             Program.currentEvent = IHostInterface.EventType.hevOpen;
             Program.seriesList = new GraphSeriesCollection();
-            // Empty shared tables: the preparer merges this session's boards into them.
+            // Empty shared tables: the preparer merges this session's boards into them; the static
+            // references are unread until this session's static read.
             DataSetManager.Initialize();
+            Program.staticVarsAlreadyRead = false;
 
             PMRCollectionPreparer pmrPreparer = new PMRCollectionPreparer();
             // Boards whose ServiceData is empty or "Unknown" get no PMR collection. The identity

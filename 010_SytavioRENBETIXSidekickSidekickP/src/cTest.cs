@@ -43,12 +43,16 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             }
         }
 
-        /// <summary>Ends the running test: its command is told the board is going away.</summary>
+        /// <summary>
+        /// Ends the running test: its command runs with hevChange, as the attach command on connect
+        /// does, since the board is still connected (hevDisconnect is OnConnectionLost, during which
+        /// the host refuses the board calls).
+        /// </summary>
         public void StopCurrentTest()
         {
             DiagnosticTest test = Program.currentTest;
             if (test != null && Program.protocol != null && Program.protocol.IsConnected)
-                RunTest(test.ServiceData, test.Name, EventType.hevOpen, EventType.hevDisconnect);
+                RunTest(test.ServiceData, test.Name, EventType.hevOpen, EventType.hevChange);
             Program.currentTest = null;
             Program.isTest = false;
         }

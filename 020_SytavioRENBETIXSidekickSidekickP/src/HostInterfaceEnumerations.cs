@@ -1,14 +1,14 @@
 namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
 {
     // The host and the command assemblies exchange these by name (the database stores the names,
-    // and the host parses them without regard to case), so the names matter, not the values.
+    // and the host parses them without regard to case), so the names matter, not the values;
+    // OnPreConnect and OnConnectionLost, the names of HostImplementation's guards, are the same
+    // events as hevPreconnect and hevDisconnect.
 
     /// <summary>Event during which the host runs a command assembly.</summary>
     public enum EventType
     {
         Complete,
-        OnPreConnect,
-        OnConnectionLost,
         READ_PLATFORM,
         StepTurnOn,
         StepTurnOff,
@@ -16,7 +16,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.IHostInterface
         hevOpen,
         hevChange,
         hevPreconnect,
+        OnPreConnect = hevPreconnect,
         hevDisconnect,
+        OnConnectionLost = hevDisconnect,
         EV_START,
         EV_TEST_COMMAND,
         EV_CONNECTION_TERMINATING,

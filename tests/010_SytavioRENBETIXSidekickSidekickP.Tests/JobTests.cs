@@ -170,12 +170,13 @@ namespace SidekickPC.Tests
                 case "boardinfo":
                     return RunProgram(BoardInformation, Appliance);
                 case "daas":
-                    // The board stand-in answers with this firmware id; its memory holds a water
-                    // temperature of 40 and alarm E10 (16) before the program connects.
+                    // The board stand-in answers with this firmware id; its memory holds alarm E10 (16)
+                    // and a water temperature of 40 at 0x103, where the pre-connect command moves it
+                    // from its symbol's 0x100 (99), before the program connects.
                     Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "RX200001");
                     short port = (short)ApplicationSettings.Communication_SerialPort;
                     Sytavio.RENBETIX.Daas.DaasAPI.SetupCom(port, 9600, 200);
-                    Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(port, 0x100, 3, new byte[] { 40, 0, 16 });
+                    Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(port, 0x100, 4, new byte[] { 99, 0, 16, 40 });
                     Sytavio.RENBETIX.Daas.DaasAPI.ResetCom(port);
                     return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
                 case "macs":
@@ -263,8 +264,9 @@ namespace SidekickPC.Tests
         };
 
         // The board's firmware with its symbols (a Cosmic listing), three variables of the service data
-        // read from the board, and two commands: the drain pump test sets the pump, the alarm reset
-        // clears the alarm. Each command is an assembly built here, stored with its SHA-1 hash.
+        // read from the board, and three commands: the attach command moves the temperature at
+        // pre-connect, the drain pump test sets the pump, the alarm reset clears the alarm. Each
+        // command is an assembly built here, stored with its SHA-1 hash.
         static string[] Monitor()
         {
             return new[] {
@@ -282,6 +284,8 @@ namespace SidekickPC.Tests
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('DrainPump', 'RX2_SD1', 'SetPump', 'EV_START', 1)",
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('_RESET_ALARM', 'RX2_SD1', 'ClearAlarm', 'EV_START', 0)",
             "INSERT INTO Event VALUES ('EV_START', 'Test start')",
+            "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('_DEVICE_ATTACH_DETACH', 'RX2_SD1', 'AttachDetach', 'hevOpen', 0)",
+            Command("AttachDetach", "if (e == EventType.hevPreconnect) { host.SetPhysicalReferenceProperties(\"Temperature\", 0x100, 3, \"BYTE\"); return TestResult.trPassed; }"),
             Command("SetPump", "host.WriteReference(\"Pump\", value);"),
             Command("ClearAlarm", "host.WriteReference(\"Alarm\", value);") };
         }
