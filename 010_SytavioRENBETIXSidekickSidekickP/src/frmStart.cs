@@ -149,6 +149,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     ((MacsProtocolAdapterClass)Program.protocol).SoftwareIds = viewModel.PartialReport.SwIds;
                 }
                 Program.protocol.Connect();
+                // Each session listens for the interface's removal from USB (VariableMonitor.Stop ends it).
+                Program.AMI = new AMIListener();
+                Program.AMI.StartListen();
                 Program.currentStatus.Update(ActivityTypes.Idle, string.Empty, StatusTypes.Connected);
                 FormActivator.Open<MonitorForm>();
             }

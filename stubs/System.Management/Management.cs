@@ -1,8 +1,14 @@
 // Stand-in for WMI's System.Management (Mono's copy throws NotImplementedException): the members the
-// project's code calls, written from its calls. WMI here holds one class, Win32_OperatingSystem in
-// root\cimv2, with the Caption and CodeSet of this machine (Caption from /etc/os-release). Any other
-// class or namespace is answered as WMI answers one it doesn't have: a ManagementException with
-// InvalidClass or InvalidNamespace; a property an instance doesn't have gives NotFound.
+// project's code calls, written from its calls. WMI here holds two classes in root\cimv2:
+// Win32_OperatingSystem, one instance with the Caption and CodeSet of this machine (Caption from
+// /etc/os-release), and Win32_USBHub, the USB devices plugged in here: one instance for each line of the
+// file that the environment variable WMI_USBHUBS names, the line being its Description (no instances
+// with the variable unset or the file missing); removing a line unplugs that device. A
+// ManagementEventWatcher on __InstanceDeletionEvent polls the class its condition names at the query's
+// WithinInterval, on its own thread until Stop, and raises EventArrived for each instance gone since
+// the last poll (NewEvent's TargetInstance is that instance). Any other class or namespace is answered
+// as WMI answers one it doesn't have: a ManagementException with InvalidClass or InvalidNamespace; a
+// property an instance doesn't have gives NotFound.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +16,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace System.Management
 {
@@ -546,17 +553,64 @@ namespace System.Management
 
         public event EventArrivedEventHandler EventArrived;
 
+        // Set by Stop: the polling thread ends.
+        private ManualResetEvent stopped;
+
         /// <summary>Subscribes to the events of the class the query's condition names ("TargetInstance ISA 'class'").</summary>
         public void Start()
         {
             WqlEventQuery query = Query as WqlEventQuery;
             Match target = Regex.Match(query == null ? "" : query.Condition ?? "", @"ISA\s+'(\w+)'", RegexOptions.IgnoreCase);
-            // Win32_OperatingSystem has no instances that come and go, so no event ever arrives.
-            Wmi.Class(Scope.Path.NamespacePath, target.Success ? target.Groups[1].Value : null);
+            string namespacePath = Scope.Path.NamespacePath, className = target.Success ? target.Groups[1].Value : null;
+            List<ManagementBaseObject> last = Wmi.Class(namespacePath, className);
+            if (query == null || !string.Equals((query.EventClassName ?? "").Trim(), "__InstanceDeletionEvent", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+            ManualResetEvent stop = stopped = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                while (!stop.WaitOne(query.WithinInterval))
+                {
+                    List<ManagementBaseObject> now = Wmi.Class(namespacePath, className);
+                    List<string> present = now.ConvertAll(Wmi.Key);
+                    foreach (ManagementBaseObject instance in last)
+                    {
+                        if (!present.Remove(Wmi.Key(instance)) && !stop.WaitOne(0))
+                        {
+                            Raise(instance);
+                        }
+                    }
+                    last = now;
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        private void Raise(ManagementBaseObject instance)
+        {
+            Dictionary<string, object> deletion = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            deletion["TargetInstance"] = instance;
+            EventArrivedEventHandler handlers = EventArrived;
+            foreach (EventArrivedEventHandler handler in handlers == null ? new Delegate[0] : handlers.GetInvocationList())
+            {
+                // As WMI delivers an event: an exception a handler throws is dropped.
+                try
+                {
+                    handler(this, new EventArrivedEventArgs { NewEvent = new ManagementBaseObject(deletion) });
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
 
         public void Stop()
         {
+            if (stopped != null)
+            {
+                stopped.Set();
+                stopped = null;
+            }
         }
     }
 
@@ -576,6 +630,10 @@ namespace System.Management
         internal static List<ManagementBaseObject> Class(string namespacePath, string className)
         {
             CheckNamespace(namespacePath);
+            if (string.Equals(className, "Win32_USBHub", StringComparison.OrdinalIgnoreCase))
+            {
+                return UsbHubs();
+            }
             if (!string.Equals(className, "Win32_OperatingSystem", StringComparison.OrdinalIgnoreCase))
             {
                 throw new ManagementException(ManagementStatus.InvalidClass, "Invalid class");
@@ -584,6 +642,32 @@ namespace System.Management
             os["Caption"] = OperatingSystemName();
             os["CodeSet"] = Encoding.Default.CodePage.ToString();
             return new List<ManagementBaseObject> { new ManagementObject(new ManagementPath(@"root\cimv2:Win32_OperatingSystem=@"), os) };
+        }
+
+        /// <summary>The USB devices plugged in: a line of the file WMI_USBHUBS names is one's Description.</summary>
+        private static List<ManagementBaseObject> UsbHubs()
+        {
+            List<ManagementBaseObject> hubs = new List<ManagementBaseObject>();
+            string file = Environment.GetEnvironmentVariable("WMI_USBHUBS");
+            foreach (string line in string.IsNullOrEmpty(file) || !File.Exists(file) ? new string[0] : File.ReadAllLines(file))
+            {
+                Dictionary<string, object> hub = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+                hub["Description"] = line;
+                hubs.Add(new ManagementObject(new ManagementPath(@"root\cimv2:Win32_USBHub"), hub));
+            }
+            return hubs;
+        }
+
+        /// <summary>What tells an instance from another: its property values.</summary>
+        internal static string Key(ManagementBaseObject instance)
+        {
+            List<string> values = new List<string>();
+            foreach (KeyValuePair<string, object> value in instance.Values())
+            {
+                values.Add(value.Key + "=" + value.Value);
+            }
+            values.Sort(StringComparer.Ordinal);
+            return string.Join("\n", values.ToArray());
         }
 
         private static string OperatingSystemName()

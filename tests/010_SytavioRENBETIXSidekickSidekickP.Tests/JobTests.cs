@@ -178,6 +178,10 @@ namespace SidekickPC.Tests
                     Sytavio.RENBETIX.Daas.DaasAPI.SetupCom(port, 9600, 200);
                     Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(port, 0x100, 4, new byte[] { 99, 0, 16, 40 });
                     Sytavio.RENBETIX.Daas.DaasAPI.ResetCom(port);
+                    // The interface is plugged into USB (the WMI stand-in's hubs).
+                    string hubs = Path.GetTempFileName();
+                    File.WriteAllText(hubs, "Appliance Mini Interface");
+                    Environment.SetEnvironmentVariable("WMI_USBHUBS", hubs);
                     return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
                 case "macs":
                     // The MACS bus stand-in: the HC1 board answers the detection, its codes and its
@@ -265,7 +269,8 @@ namespace SidekickPC.Tests
 
         // The board's firmware with its symbols (a Cosmic listing), three variables of the service data
         // read from the board, and three commands: the attach command moves the temperature at
-        // pre-connect, the drain pump test sets the pump, the alarm reset clears the alarm. Each
+        // pre-connect and, when the interface is unplugged, adds a variable (the host refuses the board
+        // calls then), the drain pump test sets the pump, the alarm reset clears the alarm. Each
         // command is an assembly built here, stored with its SHA-1 hash.
         static string[] Monitor()
         {
@@ -285,7 +290,8 @@ namespace SidekickPC.Tests
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('_RESET_ALARM', 'RX2_SD1', 'ClearAlarm', 'EV_START', 0)",
             "INSERT INTO Event VALUES ('EV_START', 'Test start')",
             "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('_DEVICE_ATTACH_DETACH', 'RX2_SD1', 'AttachDetach', 'hevOpen', 0)",
-            Command("AttachDetach", "if (e == EventType.hevPreconnect) { host.SetPhysicalReferenceProperties(\"Temperature\", 0x100, 3, \"BYTE\"); return TestResult.trPassed; }"),
+            Command("AttachDetach", "if (e == EventType.hevPreconnect) { host.SetPhysicalReferenceProperties(\"Temperature\", 0x100, 3, \"BYTE\"); return TestResult.trPassed; } " +
+                "if (e == EventType.hevDisconnect) { host.AddCalculatedReference(\"Unplugged\", ReferenceType.rtfCalculated, 1, 0, 1, 0, 1, false, 0, ReferenceDisplayType.rdtDefault, \"\", \"\", \"\"); return TestResult.trPassed; }"),
             Command("SetPump", "host.WriteReference(\"Pump\", value);"),
             Command("ClearAlarm", "host.WriteReference(\"Alarm\", value);") };
         }
@@ -362,6 +368,10 @@ namespace SidekickPC.Tests
                     if (image.GetPixel(x, y).ToArgb() == line && line != surface.PlotBackColor.ToArgb())
                         pixels++;
             Console.WriteLine("plot=" + string.Join(",", surface.Drawables.OfType<NPlot.LinePlot>().Select(l => l.Label)) + " drawn=" + (pixels > 0));
+            // The interface unplugged: the board's disconnect command runs.
+            File.WriteAllText(Environment.GetEnvironmentVariable("WMI_USBHUBS"), "");
+            Until(() => Variables().Contains("Unplugged"), 10);
+            Console.WriteLine("unplugged=" + Variables());
         }
 
         static string Answer(Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage request, Sytavio.Sidekick.Diagnostics.Protocols.Macs.MacsMessage reply)
@@ -483,6 +493,7 @@ namespace SidekickPC.Tests
             Assert.Contains("time=1" + Environment.NewLine, output);
             Assert.Contains("graph=Water temperature Temperature", output);
             Assert.Contains("plot=Temperature drawn=True", output);
+            Assert.Matches(@"unplugged=.*;Unplugged=\(1\)", output);
         }
 
         [Fact]
