@@ -22,6 +22,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         private static readonly Color ActiveColor = Color.FromArgb(119, 42, 83);
 
         private readonly VariableMonitor monitor = new VariableMonitor();
+        private readonly Protocol_Adapters.MessageMonitor messageMonitor = new Protocol_Adapters.MessageMonitor();
         private AggregateBindingListView<MonitoredVariable> variablesView;
         private Alarm currentAlarm = new Alarm();
 
@@ -65,6 +66,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
                 BindVariables();
                 BindTests();
+                // A MACS session counts its bus messages (status strip, bus units list).
+                if (Program.protocol is Protocol_Detector.MacsProtocolAdapterClass)
+                    messageMonitor.Start();
             }
             catch (cDiagnostic.SideKickException ex)
             {
@@ -300,6 +304,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 }
                 monitor.OnAlarm -= Monitor_OnAlarm;
                 monitor.Stop();
+                messageMonitor.Stop();
             }
             catch (Exception ex)
             {

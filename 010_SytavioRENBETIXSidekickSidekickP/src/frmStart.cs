@@ -151,6 +151,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 Program.protocol.Connect();
                 Program.currentStatus.Update(ActivityTypes.Idle, string.Empty, StatusTypes.Connected);
                 FormActivator.Open<MonitorForm>();
+                if (Program.protocol is MacsProtocolAdapterClass)
+                    FormActivator.Open<BusUnitsForm>();
             }
             catch (cDiagnostic.SideKickException sEx)
             {

@@ -425,6 +425,8 @@ namespace SidekickPC.Tests
             tests.SelectedIndex = tests.Items.Count - 1;
             Click(monitor, "btnStartTest_Click");
             Until(() => false, 5);
+            Console.WriteLine("strip=" + main.DiagnElapsedTimeDisplay.Visible + " " + main.DiagnElapsedTimeDisplay.Text + " " + main.TotalMsgDisplay.Text);
+            Console.WriteLine("units=" + string.Join(";", Application.OpenForms.OfType<BusUnitsForm>().Select(f => Rows(f.lvBoards))));
         }
 
         static string Rows(ListView list)
@@ -493,6 +495,8 @@ namespace SidekickPC.Tests
             Assert.Contains("monitor=Platform=HOB1(0);Firmware=HB010203, EE000001(0)" + Environment.NewLine, output);
             Assert.Contains("grid=Platform|HOB1|0|0;Firmware|HB010203, EE000001|0|0" + Environment.NewLine, output);
             Assert.Contains("tests=No test selected,Software id" + Environment.NewLine + "message: Test passed.", output);
+            Assert.Matches(@"strip=True \d\d:\d\d:\d\d\([1-9]\d*\) \d+\.\d\d msg/s", output);
+            Assert.Matches(@"units=0x\w\w\|Hob Controller 1\|HOB_SD1\|[^|;]+\|[1-9]", output);
         }
 
         [Fact]
