@@ -204,9 +204,11 @@ namespace SidekickPC.Tests
                             "if (id == null || !host.MACS_GetBoardIdentification(BoardId.HC1).Firmware.StartsWith(id)) { host.TestEnd(TestResult.trFailed); return TestResult.trFailed; }") }).ToArray());
                 case "offline":
                     // A button panel with no service data is listed before the control board, whose firmware's
-                    // platform RX9 has service data only under its alias RX2 (the test's ServiceDataAliases.xml).
-                    return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')",
-                        "UPDATE Firmware SET Platform = 'RX9' WHERE Firmware = '559123402'" }).ToArray());
+                    // platform RX9 has service data only under its alias RX2 (the test's ServiceDataAliases.xml),
+                    // as has the DAAS board's firmware.
+                    Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "RX200001");
+                    return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(Monitor()).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')",
+                        "UPDATE Firmware SET Platform = 'RX9' WHERE Firmware IN ('559123402', 'RX200001')" }).ToArray());
                 case "selftest":
                     // SidekickPC.exe /test with the web-service user and the update service's address set, a
                     // programming log row to upload; the log is kept the user's 10 days (from the server): a row of
@@ -550,10 +552,17 @@ namespace SidekickPC.Tests
             Assert.Contains("message: The code is not present in the database.", output);
         }
 
+        // Start page > Diagnostic on the DAAS board (its memory erased, 255), its Monitor closed; then
         // Start page > Appliance information: a PNC typed and Enter, the appliance and its boards; Tests and
         // Alarms of its service data; alarm E10's troubleshooting procedure, its first step answered Yes.
         static void OffLine(MainForm main)
         {
+            FormActivator.Open<frmStart>();
+            Click(Application.OpenForms.OfType<frmStart>().Single(), "btnDiagnostic_Click");
+            var monitor = Application.OpenForms.OfType<MonitorForm>().Single();
+            Until(() => Grid(monitor).Contains("Drain pump|255"), 10);
+            Console.WriteLine("diagnostic=" + Grid(monitor));
+            monitor.Close();
             FormActivator.Open<frmStart>();
             Click(Application.OpenForms.OfType<frmStart>().Single(), "btnApplianceInfo_Click");
             var form = Application.OpenForms.OfType<Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms.frmOffLineIdentification>().Single();
@@ -596,6 +605,8 @@ namespace SidekickPC.Tests
             Assert.Contains("step=TapOpen Water tap - Water inlet check Yes/No", output);
             Assert.Contains("instructions=True", output);
             Assert.Contains("next=HoseFree Inlet hose - Water inlet check Finish", output);
+            Assert.Contains("diagnostic=Alarm|255|0|64;Drain pump|255|0|1;", output);
+            Assert.DoesNotContain("Error in the application.", output);
         }
 
         // The self test's checks: the web service, a full update from the update service stand-in, then the

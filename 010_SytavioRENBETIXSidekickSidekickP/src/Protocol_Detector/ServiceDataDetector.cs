@@ -25,7 +25,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 dsServiceData.ServiceDataRow row = serviceData.Rows.Cast<dsServiceData.ServiceDataRow>().FirstOrDefault(r => !r.IsPlatformNull() && r.Platform == name && r.Enabled);
                 if (row != null)
                 {
-                    CandidatePlatform = name;
+                    // From an alias, the platform is the first of the firmware's own whose alias it is: its symbols and SDF are kept under it.
+                    CandidatePlatform = platforms.Contains(name) ? name : platforms.Cast<string>().First(p => ServiceDataAlias.get(new ArrayList { p }).Contains(name));
                     ServiceDataFound = row.ServiceDataName;
                     return;
                 }
