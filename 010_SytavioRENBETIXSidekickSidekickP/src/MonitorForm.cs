@@ -157,6 +157,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 if (result != IHostInterface.TestResult.trPending && NeedsReset)
                     ResetMonitorForm();
             }
+            catch (cDiagnostic.SideKickException ex)
+            {
+                ResetMonitorForm();
+                MessageBox.Show(ex.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             catch (Exception ex)
             {
                 ResetMonitorForm();
@@ -183,6 +188,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         Program.Test.RunTest(serviceData, Program.ResetReservedTest, EventType.EV_START, EventType.EV_TEST_COMMAND);
                 }
                 Program.currentTest = null;
+            }
+            catch (cDiagnostic.SideKickException ex)
+            {
+                MessageBox.Show(ex.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
@@ -249,6 +258,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     HighlightAlarm(list);
                 }
             }
+            catch (cDiagnostic.SideKickException ex)
+            {
+                MessageBox.Show(ex.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -305,6 +318,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 monitor.OnAlarm -= Monitor_OnAlarm;
                 monitor.Stop();
                 messageMonitor.Stop();
+            }
+            catch (cDiagnostic.SideKickException ex)
+            {
+                MessageBox.Show(ex.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {

@@ -100,6 +100,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     stepForm.LoadFirstStep();
                 }
             }
+            catch (cDiagnostic.SideKickException ex)
+            {
+                MessageBox.Show(ex.SideKickMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -131,6 +131,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 // the image file names and the StepTurnOn command lookup are built from
                 // Program.currentTroubleshootingStep.
                 Program.currentTroubleshootingStep = dr["StepName"].ToString();
+                lblTroubleshootingStep.Text = Program.currentTroubleshootingProcedureDisplayName;
 
                 SetTroubleshootingProcedure(dr);
             }

@@ -69,6 +69,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             // references are unread until this session's static read.
             DataSetManager.Initialize();
             Program.staticVarsAlreadyRead = false;
+            Program.currentCommand = "";
 
             PMRCollectionPreparer pmrPreparer = new PMRCollectionPreparer();
             // Boards whose ServiceData is empty or "Unknown" get no PMR collection. The identity

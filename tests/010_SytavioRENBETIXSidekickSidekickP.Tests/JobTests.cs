@@ -182,7 +182,13 @@ namespace SidekickPC.Tests
                     string hubs = Path.GetTempFileName();
                     File.WriteAllText(hubs, "Appliance Mini Interface");
                     Environment.SetEnvironmentVariable("WMI_USBHUBS", hubs);
-                    return RunProgram(Daas, ServiceData.Concat(Monitor()).ToArray());
+                    // Test Spin up's stored command doesn't match its hash; alarm E20 has a procedure too.
+                    Command("SpinUp", "");
+                    Commands.Last()[3] = new byte[20];
+                    return RunProgram(Daas, ServiceData.Concat(Monitor()).Concat(new[] { "INSERT INTO DiagnosticTest (ServiceDataName, TestName, TestDisplayName, OrderNumber) VALUES ('RX2_SD1', 'SpinUp', 'Spin up', 2)",
+                        "INSERT INTO DiagnosticTestCommand (TestName, ServiceDataName, CommandName, EventName, ParameterValue) VALUES ('SpinUp', 'RX2_SD1', 'SpinUp', 'EV_START', 0)",
+                        "INSERT INTO TroubleshootingProcedure VALUES ('RX2_SD1', 'HeaterCheck', 'Heater circuit check', 'Finds why the water is not heated.', 'Alarm', 32)",
+                        "INSERT INTO TroubleshootingProcedureStep VALUES ('RX2_SD1', 'HeaterCheck', 'HoseFree', 1, NULL, NULL)" }).ToArray());
                 case "macs":
                     // The MACS bus stand-in: the HC1 board answers the detection, its codes and its
                     // software ids; the rows name its service data and firmware. The DAAS board of the
@@ -344,13 +350,22 @@ namespace SidekickPC.Tests
             Until(() => Variables().Contains("Water temperature=(40)"), 20);
             Console.WriteLine("variables=" + Variables());
             Console.WriteLine("grid=" + Grid(monitor));
+            // Two procedures: the list's Start on one, then on the other in the same step window.
             Click(monitor, "btnTroubleshoot_Click");
-            Console.WriteLine("troubleshoot=" + Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().Single().Text);
+            var list = Application.OpenForms.OfType<TroubleshootingProcedureListForm>().Single();
+            Action<string> start = name => { ((ListView)Get(list, "listViewProcedures")).Items.Cast<ListViewItem>().Single(i => i.Text == name).Selected = true; Click(list, "btnStart_Click"); };
+            start("Water inlet check");
+            var step = Application.OpenForms.OfType<TroubleshootingProcedureStepForm>().Single();
+            Console.WriteLine("troubleshoot=" + step.Text);
+            start("Heater circuit check");
+            Console.WriteLine("second=" + step.Text + " " + ((Label)Get(step, "lblTroubleshootingStep")).Text);
             var tests = (ComboBox)Get(monitor, "comboBoxTest");
             Console.WriteLine("tests=" + Tests(tests));
             tests.SelectedIndex = 1;
             Click(monitor, "btnStartTest_Click");
             Until(() => Variables().Contains("Drain pump=1"), 10);
+            tests.SelectedIndex = 2;
+            Click(monitor, "btnStartTest_Click");
             Click(monitor, "btnResetAlarm_Click");
             Until(() => Variables().Contains("Alarm=0"), 10);
             Console.WriteLine("after=" + Variables());
@@ -511,7 +526,9 @@ namespace SidekickPC.Tests
             Assert.Contains("board=RX200001 RX2 RX2_SD1", output);
             Assert.Contains("variables=Alarm=E10 : E10(16);Drain pump=P1 : 0(0);Water temperature=(40);Platform=RX2(0);", output);
             Assert.Contains("troubleshoot=Water tap - Water inlet check" + Environment.NewLine, output);
+            Assert.Contains("second=Inlet hose - Heater circuit check Heater circuit check" + Environment.NewLine, output);
             Assert.Contains("message: Test passed.", output);
+            Assert.Contains("message: SpinUp.dll: the command assembly does not match its hash.", output);
             Assert.Contains("after=Alarm=0(0);Drain pump=1(1);Water temperature=(40);", output);
             Assert.Contains("grid=Alarm|E10 : E10|0|64;Drain pump|P1 : 0|0|1;Water temperature||0|100;Platform|RX2|0|0;Firmware|RX200001, RX200001|0|0" + Environment.NewLine, output);
             Assert.Contains("grid after=Alarm|0|0|64;Drain pump|1|0|1;Water temperature||0|100;", output);
