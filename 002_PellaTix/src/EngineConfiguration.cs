@@ -256,7 +256,7 @@ namespace PellaTix
         public Int32        MaxRSSI_2x2A12          { get; set; }
         /// <summary>
         /// ReadOnly(true) only blocks editing in the grid. The constructor still assigns the
-        /// default of 5, because it sets the value through the property descriptor.
+        /// default of 5, because it sets read-only properties through reflection.
         /// </summary>
         [ReadOnly(true), Category("\t\tWi-Fi test parameterss"), DefaultValue(5), Description("The number of iperf tests that executed 1 second during throughput tests ")]
         public Int32        IperfMeasurmentNum          { get; set; }
@@ -340,7 +340,9 @@ namespace PellaTix
                 // SetValue needs the attribute value to match the property type exactly. For
                 // example, DefaultValue(6) fits an Int32 property, but DefaultValue("6") on the
                 // same property would throw here during construction.
-                if (dv != null)
+                if (dv != null && p.IsReadOnly)
+                    GetType().GetProperty(p.Name).SetValue(this, dv.Value, null);
+                else if (dv != null)
                     p.SetValue(this, dv.Value);
             }
         }
