@@ -47,5 +47,11 @@ namespace PellaTix
         }
 
         public string OperationName { get; set; }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue(nameof(OperationName), OperationName);
+        }
     }
 }
