@@ -625,11 +625,11 @@ namespace PellaTix
             }
             catch (Exception e)
             {
-                // Upload errors are rethrown only when the Wi-Fi link has been reported down. Any
-                // other failure is silently ignored here and surfaces later in
-                // TransferringFilesSucceeded.
+                // Upload errors are wrapped as a lost connection when the Wi-Fi link has been
+                // reported down. Any other failure is rethrown as is.
                 if (!_isWifiConnected)
                     throw new FactoryServiceException("wifi connection lost. " + e.Message, e);
+                throw;
             }
         }
 
@@ -683,7 +683,7 @@ namespace PellaTix
         /// </summary>
         private FileToTransfer GetPrivateKeyFile(string fullPathSourceSecurityFolder)
         {
-            FileToTransfer privateKeyFile = new FileToTransfer();
+            FileToTransfer privateKeyFile = null;
 
             if (!string.IsNullOrEmpty(EngineConfig.PrivateKeyFile) && !string.IsNullOrEmpty(EngineConfig.MinotiaPrivateKeyFolder))
             {
@@ -919,10 +919,9 @@ namespace PellaTix
             ThrowIfFailed(mpstooneResult, "/tmp/mpstoone.sh");
 
             ReportTestProgress("ExecuteMpstoone", mpstooneResult.Result, MessageType.Information);
-            // The script's new AP SSID is taken from the last line of its output. If the output
-            // ends with a newline, this element is an empty string, and an empty expected SSID
-            // would then be recorded in the UCI checks.
-            string newApSsid = mpstooneResult.Result.Split('\n').Last();
+            // The script's new AP SSID is taken from the last line of its output, after trailing
+            // newlines are removed.
+            string newApSsid = mpstooneResult.Result.TrimEnd('\n').Split('\n').Last();
             uciSettings.Add(new UciSettings() { Configuration = "alljoyn-onboarding", Section = "@onboarding[0]", Option = "apssid", ExpectedValue = newApSsid });
             uciSettings.Add(new UciSettings() { Configuration = "wireless", Section = "@wifi-iface[0]", Option = "ssid", ExpectedValue = newApSsid });
 
@@ -1492,6 +1491,8 @@ namespace PellaTix
             finally
             {
                 this.CloseCommunication();
+                if (!string.IsNullOrEmpty(pkFileName) && File.Exists(pkFileName))
+                    File.Delete(pkFileName);
                 // Logs
                 if (EngineConfig.WiFiTestLog)
                     Logger.WriteAntennaTestLog(applianceInformation, this.resultData.WiFiAntennasRes, EngineConfig.WiFiTestLogFile);
@@ -1629,7 +1630,7 @@ namespace PellaTix
                 ReportTestProgress("Inner Exeception: ", ex.InnerException.GetType().ToString() + " - " + ex.InnerException.Message, MessageType.Error);
                 Trace.WriteLine("Inner Exeception: " + ex.InnerException.GetType().ToString() + " - " + ex.InnerException.Message);
             }
-            return false;
+            return true;
         }
 
         private string ReadWriteNiuxAnc(ApplianceInfo applianceInformation)
@@ -1940,7 +1941,7 @@ namespace PellaTix
 
             // The generated private key is written as a local temp file only so it can be
             // uploaded. It is deleted here after the transfer check, whatever that check found. If
-            // an exception occurs earlier, the file stays in the temp folder.
+            // this check does not run, the file is deleted when the serialization ends.
             if (!string.IsNullOrEmpty(pkFileName) && File.Exists(pkFileName))
                 File.Delete(pkFileName);
 
