@@ -16,6 +16,11 @@ namespace PellaTix
             RetryOnException<object>(() => { action(); return null; }, retryInterval, retryCount);
         }
 
+        /// <summary>
+        /// Runs the action retryCount times, as the repetition settings of the callers ask, and
+        /// returns the last result. A failed attempt is followed by the next one; only the last
+        /// attempt's exception reaches the caller.
+        /// </summary>
         public static T Retry<T>(
             Func<T> action,
             TimeSpan retryInterval,
@@ -34,7 +39,8 @@ namespace PellaTix
                 }
                 catch (Exception)
                 {
-                    throw;
+                    if (i == retryCount - 1)
+                        throw;
                 }
             }
 
