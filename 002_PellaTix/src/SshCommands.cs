@@ -215,7 +215,7 @@ namespace PellaTix
             if (createParentDirectory)
             {
                 int index = directoryName.LastIndexOf('/');
-                if (index >= 0)
+                if (index > 0)
                 {
                     String parentDirectory = directoryName.Substring(0, index);
                     cmdResult = CreateAndRunCommandNew("mkdir " + parentDirectory);
@@ -662,7 +662,7 @@ namespace PellaTix
 
                 shellStream.WriteLine(newPassword);
 
-                error = shellStream.Expect(new Regex(@"Password for " + login), new TimeSpan(0, 0, 3));
+                error = shellStream.Expect(new Regex(@"Password for " + login + @".*\n"), new TimeSpan(0, 0, 3));
                 Console.WriteLine(output);
 
                 // Expect returns null on timeout, so a second wording of the final prompt is
@@ -670,7 +670,7 @@ namespace PellaTix
                 if (error == null)
                 {
                     //Empty results? Second time maybe changed
-                    error = shellStream.Expect(new Regex(@"passwd: password for " + login), new TimeSpan(0, 0, 3));
+                    error = shellStream.Expect(new Regex(@"passwd: password for " + login + @".*\n"), new TimeSpan(0, 0, 3));
                 }
 
                 string passwordChanged = "Password for root changed by " + login;
