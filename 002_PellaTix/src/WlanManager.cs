@@ -33,8 +33,8 @@ namespace PellaTix
         /// </summary>
         private static ManualResetEvent scanCompleted = new ManualResetEvent(false);
         /// <summary>
-        /// Only the first interface passed to SubscribeWlanNotificationEvents gets handlers,
-        /// because later calls see this flag already set. It is cleared only by DisconnectWlan.
+        /// Set once SubscribeWlanNotificationEvents has attached handlers; each call still attaches
+        /// them to the given interface for this instance. It is cleared only by DisconnectWlan.
         /// </summary>
         private static bool _subscribed = false;
         private static bool isSsidToScanAvailable = false;
@@ -360,13 +360,14 @@ namespace PellaTix
 
         private void SubscribeWlanNotificationEvents(WlanInterface wlanIface)
         {
-            if (!_subscribed)
-            {
-                wlanIface.WlanNotification += wlanIface_WlanNotification;
-                wlanIface.WlanConnectionNotification += wlanIface_WlanConnectionNotification;
-                wlanIface.WlanReasonNotification += wlanIface_WlanReasonNotification;
-                _subscribed = true;
-            }
+            // Removing first keeps each handler attached once per interface and instance.
+            wlanIface.WlanNotification -= wlanIface_WlanNotification;
+            wlanIface.WlanConnectionNotification -= wlanIface_WlanConnectionNotification;
+            wlanIface.WlanReasonNotification -= wlanIface_WlanReasonNotification;
+            wlanIface.WlanNotification += wlanIface_WlanNotification;
+            wlanIface.WlanConnectionNotification += wlanIface_WlanConnectionNotification;
+            wlanIface.WlanReasonNotification += wlanIface_WlanReasonNotification;
+            _subscribed = true;
         }
 
         private IEnumerable<WlanInterface> GetWlanInterfaceToScan()
