@@ -30,6 +30,7 @@ namespace Sytavio.SidekickPC.ActivationProcessors
         UpdaterTask taskToProcess;
         string processName;
         const string waiterProcessName = "SidekickPCPostExitProcessor";
+        private static readonly System.Collections.Generic.List<System.Threading.Mutex> heldMutexes = new System.Collections.Generic.List<System.Threading.Mutex>();
 
         public WaitForApplicationExitProcessor()
         {
@@ -66,12 +67,16 @@ namespace Sytavio.SidekickPC.ActivationProcessors
         {
             bool createdNew = false;
             // Named per application ID, so only the first call per application in a session starts
-            // a helper; the mutex is never kept in a variable.
+            // a helper; a newly created mutex is kept for the life of the process.
             string mutexName = String.Format(CultureInfo.InvariantCulture, "WaitApplication_{0}", taskToProcess.Manifest.Application.ApplicationId);
-            new System.Threading.Mutex(false, mutexName, out createdNew);
+            System.Threading.Mutex mutex = new System.Threading.Mutex(false, mutexName, out createdNew);
             if (!createdNew)
             {
                 return;
+            }
+            lock (heldMutexes)
+            {
+                heldMutexes.Add(mutex);
             }
 
             int id = GetProcessIdToWaitFor();
