@@ -175,6 +175,7 @@ namespace Sytavio.BoardDetector.Services
                 (operation, report) => report.ANCs = operation.Result);
             // MACS communication is torn down before the boot test, so the tester runs without it.
             TearDownMacsCommunication();
+            this.IsDeviceConnected = false;
 
             // Merge board ids retrieved from ANCs, SW IDs and Bus Sniffing
             var boardIds = this.PartialReport.ANCs.Keys.Union(this.PartialReport.SoftwareIds.Keys).Union(this.PartialReport.TalkingBoards ?? new BoardId[0]); 
