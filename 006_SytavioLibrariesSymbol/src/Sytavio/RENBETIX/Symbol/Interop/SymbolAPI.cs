@@ -459,6 +459,17 @@ namespace Sytavio.RENBETIX.Symbol.Interop
         }
 
         /// <summary>
+        /// Orders line numbers while keeping entries that share a line.
+        /// </summary>
+        private sealed class DuplicateLineComparer : IComparer<int>
+        {
+            public int Compare(int x, int y)
+            {
+                return (x < y ? -1 : 1);
+            }
+        }
+
+        /// <summary>
         /// Extracts the static variables for a given function data and adds them on the collection of symbols.
         /// </summary>
         /// <param name="startAddress">Then new start address.</param>
@@ -474,8 +485,8 @@ namespace Sytavio.RENBETIX.Symbol.Interop
             {
                 if (v.IsFixedAddr && (v.Addr >= startAddress) && (v.Addr <= endAddress))
                 {
-                    // SortedList.Add throws ArgumentException on a duplicate key, so two symbols
-                    // reported on the same line cannot both be collected.
+                    // The list's comparer keeps two symbols reported on the same line, so both
+                    // are collected.
                     list.Add(v.Line, TruncateTo(v.ID, MAX_SYMBOL_ID_LEN));
                 }
             }
@@ -555,7 +566,7 @@ namespace Sytavio.RENBETIX.Symbol.Interop
 
             // Keying by line number returns symbols in source order, whatever order the lists are
             // stored in.
-            SortedList<int, string> collectSymbols = new SortedList<int, string>();
+            SortedList<int, string> collectSymbols = new SortedList<int, string>(new DuplicateLineComparer());
 
             // check GlobalVariables
             foreach (Variable v in globalVariableList)
@@ -581,11 +592,11 @@ namespace Sytavio.RENBETIX.Symbol.Interop
 
             // Names are de-duplicated by text. Entries already in the caller's collection are
             // kept, and matching names are not added again.
-            foreach (int line in collectSymbols.Keys)
+            foreach (string name in collectSymbols.Values)
             {
-                if (!symbols.Contains(collectSymbols[line]))
+                if (!symbols.Contains(name))
                 {
-                    symbols.Add(collectSymbols[line]);
+                    symbols.Add(name);
                 }
             }
 
