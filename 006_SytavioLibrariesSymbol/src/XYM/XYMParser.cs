@@ -25,7 +25,10 @@ namespace Sytavio.Libraries.Symbol.XYM
 
     public ParserReport Go(string filename)
     {
-      return this.Go(new StreamReader(filename).BaseStream);
+      using (StreamReader reader = new StreamReader(filename))
+      {
+        return this.Go(reader.BaseStream);
+      }
     }
 
     public ParserReport Go(byte[] fileArray)
