@@ -349,6 +349,8 @@ namespace Sytavio.Libraries.Symbol.XYM
                             // line value is always the highest in the function.
                             commentVariable.SetFuncReturnTypeFlag();
                             commentVariable.ID = ((XYMBaseNamedInstance)xymFunction).Name;
+                            // loop identification support:
+                            this.SelfCrossReference = new List<string>();
                             Convert(xymFunction.Signature.ReturnType, commentVariable);
                             commentVariable.FileIdLine = artificialLineNumber;
                             artificialLineNumber++;
