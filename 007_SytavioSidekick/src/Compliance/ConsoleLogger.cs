@@ -15,6 +15,11 @@ namespace Sytavio.Sidekick.Compliance
         /// </summary>
         private List<string> LogItems = new List<string>();
 
+        /// <summary>
+        /// Set once Flush has written the log file in this session.
+        /// </summary>
+        private bool hasFlushed;
+
         #endregion
 
         #region Dependencies
@@ -108,9 +113,9 @@ namespace Sytavio.Sidekick.Compliance
                 File.SetAttributes(this.TestSettings.LogFile, FileAttributes.Archive);
             }
 
-            // The false argument overwrites the file, so each Flush replaces what an earlier Flush
-            // wrote.
-            using (StreamWriter sw = new System.IO.StreamWriter(this.TestSettings.LogFile, false))
+            // The first Flush overwrites the file; later Flushes in the same session append to what
+            // an earlier Flush wrote.
+            using (StreamWriter sw = new System.IO.StreamWriter(this.TestSettings.LogFile, this.hasFlushed))
             {
                 foreach (string s in LogItems)
                 {
@@ -119,6 +124,8 @@ namespace Sytavio.Sidekick.Compliance
 
                 LogItems.Clear();
             }
+
+            this.hasFlushed = true;
         }
 
         #endregion
