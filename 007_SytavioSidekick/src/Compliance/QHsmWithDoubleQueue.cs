@@ -53,16 +53,22 @@ namespace Sytavio.Sidekick.Compliance
 				return;
 			}
 			isDispatching=true;
-			// * While event posted (not empty list)
-			while (m_EventQueue.Count>0){
-				// Get event from front of list
-				// Remove event from list
-				// Dispatch event
-				base.Dispatch((IQEvent)(QEvent)m_EventQueue.RemoveHeadEvent());
+			try
+			{
+				// * While event posted (not empty list)
+				while (m_EventQueue.Count>0){
+					// Get event from front of list
+					// Remove event from list
+					// Dispatch event
+					base.Dispatch((IQEvent)(QEvent)m_EventQueue.RemoveHeadEvent());
+				}
 			}
-			// If a handler throws, this flag stays true and later DispatchQ calls return without
-			// dispatching.
-			isDispatching = false;
+			finally
+			{
+				// The flag is cleared even if a handler throws, so later DispatchQ calls still
+				// dispatch.
+				isDispatching = false;
+			}
 		}
 
 
