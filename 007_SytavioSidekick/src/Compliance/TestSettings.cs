@@ -59,7 +59,7 @@ namespace Sytavio.Sidekick.Compliance
 
             foreach (PropertyInfo pInfo in infos)
             {
-                pInfo.SetValue(this, pInfo.GetValue(settings, null), null);
+                GetType().GetProperty(pInfo.Name).SetValue(this, pInfo.GetValue(settings, null), null);
             }
 
             RetrievePlatform(settings);
