@@ -175,7 +175,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 			List<AlarmItem> ret = new List<AlarmItem>();
 
 			//respect max "first item response" time
-			CollectAnswers(0, ret, boardId, false, startTime, Settings.AlarmRetrieveTimeOutFirstItem);
+			CollectAnswers(0, ret, boardId, false, TimeService.Now(), Settings.AlarmRetrieveTimeOutFirstItem);
 
 			//restart request if targeted board is not answering
 			if (ret.Count <= 1 && !operationCanceled)
