@@ -160,19 +160,25 @@ namespace Sytavio.Sidekick.Diagnostics.Services
                 {
                     bufferSize--;
                 }
-                // When the buffer reaches zero, this equals first_address - 1, and the remaining
-                // bytes are read in a single request below.
+                // When the buffer reaches zero, this equals first_address - 1, and no request for
+                // the remaining bytes is sent below.
                 last_address = first_address + bufferSize - 1;
             }
             //read the remaining chunk
             if (first_address <= area.LastAddress
-                && !this.cancel)
+                && !this.cancel && bufferSize > 0)
             {
-                contents.AddRange(ReadRawContentsWithAttempts(board, first_address, area.LastAddress));
+                IEnumerable<byte> remaining = ReadRawContentsWithAttempts(board, first_address, area.LastAddress);
+                if (remaining.Count() == area.LastAddress - first_address + 1)
+                {
+                    first_address += (UInt32)remaining.Count();
+                    contents.AddRange(remaining);
+                    NotifyProgressReport(remaining);
+                }
             }
 
             // No contents is retrieved, returning null
-            if (cancel)
+            if (cancel || first_address <= area.LastAddress)
             {
                 return null;
             }
@@ -243,13 +249,13 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             Trace.Assert(address.Length == 4);
             // Only the two low address bytes fit in the request, so addresses must be below
             // 0x10000. The asserts check that the little-endian high bytes are zero.
-            Trace.Assert(address[0] == 0);
-            Trace.Assert(address[1] == 0);
+            Trace.Assert(address[2] == 0);
+            Trace.Assert(address[3] == 0);
             this.OutgoingQueue.Enqueue(
                 new MEMORY_request
                 {
-                    ADDRESS_MSB = address[2],
-                    ADDRESS_LSB = address[3],
+                    ADDRESS_MSB = address[1],
+                    ADDRESS_LSB = address[0],
                     SIZE = size,
                     Source = Interpreter.Encode(Boards.Info[BoardId.TS1].Address),
                     Destination = Interpreter.Encode(Boards.Info[board].Address)
