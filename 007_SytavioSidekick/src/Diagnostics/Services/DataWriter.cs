@@ -56,7 +56,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
 
             StartTime = TimeService.Now();
 
-            WriteSuccess = Write();
+            WriteSuccess = Write() && !_cancel;
 
             Duration = TimeService.TimePassedSince(StartTime);
         }
@@ -65,7 +65,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         {
             _cancel = true;
 
-            // Write can return true after cancellation and overwrite this value in Execute.
+            // Write can return true after cancellation; Execute still reports no success then.
             WriteSuccess = false;
         }
 
