@@ -106,14 +106,17 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         private void ManageTokensAdditionAndRemoval()
         {
             // add tokens
-            while (tokensToAdd.Count > 0)
+            lock(tokensToAdd)
             {
-                RegistrationToken token = tokensToAdd.Dequeue();
+                while (tokensToAdd.Count > 0)
+                {
+                    RegistrationToken token = tokensToAdd.Dequeue();
 
-                // Activating the same token twice fails this assertion.
-                Trace.Assert(!tokens.ContainsKey(token));
-                tokens[token] = TimeService.Now();
+                    // Activating the same token twice fails this assertion.
+                    Trace.Assert(!tokens.ContainsKey(token));
+                    tokens[token] = TimeService.Now();
 
+                }
             }
 
             // remove tokens
