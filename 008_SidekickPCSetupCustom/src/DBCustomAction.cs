@@ -389,17 +389,17 @@ namespace SidekickPCSetupCustom
                     {
                         // The service name is turned back into an instance name for the data
                         // source. "MSSQL$SQLEXPRESS" (6 characters of prefix) gives "SQLEXPRESS".
-                        // "MSSQLSERVER" is kept as is and becomes "(local)\MSSQLSERVER".
+                        // The default instance "MSSQLSERVER" has no instance name and becomes "(local)".
                         if (selectedSqlService.StartsWith("MSSQL$"))
                         {
                           paramInstanceName = selectedSqlService.Substring(6);
                         }
                         else
                         {
-                          paramInstanceName = selectedSqlService;
+                          paramInstanceName = "";
                         }
 
-                        instanceName = serverName + @"\" + paramInstanceName;
+                        instanceName = paramInstanceName.Length > 0 ? serverName + @"\" + paramInstanceName : serverName;
                         sqlConnectionStr = String.Format("Data Source={0};Initial Catalog=master;Integrated Security=SSPI;", instanceName);
 
                         masterConnection.ConnectionString = sqlConnectionStr;
@@ -485,8 +485,13 @@ namespace SidekickPCSetupCustom
                     FileInfo[] fileInfoArray = DatabaseDirInfo.GetFiles("*.txt");
                     // The import connects with SQL authentication as the new login. This is why
                     // mixed mode and the restart must come first.
-                    string connectionString = String.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3};Integrated Security=false",
-                                                            instanceName, paramDatabase, SQLServerLoginName, paramPassword);
+                    var importConnectionString = new SqlConnectionStringBuilder();
+                    importConnectionString.DataSource = instanceName;
+                    importConnectionString.InitialCatalog = paramDatabase;
+                    importConnectionString.UserID = SQLServerLoginName;
+                    importConnectionString.Password = paramPassword;
+                    importConnectionString.IntegratedSecurity = false;
+                    string connectionString = importConnectionString.ConnectionString;
                     setuplog.WriteLine(String.Format("Data Source={0};Initial Catalog={1};User ID={2};Password=********;Integrated Security=false",
                                                             instanceName, paramDatabase, SQLServerLoginName));
                     foreach (FileInfo fileInfo in fileInfoArray)
@@ -920,9 +925,9 @@ namespace SidekickPCSetupCustom
                 sw.WriteLine(instanceName);
             }
 
-            // The pattern is a regex, so "." matches any character and the backslash escapes "S".
-            // In effect it matches any character followed by "Sidekick", in any casing. On a match
-            // the instance becomes ".\Sidekick", dot included.
+            // The pattern is a regex in which "\S" is any non-space character, so it matches the
+            // shared instance ".\Sidekick" that the setup support creates, in any casing. On a
+            // match the instance becomes that shared instance, ".\Sidekick".
             string instance = @".\Sidekick";
             string server = "(localDB)";
             foreach (var i in localDBInstances)
