@@ -2444,9 +2444,9 @@ namespace Sytavio.RENBETIX.Motorola
                                 address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 16);
                                 break;
                             case SRecordFormatCodes.S3_S7_FORMAT:
-                                // The bank is ORed into bits 24 and up, so min address 0x1000 with
-                                // bank 2 starts at 0x02001000.
-                                address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 24);
+                                // The bank is ORed into the top two bits, so min address 0x1000
+                                // with bank 2 starts at 0x80001000.
+                                address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 30);
                                 break;
                             default:
                                 // Only the three listed formats can be written; any other value
@@ -2771,7 +2771,7 @@ namespace Sytavio.RENBETIX.Motorola
                                 address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 16);
                                 break;
                             case SRecordFormatCodes.S3_S7_FORMAT:
-                                address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 24);
+                                address = ui32MinAddress | (Convert.ToUInt32(ui8MemoryBank) << 30);
                                 break;
                             default:
                                 sw.Flush();
@@ -3276,6 +3276,8 @@ namespace Sytavio.RENBETIX.Motorola
                 recordToWrite =
                     CreateNewConventionSingleBankS37File(
                         minAddr[b], maxAddr[b], data[b], fillData[b], firstModule[b], s37Version, versionFlags, b);
+
+                if (recordToWrite == null) return ReturnCodes.OPEN_FILE_ERROR;
 
                 char[] c = new char[recordToWrite.Length];
 
