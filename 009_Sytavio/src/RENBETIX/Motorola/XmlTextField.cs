@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using System.Xml;
 using System.Xml.Schema;
 
@@ -93,12 +94,7 @@ namespace Sytavio.RENBETIX.Motorola
                 List<Stream> textFieldStreams = new List<Stream>(textFields.Count);
                 foreach (String item in textFields)
                 {
-                    Byte[] data = new Byte[item.Length];
-                    for (Int32 i = 0; i < item.Length; i++)
-                    {
-                        // Convert.ToByte throws OverflowException for any character above 255.
-                        data[i] = Convert.ToByte(item[i]);
-                    }
+                    Byte[] data = Encoding.UTF8.GetBytes(item);
                     MemoryStream ms = new MemoryStream(data);
                     textFieldStreams.Add(ms);
                 }
@@ -177,9 +173,8 @@ namespace Sytavio.RENBETIX.Motorola
         public void AddTextFieldFromContent(String content)
         {
             XmlElement textFieldNode = m_xmlDocument.CreateElement(_TEXTFIELD_NAME);
-            // Content is parsed as XML markup, so text containing '<' or '&' must already be
-            // well-formed or escaped.
-            textFieldNode.InnerXml = content;
+            // Content is stored as plain text; '<' and '&' are escaped when serialized.
+            textFieldNode.InnerText = content;
             m_xmlDocument.DocumentElement.AppendChild(textFieldNode);
         }
 
