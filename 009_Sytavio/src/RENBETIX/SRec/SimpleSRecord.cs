@@ -160,8 +160,8 @@ namespace Sytavio.RENBETIX.SRec
 			{
 				return false;
 			}
-			// The scan is inclusive of MaxAddress, so an image with MaxAddress equal to
-			// uint.MaxValue never leaves the loop because the counter wraps to zero.
+			// The scan is inclusive of MaxAddress and stops on it explicitly, so an image with
+			// MaxAddress equal to uint.MaxValue does not wrap the counter to zero.
 			for (uint ui32Address = MinAddress; ui32Address <= MaxAddress; ui32Address++)
 			{
 				// The range test on Other comes first so the index into Other.FillBuffer is never
@@ -175,6 +175,10 @@ namespace Sytavio.RENBETIX.SRec
 					{
 						return true;
 					}
+				}
+				if (ui32Address == MaxAddress)
+				{
+					break;
 				}
 			}
 			return false;
@@ -248,6 +252,10 @@ namespace Sytavio.RENBETIX.SRec
 						{
 							pui8FillBuffer[ui32Address - ui32MinAddress] = 1;
 							ui32MemoryLocations++;
+						}
+						if (ui32Address == ui32StopAddress)
+						{
+							break;
 						}
 					}
 				}
