@@ -162,7 +162,12 @@ namespace Sytavio.SRecord
 
         public bool Remove(ByteArrayFrame item)
         {
-            return _innerCollection.Remove(item.FirstIndex);
+            bool removed = _innerCollection.Remove(item.FirstIndex);
+            if (_lastAccessedIndex >= _innerCollection.Count)
+            {
+                _lastAccessedIndex = Math.Max(0, _innerCollection.Count - 1);
+            }
+            return removed;
         }
 
         /// <summary>
