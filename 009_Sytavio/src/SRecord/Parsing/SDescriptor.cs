@@ -55,8 +55,8 @@ namespace Sytavio.SRecord.Parsing {
 
             if (!(this.Error == other.Error && this.Error.HasValue == other.Error.HasValue)) return false;
 
-            // Contents is null on records that were rejected, so comparing two of them here throws
-            // NullReferenceException.
+            // Contents is null on records that were rejected; two null Contents compare equal.
+            if (this.Contents == null || other.Contents == null) return this.Contents == other.Contents;
             if (this.Contents.Length != other.Contents.Length) return false;
 
             // Compares byte by byte, position for position. The lengths are already known to be
