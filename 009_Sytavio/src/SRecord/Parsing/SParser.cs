@@ -97,9 +97,9 @@ namespace Sytavio.SRecord.Parsing {
 
             descriptor.Length = InterpretAsNumber(raw[0]);
 
-            // The count byte must equal the number of bytes after it, and be at least 3: two
-            // address bytes plus the checksum.
-            if (!descriptor.Length.HasValue || descriptor.Length != raw.Length - 1 || descriptor.Length < 3) {
+            // The count byte must equal the number of bytes after it, and cover at least the
+            // address bytes plus the checksum (3, or 4 for S2/S8, or 5 for S3/S7).
+            if (!descriptor.Length.HasValue || descriptor.Length != raw.Length - 1 || descriptor.Length < MinimumLength(descriptor.Type)) {
                 descriptor.Error = SSyntaxError.RecordLengthError;
                 return descriptor;
             }
@@ -142,6 +142,12 @@ namespace Sytavio.SRecord.Parsing {
             }
 
             return descriptor;
+        }
+
+        uint MinimumLength(SType type) {
+            if (type == SType.S2 || type == SType.S8) return 4;
+            if (type == SType.S3 || type == SType.S7) return 5;
+            return 3;
         }
 
         byte[] ExtractArray(byte[] raw, int startIndex, int length) {
