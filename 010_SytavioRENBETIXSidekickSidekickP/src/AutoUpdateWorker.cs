@@ -152,6 +152,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             throw new Exception(Resources.BITSDisabled);
           }
         }
+        throw;
       }
     }
 

@@ -594,7 +594,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 //Check .NET version
                 if (IsNETF2SP2Istalled())
                 {
-                    //Check for new version
+                    //Check for new version; the updater is shared, so the previous check's
+                    // handlers are detached first
+                    if (AutoUpdateProcess != null)
+                        AutoUpdateProcess.Dispose();
                     AutoUpdateProcess = new AutoUpdateWorker();
                     if (AutoUpdateProcess != null)
                     {
