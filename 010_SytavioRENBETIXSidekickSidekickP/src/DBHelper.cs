@@ -206,6 +206,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 _Command = _Factory.CreateCommand();
             }
+            _Command.Parameters.Clear();
 
             _Command.Connection = _Connection;
             _Command.CommandText = cmdText;
