@@ -43,9 +43,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             }
             else
             {
+                ConnectionError = null;
                 if (this.IsEmpty())
                 {
                     Message = Resources.frmMain_EmptyDatabase;
+                }
+                else if (ConnectionError != null)
+                {
+                    Message = ConnectionError;
                 }
             }
 
@@ -117,8 +122,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             }
             catch (Exception ex)
             {
-                // On error the method returns false, so an unreadable database is reported as not
-                // empty.
+                // On error the method returns false and leaves the error in ConnectionError for
+                // the caller to report.
                 ConnectionError = Resources.frmUpdate_msgLocalDBError + Environment.NewLine + "<" + ex.Message + ">";
             }
             finally
