@@ -44,7 +44,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Embedded_Resources
                             throw new ApplicationException(string.Format("Impossible to retrieve the embedded resource {0}.", resourceName));
 
                         // FileMode.Create overwrites an existing file but does not create missing
-                        // folders, so the target directory must already exist.
+                        // folders, so the target directory is created first.
+                        Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
                         using (FileStream fs = new FileStream(targetFile, FileMode.Create, FileAccess.Write))
                         using (BinaryWriter writer = new BinaryWriter(fs))
                         {
@@ -83,15 +84,15 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Embedded_Resources
         }
 
         /// <summary>
-        /// Any entry in resourceNamespaces works only as a loop count; the check itself tests only
-        /// the prefix of thisNamespace.
+        /// A resource is selected when its name starts with thisNamespace followed by one of the
+        /// entries in resourceNamespaces.
         /// </summary>
         private bool IsResourceToPersist(string thisNamespace, string[] resourceNamespaces, string resourceName)
         {
             foreach (string hitNs in resourceNamespaces)
             {
                 //this is the filter
-                if (resourceName.StartsWith(thisNamespace))
+                if (resourceName.StartsWith(thisNamespace + "." + hitNs))
                 {
                     return true;
                 }
