@@ -301,9 +301,12 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
 
         private void lstviewinformation_MouseClick(object sender, MouseEventArgs e)
         {
-            // A click on empty space gives a null Item, which this code does not check before
-            // reading it.
+            // A click on empty space gives a null Item, and then nothing is done.
             ListViewHitTestInfo info = _lstviewboard.HitTest(e.Location);
+            if (info.Item == null)
+            {
+                return;
+            }
             string param = info.Item.SubItems[1].Text;
             string value = info.Item.SubItems[2].Text;
             // The value compared is the formatted spare code, and "-" marks a board with no code.
@@ -336,13 +339,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
         {
             return (sender, e) =>
             {
-                // Both list views' Copy menus call this, but it always copies from the board list,
+                // Both list views' Copy menus call this; it copies from the list whose menu was used,
                 // one line per selected row as "group parameter value".
-                if (this._lstviewboard.SelectedItems.Count > 0)
+                FlickerFreeListView lv = object.ReferenceEquals(sender, this._lstviewinformation.mnuCopy) ? this._lstviewinformation : this._lstviewboard;
+                if (lv.SelectedItems.Count > 0)
                 {
                     List<string> _SelectedData = new List<string>();
 
-                    foreach (ListViewItem lvi1 in this._lstviewboard.SelectedItems)
+                    foreach (ListViewItem lvi1 in lv.SelectedItems)
                     {
                         var t1 = lvi1.Text;
                         var t2 = lvi1.SubItems[1].Text;
