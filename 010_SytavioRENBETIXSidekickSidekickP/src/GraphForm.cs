@@ -238,8 +238,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
                         Bitmap bmp = Graph.DrawToBitmap(PixelFormat.Format24bppRgb);
 
-                        // The file name is passed to Save with no explicit ImageFormat argument.
-                        bmp.Save(saveGraphFile.FileName);
+                        // The ImageFormat passed to Save follows the filter chosen in the dialog.
+                        ImageFormat[] formats = { ImageFormat.Bmp, ImageFormat.Gif, ImageFormat.Jpeg, ImageFormat.Png, ImageFormat.Tiff };
+                        bmp.Save(saveGraphFile.FileName, formats[saveGraphFile.FilterIndex - 1]);
                         bmp.Dispose();
                     }
                     catch (Exception ex)
