@@ -14,8 +14,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             try
             {
                 // Each row becomes one record. When a row throws, the finally block still adds its
-                // partly filled record. The outer catch then swallows the exception, so the result
-                // holds every row up to and including the failing one, and no later rows.
+                // partly filled record. The outer catch then rethrows the exception, so the caller
+                // gets no list.
                 foreach (DataRowView dr in temporaryView)
                 {
                     MonitoredVariable var = new MonitoredVariable();
@@ -96,7 +96,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
             // Returned as an array, so later changes to the list do not reach the caller.
             return listToCreateVariables.ToArray();
         }
