@@ -90,7 +90,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
             if (dtImage != null && dtImage.Rows.Count > 0 && dtImage.Rows[0]["Image"] != System.DBNull.Value)
             {
-                using (MemoryStream memoryStream = new MemoryStream((byte[])dtImage.Rows[0]["Image"]))
+                // The stream stays open for the image's lifetime, as GDI+ reads from it on later draws.
+                MemoryStream memoryStream = new MemoryStream((byte[])dtImage.Rows[0]["Image"]);
                 {
                     originalImage = Image.FromStream(memoryStream);
 
