@@ -127,9 +127,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             Cursor = Cursors.WaitCursor;
             try
             {
-                // The detector answers null when the appliance speaks DAAS.
-                Program.protocol = new ProtocolDetector().GetProtocolCommunication(is4Cooking)
-                    ?? ProtocolFactory.getProtocol(ProtocolTypes.DAAS_PROTOCOL);
+                Program.protocol = new ProtocolDetector().GetProtocolCommunication(is4Cooking);
                 if (Program.protocol is MacsProtocolAdapterClass)
                 {
                     // The detection's requests go out on the bus that Connect starts.

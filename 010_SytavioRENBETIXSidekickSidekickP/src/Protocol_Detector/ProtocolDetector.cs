@@ -77,6 +77,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
                         protocolResult = ProtocolFactory.getProtocol(ProtocolTypes.MACS_PROTOCOL);
                         Program.currentStatus.COMPort = string.Empty;
                         break;
+                    case ProtocolTypes.DAAS_PROTOCOL:
+                        protocolResult = DAASMachineConnection();
+                        break;
                 }
             }
             //Cascading error messages, releasing macs and daas resources and clearing them
@@ -86,7 +89,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
             }
             catch (DiagnosticsException ce)
             {
-               throw new DiagnosticsException(GetErrorMessage(ce.Parameters));
+               throw new DiagnosticsException(ce.Parameters != null && ce.Parameters.Length > 0 && ce.Parameters[0] is Sytavio.Sidekick.Compliance.MacsOperationResult
+                   ? GetErrorMessage(ce.Parameters) : ce.Message);
             }
             catch (Exception ce)
             {
