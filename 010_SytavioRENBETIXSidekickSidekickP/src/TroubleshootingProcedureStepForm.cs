@@ -300,8 +300,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         }
                         else
                         {
-                            // Only Yes is shown here, so a step with a No target and no Yes target
-                            // cannot be left through No.
+                            // Only Yes is shown here, as Continue; buttonYes_Click follows
+                            // whichever target is set.
                             btnYes.Text = Resources.frmProcedureStep_Continue;
                             btnNo.Visible = false;
                         }
@@ -512,8 +512,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 }
                 
 
-                // An empty Yes target marks the Finish step, which closes the form below.
-                Program.currentTroubleshootingStep = currentNextStepYes;
+                // With only a No target, Continue follows it; with neither target this is the
+                // Finish step, which closes the form below.
+                Program.currentTroubleshootingStep = currentNextStepYes != "" ? currentNextStepYes : currentNextStepNo;
 
                 if (Program.currentTroubleshootingStep != "")
                 {
