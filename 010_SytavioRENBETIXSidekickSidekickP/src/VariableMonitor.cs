@@ -645,7 +645,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 Program.VariablesToMonitored[index].DisplayValue = PMRVariableFormatter.DisplayValue(Program.VariablesToMonitored[index], e.Rci.Value);            
             }
 
-            VariableMonitor_evReceivedAlarm(e.Rci.Id);
+            string boardKey = string.Format("{0}-{1}", e.Rci.BoardId, e.Rci.Id);
+            VariableMonitor_evReceivedAlarm(pmrsList.Exists(v => v.Id.HasValue && v.UniqueName == boardKey) ? boardKey : e.Rci.Id);
 
             // Logging and the chart point run at most once per writeFrequencySeconds (1 s) across
             // all incoming values. threadStartWorkTime is reset on each tick, so with values
@@ -666,8 +667,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         {
             if (Application.OpenForms.OfType<MonitorForm>().Any<MonitorForm>())
             {
-                // Matching here uses the bare RCI id, whereas the lookup in
-                // Worker_NewValueAvailable uses "BoardId-Id" for board-bound variables. If no
+                // Matching here uses the unique name passed by Worker_NewValueAvailable, which is
+                // "BoardId-Id" for board-bound variables. If no
                 // variable matches, currentVar is null and reading its UniqueName throws.
                 MonitoredVariable currentVar = (Program.VariablesToMonitored.ToList<MonitoredVariable>()).Find(
                     (MonitoredVariable pmr) =>
