@@ -107,7 +107,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         /// <returns>Board name</returns>
         public string GetBoardNameFromFwAnc(string fwAnc, string name)
         {
-            // Prefix match on the firmware ANC; an empty ANC becomes "%" and matches any row.
+            // Prefix match on the firmware ANC; an empty ANC becomes "%" and matches any row,
+            // unless a firmware name is given, which is then matched alone.
             string query = "SELECT TOP 1 * FROM FPrep_Configuration_Info WHERE FileANC like @fwAnc ";
 
             List<DBHelper.Parameters> param = new List<DBHelper.Parameters>();
@@ -118,7 +119,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 // The OR is appended without a leading space, which relies on the trailing space
                 // left at the end of the base query.
-                query += "or OriginalFileName like @name";
+                query = string.IsNullOrEmpty(fwAnc)
+                    ? "SELECT TOP 1 * FROM FPrep_Configuration_Info WHERE OriginalFileName like @name"
+                    : query + "or OriginalFileName like @name";
                 param.Add(new DBHelper.Parameters("@name", name + "%"));
             }
 
