@@ -191,6 +191,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     //send detaching message to connected boards
                     if (Program.currentEvent != IHostInterface.EventType.EV_CONNECTION_TERMINATING)
                     {
+                        if (Program.Test != null)
                         foreach (ConnectedBoard thisBoard in Program.protocol.ConnectedBoards)
                         {
                             // Initialize the variables with its correspondent values
