@@ -784,13 +784,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             if (updateType == (int)Sytavio.RENBETIX.Sidekick.Common.Settings.
                 Constants.DBUpdateType.PNC)
             {
-                // Every early return re-enables the controls but leaves the button text unchanged;
-                // only the completion handler resets it.
+                // Every early return re-enables the controls and restores the Start text, as the
+                // completion handler does not run for them.
                 if (txt_PNCList.Text.Length == 0)
                 {
                     MessageBox.Show(Localization.Resources.frmUpdate_msgPNCListEmpty, Application.ProductName,
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     EnableControls(true);
+                    btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                     return;
                 }
                 // Semicolons, hyphens and slashes all count as separators, so
@@ -810,6 +811,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         MessageBox.Show(Localization.Resources.frmUpdate_msgInvalidPNCList, Application.ProductName,
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                         EnableControls(true);
+                        btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                         return;
                     }
                     else
@@ -838,16 +840,20 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 MessageBox.Show(Localization.Resources.SK_EnterCredentials, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 EnableControls(true);
+                btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                 return;
             }
             bool bLicensed = true;
             bLicensed = IsLicensed();            
-            // A license failure has already shown its message in IsLicensed; here only the
-            // controls are unlocked.
+            // A license failure has already shown its message in IsLicensed; here the controls
+            // are unlocked and the Start text restored.
             if (bLicensed && !bgwUpdate.IsBusy)
                 bgwUpdate.RunWorkerAsync(args);
             else
+            {
                 EnableControls(true);
+                btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
+            }
         }
 
         /// <summary>
@@ -1747,7 +1753,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
         private bool IsValidURL(string url)
         {
-            Regex rx = new Regex(@"^https://?([\da-z\.-]+)\.([a-z\.]{2,6})([\/\w \.-]*)*\/?$");
+            Regex rx = new Regex(@"^https://?([\da-z\.-]+)\.([a-z\.]{2,6})([\/\w \.-]*)\/?$");
             if (!rx.IsMatch(url))
             {
                 // The message tells a wrong protocol apart from a malformed https address.
