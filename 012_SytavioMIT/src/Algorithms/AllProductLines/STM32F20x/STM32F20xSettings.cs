@@ -38,7 +38,7 @@ namespace Sytavio.MIT.Algorithms.AllProductLines.STM32F20x
 
             // Only this internal flash range is mapped; memory outside it is not read or
             // programmed by default.
-            Firmware_MemoryMaps = new[]{new MemoryArea(0x08003FFF, 0x080FFFFF)};
+            Firmware_MemoryMaps = new[]{new MemoryArea(0x08004000, 0x080FFFFF)};
             General_DefaultBoardId = new byte[] { 255 };
             // The force boot code and bus echo suppression match the MINOTIAGen2_MACS values (244
             // equals 0xf4).
