@@ -221,7 +221,7 @@ namespace Sytavio.MIT.Components.Arguments
         // Lists are represented like (1;2;3)
         private object ParseListOfNumbers(Type type, string representation)
         {
-            string[] numbers = this.SplitListRepresentation(representation);
+            string[] numbers = this.SplitListRepresentation(representation.Trim().Trim(new char[] { '(', ')' }));
             Trace.Assert(type.IsArray);
             // Creates an array of the requested element type with one slot per non-empty list
             // item.
