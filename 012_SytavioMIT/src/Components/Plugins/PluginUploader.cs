@@ -48,6 +48,7 @@ namespace Sytavio.MIT.Components.Plugins
                     // The current plugin is deactivated before RAM is overwritten, and the new one
                     // is activated at its entry point afterwards.
                     activator.Deactivate();
+                    uploaded_plugin = null;
 
                     ram_writer.UploadPluginInChunks(plugin);
                     activator.Activate(plugin.EntryPoint);
