@@ -32,16 +32,20 @@ namespace Sytavio.MIT.Components.SRecordManagement
                 return;
             }
             // The last address is inclusive: MinAddress 0x1000 with a 0x100-byte buffer gives
-            // 0x10FF. An empty buffer would wrap this value.
-            ReturnCodes ret = MotorolaAPI.WriteMotorolaFileEx(output_path,
+            // 0x10FF. An empty buffer would wrap this value. The records take the format and
+            // length given to Setup.
+            byte[] fillBuffer = srec.FillBuffer.ToArray();
+            ReturnCodes ret = MotorolaAPI.WriteMotorolaFile(output_path,
+                                                              SrecordHeader,
+                                                              srec.Buffer.ToArray(),
+                                                              ref fillBuffer,
                                                               srec.MinAddress, 
                                                               srec.MinAddress + (uint)srec.Buffer.Length - 1,
-                                                              srec.Buffer,
-                                                              srec.FillBuffer,
-                                                              SrecordHeader,
-                                                              (byte)0,
                                                               0,
+                                                              srec.MinAddress,
+                                                              SrecordFormat,
                                                               0,
+                                                              SrecordLength,
                                                               false);
             // Any non-zero return code from the writer stops the run through the assertion.
             Trace.Assert(ret == 0);
