@@ -61,11 +61,17 @@ namespace Sytavio.MIT.Utilities
 
         public ISettings InstantiateFromInputFileContents(string inputFileContents)
         {
-            // The temporary file is never deleted here, so every call leaves one file behind in
-            // the temp folder.
+            // The temporary file is deleted once the settings are built, on success or on error.
             var tmp_inputfile = Path.GetTempFileName();
-            File.WriteAllText(tmp_inputfile, inputFileContents);
-            return InstantiateFromInputFile(tmp_inputfile);
+            try
+            {
+                File.WriteAllText(tmp_inputfile, inputFileContents);
+                return InstantiateFromInputFile(tmp_inputfile);
+            }
+            finally
+            {
+                File.Delete(tmp_inputfile);
+            }
         }
 
         /// <summary>
