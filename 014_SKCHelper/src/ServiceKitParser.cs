@@ -112,7 +112,7 @@ namespace SKCHelper
 
         private string TranslateAncPrefix(string ancPrefix)        
         {
-            var anc = string.Empty;
+            var anc = ancPrefix;
 
             string abbr;
             if (ancPrefixs.TryGetValue(ancPrefix,out abbr))
