@@ -16,18 +16,18 @@ namespace Sytavio.ClientDbUpdater
 
         // S-1-1-0 "Everyone" group SID
 
-        private static string[] AccountNames = { "S-1-5-32-546", "S-1-5-32-545", "S-1-5-32-547", "S-1-5-32-544" };
+        private static string[] AccountNames = { "S-1-5-32-545", "S-1-5-32-547", "S-1-5-32-544" };
 
         public static void AddNTFSRightsToFolder(String folderName)
         {
             if (System.IO.Directory.Exists(folderName))
             {
                 bool bresult;
-                // try with "Everyone" group SID
-                bresult = AddDirectorySecurity(folderName, "S-1-1-0", FileSystemRights.FullControl, AccessControlType.Allow);
+                // try with "Users" group SID
+                bresult = AddDirectorySecurity(folderName, "S-1-5-32-545", FileSystemRights.FullControl, AccessControlType.Allow);
                 if (bresult == false)
                 {
-                    // if it failed with "Everyone" group SID - try with groups names
+                    // if it failed with "Users" group SID - try with groups names
                     foreach (string accname in AccountNames)
                     {
                         AddDirectorySecurity(folderName, accname, FileSystemRights.FullControl, AccessControlType.Allow);
@@ -111,11 +111,11 @@ namespace Sytavio.ClientDbUpdater
             if (System.IO.File.Exists(fileName))
             {
                 bool bresult;
-                // try with "Everyone" group SID
-                bresult = AddFileSecurity(fileName, "S-1-1-0", FileSystemRights.FullControl, AccessControlType.Allow);
+                // try with "Users" group SID
+                bresult = AddFileSecurity(fileName, "S-1-5-32-545", FileSystemRights.FullControl, AccessControlType.Allow);
                 if (bresult == false)
                 {
-                    // if it failed with "Everyone" group SID - try with groups names
+                    // if it failed with "Users" group SID - try with groups names
                     foreach (string accname in AccountNames)
                     {
                         AddFileSecurity(fileName, accname, FileSystemRights.FullControl, AccessControlType.Allow);
