@@ -780,7 +780,7 @@ namespace Sytavio.ClientDbUpdater
                         // last piece.
                         if (chunk_bytes_uploaded != file_bytes.Length)
                         {
-                            ChunkSize = chunk_bytes_uploaded;
+                            if (chunk_bytes_uploaded > 0) ChunkSize = chunk_bytes_uploaded;
                             byte[] tempBytes = new byte[chunk_bytes_uploaded];
                             Array.Copy(file_bytes, tempBytes, chunk_bytes_uploaded);
                             file_bytes = tempBytes;
