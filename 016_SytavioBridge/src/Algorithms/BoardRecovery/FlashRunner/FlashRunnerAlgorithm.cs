@@ -34,10 +34,10 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 
             ActualMemoryRegions = new DataRegions();
             Protocol = (FlashRunnerProtocol)CommunicationProtocol;
-            // This constructor reads settings before anything assigns it, so it depends on the
-            // property being set already; HC08_Algorithm avoids this by taking its settings as a
-            // parameter.
-            AlgorithmName = settings.Settings.Algorithm.ToString();
+            // settings is normally not assigned yet while this constructor runs, so the name is
+            // only taken from it when present; HC08_Algorithm takes its settings as a parameter.
+            if (settings != null)
+                AlgorithmName = settings.Settings.Algorithm.ToString();
             i32ExtraVerifyCoverage = 100;
             bReplaceFWAnyway = true;
             bVerifyAfterProgram = true;
@@ -90,6 +90,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 
             uint LayoutOffset, Data; // An address in the layout table...
             bool bNewRegion = false;
+            ActualMemoryRegions = new DataRegions();
             // Walks every address from MinAddress to MaxAddress; a byte of zero ends a region and
             // a non-zero byte starts or extends one. So a run of zero bytes inside the firmware is
             // never programmed.
@@ -150,7 +151,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 
         /// <summary>
         /// Loads every record so that any record with a bad bank or out-of-map data fails up front;
-        /// each LoadRecord call adds to ActualMemoryRegions without clearing it.
+        /// each LoadRecord call rebuilds ActualMemoryRegions for that record.
         /// </summary>
         public override void VerifyDatasetRecords(BridgeDataSet ds, SDFManager initialSDF)
         {
