@@ -140,8 +140,8 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 					SelRecord = null;
 					throw new BridgeException(SelRecord, "Error merging support files.");
 				}
-				// The external flash map is taken from the MCU report, not from retrievedEx.
-				ExternalFlashMemoryMaps = retrieved.Map;
+				// The external flash map is taken from the external flash report.
+				ExternalFlashMemoryMaps = retrievedEx.Map;
 			}
 		}
 
@@ -229,6 +229,10 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 				}
 				if (HardwareId == HardwareId.VU1)
 				{
+					Protocol.EndProgrammingBlock();
+					SetExternalMemoryDevice();
+					Protocol.SetFileToProgram(CCFFile.Buffer.ToArray(), ExternalFlashMemoryMaps);
+					Protocol.StartProgrammingBlock();
 					foreach (DataRegion r in ActualExternalFlashMemoryRegions) //verify with valid regions only
 						Protocol.VerifyDataRegion(CCFFile.MinAddress, ExternalFlashMemoryMaps, r);
 				}
@@ -261,9 +265,16 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 
 				// The blank check follows the mass erase, so programming starts only on erased
 				// memory.
-				Protocol.BlankCheckFlash(MCUMemoryMaps);
-				Protocol.Program(FRB, FLASHData.MinAddress, MCUMemoryMaps, ActualMemoryRegions,
-					ref progrTime, ref writeTime, ref totalVerifyTime);
+				try
+				{
+					Protocol.BlankCheckFlash(MCUMemoryMaps);
+					Protocol.Program(FRB, FLASHData.MinAddress, MCUMemoryMaps, ActualMemoryRegions,
+						ref progrTime, ref writeTime, ref totalVerifyTime);
+				}
+				finally
+				{
+					Protocol.EndProgrammingBlock();
+				}
 
 				// Runs inside the same try, so external flash errors are reported the same way as
 				// MCU errors.
@@ -334,10 +345,11 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.FlashRunner
 				}
 				catch (ProtocolResultException e)
 				{
-					// The block is closed only on failure; on success it is left open here.
+					// The block is closed here on failure; on success it is closed after the try.
 					Protocol.EndProgrammingBlock();
 					throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(e.Result) + System.Environment.NewLine + Protocol.FR_Wrapper.GetLastError());
 				}
+				Protocol.EndProgrammingBlock();
 			}
 		}
 
