@@ -77,6 +77,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery
             {
                 var mcu = Device.NOT_DEFINED;
                 PIFMemMap memoryMap = null;
+                string boundsError = null;
 
                 foreach (Device thisDevice in FoodPreparation_Boards.HardwareIdToDevices[hardwareId])
                 {
@@ -90,12 +91,12 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery
                     var endAddr = memoryMap.ui32BaseAddress + memoryMap.ui32Size - 1;
                     if (flashData.MinAddress < memoryMap.ui32BaseAddress || flashData.MaxAddress > endAddr)
                     {
-                        // The first candidate whose map cannot hold the whole data span aborts the
-                        // search with an error, even if a later candidate in the list would have
-                        // fitted.
+                        // A candidate whose map cannot hold the whole data span is skipped; the
+                        // error is raised only if no candidate in the list matches.
                         var str =
                             $"Data files define memory outside allowed memory map regions. \r\nMin data address:  {flashData.MinAddress:X2} Hex. \r\nMax data address:  {flashData.MaxAddress:X2} Hex. \r\nMin map address:  {memoryMap.ui32BaseAddress:X2} Hex. \r\nMax map address:  {endAddr:X2} Hex. \r\n";
-                        throw new BridgeException(bridgeDataTableRow, str);
+                        boundsError = str;
+                        continue;
                     }
 
                     // A match also rewrites actualMemoryRegions, so the regions left behind belong
@@ -105,6 +106,11 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery
                         mcu = thisDevice;
                         break;
                     }
+                }
+
+                if (mcu == Device.NOT_DEFINED && boundsError != null)
+                {
+                    throw new BridgeException(bridgeDataTableRow, boundsError);
                 }
 
                 boardReport.Mcu = mcu;
@@ -285,7 +291,9 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery
                 RenesasDeviceSettings.LoadData(memoryMap);
 
                 // will the flash fit into the external flash memory map
-                if (MatchMemoryMaps(actualMemoryRegions, flashData, memoryMap))
+                if (flashData.MinAddress >= memoryMap.ui32BaseAddress &&
+                    flashData.MaxAddress <= memoryMap.ui32BaseAddress + memoryMap.ui32Size - 1 &&
+                    MatchMemoryMaps(actualMemoryRegions, flashData, memoryMap))
                 {
                     // yes, report
                     var boardReport = new FoodPreparationBoardReport
