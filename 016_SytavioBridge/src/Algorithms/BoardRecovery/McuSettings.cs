@@ -31,14 +31,12 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery
             };
 
         /// <summary>
-        /// ENVDRLOW also appears in the GP32 list, so a lookup that takes the first matching list
-        /// depends on dictionary enumeration order.
+        /// Platforms restored with the MC9S08AW32 microcontroller.
         /// </summary>
         static readonly List<Platform> AW32_supported_platforms =
             new List<Platform>
             {
-                Platform.ERF2500,
-                Platform.ENVDRLOW
+                Platform.ERF2500
             };
 
         static readonly List<Platform> AC32_supported_platforms =
