@@ -197,6 +197,9 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.WriteNow
             {
                 // Delete the generated project.
                 Protocol.CleanFile();
+
+                // Close the connection.
+                Protocol.Close();
             }
         }
 
