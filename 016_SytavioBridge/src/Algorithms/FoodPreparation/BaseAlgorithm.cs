@@ -234,12 +234,13 @@ namespace Sytavio.Bridge.Algorithms.FoodPreparation
 		void SetAreas(SimpleSRecord srec, MemoryType type)
 		{
 			// Areas passed in through SetupAreasToErase take precedence. The occupied areas of the
-			// s-record are computed only when none are set. Once computed, they stay in
-			// AreasToErase for later records too.
-			if (this.AreasToErase.Length == 0)
-				this.AreasToErase = new SRecordAreaRetriever().RetrieveOccupiedAreas(srec, type);
+			// s-record are computed only when none are set. They are computed afresh for each
+			// record and are not kept in AreasToErase.
+			MemoryArea[] areas = this.AreasToErase;
+			if (areas.Length == 0)
+				areas = new SRecordAreaRetriever().RetrieveOccupiedAreas(srec, type);
 
-			this.caller.SetProperty(settings, "Firmware_MemoryMaps", this.AreasToErase);
+			this.caller.SetProperty(settings, "Firmware_MemoryMaps", areas);
 		}
 
 		bool FirmwareAndConfigurationOnInternalFlash()
