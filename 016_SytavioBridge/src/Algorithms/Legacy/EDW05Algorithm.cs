@@ -177,7 +177,7 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			}
 			
 			for (UInt32 u32 = MCFFile.MinAddress;
-			     u32 <= MCFFile.MinAddress;
+			     u32 <= MCFFile.MaxAddress;
 			     u32++)
 			{
 				if (bFillZero)
