@@ -257,9 +257,10 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 		{
 		    pos = MCFFile.FirstModule.IndexOf( "MCF", pos );
 
-		    if( pos > 0 )
+		    if( pos >= 0 )
 		    {
-			mcfPos = pos;
+			if( pos > 0 )
+			    mcfPos = pos;
 
 			pos += 3;
 		    }
