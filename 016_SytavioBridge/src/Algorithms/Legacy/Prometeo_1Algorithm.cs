@@ -229,6 +229,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 			if (result != ProtocolResult.OK)
 				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			result = this.Protocol.ReadWithAttempts(thisSDF.Interfaces[0].Prometeo_1Options.ui32BootVectorAddress, 2, ref Data);
+			if (result != ProtocolResult.OK)
+				throw new BridgeException(SelRecord, AbstractProtocol.GetErrorString(result));
 			// The boot vector is read as a big-endian 16-bit address; for example bytes 12 34 give
 			// 0x1234.
 			ui16Value = Data[0];
