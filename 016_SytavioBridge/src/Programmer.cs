@@ -656,7 +656,7 @@ namespace Sytavio.Bridge
 			{
 				// _AbstractProt is null here if GetSDFList threw before initialization on a fresh
 				// instance.
-				if (EnablePortManagement)
+				if (EnablePortManagement && _AbstractProt != null)
 				{
 					_AbstractProt.Close();
 				}
