@@ -167,14 +167,13 @@ namespace Sytavio.Bridge.Protocols
 			byte[] chk = Sytavio.Bridge.Devices.FlashRunner.CRC32.CHKSum_CheckAreaCRC32_PreCalc_BA(s19.Buffer.ToArray(), 0x0, (uint)s19.Buffer.Length, 0x0);
 			_imagefilename = BitConverter.ToString(chk).Replace("-", "");
 
-			// The hex file is written to the current directory, but the converter is given paths
-			// under the assembly directory. The two only agree when those directories are the
-			// same.
+			// The hex file is written to the current directory, and the converter is given the
+			// full paths of the hex and image files in that same directory.
 			var serializer = new SRecordSerializer().Setup(" ", (byte)0x14, Sytavio.RENBETIX.Motorola.SRecordFormatCodes.S3_S7_FORMAT);
 
 			serializer.Serialize(s19, _imagefilename + ".hex", false);
 
-			Execute_wn_bin2wni(Path.Combine(_basedirectory, _imagefilename + ".hex"), Path.Combine(_basedirectory, _imagefilename + ".wni"));
+			Execute_wn_bin2wni(Path.GetFullPath(_imagefilename + ".hex"), Path.GetFullPath(_imagefilename + ".wni"));
 		}
 
 		private void Execute_wn_bin2wni(string filein, string fileout)
