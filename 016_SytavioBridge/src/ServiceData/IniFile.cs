@@ -29,7 +29,7 @@ namespace Sytavio.Bridge.ServiceData
         public IniFile(string iniFilePath)
         {
             // The reader detects a byte order mark; without one it falls back to UTF-8.
-            FileStream fs = new FileStream(iniFilePath, FileMode.Open);
+            FileStream fs = new FileStream(iniFilePath, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(fs, true);
             Keys = new Hashtable();
             Parse(sr);
