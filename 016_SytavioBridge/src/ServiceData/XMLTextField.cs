@@ -196,9 +196,9 @@ namespace Sytavio.Bridge.ServiceData
         public void AddTextFieldFromContent(string content)
         {
             XmlElement field = m_xmlDocument.CreateElement(_TEXTFIELD_NAME);
-            // The content is parsed as markup, so invalid XML throws. No validation runs after
+            // The content is stored as plain text. No validation runs after
             // adding.
-            field.InnerXml = content;
+            field.InnerText = content;
             m_xmlDocument.DocumentElement.AppendChild(field);
         }
 
