@@ -63,7 +63,7 @@ namespace Sytavio.Bridge.Services
 			if (!MCFFile.FirstModule.EndsWith("MCF"))
 			{
 				// Finds the last "MCF" marker. A match at position 0 is not counted, so a header
-				// starting with the marker fails the check below.
+				// whose only marker is at its start fails the check below.
 				do
 				{
 					index = MCFFile.FirstModule.IndexOf("MCF", index);
@@ -72,6 +72,8 @@ namespace Sytavio.Bridge.Services
 						idxMCF = index;
 						index += 3;
 					}
+					else if (index == 0)
+						index += 3;
 				}
 				while (index >= 0);
 
