@@ -92,12 +92,9 @@ namespace Sytavio.Bridge.Services.FoodPreservation
 				// an index out of bounds.
 				var fwIdx = storage.MinAddress + i - firmware.MinAddress;
 				// Clears the firmware fill flag under filled storage bytes where the firmware is
-				// 0xFF. Every other overlapped byte is marked filled, even where the firmware fill
-				// buffer held 0.
+				// 0xFF. Every other overlapped byte keeps the firmware's own fill flag.
 				if (StorageOverlapsFirmwareInBlankArea(firmware, storage, i, fwIdx))
 					fixedFWFillBuffer[fwIdx] = 0;
-				else
-					fixedFWFillBuffer[fwIdx] = 1;
 			}
 
 			// The memory bank is always 0 here, whatever bank the firmware had.
