@@ -98,7 +98,7 @@ namespace Sytavio.Bridge.Utilities
         {
             System.Diagnostics.Trace.Assert(GetSectorIndex(first_addr) + 1 == GetSectorIndex(last_addr));
 
-            Int16 remaining_bytes = ((Int16)(last_addr - first_addr + 1 ));
+            Int32 remaining_bytes = ((Int32)(last_addr - first_addr + 1 ));
             byte[] first_buffer = CreateBufferForReadingTillEndOfSector(GetSectorRelativeAddress(first_addr));
 
             byte[] second_buffer = new Byte[remaining_bytes - first_buffer.Length];
