@@ -26,7 +26,7 @@ namespace Sytavio.XYMLibrary.Collections
 
         private void SetChildItemParentEntity(TItem item)
         {
-            item.SetParentEntity(this);
+            item.SetParentEntity(this.ParentEntity);
         }
 
         protected internal virtual void SetOwnerDocument(XYMDocument document)
@@ -48,8 +48,8 @@ namespace Sytavio.XYMLibrary.Collections
             if (this.ParentEntity != parent)
             {
                 this.ParentEntity = parent;
-                // Each item gets this collection as its parent, while InsertItem hands items the
-                // collection's own parent; the two paths give different parents.
+                // Each item gets the collection's own parent, the same parent InsertItem hands
+                // to newly inserted items.
                 foreach (TItem item in this)
                 {
                     SetChildItemParentEntity(item);
