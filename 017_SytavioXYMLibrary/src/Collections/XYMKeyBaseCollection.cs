@@ -122,6 +122,36 @@ namespace Sytavio.XYMLibrary.Collections
 			}
 		}
 
+		protected override void SetItem(int index, TItem item)
+		{
+			TItem oldItem = this[index];
+			TKey oldKey = GetKeyValue(oldItem);
+
+			if (oldKey != null && m_key_vs_item.ContainsKey(oldKey))
+			{
+				m_key_vs_item.Remove(oldKey);
+			}
+			m_itemsLimbo.Remove(oldItem);
+
+			base.SetItem(index, item);
+
+			if (IsComplete(item))
+			{
+				this.RegisterItemWithKey(item, GetKeyValue(item));
+			}
+			else
+			{
+				m_itemsLimbo.Add(item);
+			}
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+			m_key_vs_item.Clear();
+			m_itemsLimbo.Clear();
+		}
+
 		public Boolean Contains(TKey key)
 		{
 			return (null != GetItemFromKey(key));
