@@ -166,11 +166,13 @@ namespace Sytavio.XYMLibrary.Metrics
         internal void DetectMetricsGroup(String moduleName, XYMBaseInstanceGroupItem symbol, Int32 size)
         {
             String completeSymbolName = moduleName + ";" + symbol.Name + ";" + symbol.Segment;
+            Boolean matched = false;
 
             foreach(MetricsRuleItem item in Items)
             {
                 if(item.Match(completeSymbolName))
                 {
+                    matched = true;
                     MetricsGroup group = null;
                     String groupName = item.CreateGroupName(completeSymbolName);
 
@@ -188,10 +190,11 @@ namespace Sytavio.XYMLibrary.Metrics
                         group.Sub(completeSymbolName, symbol.Address, size);
                     }
                 }
-                else
-                {
-                    m_metricsUnmatched.Add(new MetricsMatching(completeSymbolName, false, MetricsActionType.None, size));
-                }
+            }
+
+            if(matched == false)
+            {
+                m_metricsUnmatched.Add(new MetricsMatching(completeSymbolName, false, MetricsActionType.None, size));
             }
         }
 
