@@ -53,8 +53,8 @@ namespace Sytavio.XYMLibrary.Runtime
                     {
                         // For an absolute member the stored location is an address, so the offset
                         // is taken back from the parent: parent at 0x1000 and member at 0x1010
-                        // give a location of -0x10.
-                        this.m_location = this.Parent.Address - xymMember.Location;
+                        // give a location of 0x10.
+                        this.m_location = xymMember.Location - this.Parent.Address;
                         this.m_address = xymMember.Location;
                     }
                     else
