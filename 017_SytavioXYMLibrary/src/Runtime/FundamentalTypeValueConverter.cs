@@ -411,8 +411,7 @@ namespace Sytavio.XYMLibrary.Runtime {
 
         /// <summary>
         /// Returns the canonical name for each firmware type, so aliases collapse: SignedChar gives
-        /// "char", not "signed char". Double is not listed and throws like any other unmapped
-        /// value.
+        /// "char", not "signed char". Any unmapped value throws.
         /// </summary>
         internal static String GetNameFromFirmwareDataType(FwFundamentalDataType dataType) {
             String typeName = default(String);
@@ -456,6 +455,10 @@ namespace Sytavio.XYMLibrary.Runtime {
 
             case FwFundamentalDataType.Float:
                 typeName = FLOAT;
+                break;
+
+            case FwFundamentalDataType.Double:
+                typeName = DOUBLE;
                 break;
 
             default:
