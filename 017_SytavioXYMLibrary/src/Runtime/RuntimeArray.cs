@@ -64,10 +64,10 @@ namespace Sytavio.XYMLibrary.Runtime {
                     }
                     arrayItems[i] = anItem;
                     startLocation += anItem.Size + anItem.Padding;
-                    // Adds the remainder so the next offset moves toward a multiple of the element
-                    // size. With size 4 and offset 6, it becomes 8. This throws
+                    // Adds the distance to the next multiple of the element size so the next offset
+                    // lands on it. With size 4 and offset 6, it becomes 8. This throws
                     // DivideByZeroException if an element reports size 0.
-                    startLocation += startLocation % anItem.Size;
+                    startLocation += (anItem.Size - startLocation % anItem.Size) % anItem.Size;
                 }
 
                 return arrayItems;
@@ -94,7 +94,7 @@ namespace Sytavio.XYMLibrary.Runtime {
                         startLocation += anItem.Size + anItem.Padding;
                         // Same alignment step as Items2; both must stay identical so that the two
                         // views agree on element offsets.
-                        startLocation += startLocation % anItem.Size;
+                        startLocation += (anItem.Size - startLocation % anItem.Size) % anItem.Size;
                     }
                 }
 
