@@ -103,9 +103,15 @@ namespace Sytavio.XYMLibrary
 								detectedRuntimeInstance = CreateFirmwareMetaBitField(internalLastInstance, instanceProperty.Name, bitToShiftValue, bitsToRead);
 
 								// When the current instance is not a RuntimeFundamental,
-								// CreateFirmwareMetaBitField returns null, so both the detected
-								// instance and the last instance become null here.
-								internalLastInstance = detectedRuntimeInstance as BaseRuntimeInstance;
+								// CreateFirmwareMetaBitField returns null, which is recorded as an error.
+								if (detectedRuntimeInstance != null)
+								{
+									internalLastInstance = detectedRuntimeInstance as BaseRuntimeInstance;
+								}
+								else
+								{
+									error = "A mask can only be applied to a fundamental type instance.";
+								}
 							}
 						}
 						else
