@@ -28,9 +28,9 @@ namespace Sytavio.XYMLibrary
 		/// <returns></returns>
 		protected override bool IsComplete(XYMSegment item)
 		{
-			// Returns true only when Name is null, which is the opposite of the "not empty" tests
+			// Returns true only when Name is not empty, matching the "not empty" tests
 			// used by the other keyed collections.
-			return item.Name == null;
+			return !string.IsNullOrEmpty(item.Name);
 		}
 
 		/// <summary>
