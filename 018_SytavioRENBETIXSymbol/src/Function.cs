@@ -59,9 +59,9 @@ namespace Sytavio.RENBETIX.Symbol
 		public uint VirtualAddress
 		{
 			// The pointer is narrowed to 32 bits and reinterpreted as unsigned, so an address such
-			// as 0x80001000 reads as 2147487744 instead of a negative int; on a 64-bit process a
-			// pointer above the 32-bit range makes the int conversion throw even inside unchecked.
-			get { return unchecked((uint)(int)virtualAddressPtr); }
+			// as 0x80001000 reads as 2147487744 instead of a negative int; going through long keeps
+			// the conversion from throwing on a 64-bit process, and only the low 32 bits are kept.
+			get { return unchecked((uint)(long)virtualAddressPtr); }
 		}
 
 
