@@ -235,8 +235,8 @@ namespace Sytavio.RENBETIX.Symbol
                             if (!string.IsNullOrEmpty(structName))
                             {
                                 variable.TypeName = structName;
-                                // A struct already parsed is not parsed again, so only the first
-                                // variable of that type gets its Size set here.
+                                // A struct already parsed is not parsed again; later variables of
+                                // that type take the Size of the stored structure.
                                 if (!structures.ContainsKey(structName))
                                 {
                                     structure = null;
@@ -250,6 +250,10 @@ namespace Sytavio.RENBETIX.Symbol
                                         // Updating structure object size
                                         variable.Size = structure.Size;
                                     }
+                                }
+                                else
+                                {
+                                    variable.Size = structures[structName].Size;
                                 }
                             }
                         }
@@ -541,7 +545,7 @@ namespace Sytavio.RENBETIX.Symbol
                     {
                         string subStructName = SymbolTypes.GetTypeName(fieldTypeNames[i]);
                         // This is needed to prevent recursive loops
-                        if (subStructName != string.Empty && !knownStructures.Contains(subStructName))
+                        if (subStructName != string.Empty && (structures.ContainsKey(subStructName) || !knownStructures.Contains(subStructName)))
                         {
                             structure.FieldTypeNames[i] = subStructName;
                             if (!structures.ContainsKey(subStructName))
@@ -572,14 +576,15 @@ namespace Sytavio.RENBETIX.Symbol
                         fieldTypeNames[i].StartsWith("static union"))
                     {
                         string subStructName = SymbolTypes.GetTypeName(fieldTypeNames[i]);
-                        // Unions are not tracked in knownStructures, so a union containing itself
-                        // recurses without limit.
-                        if (!string.IsNullOrEmpty(subStructName))
+                        // Unions are tracked in knownStructures, so a union containing itself
+                        // is not parsed again.
+                        if (!string.IsNullOrEmpty(subStructName) && (structures.ContainsKey(subStructName) || !knownStructures.Contains(subStructName)))
                         {
                             structure.FieldTypeNames[i] = subStructName;
                             if (!structures.ContainsKey(subStructName))
                             {
                                 subStructure = null;
+                                knownStructures.Add(subStructName);
                                 subStructure = ParseUnion(subStructName);
                                 if (subStructure != null)
                                 {
