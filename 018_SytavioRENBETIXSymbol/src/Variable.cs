@@ -51,9 +51,9 @@ namespace Sytavio.RENBETIX.Symbol
         }
         public UInt32 VirtualAddress
         {
-            // Narrows the pointer through Int32, so on a 64-bit process a pointer above the 32-bit
-            // range overflows in a checked context or loses its upper bits otherwise.
-            get { return (UInt32)(Int32)virtualAddressPtr; }
+            // Keeps the low 32 bits of the pointer, so on a 64-bit process a pointer above the 32-bit
+            // range loses its upper bits.
+            get { return unchecked((UInt32)virtualAddressPtr.ToInt64()); }
         }
         public string TypeName
         {
