@@ -104,8 +104,8 @@ namespace PellaTix.CLI
             }
 
             // The check counts occurrences and not distinct options, so at least four counted
-            // options must appear.
-            if (processedArgs < 4)
+            // options must appear, and the configuration file option is always required.
+            if (processedArgs < 4 || programArguments.Ecfg == null)
             {
                 throw new ArgException("Not all mandatory options have been specified.");
             }
