@@ -162,6 +162,7 @@ protected override void Execute()
 				}
 				catch (Exception ee)
 				{
+					rrc.Clear();
 					if (ErrorOccured != null)
 					{
 						ErrorOccured(this, new ExceptionEventArgs(ee));
