@@ -195,8 +195,9 @@ namespace Soldenix.Wg.Lpd.Daas
                         // same tick. Zero-delay items therefore go out together. An item with a
                         // negative DeltaMS leaves previousAlignedDelta negative, and the loop then
                         // halts until ResumeWriting.
+                        int writtenThisTick = 0;
                         while ((alignedMSCounter - writeItemStartTime) >= previousAlignedDelta
-                            && previousAlignedDelta >=0 )
+                            && previousAlignedDelta >=0 && writtenThisTick < _writeCollection.Count)
                         {
                             RemoteControlItem rcItem = _writeCollection[writeItemIndex];
                             if (rcItem == null)
@@ -224,16 +225,19 @@ namespace Soldenix.Wg.Lpd.Daas
 
                             writeItemStartTime = alignedMSCounter;
                             writeItemIndex++;
+                            writtenThisTick++;
                             if (writeItemIndex == _writeCollection.Count && parent._looped)
                             {
                                 // A looped sequence wraps to the first item and keeps going in the
-                                // same loop while the delays allow.
+                                // same loop while the delays allow, at most one pass per tick.
                                 writeItemIndex = 0;
                             }
                         }
                     }
 
                     //Transfer the read items
+                    lock (_readCollection)
+                    {
                     foreach (RemoteControlItem rcItem in _readCollection)
                     {
                         // Items with a DeltaMS of zero are never read periodically.
@@ -257,6 +261,7 @@ namespace Soldenix.Wg.Lpd.Daas
                         {
                             TransmittedData.DataToRead.Add(rcItem);
                         }
+                    }
                     }
                     // ReadyFlag is set on every step, even when no item was added.
                     TransmittedData.PoolTime = HighResClock.NowTicks;
