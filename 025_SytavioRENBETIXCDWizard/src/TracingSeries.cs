@@ -85,14 +85,15 @@ namespace Sytavio.RENBETIX.CDWizard
         }
 
         /// <summary>
-        /// Show or Hide is raised on every assignment, even if the value does not change. Setting
-        /// true twice makes the control add the same plot to the surface again.
+        /// Show or Hide is raised only when the value really changes.
         /// </summary>
         public bool IsVisible
         {
            get { return this.m_IsVisible; }
            set 
            {
+               if (this.m_IsVisible == value)
+                   return;
                this.m_IsVisible = value;
                if (this.m_IsVisible)
                {
