@@ -191,8 +191,8 @@ namespace Sytavio.SidekickSetupSupport {
                 // The boxed enum value is stored as given; the mask must be a Mask value or a
                 // combination of Mask flags.
                 ACE.Properties["AccessMask"].Value = mask; //input variable
-                // This sets flags 0x1, 0x2, 0x8 and 0x10, which add up to 0x1B.
-                ACE.Properties["AceFlags"].Value = AceFlags.ObjectInheritAce | AceFlags.ContainerInheritAce | AceFlags.InheritOnlyAce | AceFlags.InheritedAce;
+                // This sets flags 0x1 and 0x2, which add up to 0x3.
+                ACE.Properties["AceFlags"].Value = AceFlags.ObjectInheritAce | AceFlags.ContainerInheritAce;
                 ACE.Properties["AceType"].Value = AceType.AccessAllowed;
                 ACE.Properties["Trustee"].Value = Trustee;
 
@@ -221,11 +221,11 @@ namespace Sytavio.SidekickSetupSupport {
         public bool ModifyAce(int ACEIndex, Mask mask) {
             try {
                 ManagementBaseObject ace = (ManagementBaseObject)dacl[ACEIndex];
-                // The entry is rewritten only when its current mask already equals the requested
+                // The entry is rewritten only when its current mask differs from the requested
                 // one; otherwise nothing is written and false is returned.
-                if (ace.Properties["AccessMask"].Value.Equals(mask)) {
+                if (Convert.ToUInt32(ace.Properties["AccessMask"].Value) != (uint)mask) {
                     ace.Properties["AccessMask"].Value = mask;
-                    ace.Properties["AceFlags"].Value = AceFlags.ObjectInheritAce | AceFlags.ContainerInheritAce | AceFlags.InheritOnlyAce | AceFlags.InheritedAce;
+                    ace.Properties["AceFlags"].Value = AceFlags.ObjectInheritAce | AceFlags.ContainerInheritAce;
                     ace.Properties["AceType"].Value = AceType.AccessAllowed;
 
                     dacl.SetValue(ace, ACEIndex);
@@ -252,10 +252,10 @@ namespace Sytavio.SidekickSetupSupport {
                     ManagementBaseObject ace = (ManagementBaseObject)dacl[i];
                     ManagementBaseObject trusteeObject = (ManagementBaseObject)ace["Trustee"];
 
-                    // Entries whose trustee lacks Domain or SIDString make ToString throw, which
-                    // ends the search and returns -1.
-                    String domain = trusteeObject.Properties["Domain"].Value.ToString();
-                    String sidString = trusteeObject.Properties["SIDString"].Value.ToString();
+                    // Entries whose trustee lacks Domain or SIDString read as empty strings and
+                    // do not match.
+                    String domain = Convert.ToString(trusteeObject.Properties["Domain"].Value);
+                    String sidString = Convert.ToString(trusteeObject.Properties["SIDString"].Value);
 
                     // The match needs both the NT AUTHORITY domain and SID S-1-5-20, compared
                     // without regard to case.
