@@ -38,7 +38,7 @@ namespace Sytavio.SidekickSetupSupport.Installation
 
         public static void DetectNetworkService()
         {
-            int returnValue = SqlServerUtilities.Execute(new string[] { "-NETWORKSERVICEDETECT" });
+            int returnValue = SqlServerUtilities.Execute(new string[] { "-DETECTONLY", "-NETWORKSERVICEDETECT" });
             if (returnValue != 1 && returnValue != 2)
                 throw new InstallationException("SQLServer not installed correctly");
         }
