@@ -182,7 +182,7 @@ namespace PellaTix.Tests
                 File.WriteAllText(UnitFile("root/niux/swanc"), "");
                 File.WriteAllText(UnitFile("root/niux/swancrev"), "");
                 progress = "";
-                Assert.Equal("Error", Assert.Throws<FactoryServiceException>(() => doTest()).Message);
+                Assert.False(doTest(), progress);
                 Assert.Contains("INVALID ancA03418401B-", progress);
             }
             finally
