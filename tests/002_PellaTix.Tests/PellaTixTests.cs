@@ -160,7 +160,8 @@ namespace PellaTix.Tests
 
             var info = new ApplianceInfo("784561924BA6", "911539187", "00", "12345678", "", true, "A03418401B");
             var cfg = new EngineConfiguration { Purpose = ApplicationPurpose.SparesConfiguration, WriteModuleAnc = true, MinotiaSerialize = true,
-                ManufacturingState = 2, SSHPort = port, MinotiaLogin = "unit", MinotiaPassword = "pw", APConnectAttempts = 1, DelayAfterWiFiConnect = 0 };
+                ManufacturingState = 2, SSHPort = port, MinotiaLogin = "unit", MinotiaPassword = "pw", APConnectAttempts = 1, DelayAfterWiFiConnect = 0,
+                StoreSecurityInformation = true, PrivateKeyFile = Path.GetFileName(unit) + ".key" };
             string progress = "";
             Func<bool> doTest = () =>
             {
@@ -177,6 +178,9 @@ namespace PellaTix.Tests
                     new[] { "root/pi/pnc", "root/pi/elc", "root/pi/sn", "root/niux/mps" }.Select(f => File.ReadAllText(UnitFile(f))));
                 // mpstoone.sh goes to the folder "/tmp/" under its own name
                 Assert.Equal(new[] { "mpstoone.sh" }, Directory.GetFiles(UnitFile("tmp")).Select(Path.GetFileName));
+                // The private key made here is uploaded, and its local copy is gone.
+                Assert.StartsWith("-----BEGIN RSA PRIVATE KEY-----", File.ReadAllText(UnitFile("etc/ssl/private/" + cfg.PrivateKeyFile)));
+                Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), cfg.PrivateKeyFile)));
 
                 // No software ANC on the unit: the module ANC is refused.
                 File.WriteAllText(UnitFile("root/niux/swanc"), "");
@@ -184,6 +188,7 @@ namespace PellaTix.Tests
                 progress = "";
                 Assert.False(doTest(), progress);
                 Assert.Contains("INVALID ancA03418401B-", progress);
+                Assert.Empty(new WlanClient().Interfaces[0].GetProfiles());
             }
             finally
             {

@@ -35,7 +35,8 @@ namespace PellaTix.CLI.Tests
             File.Copy(ecfg, txt);
             foreach (string[] bad in new[] {
                 Line(mac: "78:45:61:92:4b"), Line(mac: "78:45:61:92:4b:zz"), Line(anc: "B03418402B"), Line(anc: "A0341840B"),
-                Line(extra: "-pnc="), new[] { "-ecfgfile=" + ecfg, "-macaddress=784561924ba6", "-hwanc=A03418402B", "-sn=1" }, new[] { "-ecfgfile=" + txt, "-macaddress=784561924ba6", "-hwanc=A03418402B", "-com=1" } })
+                Line(extra: "-pnc="), new[] { "-ecfgfile=" + ecfg, "-macaddress=784561924ba6", "-hwanc=A03418402B", "-sn=1" }, new[] { "-ecfgfile=" + txt, "-macaddress=784561924ba6", "-hwanc=A03418402B", "-com=1" },
+                new[] { "-macaddress=784561924ba6", "-hwanc=A03418402B", "-com=1", "-pnc=911539187" } })
                 Assert.Throws<ArgException>(() => ProgramArguments.Parse(bad));
         }
 
