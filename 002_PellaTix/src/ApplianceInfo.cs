@@ -24,14 +24,14 @@ namespace PellaTix
         public string Firmware { get; set; }
         public string MinotiaHardwareANC { get; set; }
 
-        private string niuxMacAddrSemicolon = "";
+        private string niuxMacAddrColons = "";
 
-        public string NiuxMacAddrSemicolon {
-            get { return niuxMacAddrSemicolon; }
-            private set { niuxMacAddrSemicolon = "";
+        public string NiuxMacAddrColons {
+            get { return niuxMacAddrColons; }
+            private set { niuxMacAddrColons = "";
                           for (int i = 0; i < (value.Length / 2); i++)  
-                          niuxMacAddrSemicolon += (value.Substring(i * 2, 2) + ":");
-                         niuxMacAddrSemicolon = niuxMacAddrSemicolon.TrimEnd(new char[] { ':' }); }
+                          niuxMacAddrColons += (value.Substring(i * 2, 2) + ":");
+                         niuxMacAddrColons = niuxMacAddrColons.TrimEnd(new char[] { ':' }); }
         }
 
         private string niuxMacAddr = "";
@@ -39,7 +39,7 @@ namespace PellaTix
         public string NiuxMacAddr {
             get { return niuxMacAddr; }
             set {
-                NiuxMacAddrSemicolon = value;
+                NiuxMacAddrColons = value;
                 niuxMacAddr = value; 
             }
         }

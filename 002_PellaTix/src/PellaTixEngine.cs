@@ -135,7 +135,7 @@ namespace PellaTix
         public APState IsAPAvailable(ApplianceInfo applianceInfo, EngineConfiguration engineCfg)
         {
             APState result = APState.None;
-            string initialPatternSSID = GetSSIDPattern(engineCfg.MinotiaSoftAPPrefix, applianceInfo.NiuxMacAddrSemicolon.ToLower());
+            string initialPatternSSID = GetSSIDPattern(engineCfg.MinotiaSoftAPPrefix, applianceInfo.NiuxMacAddrColons.ToLower());
             string finalSSIDPattern = GetConfiguredSSIDPattern(applianceInfo,
                                                                engineCfg.MinotiaConfiguredSoftAPPrefix,
                                                                engineCfg.Emea);
@@ -166,7 +166,7 @@ namespace PellaTix
 
         public AccessPointInfo ConnectToWifi(ApplianceInfo applianceInfo, EngineConfiguration engineCfg)
         {
-            string MacAddress = applianceInfo.NiuxMacAddrSemicolon.ToLowerInvariant();
+            string MacAddress = applianceInfo.NiuxMacAddrColons.ToLowerInvariant();
             string initialSSIDPattern = GetSSIDPattern(engineCfg.MinotiaSoftAPPrefix, MacAddress);
             string finalSSIDPattern = GetConfiguredSSIDPattern(applianceInfo,
                                                                engineCfg.MinotiaConfiguredSoftAPPrefix,
@@ -174,7 +174,7 @@ namespace PellaTix
             if (wlanManager == null)
                 throw new InvalidOperationException("Initialize method has not been called.");
             wlanManager.DisconnectAllWlanInterfaces();
-            this.ReportTestProgress("ConnectToWifi ", applianceInfo.NiuxMacAddrSemicolon, MessageType.Information);
+            this.ReportTestProgress("ConnectToWifi ", applianceInfo.NiuxMacAddrColons, MessageType.Information);
             Trace.WriteLine("-----------------------------------------------------------------------------------");
             Trace.WriteLine("-----------------------------------------------------------------------------------");
 
@@ -373,7 +373,7 @@ namespace PellaTix
         private string GetConfiguredSSIDPattern(ApplianceInfo applianceInfo, string minotiaConfiguredSoftAPPrefix, bool emea)
         {
             string result = string.Empty;
-            string macAddress = applianceInfo.NiuxMacAddrSemicolon.ToLower();
+            string macAddress = applianceInfo.NiuxMacAddrColons.ToLower();
             if (!emea)
             {
                 // For NA units the configured SSID uses four characters of the uppercased MAC
