@@ -5,17 +5,17 @@ namespace PellaTix
 {
     public class MyWebClient : WebClient
     {
-        private int _TO;
+        private int _timeout;
 
         public MyWebClient (int  msTimeOut)
         {
-            _TO = msTimeOut;
+            _timeout = msTimeOut;
         }
 
         protected override WebRequest GetWebRequest(Uri uri)
         {
             WebRequest lWebRequest = base.GetWebRequest(uri);
-            lWebRequest.Timeout = _TO;
+            lWebRequest.Timeout = _timeout;
             lWebRequest.Proxy = null;
             return lWebRequest;
         }
