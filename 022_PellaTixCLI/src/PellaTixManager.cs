@@ -20,7 +20,7 @@ namespace PellaTix.CLI
         /// </summary>
         internal bool Run()
         {
-            bool euLanguageCode = _arguments.Ecfg.Emea;
+            bool emea = _arguments.Ecfg.Emea;
 
             // Missing -pnc, -elc and -sn fall back to fixed defaults, so the engine always
             // receives non-null product codes.
@@ -30,7 +30,7 @@ namespace PellaTix.CLI
                 _arguments.Elc ?? "59",
                 _arguments.Sn ?? "87654321",
                 "",
-                euLanguageCode,
+                emea,
                 _arguments.HardwareAnc
             );
 
