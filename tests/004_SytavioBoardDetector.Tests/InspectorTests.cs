@@ -61,17 +61,21 @@ namespace Sytavio.BoardDetector.Tests
             inspector.Setup(this, multipleBoards: false, enableConsoleLogging: true, boardsToConsider: new[] { BoardId.HC1 }, testBoot: false);
             Assert.True(inspector.IsDeviceConnected);
             var progress = new List<byte>();
-            inspector.Execute(progress.Add);
-            inspector.TearDown();
+            // A second run on the same inspector connects to the bus again, which the first run tore down.
+            foreach (int run in new[] { 1, 2 })
+            {
+                inspector.Execute(progress.Add);
 
-            Assert.Equal(3, reports.Count);
-            InspectionReport report = reports.Last();
-            Assert.Empty(report.TalkingBoards);
-            Assert.Empty(report.SoftwareIds);
-            var anc = report.ANCs[BoardId.HC1];
-            Assert.Equal(new[] { "F01", "H01", "C01", "FWN", "CFN" }, new[] { anc.Firmware, anc.HWID, anc.Configuration, anc.FirmwareName, anc.ConfigurationName });
-            Assert.Null(report.BootActivationSuccesfull);
-            Assert.Equal(100, progress.Last());
+                Assert.Equal(3 * run, reports.Count);
+                InspectionReport report = reports.Last();
+                Assert.Empty(report.TalkingBoards);
+                Assert.Empty(report.SoftwareIds);
+                var anc = report.ANCs[BoardId.HC1];
+                Assert.Equal(new[] { "F01", "H01", "C01", "FWN", "CFN" }, new[] { anc.Firmware, anc.HWID, anc.Configuration, anc.FirmwareName, anc.ConfigurationName });
+                Assert.Null(report.BootActivationSuccesfull);
+                Assert.Equal(100, progress.Last());
+            }
+            inspector.TearDown();
         }
     }
 }
