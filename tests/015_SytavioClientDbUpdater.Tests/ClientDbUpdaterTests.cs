@@ -64,6 +64,22 @@ namespace Sytavio.ClientDbUpdater.Tests
             }
         }
 
+        [Fact]
+        public void OneTransferUploadsLogsOneAfterAnother()
+        {
+            using (var service = new UpdateService(new byte[0], hashOk: true))
+            {
+                FileTransfer transfer = service.NewTransfer(folder);
+                transfer.LocalFilePath = Path.Combine(folder, "log.zip");
+                foreach (string log in new[] { new string('1', 100), "second log" })
+                {
+                    File.WriteAllText(transfer.LocalFilePath, log);
+                    transfer.UploadWithChunk(new BackgroundWorker(), new DoWorkEventArgs(null));
+                    Assert.Equal(log, Encoding.ASCII.GetString(service.Uploaded.ToArray()));
+                }
+            }
+        }
+
         private static byte[] MakeZip(string name, string text)
         {
             var memory = new MemoryStream();
@@ -85,6 +101,7 @@ namespace Sytavio.ClientDbUpdater.Tests
             private readonly bool hashOk;
             public readonly string Url;
             public int Chunks;
+            public MemoryStream Uploaded = new MemoryStream();
 
             public UpdateService(byte[] file, bool hashOk)
             {
@@ -147,6 +164,13 @@ namespace Sytavio.ClientDbUpdater.Tests
                         return Convert.ToBase64String(file, offset, length);
                     case "GetFullUpdateFileHash":
                         return hashOk ? BitConverter.ToString(MD5.Create().ComputeHash(file)) : "00";
+                    case "UploadDiagnosticLogFileChunk":
+                        Uploaded.SetLength(long.Parse(argument("offset")));
+                        byte[] chunk = Convert.FromBase64String(argument("buffer"));
+                        Uploaded.Write(chunk, 0, chunk.Length);
+                        return "";
+                    case "GetDiagnosticLogFileHash":
+                        return BitConverter.ToString(MD5.Create().ComputeHash(Uploaded.ToArray()));
                     default:
                         throw new NotSupportedException(method);
                 }
