@@ -19,6 +19,10 @@ namespace SKCHelper.Tests
             var alnum = Assert.IsType<ServiceKit982Code>(parser.ParseFromString("982140123456789"));
             Assert.Equal("A12345678", alnum.Anc);
             Assert.Equal("982140123456789", alnum.ToString());
+
+            var unmapped = Assert.IsType<ServiceKit982Code>(parser.ParseFromString("982123456789015"));
+            Assert.Equal("12345678901", unmapped.Anc);
+            Assert.Equal("982123456789015", unmapped.ToString());
         }
 
         [Fact]
