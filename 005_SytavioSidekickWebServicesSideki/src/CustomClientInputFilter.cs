@@ -45,7 +45,7 @@ namespace Sytavio.Sidekick.WebServices.SidekickPCSecurityFilter
 
             // validate body encryption
             //
-            bool messageEncryptedUsingServerToken = false;
+            bool messageEncryptedUsingClientToken = false;
             EncryptedData encryptedData;
             foreach (ISecurityElement elt in security.Elements)
             {
@@ -54,11 +54,11 @@ namespace Sytavio.Sidekick.WebServices.SidekickPCSecurityFilter
                     encryptedData = (EncryptedData)elt;
                     if (encryptedData.SecurityToken.Equals(requestState.ClientToken))
                     {
-                        messageEncryptedUsingServerToken = true;
+                        messageEncryptedUsingClientToken = true;
                     }
                 }
             }
-            if (!messageEncryptedUsingServerToken)
+            if (!messageEncryptedUsingClientToken)
             {
                 throw new Exception(Resources.SecurityRequirementsError);
             }
