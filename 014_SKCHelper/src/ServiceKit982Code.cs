@@ -30,14 +30,14 @@ namespace SKCHelper
         {
             // Reverse lookup of ancPrefixs by the first character of Anc, so an Anc starting with
             // "A" is written back as "140".
-            var ancPropfix = ServiceKitParser.ancPrefixs.FirstOrDefault(
+            var ancPrefix = ServiceKitParser.ancPrefixs.FirstOrDefault(
                                                             x => x.Value == this.Anc.First().ToString())
                                                             .Key;
             // If no mapping matches, Anc is already all digits and is emitted unchanged.
-            if (ancPropfix == null) return Prefix + Anc + this.CheckDigit;
+            if (ancPrefix == null) return Prefix + Anc + this.CheckDigit;
 
             // Substring(1) drops the letter that the numeric prefix replaces.
-            return Prefix + ancPropfix + Anc.Substring(1) + this.CheckDigit;
+            return Prefix + ancPrefix + Anc.Substring(1) + this.CheckDigit;
         }
         #endregion
     }
