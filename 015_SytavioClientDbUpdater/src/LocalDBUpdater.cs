@@ -567,8 +567,8 @@ namespace Sytavio.ClientDbUpdater
                         Retry.RetryMethod(() =>
                         {
                             Exception ex;
-                            DateTime dtaaa;
-                            ExecuteUploadLog(out ex, out dtaaa);
+                            DateTime updateDate;
+                            ExecuteUploadLog(out ex, out updateDate);
 
                             if (ex != null && !string.IsNullOrEmpty(ex.Message))
                             {

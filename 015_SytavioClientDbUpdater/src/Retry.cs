@@ -4,7 +4,7 @@ namespace Sytavio.ClientDbUpdater
 {
     public class Retry
     {
-        public static T RetryMethod<T>(Func<T> method, int numRetries, bool bRetry)
+        public static T RetryMethod<T>(Func<T> method, int numRetries, bool rethrow)
         {
             if (method == null)
             {
@@ -25,7 +25,7 @@ namespace Sytavio.ClientDbUpdater
                 {
                     if (numRetries <= 0)
                     {
-                        if (bRetry)
+                        if (rethrow)
                         {                            
                             throw;
                         }
