@@ -51,11 +51,11 @@ namespace Sytavio.BoardDetector.Services
                 // ConfigManagerErrorCode = 0 limits the results to devices reporting no
                 // configuration error.
                 var objectQuery = new ObjectQuery("SELECT * FROM Win32_PnPEntity WHERE ConfigManagerErrorCode = 0");
-                var comPortSearcher2 = new ManagementObjectSearcher(connectionScope, objectQuery);
-                using (comPortSearcher2)
+                var comPortSearcher = new ManagementObjectSearcher(connectionScope, objectQuery);
+                using (comPortSearcher)
                 {
                     string caption;
-                    foreach (ManagementObject obj in comPortSearcher2.Get())
+                    foreach (ManagementObject obj in comPortSearcher.Get())
                     {
                         if (obj != null)
                         {
