@@ -505,7 +505,7 @@ namespace SidekickPCSetupCustom
                                 // into the table "Products". The replace would also remove ".txt"
                                 // from elsewhere in the name.
                                 bc.DestinationTableName = fileInfo.Name.Replace(".txt", "");
-                                var dt1 = GetDataTabletFromTXTFile(fileInfo.FullName, bc.DestinationTableName, destConnection);
+                                var dt1 = GetDataTableFromTXTFile(fileInfo.FullName, bc.DestinationTableName, destConnection);
                                 setuplog.WriteLine(DateTime.Now.ToString() + " - Importing " + bc.DestinationTableName);
                                 bc.WriteToServer(dt1);
                             }
@@ -713,7 +713,7 @@ namespace SidekickPCSetupCustom
         /// ('~' separates the rows, '|' separates the columns).
         /// </summary>
         /// <returns></returns>
-        private static DataTable GetDataTabletFromTXTFile(string txt_file_path, string tableName, SqlConnection dbConnection)
+        private static DataTable GetDataTableFromTXTFile(string txt_file_path, string tableName, SqlConnection dbConnection)
         {
             DataTable dt = new DataTable();
 
