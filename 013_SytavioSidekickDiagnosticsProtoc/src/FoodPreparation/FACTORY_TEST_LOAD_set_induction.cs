@@ -20,7 +20,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public FACTORY_TEST_LOAD_set_induction(): this (new Byte[DataIndex + DataLength])
 		{
 			OperatingCode = 0x42;
-			Control = (byte)0x00;
+			Control = 0x00;
 		}	
 
 		[MessageField(typeof(FACTORY_TEST_LOAD_set_induction),0)]

@@ -13,7 +13,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public FACTORY_TEST_SENSOR_reply_tiger(): this (new byte[DataIndex + DataLength])
 		{
 			OperatingCode = 0x44;
-			Control = (byte)0x03;
+			Control = 0x03;
 		}	
 
 		[MessageField(typeof(FACTORY_TEST_SENSOR_reply_tiger),0)]

@@ -17,7 +17,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public FACTORY_TEST_SENSOR_request(): this (new byte[DataIndex + DataLength])
 		{
 			OperatingCode = 0x44;
-			Control = (byte)0x02;
+			Control = 0x02;
 		}	
 
 

@@ -13,7 +13,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public HC_CONFIG_reply_RADIANT_3(): this (new byte[DataIndex + DataLength])
 		{
 			OperatingCode = 0x21;
-			Control = (byte)0x03;
+			Control = 0x03;
 		}	
 
 		[MessageField(typeof(HC_CONFIG_reply_RADIANT_3),0)]

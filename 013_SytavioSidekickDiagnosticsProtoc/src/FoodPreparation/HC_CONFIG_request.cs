@@ -12,7 +12,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
 		public HC_CONFIG_request(): this (new byte[DataIndex + DataLength])
 		{
 			OperatingCode = 0x21;
-			Control = (byte)0x02;
+			Control = 0x02;
 		}	
 
 		/// <summary>
