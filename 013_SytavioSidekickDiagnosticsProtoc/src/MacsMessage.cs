@@ -106,7 +106,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs
         // Byte 2) to the end of the message
         // Message contents
 
-        public static readonly int OperatinCodeIndex = 0;
+        public static readonly int OperatingCodeIndex = 0;
         /// <summary>
         /// Byte offsets into Body, where byte 0 is the operating code and byte 1 is the control
         /// byte; Body carries no envelope before them.
@@ -171,8 +171,8 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs
         public Byte OperatingCode
         {
             // Throws IndexOutOfRangeException when Body is empty.
-            get { return Body[OperatinCodeIndex]; }
-            protected set { Body[OperatinCodeIndex] = value; }
+            get { return Body[OperatingCodeIndex]; }
+            protected set { Body[OperatingCodeIndex] = value; }
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs
         {
             get
             {
-                return Body[OperatinCodeIndex];
+                return Body[OperatingCodeIndex];
             }
         }
 
