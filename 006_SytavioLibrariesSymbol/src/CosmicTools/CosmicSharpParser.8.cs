@@ -1739,7 +1739,8 @@ public partial class CosmicSharpParser : Parser, IParser
 
 	public ParserReport Go(string filename)
 	{
-		return Go((new System.IO.StreamReader(filename)).BaseStream);
+		using (System.IO.StreamReader reader = new System.IO.StreamReader(filename))
+			return Go(reader.BaseStream);
 	}
 
 	public ParserReport Go(byte[] fileArray)

@@ -332,7 +332,8 @@ namespace Sytavio.Libraries.Symbol.IARTools
 
 		public ParserReport Go(string filename)
 		{
-			return Go( (new System.IO.StreamReader(filename)).BaseStream );
+			using (System.IO.StreamReader reader = new System.IO.StreamReader(filename))
+				return Go( reader.BaseStream );
 		}
 		public ParserReport Go( byte[] fileArray)
 		{
