@@ -164,8 +164,8 @@ namespace Sytavio.RENBETIX.Symbol
             foreach (string name in variables.Keys)
             {
                 Variable variable = variables[name];
-                if (variable.VirtualAddress <= (UInt32)(Int32)addressPtr &&
-                    variable.VirtualAddress + variable.Size > (UInt32)(Int32)addressPtr)
+                if (variable.VirtualAddress <= unchecked((UInt32)addressPtr.ToInt64()) &&
+                    variable.VirtualAddress + variable.Size > unchecked((UInt32)addressPtr.ToInt64()))
                 {
                     variableName = variable.VariableName;
                     break;
@@ -193,7 +193,7 @@ namespace Sytavio.RENBETIX.Symbol
             }
             string variableName = GetVariableName(virtualAddressPtr);
             Variable variable = variables[variableName];
-            UInt32 offset = (UInt32)(Int32)virtualAddressPtr;
+            UInt32 offset = unchecked((UInt32)virtualAddressPtr.ToInt64());
             // Keeps the offset within the variable: e.g. physical 0x1000, virtual 0x5000, pointer
             // 0x5004 gives 0x1004.
             UInt32 physicalAddress = Convert.ToUInt32(variable.PhysicalAddress + offset - variable.VirtualAddress);
