@@ -634,7 +634,7 @@ namespace Sytavio.RENBETIX.Symbol
                                 structure.FieldArraySizes[i] = structure.FieldArraySizes[i] * structure.FieldArrayItems[i];
                             }
                         }
-                        if (structure.FieldArrayDimensions[i] == 0)
+                        if (structure.FieldArrayDimensions[i] <= 0)
                         {
                             structure.FieldArrayItems[i] = 1;
                         }
