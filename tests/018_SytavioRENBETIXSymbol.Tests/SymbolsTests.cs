@@ -12,6 +12,11 @@ namespace Sytavio.RENBETIX.Symbol.Tests
             "\tint x offset 0\n" +
             "\tchar flag offset 2\n" +
             "} position at 0x1002\n" +
+            "struct pos home at 0x1010\n" +
+            "struct seg {\n" +
+            "\tstruct pos start offset 0\n" +
+            "\tstruct pos stop offset 3\n" +
+            "} line at 0x1020\n" +
             "void main() lines 10 to 20 at 0x2000-0x2050\n" +
             "\tauto int i at -2 from frame pointer\n" +
             "\n";
@@ -40,6 +45,8 @@ namespace Sytavio.RENBETIX.Symbol.Tests
             Assert.Equal("position", symbols.GetVariableName(0x1002u));
             Assert.Equal("main", symbols.GetFunctionName(0x2000u));
             Assert.True(symbols.Structures.ContainsKey("pos"));
+            Assert.Equal(new[] { 3, 3, 6 }, new[] { symbols.Variables["position"].Size, symbols.Variables["home"].Size, symbols.Variables["line"].Size });
+            Assert.Equal("pos", symbols.Structures["seg"].FieldTypeNames[1]);
         }
 
         [Fact]
