@@ -67,8 +67,11 @@ namespace Sytavio.Libraries.Symbol.Tests
                 "<XYMDocument version=\"2.52\" dwarfVersion=\"2\" endianness=\"LittleEndian\" dataStructureAlignment=\"1\">\n" +
                 "  <FundamentalTypeSizeCollection><FundamentalTypeSize name=\"int\" size=\"2\" /></FundamentalTypeSizeCollection>\n" +
                 "  <SourceFileCollection><SourceFile fileName=\"main.c\" /></SourceFileCollection>\n" +
-                "  <UserTypeCollection />\n" +
+                "  <UserTypeCollection><Structure originalTypeName=\"pos\" xymTypeName=\"pos\" size=\"2\"><MemberCollection>\n" +
+                "    <Member name=\"x\" location=\"0\" hasAbsoluteLocation=\"false\" isStatic=\"false\"><VariableDefinition><Fundamental typeName=\"int\" /></VariableDefinition></Member>\n" +
+                "  </MemberCollection></Structure></UserTypeCollection>\n" +
                 "  <InstanceGroupCollection><InstanceGroup ownerSourceFile=\"main.c\">\n" +
+                "    <Function name=\"origin\" isStatic=\"false\" address=\"8192\" isExtern=\"false\" endAddress=\"8208\"><Signature><ReturnType><UserTypeReference xymTypeName=\"pos\" /></ReturnType></Signature></Function>\n" +
                 "    <Variable name=\"counter\" isStatic=\"false\" address=\"4096\" isExtern=\"false\"><VariableDefinition><Fundamental typeName=\"int\" /></VariableDefinition></Variable>\n" +
                 "  </InstanceGroup></InstanceGroupCollection>\n" +
                 "  <Metadata><XmlMetadata version=\"1\"><XmlMetadataItemCollection /></XmlMetadata></Metadata>\n" +
