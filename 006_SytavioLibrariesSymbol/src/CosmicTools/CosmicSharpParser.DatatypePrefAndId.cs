@@ -90,7 +90,7 @@ public partial class CosmicSharpParser : Parser, IParser {
             	// Token types 4 to 6 and AUTO start a type specifier. Types 5 and 6 are also
             	// accepted by id, and here they are always taken as the specifier. A name spelled
             	// with one of those tokens therefore cannot follow the storage class directly.
-            	if ( ((LA18_0 >= 4 && LA18_0 <= 6) || LA18_0 == AUTO) )
+            	if ( ((LA18_0 >= ABSOLUTE && LA18_0 <= ARGUMENT) || LA18_0 == AUTO) )
             	{
             	    alt18 = 1;
             	}
@@ -497,7 +497,7 @@ public partial class CosmicSharpParser : Parser, IParser {
             	set51 = (IToken)input.LT(1);
             	// The range checks depend on the numeric order of the token types. Renumbering the
             	// token vocabulary can silently widen or narrow these ranges.
-            	if ( (input.LA(1) >= 5 && input.LA(1) <= 6) || input.LA(1) == AT || input.LA(1) == BITFIELD || (input.LA(1) >= FRAME && input.LA(1) <= FROM) || input.LA(1) == ID || input.LA(1) == LINES || input.LA(1) == MOVED || input.LA(1) == OFFSET || (input.LA(1) >= REGA && input.LA(1) <= REGX) ) 
+            	if ( (input.LA(1) >= ARG && input.LA(1) <= ARGUMENT) || input.LA(1) == AT || input.LA(1) == BITFIELD || (input.LA(1) >= FRAME && input.LA(1) <= FROM) || input.LA(1) == ID || input.LA(1) == LINES || input.LA(1) == MOVED || input.LA(1) == OFFSET || (input.LA(1) >= REGA && input.LA(1) <= REGX) ) 
             	{
             	    input.Consume();
             	    if ( (state.backtracking == 0) )

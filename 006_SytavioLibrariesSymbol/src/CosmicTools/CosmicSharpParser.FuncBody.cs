@@ -78,20 +78,20 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 				case 4: case 5: case 6: case 11:
 					{
 					int LA3_1 = input.LA(2);
-					if (LA3_1 == 13 || LA3_1 == 23 || LA3_1 == 30 || LA3_1 == 41 || LA3_1 == 46 || LA3_1 == 55 || LA3_1 == 64 || LA3_1 == 66 || LA3_1 == 77 || LA3_1 == VOID) {
+					if (LA3_1 == CHAR || LA3_1 == DOUBLE || LA3_1 == FLOAT || LA3_1 == INT || LA3_1 == LONG || LA3_1 == OPENPAREN || LA3_1 == SHORT || LA3_1 == SIGNED || LA3_1 == UNSIGNED || LA3_1 == VOID) {
 						alt3 = 2;
 					}
 					else if (LA3_1 == STRUCT || LA3_1 == UNION) {
 						int LA3_4 = input.LA(3);
-						if (LA3_4 == 9 || LA3_4 == 55) {
+						if (LA3_4 == ASTERISK || LA3_4 == OPENPAREN) {
 							alt3 = 2;
 						}
-						else if (LA3_4 == 54) {
+						else if (LA3_4 == OPENCURBRACKET) {
 							alt3 = 3;
 						}
-						else if (LA3_4 == 5 || LA3_4 == 6 || LA3_4 == 10 || LA3_4 == 12 || LA3_4 == 31 || LA3_4 == 32 || LA3_4 == 40 || LA3_4 == 44 || LA3_4 == 48 || LA3_4 == 53 || (LA3_4 >= 60 && LA3_4 <= 62)) {
+						else if (LA3_4 == ARG || LA3_4 == ARGUMENT || LA3_4 == AT || LA3_4 == BITFIELD || LA3_4 == FRAME || LA3_4 == FROM || LA3_4 == ID || LA3_4 == LINES || LA3_4 == MOVED || LA3_4 == OFFSET || (LA3_4 >= REGA && LA3_4 <= REGX)) {
 							int LA3_8 = input.LA(4);
-							if ((LA3_8 >= 5 && LA3_8 <= 6) || (LA3_8 >= 8 && LA3_8 <= AT) || LA3_8 == BITFIELD || (LA3_8 >= FRAME && LA3_8 <= FROM) || LA3_8 == 40 || LA3_8 == 44 || LA3_8 == 48 || LA3_8 == 53 || LA3_8 == 55 || (LA3_8 >= REGA && LA3_8 <= REGX)) {
+							if ((LA3_8 >= ARG && LA3_8 <= ARGUMENT) || (LA3_8 >= ARRAYDIM && LA3_8 <= AT) || LA3_8 == BITFIELD || (LA3_8 >= FRAME && LA3_8 <= FROM) || LA3_8 == ID || LA3_8 == LINES || LA3_8 == MOVED || LA3_8 == OFFSET || LA3_8 == OPENPAREN || (LA3_8 >= REGA && LA3_8 <= REGX)) {
 								alt3 = 2;
 							}
 							else if (LA3_8 == OPENCURBRACKET) {
@@ -128,20 +128,20 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 					case 4: case 5: case 6: case 11:
 						{
 						int LA3_5 = input.LA(3);
-						if (LA3_5 == 13 || LA3_5 == 23 || LA3_5 == 30 || LA3_5 == 41 || LA3_5 == 46 || LA3_5 == 55 || LA3_5 == 64 || LA3_5 == 66 || LA3_5 == 77 || LA3_5 == VOID) {
+						if (LA3_5 == CHAR || LA3_5 == DOUBLE || LA3_5 == FLOAT || LA3_5 == INT || LA3_5 == LONG || LA3_5 == OPENPAREN || LA3_5 == SHORT || LA3_5 == SIGNED || LA3_5 == UNSIGNED || LA3_5 == VOID) {
 							alt3 = 2;
 						}
 						else if (LA3_5 == STRUCT || LA3_5 == UNION) {
 							int LA3_9 = input.LA(4);
-							if (LA3_9 == 9 || LA3_9 == 55) {
+							if (LA3_9 == ASTERISK || LA3_9 == OPENPAREN) {
 								alt3 = 2;
 							}
-							else if (LA3_9 == 54) {
+							else if (LA3_9 == OPENCURBRACKET) {
 								alt3 = 3;
 							}
-							else if (LA3_9 == 5 || LA3_9 == 6 || LA3_9 == 10 || LA3_9 == 12 || LA3_9 == 31 || LA3_9 == 32 || LA3_9 == 40 || LA3_9 == 44 || LA3_9 == 48 || LA3_9 == 53 || (LA3_9 >= 60 && LA3_9 <= 62)) {
+							else if (LA3_9 == ARG || LA3_9 == ARGUMENT || LA3_9 == AT || LA3_9 == BITFIELD || LA3_9 == FRAME || LA3_9 == FROM || LA3_9 == ID || LA3_9 == LINES || LA3_9 == MOVED || LA3_9 == OFFSET || (LA3_9 >= REGA && LA3_9 <= REGX)) {
 								int LA3_10 = input.LA(5);
-								if ((LA3_10 >= 5 && LA3_10 <= 6) || (LA3_10 >= 8 && LA3_10 <= AT) || LA3_10 == BITFIELD || (LA3_10 >= FRAME && LA3_10 <= FROM) || LA3_10 == 40 || LA3_10 == 44 || LA3_10 == 48 || LA3_10 == 53 || LA3_10 == 55 || (LA3_10 >= REGA && LA3_10 <= REGX)) {
+								if ((LA3_10 >= ARG && LA3_10 <= ARGUMENT) || (LA3_10 >= ARRAYDIM && LA3_10 <= AT) || LA3_10 == BITFIELD || (LA3_10 >= FRAME && LA3_10 <= FROM) || LA3_10 == ID || LA3_10 == LINES || LA3_10 == MOVED || LA3_10 == OFFSET || LA3_10 == OPENPAREN || (LA3_10 >= REGA && LA3_10 <= REGX)) {
 									alt3 = 2;
 								}
 								else if (LA3_10 == OPENCURBRACKET) {
@@ -169,15 +169,15 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 					case 72: case 75:
 						{
 						int LA3_6 = input.LA(3);
-						if (LA3_6 == 9 || LA3_6 == 55) {
+						if (LA3_6 == ASTERISK || LA3_6 == OPENPAREN) {
 							alt3 = 2;
 						}
-						else if (LA3_6 == 54) {
+						else if (LA3_6 == OPENCURBRACKET) {
 							alt3 = 3;
 						}
-						else if (LA3_6 == 5 || LA3_6 == 6 || LA3_6 == 10 || LA3_6 == 12 || LA3_6 == 31 || LA3_6 == 32 || LA3_6 == 40 || LA3_6 == 44 || LA3_6 == 48 || LA3_6 == 53 || (LA3_6 >= 60 && LA3_6 <= 62)) {
+						else if (LA3_6 == ARG || LA3_6 == ARGUMENT || LA3_6 == AT || LA3_6 == BITFIELD || LA3_6 == FRAME || LA3_6 == FROM || LA3_6 == ID || LA3_6 == LINES || LA3_6 == MOVED || LA3_6 == OFFSET || (LA3_6 >= REGA && LA3_6 <= REGX)) {
 							int LA3_11 = input.LA(4);
-							if ((LA3_11 >= 5 && LA3_11 <= 6) || (LA3_11 >= 8 && LA3_11 <= AT) || LA3_11 == BITFIELD || (LA3_11 >= FRAME && LA3_11 <= FROM) || LA3_11 == 40 || LA3_11 == 44 || LA3_11 == 48 || LA3_11 == 53 || LA3_11 == 55 || (LA3_11 >= REGA && LA3_11 <= REGX)) {
+							if ((LA3_11 >= ARG && LA3_11 <= ARGUMENT) || (LA3_11 >= ARRAYDIM && LA3_11 <= AT) || LA3_11 == BITFIELD || (LA3_11 >= FRAME && LA3_11 <= FROM) || LA3_11 == ID || LA3_11 == LINES || LA3_11 == MOVED || LA3_11 == OFFSET || LA3_11 == OPENPAREN || (LA3_11 >= REGA && LA3_11 <= REGX)) {
 								alt3 = 2;
 							}
 							else if (LA3_11 == OPENCURBRACKET) {
@@ -208,15 +208,15 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 				case 72: case 75:
 					{
 					int LA3_3 = input.LA(2);
-					if (LA3_3 == 9 || LA3_3 == 55) {
+					if (LA3_3 == ASTERISK || LA3_3 == OPENPAREN) {
 						alt3 = 2;
 					}
-					else if (LA3_3 == 54) {
+					else if (LA3_3 == OPENCURBRACKET) {
 						alt3 = 3;
 					}
-					else if (LA3_3 == 5 || LA3_3 == 6 || LA3_3 == 10 || LA3_3 == 12 || LA3_3 == 31 || LA3_3 == 32 || LA3_3 == 40 || LA3_3 == 44 || LA3_3 == 48 || LA3_3 == 53 || (LA3_3 >= 60 && LA3_3 <= 62)) {
+					else if (LA3_3 == ARG || LA3_3 == ARGUMENT || LA3_3 == AT || LA3_3 == BITFIELD || LA3_3 == FRAME || LA3_3 == FROM || LA3_3 == ID || LA3_3 == LINES || LA3_3 == MOVED || LA3_3 == OFFSET || (LA3_3 >= REGA && LA3_3 <= REGX)) {
 						int LA3_7 = input.LA(3);
-						if ((LA3_7 >= 5 && LA3_7 <= 6) || (LA3_7 >= 8 && LA3_7 <= AT) || LA3_7 == BITFIELD || (LA3_7 >= FRAME && LA3_7 <= FROM) || LA3_7 == 40 || LA3_7 == 44 || LA3_7 == 48 || LA3_7 == 53 || LA3_7 == 55 || (LA3_7 >= REGA && LA3_7 <= REGX)) {
+						if ((LA3_7 >= ARG && LA3_7 <= ARGUMENT) || (LA3_7 >= ARRAYDIM && LA3_7 <= AT) || LA3_7 == BITFIELD || (LA3_7 >= FRAME && LA3_7 <= FROM) || LA3_7 == ID || LA3_7 == LINES || LA3_7 == MOVED || LA3_7 == OFFSET || LA3_7 == OPENPAREN || (LA3_7 >= REGA && LA3_7 <= REGX)) {
 							alt3 = 2;
 						}
 						else if (LA3_7 == OPENCURBRACKET) {
@@ -284,13 +284,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 
 					int alt7 = 3;
 					int LA7_0 = input.LA(1);
-					if (LA7_0 == 22 || LA7_0 == 39) {
+					if (LA7_0 == DIGITS || LA7_0 == HYPHENMINUS) {
 						alt7 = 1;
 					}
-					else if (LA7_0 == 38) {
+					else if (LA7_0 == HEXVAL) {
 						alt7 = 2;
 					}
-					else if (LA7_0 == 61 || LA7_0 == 76) {
+					else if (LA7_0 == REGISTER || LA7_0 == UNKNOWN) {
 						alt7 = 3;
 					}
 					else {
@@ -486,13 +486,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 
 					int alt9 = 3;
 					int LA9_0 = input.LA(1);
-					if (LA9_0 == 22 || LA9_0 == 39) {
+					if (LA9_0 == DIGITS || LA9_0 == HYPHENMINUS) {
 						alt9 = 1;
 					}
-					else if (LA9_0 == 38) {
+					else if (LA9_0 == HEXVAL) {
 						alt9 = 2;
 					}
-					else if (LA9_0 == 61 || LA9_0 == 76) {
+					else if (LA9_0 == REGISTER || LA9_0 == UNKNOWN) {
 						alt9 = 3;
 					}
 					else {

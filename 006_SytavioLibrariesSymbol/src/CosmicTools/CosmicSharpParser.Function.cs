@@ -73,7 +73,7 @@ namespace  Sytavio.Libraries.Symbol.CosmicTools
 						    // These token types are the ones that can begin a body item; any other
 						    // lookahead ends the loop. If funcbody gains a new starting token,
 						    // this set must be widened too or such items stop the loop early.
-						    if ( (LA3_0 >= 4 && LA3_0 <= 6) || LA3_0 == 11 || LA3_0 == 13 || LA3_0 == 23 || LA3_0 == 30 || LA3_0 == 41 || LA3_0 == 46 || LA3_0 == 52 || LA3_0 == 55 || LA3_0 == 61 || LA3_0 == 64 || LA3_0 == 66 || (LA3_0 >= STATIC && LA3_0 <= STRUCT) || LA3_0 == 75 || LA3_0 == 77 || LA3_0 == VOID )
+						    if ( (LA3_0 >= ABSOLUTE && LA3_0 <= ARGUMENT) || LA3_0 == AUTO || LA3_0 == CHAR || LA3_0 == DOUBLE || LA3_0 == FLOAT || LA3_0 == INT || LA3_0 == LONG || LA3_0 == NOLOCALS || LA3_0 == OPENPAREN || LA3_0 == REGISTER || LA3_0 == SHORT || LA3_0 == SIGNED || (LA3_0 >= STATIC && LA3_0 <= STRUCT) || LA3_0 == UNION || LA3_0 == UNSIGNED || LA3_0 == VOID )
 						    {
 						        alt3 = 1;
 						    }

@@ -328,7 +328,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
             	// The raw numbers 4 to 6 are token type values produced by the grammar. They must
             	// match the token constants, and they change if the token vocabulary is
             	// renumbered.
-            	if ( ((LA23_0 >= 4 && LA23_0 <= 6) || LA23_0 == AUTO) )
+            	if ( ((LA23_0 >= ABSOLUTE && LA23_0 <= ARGUMENT) || LA23_0 == AUTO) )
             	{
             	    alt23 = 1;
             	}
@@ -360,7 +360,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
             	// The id is optional. It is parsed only when the lookahead is one of the token
             	// types that can start an id, and the register names REGA and REGX are among them.
             	// Any other token goes straight to the OPENCURBRACKET match.
-            	if ( ((LA24_0 >= 5 && LA24_0 <= 6) || LA24_0 == 10 || LA24_0 == 12 || (LA24_0 >= FRAME && LA24_0 <= FROM) || LA24_0 == 40 || LA24_0 == 44 || LA24_0 == 48 || LA24_0 == 53 || (LA24_0 >= REGA && LA24_0 <= REGX)) )
+            	if ( ((LA24_0 >= ARG && LA24_0 <= ARGUMENT) || LA24_0 == AT || LA24_0 == BITFIELD || (LA24_0 >= FRAME && LA24_0 <= FROM) || LA24_0 == ID || LA24_0 == LINES || LA24_0 == MOVED || LA24_0 == OFFSET || (LA24_0 >= REGA && LA24_0 <= REGX)) )
             	{
             	    alt24 = 1;
             	}
@@ -397,7 +397,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
             	{
             	    alt26 = 1;
             	}
-            	else if ( ((LA26_0 >= 4 && LA26_0 <= 6) || (LA26_0 >= AUTO && LA26_0 <= CHAR) || LA26_0 == 23 || LA26_0 == 30 || LA26_0 == 41 || LA26_0 == 46 || LA26_0 == 55 || LA26_0 == REGISTER || LA26_0 == 64 || LA26_0 == 66 || (LA26_0 >= STATIC && LA26_0 <= STRUCT) || LA26_0 == 75 || LA26_0 == 77 || LA26_0 == VOID) )
+            	else if ( ((LA26_0 >= ABSOLUTE && LA26_0 <= ARGUMENT) || (LA26_0 >= AUTO && LA26_0 <= CHAR) || LA26_0 == DOUBLE || LA26_0 == FLOAT || LA26_0 == INT || LA26_0 == LONG || LA26_0 == OPENPAREN || LA26_0 == REGISTER || LA26_0 == SHORT || LA26_0 == SIGNED || (LA26_0 >= STATIC && LA26_0 <= STRUCT) || LA26_0 == UNION || LA26_0 == UNSIGNED || LA26_0 == VOID) )
             	{
             	    alt26 = 2;
             	}
@@ -426,7 +426,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
             	        	    // This lookahead set has to match the set tested at alt26 above.
             	        	    // Otherwise a token could enter the member branch and then fail to
             	        	    // start a member.
-            	        	    if ( ((LA25_0 >= 4 && LA25_0 <= 6) || (LA25_0 >= AUTO && LA25_0 <= CHAR) || LA25_0 == 23 || LA25_0 == 30 || LA25_0 == 41 || LA25_0 == 46 || LA25_0 == 55 || LA25_0 == REGISTER || LA25_0 == 64 || LA25_0 == 66 || (LA25_0 >= STATIC && LA25_0 <= STRUCT) || LA25_0 == 75 || LA25_0 == 77 || LA25_0 == VOID) )
+            	        	    if ( ((LA25_0 >= ABSOLUTE && LA25_0 <= ARGUMENT) || (LA25_0 >= AUTO && LA25_0 <= CHAR) || LA25_0 == DOUBLE || LA25_0 == FLOAT || LA25_0 == INT || LA25_0 == LONG || LA25_0 == OPENPAREN || LA25_0 == REGISTER || LA25_0 == SHORT || LA25_0 == SIGNED || (LA25_0 >= STATIC && LA25_0 <= STRUCT) || LA25_0 == UNION || LA25_0 == UNSIGNED || LA25_0 == VOID) )
             	        	    {
             	        	        alt25 = 1;
             	        	    }

@@ -95,10 +95,10 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                 // a variable (alternative 2).
                 switch (input.LA(1))
                 {
-                    case 4:
-                    case 5:
-                    case 6:
-                    case 11:
+                    case ABSOLUTE:
+                    case ARG:
+                    case ARGUMENT:
+                    case AUTO:
                         {
                             // A leading token from this group must be followed by STRUCT or UNION,
                             // or by a simple type token. Anything else is rejected here, before
@@ -109,19 +109,19 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                             {
                                 switch (input.LA(3))
                                 {
-                                    case 5:
-                                    case 6:
-                                    case 10:
-                                    case 12:
-                                    case 31:
-                                    case 32:
-                                    case 40:
-                                    case 44:
-                                    case 48:
-                                    case 53:
-                                    case 60:
-                                    case 61:
-                                    case 62:
+                                    case ARG:
+                                    case ARGUMENT:
+                                    case AT:
+                                    case BITFIELD:
+                                    case FRAME:
+                                    case FROM:
+                                    case ID:
+                                    case LINES:
+                                    case MOVED:
+                                    case OFFSET:
+                                    case REGA:
+                                    case REGISTER:
+                                    case REGX:
                                         {
                                             // At the fourth token an opening curly bracket means a
                                             // body follows, so this is a nested definition. Any of
@@ -133,7 +133,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                             {
                                                 alt7 = 1;
                                             }
-                                            else if (((LA7_20 >= 5 && LA7_20 <= 6) || (LA7_20 >= 8 && LA7_20 <= AT) || LA7_20 == BITFIELD || (LA7_20 >= FRAME && LA7_20 <= FROM) || LA7_20 == 40 || LA7_20 == 44 || LA7_20 == 48 || LA7_20 == 53 || LA7_20 == 55 || (LA7_20 >= REGA && LA7_20 <= REGX)))
+                                            else if (((LA7_20 >= ARG && LA7_20 <= ARGUMENT) || (LA7_20 >= ARRAYDIM && LA7_20 <= AT) || LA7_20 == BITFIELD || (LA7_20 >= FRAME && LA7_20 <= FROM) || LA7_20 == ID || LA7_20 == LINES || LA7_20 == MOVED || LA7_20 == OFFSET || LA7_20 == OPENPAREN || (LA7_20 >= REGA && LA7_20 <= REGX)))
                                             {
                                                 alt7 = 2;
                                             }
@@ -158,13 +158,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         break;
                                     // This token right after STRUCT or UNION is enough on its own
                                     // to choose the nested-definition alternative.
-                                    case 54:
+                                    case OPENCURBRACKET:
                                         {
                                             alt7 = 1;
                                         }
                                         break;
-                                    case 9:
-                                    case 55:
+                                    case ASTERISK:
+                                    case OPENPAREN:
                                         {
                                             alt7 = 2;
                                         }
@@ -183,7 +183,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         }
                                 }
                             }
-                            else if ((LA7_1 == 13 || LA7_1 == 23 || LA7_1 == 30 || LA7_1 == 41 || LA7_1 == 46 || LA7_1 == 55 || LA7_1 == 64 || LA7_1 == 66 || LA7_1 == 77 || LA7_1 == VOID))
+                            else if ((LA7_1 == CHAR || LA7_1 == DOUBLE || LA7_1 == FLOAT || LA7_1 == INT || LA7_1 == LONG || LA7_1 == OPENPAREN || LA7_1 == SHORT || LA7_1 == SIGNED || LA7_1 == UNSIGNED || LA7_1 == VOID))
                             {
                                 alt7 = 2;
                             }
@@ -203,25 +203,25 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                         break;
                     // A line that starts with this token can only be a bit field with no leading
                     // type, so the optional simpledt is skipped in alternative 3.
-                    case 12:
+                    case BITFIELD:
                         {
                             alt7 = 3;
                         }
                         break;
-                    case 13:
-                    case 23:
-                    case 30:
-                    case 41:
-                    case 46:
-                    case 64:
-                    case 79:
+                    case CHAR:
+                    case DOUBLE:
+                    case FLOAT:
+                    case INT:
+                    case LONG:
+                    case SHORT:
+                    case VOID:
                         {
                             // After a simple type the second token separates a plain variable from
                             // a bit field. BITFIELD needs even more lookahead, because a variable
                             // declaration may also contain that token.
                             int LA7_5 = input.LA(2);
 
-                            if (((LA7_5 >= 5 && LA7_5 <= 6) || (LA7_5 >= 9 && LA7_5 <= AT) || (LA7_5 >= FRAME && LA7_5 <= FROM) || LA7_5 == 40 || LA7_5 == 44 || LA7_5 == 48 || LA7_5 == 53 || LA7_5 == 55 || (LA7_5 >= REGA && LA7_5 <= REGX)))
+                            if (((LA7_5 >= ARG && LA7_5 <= ARGUMENT) || (LA7_5 >= ASTERISK && LA7_5 <= AT) || (LA7_5 >= FRAME && LA7_5 <= FROM) || LA7_5 == ID || LA7_5 == LINES || LA7_5 == MOVED || LA7_5 == OFFSET || LA7_5 == OPENPAREN || (LA7_5 >= REGA && LA7_5 <= REGX)))
                             {
                                 alt7 = 2;
                             }
@@ -232,28 +232,28 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                 // and one token leads to a variable.
                                 switch (input.LA(3))
                                 {
-                                    case 5:
-                                    case 6:
-                                    case 10:
-                                    case 12:
-                                    case 31:
-                                    case 32:
-                                    case 40:
-                                    case 44:
-                                    case 48:
-                                    case 60:
-                                    case 61:
-                                    case 62:
+                                    case ARG:
+                                    case ARGUMENT:
+                                    case AT:
+                                    case BITFIELD:
+                                    case FRAME:
+                                    case FROM:
+                                    case ID:
+                                    case LINES:
+                                    case MOVED:
+                                    case REGA:
+                                    case REGISTER:
+                                    case REGX:
                                         {
                                             alt7 = 3;
                                         }
                                         break;
-                                    case 8:
+                                    case ARRAYDIM:
                                         {
                                             alt7 = 2;
                                         }
                                         break;
-                                    case 53:
+                                    case OFFSET:
                                         {
                                             // This token is ambiguous at the third position, so
                                             // the fourth decides. DIGITS continues a variable
@@ -311,24 +311,24 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                             }
                         }
                         break;
-                    case 55:
-                    case 66:
-                    case 77:
+                    case OPENPAREN:
+                    case SIGNED:
+                    case UNSIGNED:
                         {
                             alt7 = 2;
                         }
                         break;
                     // These leading tokens act as a prefix. The same struct-versus-variable test
                     // then runs again with every lookahead position shifted by one, up to LA(5).
-                    case 61:
-                    case 71:
+                    case REGISTER:
+                    case STATIC:
                         {
                             switch (input.LA(2))
                             {
-                                case 4:
-                                case 5:
-                                case 6:
-                                case 11:
+                                case ABSOLUTE:
+                                case ARG:
+                                case ARGUMENT:
+                                case AUTO:
                                     {
                                         int LA7_11 = input.LA(3);
 
@@ -336,19 +336,19 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         {
                                             switch (input.LA(4))
                                             {
-                                                case 5:
-                                                case 6:
-                                                case 10:
-                                                case 12:
-                                                case 31:
-                                                case 32:
-                                                case 40:
-                                                case 44:
-                                                case 48:
-                                                case 53:
-                                                case 60:
-                                                case 61:
-                                                case 62:
+                                                case ARG:
+                                                case ARGUMENT:
+                                                case AT:
+                                                case BITFIELD:
+                                                case FRAME:
+                                                case FROM:
+                                                case ID:
+                                                case LINES:
+                                                case MOVED:
+                                                case OFFSET:
+                                                case REGA:
+                                                case REGISTER:
+                                                case REGX:
                                                     {
                                                         // This is the same curly-bracket test as at LA(4)
                                                         // above, moved one position further on because of
@@ -359,7 +359,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                         {
                                                             alt7 = 1;
                                                         }
-                                                        else if (((LA7_25 >= 5 && LA7_25 <= 6) || (LA7_25 >= 8 && LA7_25 <= AT) || LA7_25 == BITFIELD || (LA7_25 >= FRAME && LA7_25 <= FROM) || LA7_25 == 40 || LA7_25 == 44 || LA7_25 == 48 || LA7_25 == 53 || LA7_25 == 55 || (LA7_25 >= REGA && LA7_25 <= REGX)))
+                                                        else if (((LA7_25 >= ARG && LA7_25 <= ARGUMENT) || (LA7_25 >= ARRAYDIM && LA7_25 <= AT) || LA7_25 == BITFIELD || (LA7_25 >= FRAME && LA7_25 <= FROM) || LA7_25 == ID || LA7_25 == LINES || LA7_25 == MOVED || LA7_25 == OFFSET || LA7_25 == OPENPAREN || (LA7_25 >= REGA && LA7_25 <= REGX)))
                                                         {
                                                             alt7 = 2;
                                                         }
@@ -377,13 +377,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                         }
                                                     }
                                                     break;
-                                                case 54:
+                                                case OPENCURBRACKET:
                                                     {
                                                         alt7 = 1;
                                                     }
                                                     break;
-                                                case 9:
-                                                case 55:
+                                                case ASTERISK:
+                                                case OPENPAREN:
                                                     {
                                                         alt7 = 2;
                                                     }
@@ -402,7 +402,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                     }
                                             }
                                         }
-                                        else if ((LA7_11 == 13 || LA7_11 == 23 || LA7_11 == 30 || LA7_11 == 41 || LA7_11 == 46 || LA7_11 == 55 || LA7_11 == 64 || LA7_11 == 66 || LA7_11 == 77 || LA7_11 == VOID))
+                                        else if ((LA7_11 == CHAR || LA7_11 == DOUBLE || LA7_11 == FLOAT || LA7_11 == INT || LA7_11 == LONG || LA7_11 == OPENPAREN || LA7_11 == SHORT || LA7_11 == SIGNED || LA7_11 == UNSIGNED || LA7_11 == VOID))
                                         {
                                             alt7 = 2;
                                         }
@@ -420,40 +420,40 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         }
                                     }
                                     break;
-                                case 13:
-                                case 23:
-                                case 30:
-                                case 41:
-                                case 46:
-                                case 55:
-                                case 64:
-                                case 66:
-                                case 77:
-                                case 79:
+                                case CHAR:
+                                case DOUBLE:
+                                case FLOAT:
+                                case INT:
+                                case LONG:
+                                case OPENPAREN:
+                                case SHORT:
+                                case SIGNED:
+                                case UNSIGNED:
+                                case VOID:
                                     {
                                         alt7 = 2;
                                     }
                                     break;
                                 // After the prefix, these tokens go straight to a tag, so the
                                 // curly-bracket test falls at LA(4) and not at LA(5).
-                                case 72:
-                                case 75:
+                                case STRUCT:
+                                case UNION:
                                     {
                                         switch (input.LA(3))
                                         {
-                                            case 5:
-                                            case 6:
-                                            case 10:
-                                            case 12:
-                                            case 31:
-                                            case 32:
-                                            case 40:
-                                            case 44:
-                                            case 48:
-                                            case 53:
-                                            case 60:
-                                            case 61:
-                                            case 62:
+                                            case ARG:
+                                            case ARGUMENT:
+                                            case AT:
+                                            case BITFIELD:
+                                            case FRAME:
+                                            case FROM:
+                                            case ID:
+                                            case LINES:
+                                            case MOVED:
+                                            case OFFSET:
+                                            case REGA:
+                                            case REGISTER:
+                                            case REGX:
                                                 {
                                                     int LA7_18 = input.LA(4);
 
@@ -461,7 +461,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                     {
                                                         alt7 = 1;
                                                     }
-                                                    else if (((LA7_18 >= 5 && LA7_18 <= 6) || (LA7_18 >= 8 && LA7_18 <= AT) || LA7_18 == BITFIELD || (LA7_18 >= FRAME && LA7_18 <= FROM) || LA7_18 == 40 || LA7_18 == 44 || LA7_18 == 48 || LA7_18 == 53 || LA7_18 == 55 || (LA7_18 >= REGA && LA7_18 <= REGX)))
+                                                    else if (((LA7_18 >= ARG && LA7_18 <= ARGUMENT) || (LA7_18 >= ARRAYDIM && LA7_18 <= AT) || LA7_18 == BITFIELD || (LA7_18 >= FRAME && LA7_18 <= FROM) || LA7_18 == ID || LA7_18 == LINES || LA7_18 == MOVED || LA7_18 == OFFSET || LA7_18 == OPENPAREN || (LA7_18 >= REGA && LA7_18 <= REGX)))
                                                     {
                                                         alt7 = 2;
                                                     }
@@ -479,13 +479,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                     }
                                                 }
                                                 break;
-                                            case 54:
+                                            case OPENCURBRACKET:
                                                 {
                                                     alt7 = 1;
                                                 }
                                                 break;
-                                            case 9:
-                                            case 55:
+                                            case ASTERISK:
+                                            case OPENPAREN:
                                                 {
                                                     alt7 = 2;
                                                 }
@@ -522,24 +522,24 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                         break;
                     // Without a prefix, these tokens put the tag at LA(2) and the curly-bracket
                     // test at LA(3).
-                    case 72:
-                    case 75:
+                    case STRUCT:
+                    case UNION:
                         {
                             switch (input.LA(2))
                             {
-                                case 5:
-                                case 6:
-                                case 10:
-                                case 12:
-                                case 31:
-                                case 32:
-                                case 40:
-                                case 44:
-                                case 48:
-                                case 53:
-                                case 60:
-                                case 61:
-                                case 62:
+                                case ARG:
+                                case ARGUMENT:
+                                case AT:
+                                case BITFIELD:
+                                case FRAME:
+                                case FROM:
+                                case ID:
+                                case LINES:
+                                case MOVED:
+                                case OFFSET:
+                                case REGA:
+                                case REGISTER:
+                                case REGX:
                                     {
                                         int LA7_15 = input.LA(3);
 
@@ -547,7 +547,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         {
                                             alt7 = 1;
                                         }
-                                        else if (((LA7_15 >= 5 && LA7_15 <= 6) || (LA7_15 >= 8 && LA7_15 <= AT) || LA7_15 == BITFIELD || (LA7_15 >= FRAME && LA7_15 <= FROM) || LA7_15 == 40 || LA7_15 == 44 || LA7_15 == 48 || LA7_15 == 53 || LA7_15 == 55 || (LA7_15 >= REGA && LA7_15 <= REGX)))
+                                        else if (((LA7_15 >= ARG && LA7_15 <= ARGUMENT) || (LA7_15 >= ARRAYDIM && LA7_15 <= AT) || LA7_15 == BITFIELD || (LA7_15 >= FRAME && LA7_15 <= FROM) || LA7_15 == ID || LA7_15 == LINES || LA7_15 == MOVED || LA7_15 == OFFSET || LA7_15 == OPENPAREN || (LA7_15 >= REGA && LA7_15 <= REGX)))
                                         {
                                             alt7 = 2;
                                         }
@@ -565,13 +565,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                         }
                                     }
                                     break;
-                                case 54:
+                                case OPENCURBRACKET:
                                     {
                                         alt7 = 1;
                                     }
                                     break;
-                                case 9:
-                                case 55:
+                                case ASTERISK:
+                                case OPENPAREN:
                                     {
                                         alt7 = 2;
                                     }
@@ -729,7 +729,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                             int alt1 = 2;
                             int LA1_0 = input.LA(1);
 
-                            if ((LA1_0 == 13 || LA1_0 == 23 || LA1_0 == 30 || LA1_0 == 41 || LA1_0 == 46 || LA1_0 == 64 || LA1_0 == VOID))
+                            if ((LA1_0 == CHAR || LA1_0 == DOUBLE || LA1_0 == FLOAT || LA1_0 == INT || LA1_0 == LONG || LA1_0 == SHORT || LA1_0 == VOID))
                             {
                                 alt1 = 1;
                             }

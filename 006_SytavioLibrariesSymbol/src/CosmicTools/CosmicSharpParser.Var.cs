@@ -94,7 +94,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
     	    	// The token types tested here are the ones that can start an id; any other token
     	    	// except OPENPAREN falls to the error branch, so a new token kind accepted by id
     	    	// must be added here too.
-    	    	if ( ((LA5_0 >= 5 && LA5_0 <= 6) || LA5_0 == AT || LA5_0 == 12 || (LA5_0 >= FRAME && LA5_0 <= FROM) || LA5_0 == 40 || LA5_0 == 44 || LA5_0 == 48 || LA5_0 == 53 || (LA5_0 >= REGA && LA5_0 <= REGX)) )
+    	    	if ( ((LA5_0 >= ARG && LA5_0 <= ARGUMENT) || LA5_0 == AT || LA5_0 == BITFIELD || (LA5_0 >= FRAME && LA5_0 <= FROM) || LA5_0 == ID || LA5_0 == LINES || LA5_0 == MOVED || LA5_0 == OFFSET || (LA5_0 >= REGA && LA5_0 <= REGX)) )
     	    	{
     	    	    alt5 = 1;
     	    	}
@@ -404,7 +404,7 @@ public partial class CosmicSharpParser : Parser, Sytavio.Libraries.Symbol.Common
     	    	{
     	    	    alt8 = 1;
     	    	}
-    	    	else if ( ((LA8_0 >= 5 && LA8_0 <= 6) || LA8_0 == AT || LA8_0 == 12 || (LA8_0 >= FRAME && LA8_0 <= FROM) || LA8_0 == 40 || LA8_0 == 44 || LA8_0 == 48 || LA8_0 == 53 || (LA8_0 >= REGA && LA8_0 <= REGX)) )
+    	    	else if ( ((LA8_0 >= ARG && LA8_0 <= ARGUMENT) || LA8_0 == AT || LA8_0 == BITFIELD || (LA8_0 >= FRAME && LA8_0 <= FROM) || LA8_0 == ID || LA8_0 == LINES || LA8_0 == MOVED || LA8_0 == OFFSET || (LA8_0 >= REGA && LA8_0 <= REGX)) )
     	    	{
     	    	    alt8 = 2;
     	    	}
