@@ -99,19 +99,19 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 							}
 							else {
 								if (state.backtracking > 0) { state.failed = true; return retval; }
-								NoViableAltException nvae_d3s6a = new NoViableAltException("", AT, 6, input);
+								NoViableAltException nvae_d3s6a = new NoViableAltException("", 10, 6, input);
 								throw nvae_d3s6a;
 							}
 						}
 						else {
 							if (state.backtracking > 0) { state.failed = true; return retval; }
-							NoViableAltException nvae_d3s5a = new NoViableAltException("", AT, 5, input);
+							NoViableAltException nvae_d3s5a = new NoViableAltException("", 10, 5, input);
 							throw nvae_d3s5a;
 						}
 					}
 					else {
 						if (state.backtracking > 0) { state.failed = true; return retval; }
-						NoViableAltException nvae_d3s3a = new NoViableAltException("", AT, 3, input);
+						NoViableAltException nvae_d3s3a = new NoViableAltException("", 10, 3, input);
 						throw nvae_d3s3a;
 					}
 					}
@@ -149,19 +149,19 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 								}
 								else {
 									if (state.backtracking > 0) { state.failed = true; return retval; }
-									NoViableAltException nvae_d3s6b = new NoViableAltException("", AT, 6, input);
+									NoViableAltException nvae_d3s6b = new NoViableAltException("", 10, 6, input);
 									throw nvae_d3s6b;
 								}
 							}
 							else {
 								if (state.backtracking > 0) { state.failed = true; return retval; }
-								NoViableAltException nvae_d3s5b = new NoViableAltException("", AT, 5, input);
+								NoViableAltException nvae_d3s5b = new NoViableAltException("", 10, 5, input);
 								throw nvae_d3s5b;
 							}
 						}
 						else {
 							if (state.backtracking > 0) { state.failed = true; return retval; }
-							NoViableAltException nvae_d3s3b = new NoViableAltException("", AT, 3, input);
+							NoViableAltException nvae_d3s3b = new NoViableAltException("", 10, 3, input);
 							throw nvae_d3s3b;
 						}
 						}
@@ -185,13 +185,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 							}
 							else {
 								if (state.backtracking > 0) { state.failed = true; return retval; }
-								NoViableAltException nvae_d3s6c = new NoViableAltException("", AT, 6, input);
+								NoViableAltException nvae_d3s6c = new NoViableAltException("", 10, 6, input);
 								throw nvae_d3s6c;
 							}
 						}
 						else {
 							if (state.backtracking > 0) { state.failed = true; return retval; }
-							NoViableAltException nvae_d3s5c = new NoViableAltException("", AT, 5, input);
+							NoViableAltException nvae_d3s5c = new NoViableAltException("", 10, 5, input);
 							throw nvae_d3s5c;
 						}
 						}
@@ -199,7 +199,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 					default:
 						{
 						if (state.backtracking > 0) { state.failed = true; return retval; }
-						NoViableAltException nvae_d3s2 = new NoViableAltException("", AT, 2, input);
+						NoViableAltException nvae_d3s2 = new NoViableAltException("", 10, 2, input);
 						throw nvae_d3s2;
 						}
 					}
@@ -224,13 +224,13 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 						}
 						else {
 							if (state.backtracking > 0) { state.failed = true; return retval; }
-							NoViableAltException nvae_d3s6d = new NoViableAltException("", AT, 6, input);
+							NoViableAltException nvae_d3s6d = new NoViableAltException("", 10, 6, input);
 							throw nvae_d3s6d;
 						}
 					}
 					else {
 						if (state.backtracking > 0) { state.failed = true; return retval; }
-						NoViableAltException nvae_d3s5d = new NoViableAltException("", AT, 5, input);
+						NoViableAltException nvae_d3s5d = new NoViableAltException("", 10, 5, input);
 						throw nvae_d3s5d;
 					}
 					}
@@ -238,7 +238,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools {
 				default:
 					{
 					if (state.backtracking > 0) { state.failed = true; return retval; }
-					NoViableAltException nvae_d3s0 = new NoViableAltException("", AT, 0, input);
+					NoViableAltException nvae_d3s0 = new NoViableAltException("", 10, 0, input);
 					throw nvae_d3s0;
 					}
 				}

@@ -150,7 +150,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                     return retval;
                                                 }
                                                 NoViableAltException nvae =
-                                                    new NoViableAltException("", COMPLEXDATATYPE, 7, input);
+                                                    new NoViableAltException("", 19, 7, input);
 
                                                 throw nvae;
                                             }
@@ -177,7 +177,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                 return retval;
                                             }
                                             NoViableAltException nvae =
-                                                new NoViableAltException("", COMPLEXDATATYPE, 3, input);
+                                                new NoViableAltException("", 19, 3, input);
 
                                             throw nvae;
                                         }
@@ -195,7 +195,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                     return retval;
                                 }
                                 NoViableAltException nvae =
-                                    new NoViableAltException("", COMPLEXDATATYPE, 2, input);
+                                    new NoViableAltException("", 19, 2, input);
 
                                 throw nvae;
                             }
@@ -277,7 +277,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                     return retval;
                                                 }
                                                 NoViableAltException nvae =
-                                                    new NoViableAltException("", COMPLEXDATATYPE, AT, input);
+                                                    new NoViableAltException("", 19, 10, input);
 
                                                 throw nvae;
                                             }
@@ -291,7 +291,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                 return retval;
                                             }
                                             NoViableAltException nvae =
-                                                new NoViableAltException("", COMPLEXDATATYPE, 9, input);
+                                                new NoViableAltException("", 19, 9, input);
 
                                             throw nvae;
                                         }
@@ -305,7 +305,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                     return retval;
                                 }
                                 NoViableAltException nvae =
-                                    new NoViableAltException("", COMPLEXDATATYPE, 5, input);
+                                    new NoViableAltException("", 19, 5, input);
 
                                 throw nvae;
                             }
@@ -371,7 +371,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                                 return retval;
                                                             }
                                                             NoViableAltException nvae =
-                                                                new NoViableAltException("", COMPLEXDATATYPE, 7, input);
+                                                                new NoViableAltException("", 19, 7, input);
 
                                                             throw nvae;
                                                         }
@@ -396,7 +396,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                             return retval;
                                                         }
                                                         NoViableAltException nvae =
-                                                            new NoViableAltException("", COMPLEXDATATYPE, 3, input);
+                                                            new NoViableAltException("", 19, 3, input);
 
                                                         throw nvae;
                                                     }
@@ -414,7 +414,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                 return retval;
                                             }
                                             NoViableAltException nvae =
-                                                new NoViableAltException("", COMPLEXDATATYPE, 2, input);
+                                                new NoViableAltException("", 19, 2, input);
 
                                             throw nvae;
                                         }
@@ -473,7 +473,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                             return retval;
                                                         }
                                                         NoViableAltException nvae =
-                                                            new NoViableAltException("", COMPLEXDATATYPE, 7, input);
+                                                            new NoViableAltException("", 19, 7, input);
 
                                                         throw nvae;
                                                     }
@@ -498,7 +498,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                         return retval;
                                                     }
                                                     NoViableAltException nvae =
-                                                        new NoViableAltException("", COMPLEXDATATYPE, 3, input);
+                                                        new NoViableAltException("", 19, 3, input);
 
                                                     throw nvae;
                                                 }
@@ -513,7 +513,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                             return retval;
                                         }
                                         NoViableAltException nvae =
-                                            new NoViableAltException("", COMPLEXDATATYPE, 1, input);
+                                            new NoViableAltException("", 19, 1, input);
 
                                         throw nvae;
                                     }
@@ -559,7 +559,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                                 return retval;
                                             }
                                             NoViableAltException nvae =
-                                                new NoViableAltException("", COMPLEXDATATYPE, 7, input);
+                                                new NoViableAltException("", 19, 7, input);
 
                                             throw nvae;
                                         }
@@ -584,7 +584,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                             return retval;
                                         }
                                         NoViableAltException nvae =
-                                            new NoViableAltException("", COMPLEXDATATYPE, 3, input);
+                                            new NoViableAltException("", 19, 3, input);
 
                                         throw nvae;
                                     }
@@ -601,7 +601,7 @@ namespace Sytavio.Libraries.Symbol.CosmicTools
                                 return retval;
                             }
                             NoViableAltException nvae =
-                                new NoViableAltException("", COMPLEXDATATYPE, 0, input);
+                                new NoViableAltException("", 19, 0, input);
 
                             throw nvae;
                         }
