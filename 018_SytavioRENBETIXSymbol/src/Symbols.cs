@@ -208,9 +208,9 @@ namespace Sytavio.RENBETIX.Symbol
             StringCollection symbolNames = new StringCollection();
             Variable variable = null;
             Structure structure = null;
-            // The full Int32 range requests every symbol; 2000 is passed to the native call as a
-            // limit.
-            symbolResult = SymbolAPI.GetSymbolsInRangeEx(int.MinValue, int.MaxValue, 2000, ref count, symbolNames, ref maxNameLength);
+            // The full Int32 range requests every symbol; MAX_SYMBOL_LIST_LEN is passed to the native
+            // call as a limit.
+            symbolResult = SymbolAPI.GetSymbolsInRangeEx(int.MinValue, int.MaxValue, SymbolAPI.MAX_SYMBOL_LIST_LEN, ref count, symbolNames, ref maxNameLength);
             if (symbolResult == SymbolResult.Failure)
             {
                 throw new ApplicationException(Symbols.resourceManager.GetString("Symbols.LoadVariables.GetSymbolsInRange.SymbolResult.Failure"));
@@ -286,7 +286,7 @@ namespace Sytavio.RENBETIX.Symbol
                 StringCollection functionNames = new StringCollection();
                 Function function = null;
                 // Asks only for functions in the 0 to 0x1FFFF address range.
-                infoResult = SymbolAPI.GetFunctionsInRangeEx(0, 0x1FFFF, 2000, ref count, functionNames, ref maxNameLength);
+                infoResult = SymbolAPI.GetFunctionsInRangeEx(0, 0x1FFFF, SymbolAPI.MAX_SYMBOL_LIST_LEN, ref count, functionNames, ref maxNameLength);
                 if (infoResult == SymbolResult.Failure)
                 {
                     throw new ApplicationException(Symbols.resourceManager.GetString("Symbols.LoadFunctions.GetFunctionsInRange.SymbolResult.Failure"));
@@ -419,7 +419,7 @@ namespace Sytavio.RENBETIX.Symbol
             string typeName = "";
             Int32 arraySize = 0;
             // Buffer for up to 10 array dimensions returned by the native call.
-            Int32[] arraySizes = new Int32[10];
+            Int32[] arraySizes = new Int32[SymbolAPI.MAX_SYMBOL_ARRAY_DIM];
             Variable variable = null;
             SymbolResult result = SymbolAPI.GetSymbolInfoEx(variableName, ref physicalAddress, ref elementsNumber, ref typeName, ref arraySize, arraySizes);
             if (result != SymbolResult.Failure)
@@ -503,7 +503,7 @@ namespace Sytavio.RENBETIX.Symbol
             Int32 arraySize = 500;
             Int32[] fieldOffsets = new Int32[arraySize];
             Int32[] fieldArrayDimensions = new Int32[arraySize];
-            Int32[,] fieldArraySizes = new Int32[arraySize, 10];
+            Int32[,] fieldArraySizes = new Int32[arraySize, SymbolAPI.MAX_SYMBOL_ARRAY_DIM];
             Int32[] fieldArrayItems = new Int32[arraySize];
             Structure subStructure = null;
             Structure structure = null;
