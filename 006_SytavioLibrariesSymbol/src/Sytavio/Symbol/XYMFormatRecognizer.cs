@@ -63,7 +63,7 @@ namespace Sytavio.Symbol
         {
             if (SupportedFormats().Contains(type))
             {
-                XYMWlaker walker = new XYMWlaker();
+                XYMWalker walker = new XYMWalker();
                 walker.WorkingFormat = type;
                 return walker;
             }

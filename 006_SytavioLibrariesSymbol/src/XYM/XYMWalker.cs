@@ -12,7 +12,7 @@ namespace Sytavio.Libraries.Symbol.XYM
     /// endianness. The tables are fields that Walk never clears, so a second Walk on the same
     /// instance adds to what the first one left.
     /// </summary>
-    public class XYMWlaker : IWalker
+    public class XYMWalker : IWalker
     {
         public Common.StructUnionLookUpTable GlobalStructUnionLookUpTable = new StructUnionLookUpTable();
         public Common.ItemsTable<Variable> GlobalVariables = new ItemsTable<Variable>();
