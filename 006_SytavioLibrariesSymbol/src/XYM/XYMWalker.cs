@@ -348,7 +348,7 @@ namespace Sytavio.Libraries.Symbol.XYM
                             // The descriptor is numbered after all locals and arguments, so its
                             // line value is always the highest in the function.
                             commentVariable.SetFuncReturnTypeFlag();
-                            commentVariable.ID = ((XYMBaseNamedInstance)xymFunction).Name;
+                            commentVariable.ID = xymFunction.Name;
                             // loop identification support:
                             this.SelfCrossReference = new List<string>();
                             Convert(xymFunction.Signature.ReturnType, commentVariable);
@@ -366,9 +366,9 @@ namespace Sytavio.Libraries.Symbol.XYM
                         // A global variable always counts as fixed-address, whatever its location
                         // kind.
                         var.SetSourceFile(FindSourceFile(instanceGroup.OwnerSourceFile));
-                        var.ID = ((XYMBaseNamedInstance)item).Name;
+                        var.ID = item.Name;
                         var.IsFixedAddr = true;
-                        var.IsStatic = ((XYMBaseInstanceGroupItem)item).IsStatic;
+                        var.IsStatic = item.IsStatic;
                         var.Addr = (int)item.Address;
                         // loop identification support.
                         this.SelfCrossReference = new List<string>();
