@@ -17,6 +17,14 @@ namespace Sytavio.RENBETIX.Symbol.Tests
             "\tstruct pos start offset 0\n" +
             "\tstruct pos stop offset 3\n" +
             "} line at 0x1020\n" +
+            "union node {\n" +
+            "\tunion node *next offset 0\n" +
+            "\tint v offset 0\n" +
+            "} head at 0x1040\n" +
+            "struct box {\n" +
+            "\tunion node inner offset 0\n" +
+            "\tchar flag offset 2\n" +
+            "} boxed at 0x1050\n" +
             "void main() lines 10 to 20 at 0x2000-0x2050\n" +
             "\tauto int i at -2 from frame pointer\n" +
             "\n";
@@ -47,6 +55,7 @@ namespace Sytavio.RENBETIX.Symbol.Tests
             Assert.True(symbols.Structures.ContainsKey("pos"));
             Assert.Equal(new[] { 3, 3, 6 }, new[] { symbols.Variables["position"].Size, symbols.Variables["home"].Size, symbols.Variables["line"].Size });
             Assert.Equal("pos", symbols.Structures["seg"].FieldTypeNames[1]);
+            Assert.Equal("node", symbols.Structures["box"].FieldTypeNames[0]);
         }
 
         [Fact]
