@@ -120,10 +120,13 @@ namespace Sytavio.Sidekick.Diagnostics.Services
             }
 
             // remove tokens
-            while (tokensToRemove.Count > 0)
+            lock(tokensToRemove)
             {
-                RegistrationToken token = tokensToRemove.Dequeue();
-                tokens.Remove(token);
+                while (tokensToRemove.Count > 0)
+                {
+                    RegistrationToken token = tokensToRemove.Dequeue();
+                    tokens.Remove(token);
+                }
             }
         }
 
