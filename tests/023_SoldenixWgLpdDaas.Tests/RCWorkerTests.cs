@@ -68,12 +68,15 @@ namespace Soldenix.Wg.Lpd.Daas.Tests
                 DaasAPI.SendRead(port, 0x4002, 1, ref mem);
                 Assert.Equal(0x55, mem[0]);
 
-                // The board goes away: the next poll fails and is reported, not thrown.
+                // The board goes away: each poll fails and is reported, not thrown, and hands out no value.
                 Exception error = null;
-                worker.ErrorOccured += (s, e) => error = e.Exception;
+                int errors = 0, valuesAfterError = 0;
+                worker.NewValueAvailable += (s, e) => { if (errors > 0) valuesAfterError++; };
+                worker.ErrorOccured += (s, e) => { error = e.Exception; errors++; };
                 DaasAPI.ResetCom(port);
-                Assert.True(PumpUntil(() => error != null));
+                Assert.True(PumpUntil(() => errors >= 2));
                 Assert.IsType<ReadWriteException>(error);
+                Assert.Equal(0, valuesAfterError);
             }
         }
 
@@ -97,6 +100,13 @@ namespace Soldenix.Wg.Lpd.Daas.Tests
 
                 worker.StartWriting(List("seq", Item("w", 0x30, 1)));
                 Assert.True(PumpUntil(() => steps.Contains("seq:w")));
+
+                // A looped sequence of items without delay goes out once a tick, pass after pass.
+                RemoteControlItem z1 = Item("z1", 0x40, 1), z2 = Item("z2", 0x41, 1);
+                z1.DeltaMS = z2.DeltaMS = 0;
+                worker.StartWriting(List("loop", z1, z2), true);
+                Assert.True(PumpUntil(() => steps.Count(s => s == "loop:z2") >= 2));
+                worker.StopWriting();
             }
         }
 
