@@ -82,7 +82,8 @@ namespace Sytavio.RENBETIX.CDWizard.Tests
             plot.Series.Add(s);
             s.IsVisible = true;
             object line = s.LinkedObject;
-            Assert.Contains(line, plot.BasePlot.PlotSurface.Drawables.ToArray());
+            s.IsVisible = true;
+            Assert.Single(plot.BasePlot.PlotSurface.Drawables.ToArray(), d => d == line);
 
             s.Add(new XYPoint(11, 11));
             plot.RedrawSeries();
