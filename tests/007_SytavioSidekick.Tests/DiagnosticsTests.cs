@@ -9,6 +9,8 @@ using Sytavio.Sidekick.Compliance;
 using Sytavio.Sidekick.Diagnostics.Interfaces;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs;
 using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation;
+using Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation.Custom;
+using Sytavio.MIT.Interfaces.Utilities;
 using Sytavio.Sidekick.Diagnostics.Services;
 using Unity;
 using IObjectFactory = Sytavio.Sidekick.Diagnostics.Interfaces.IObjectFactory;
@@ -124,9 +126,51 @@ namespace Sytavio.Sidekick.Tests
             Assert.Equal((byte)'F', received.CHAR_1);
             var logged = messageLogger.GetLoggedMessages().Select(m => m.Message).OfType<ANC_READ_reply>().Single();
             Assert.Equal(received.Body, logged.Body);
-            factory.GetInstance<ILogger>().Flush();
+            ILogger logger = factory.GetInstance<ILogger>();
+            logger.Flush();
+            logger.Log("Done");
+            logger.Flush();
             string printed = factory.GetInstance<IMessagePrettyPrinter>().Print(received, PrintStyle.Tabular);
-            Assert.Contains(printed, File.ReadAllText(logFile));
+            string log = File.ReadAllText(logFile);
+            Assert.Contains(printed, log);
+            Assert.Contains("Done", log);
+        }
+
+        private static string MemoryAnswer(ushort address, params byte[] contents)
+        {
+            var request = new MEMORY_request { Source = Address(BoardId.TS1), Destination = Address(BoardId.HC1),
+                ADDRESS_MSB = (byte)(address >> 8), ADDRESS_LSB = (byte)address, SIZE = 4 };
+            var reply = new MEMORY_reply(new byte[] { 0xF2, 0x03 }.Concat(contents).ToArray()) { Source = Address(BoardId.HC1), Destination = Address(BoardId.TS1) };
+            return Hex(request) + " = " + Hex(reply);
+        }
+
+        [Fact]
+        public void DataFlashIsReadAtEachAreasAddressAndAShortReplyLeavesItsAreaOut()
+        {
+            var factory = SetupFactory(MemoryAnswer(0x0120, 1, 2, 3, 4), MemoryAnswer(0x0200, 5, 6));
+            var reader = factory.GetInstance<IDataReader>();
+            RunBus(factory, () =>
+            {
+                reader.Setup(BoardId.HC1, new[] { new MemoryArea(0x0120, 0x0123), new MemoryArea(0x0200, 0x0203) });
+                reader.Execute();
+            });
+            Assert.Equal(0x0120u, reader.Result.MinAddress);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, reader.Result.Buffer.ToArray());
+        }
+
+        [Fact]
+        public void AWriteCancelledBetweenBlocksIsNoSuccess()
+        {
+            var factory = SetupFactory();
+            var writer = factory.GetInstance<IDataWriter>();
+            int reports = 0;
+            RunBus(factory, () =>
+            {
+                writer.Setup(BoardId.HC1, 0x0300, new byte[32]);
+                writer.Execute(p => { reports++; writer.Cancel(); });
+            });
+            Assert.Equal(1, reports);
+            Assert.False(writer.WriteSuccess);
         }
 
         [Fact]
