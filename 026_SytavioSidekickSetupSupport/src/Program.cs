@@ -109,9 +109,9 @@ namespace Sytavio.SidekickSetupSupport
                     executor.Execute(InstallationStages.SqlServerLocalDBRequirements);
                     executor.Execute(InstallationStages.SqlServerLocalDB);
                     // detect and configure store
-                    Console.WriteLine("{0, -45} [{1,-10}]", "Microsoft SQLServer LocalDB Check", "RUNNING");
+                    Console.WriteLine(MessageFormats.Format, "Microsoft SQLServer LocalDB Check", "RUNNING");
                     SqlServerUtilities.DetectSqlWithoutInteraction();
-                    Console.WriteLine("{0, -45} [{1,-10}]", "Microsoft SQLServer LocalDB Check", "DONE");
+                    Console.WriteLine(MessageFormats.Format, "Microsoft SQLServer LocalDB Check", "DONE");
                     executor.Execute(InstallationStages.SidekickRequirements);
                     executor.Execute(InstallationStages.Sidekick4LocalDB);
                     return 0;
@@ -182,11 +182,11 @@ namespace Sytavio.SidekickSetupSupport
             // write a token
             File.WriteAllText(TokenFile, "");
 
-            Console.WriteLine("{0, -45} [{1,-10}]", "Reboot", "RUNNING");
+            Console.WriteLine(MessageFormats.Format, "Reboot", "RUNNING");
 
             if (ArgumentsChecker.RunSimulation(args))
             {
-                Console.WriteLine("{0, -45} [{1,-10}]", "Reboot", "DONE");
+                Console.WriteLine(MessageFormats.Format, "Reboot", "DONE");
                 return;
             }
 

@@ -70,7 +70,7 @@ namespace Sytavio.SidekickSetupSupport.Installation
 
     public void Skip(IEnumerable<InstallationStep> steps)
     {
-      Do(steps, s => Console.WriteLine("{0, -45} [{1,-10}]", s.Title, "DONE"));
+      Do(steps, s => Console.WriteLine(MessageFormats.Format, s.Title, "DONE"));
     }
 
     private void Do(IEnumerable<InstallationStep> steps, Action<InstallationStep> action)
@@ -91,9 +91,9 @@ namespace Sytavio.SidekickSetupSupport.Installation
       CheckReport check = Check(step);
       if (check.Success)
       {
-        Console.WriteLine("{0, -45} [{1,-10}]", step.Title, "RUNNING");
+        Console.WriteLine(MessageFormats.Format, step.Title, "RUNNING");
         LaunchCommand(step);
-        Console.WriteLine("{0, -45} [{1,-10}]", step.Title, "DONE");
+        Console.WriteLine(MessageFormats.Format, step.Title, "DONE");
         return;
       }
 
