@@ -60,7 +60,7 @@ namespace Sytavio.Sidekick.Compliance
 					// Get event from front of list
 					// Remove event from list
 					// Dispatch event
-					base.Dispatch((IQEvent)(QEvent)m_EventQueue.RemoveHeadEvent());
+					base.Dispatch((QEvent)m_EventQueue.RemoveHeadEvent());
 				}
 			}
 			finally

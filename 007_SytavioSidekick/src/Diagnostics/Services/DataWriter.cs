@@ -146,7 +146,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         private byte ComputePercentage(UInt32 writtenLength)
         {
             // Rounds up. For example, 1 of 300 bytes gives 0.33, which becomes 1 percent.
-            var tmp = Math.Ceiling((double)((float)writtenLength / this.ContentsToWrite.Length * 100F));
+            var tmp = Math.Ceiling((float)writtenLength / this.ContentsToWrite.Length * 100F);
             return (byte)Math.Min(tmp, 100);
             
         }
