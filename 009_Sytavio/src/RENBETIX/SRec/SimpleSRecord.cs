@@ -612,19 +612,12 @@ namespace Sytavio.RENBETIX.SRec
 		}
 
 		/// <summary>
-		/// Each char becomes one byte, so a character above 255 makes Convert.ToByte throw
-		/// OverflowException.
+		/// The text is encoded as UTF-8, so S-record text keeps one byte per character and the
+		/// text fields of a hybrid file may hold any character.
 		/// </summary>
 		protected byte[] StringToByteArray(string str)
 		{
-			char[] charBuffer = str.ToCharArray();
-			byte[] byteBuffer = new byte[charBuffer.Length];
-			for (int i = 0; i < charBuffer.Length; i++)
-			{
-				byteBuffer[i] = Convert.ToByte(charBuffer[i]);
-			}
-
-			return byteBuffer;
+			return Encoding.UTF8.GetBytes(str);
 		}
 
 		protected void Reset()
