@@ -36,10 +36,19 @@ namespace Sytavio.SRecord.Tests
             Assert.Equal(ReturnCodes.READ_DATA_OK, code);
             Assert.Equal(srec.MinAddress, back.MinAddress);
             Assert.Equal(srec.Buffer.ToArray(), back.Buffer.ToArray());
+
+            // An S3 file written for bank 1 reads back as bank 1 at the same addresses.
+            Assert.Equal(ReturnCodes.WRITE_DATA_OK, MotorolaAPI.WriteMotorolaFile(path, "TEST", srec.Buffer.ToArray(),
+                srec.MinAddress, srec.MaxAddress, 0, srec.MinAddress, SRecordFormatCodes.S3_S7_FORMAT, 1, 0x15, false));
+            var bank1 = new SimpleSRecord();
+            Assert.Equal(ReturnCodes.READ_DATA_OK, bank1.LoadData(File.ReadAllText(path), BankInfo.BANK_1));
+            File.Delete(path);
+            Assert.Equal(srec.MinAddress, bank1.MinAddress);
+            Assert.Equal(srec.Buffer.ToArray(), bank1.Buffer.ToArray());
         }
 
         [Fact]
-        public void BadChecksumIsRejected()
+        public void BadRecordsAreRejected()
         {
             string bad = File19.Replace("D2\n", "D3\n");
 
@@ -48,6 +57,11 @@ namespace Sytavio.SRecord.Tests
             var info = new MotorolaAPI.SRecordFileInfo(0xFF);
             MotorolaAPI.SRecordFileInfo.CheckSRecordStringIntegrity(ref bad, ref info);
             Assert.Equal(MotorolaAPI.CheckIntegrityRetCodes.CRC_ERR, info.retCode);
+
+            // An S3 record whose count byte leaves no room for its four address bytes.
+            string shortRecord = File19.Replace("S1071008AABBCCDDD2", "S304000000FB");
+            MotorolaAPI.SRecordFileInfo.CheckSRecordStringIntegrity(ref shortRecord, ref info);
+            Assert.Equal(MotorolaAPI.CheckIntegrityRetCodes.RECORD_LENGTH_ERR, info.retCode);
         }
 
         [Fact]

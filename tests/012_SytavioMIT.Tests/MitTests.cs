@@ -3,6 +3,7 @@ using System.Linq;
 using Sytavio.MIT;
 using Sytavio.MIT.Interfaces;
 using Sytavio.MIT.Interfaces.Utilities;
+using Sytavio.RENBETIX.Motorola;
 using Xunit;
 
 namespace Sytavio.MIT.Tests
@@ -57,6 +58,20 @@ namespace Sytavio.MIT.Tests
 
             Assert.NotEqual("", Map(factory, "/Platfrom=Renesas3x /Action=Program /SRecord=" + image).FindArgumentError());
             Assert.NotEqual("", Map(factory, "/Platform=Renesas3x /Action=Program").FindArgumentError());
+
+            // An input file's settings, a number list in its parenthesised form among them.
+            var settings = factory.Instantiate<IInputFileInterpreter>().InstantiateFromInputFileContents("/Platform=Renesas3x\r\n/General_DefaultBoardId=(1;0x2)");
+            Assert.Equal(new byte[] { 1, 2 }, settings.General_DefaultBoardId);
+        }
+
+        [Fact]
+        public void SerializerWritesTheRecordsItIsSetUpFor()
+        {
+            var factory = SetUp();
+            var image = factory.Instantiate<ISRecordFromFileFactory>().Instantiate(WriteImage("mit-serialize.s19", "A1B2C3D4"));
+            string path = Path.Combine(Path.GetTempPath(), "mit-serialize.s28");
+            factory.Instantiate<ISRecordSerializer>().Setup(" ", 0x1E, SRecordFormatCodes.S2_S8_FORMAT).Serialize(image, path);
+            Assert.StartsWith("S208008000A1B2C3D4", File.ReadAllLines(path)[1]);
         }
 
         static IArgumentsMapper Map(IObjectFactory factory, string line)
