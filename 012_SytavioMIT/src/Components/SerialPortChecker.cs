@@ -23,7 +23,7 @@ namespace Sytavio.MIT.Components
         /// </summary>
         public bool CheckThatPortIsOpen()
         {
-            bool trufal = false;
+            bool portInUse = false;
             try
             {
                 // The port name is built from the library's current number, for example 3 gives
@@ -34,13 +34,13 @@ namespace Sytavio.MIT.Components
             }
             catch(UnauthorizedAccessException)
             {
-                trufal = true;
+                portInUse = true;
             }
             catch(System.IO.IOException)
             {
             }
 
-            return trufal;
+            return portInUse;
 
         }
     }
