@@ -34,17 +34,17 @@ namespace Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K
 
         private void SetupDefaultPlugin()
         {
-            EmbeddedPluginExtractor pirateBay = new EmbeddedPluginExtractor(Assembly.GetExecutingAssembly());
+            EmbeddedPluginExtractor extractor = new EmbeddedPluginExtractor(Assembly.GetExecutingAssembly());
             // The resource names must match the embedded resource names exactly; the number passed
             // with each is given in decimal.
-            Plugin_ChangeBaudRate = pirateBay.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.D015~BAA.Q021.srec", 536867093);
-            Plugin_NormalProgramming = pirateBay.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.B015~BAA.Q021.srec", 536867077);
+            Plugin_ChangeBaudRate = extractor.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.D015~BAA.Q021.srec", 536867093);
+            Plugin_NormalProgramming = extractor.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.B015~BAA.Q021.srec", 536867077);
             // Erase, move stack, read and seal all share the normal programming plugin instance.
             Plugin_Erase = Plugin_NormalProgramming;
             Plugin_MoveStack = Plugin_NormalProgramming;
             Plugin_Read = Plugin_NormalProgramming;
             Plugin_Seal = Plugin_NormalProgramming;
-            Plugin_Gateway = pirateBay.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.G015~BAA.Q021.srec", 536867029);
+            Plugin_Gateway = extractor.GetPlugin("Sytavio.MIT.Algorithms.FabricCare.MKE04_EUI_128K.Plugins.PAA.G015~BAA.Q021.srec", 536867029);
         }
     }
 }
