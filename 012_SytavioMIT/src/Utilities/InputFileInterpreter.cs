@@ -113,11 +113,11 @@ namespace Sytavio.MIT.Utilities
         /// </summary>
         private static string GetDefaultPlatform()
         {
-            var logics = typeof (Algorithms.FabricCare.Prometeo.DefaultProgramming).GetCustomAttributes(typeof(Platform), false).Cast<Platform>();
-            var logiclist = logics.Select(p => p.Name);
-            System.Diagnostics.Trace.Assert(logiclist.Count() == 1);
+            var platforms = typeof (Algorithms.FabricCare.Prometeo.DefaultProgramming).GetCustomAttributes(typeof(Platform), false).Cast<Platform>();
+            var platformNames = platforms.Select(p => p.Name);
+            System.Diagnostics.Trace.Assert(platformNames.Count() == 1);
 
-            return logiclist.FirstOrDefault();
+            return platformNames.FirstOrDefault();
         }
 
         private IArguments InstantiateArgs(string inputFilePath)
