@@ -1,11 +1,12 @@
-using Sytavio.MIT.Interfaces.Utilities;
+namespace Sytavio.MIT.Interfaces.Advanced {
 
-namespace Sytavio.MIT.Interfaces.Advanced
-{
-    public interface IPluginUploader
-    {
-        void Upload(IPluginDescriptor plugin);
+    /// <summary>
+    /// Reset clears the upload state so the next plugin uploads again.
+    /// </summary>
+    public interface IPluginUploader {
 
-        void Reset();
+        void Upload (IPluginDescriptor plugin);
+
+        void Reset ();
     }
 }
