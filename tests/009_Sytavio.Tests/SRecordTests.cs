@@ -77,6 +77,11 @@ namespace Sytavio.SRecord.Tests
             Assert.Equal(14u, sum.MemoryLocations);
 
             Assert.Null(low.Sum(Load("S007000054455354B8\nS104100B9947\nS9031000EC\n")));
+
+            // An image that ends at the top of the address space is scanned to its end and no further.
+            var top = new SimpleSRecord();
+            top.LoadData(0, 0xFFFFFFFC, new byte[4], new byte[] { 1, 1, 1, 1 });
+            Assert.False(top.OverlapTest(low));
         }
     }
 }
