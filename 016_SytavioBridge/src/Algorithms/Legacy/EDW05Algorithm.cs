@@ -376,6 +376,8 @@ namespace Sytavio.Bridge.Algorithms.Legacy
 						i1 = i;
 						i += "MCF".Length;
 					}
+					else if (i == 0)
+						i += "MCF".Length;
 				} while (i >= 0);
 				
 				if (i1 < 0)
