@@ -715,7 +715,7 @@ namespace Sytavio.Bridge
 			}
 			finally
 			{
-				if (EnablePortManagement)
+				if (EnablePortManagement && _AbstractProt != null)
 				{
 					_AbstractProt.Close();
 				}
@@ -748,7 +748,7 @@ namespace Sytavio.Bridge
 			}
 			finally
 			{
-				if (EnablePortManagement)
+				if (EnablePortManagement && _AbstractProt != null)
 				{
 					_AbstractProt.Close();
 				}
