@@ -83,11 +83,6 @@ namespace Sytavio.Bridge.Protocols
 			return null;
 		}
 
-		private string _basedirectory
-		{
-			get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); }
-		}
-
 		public void ExecuteProject(string wnproject)
 		{
 			// The project must already be on the device under \projects, and the execution timeout
@@ -331,7 +326,7 @@ namespace Sytavio.Bridge.Protocols
 
 		public void CleanFile()
 		{
-			string[] files = Directory.GetFiles(_basedirectory);
+			string[] files = Directory.GetFiles(Directory.GetCurrentDirectory());
 
 			foreach (string file in files)
 			{
