@@ -125,9 +125,22 @@ namespace Sytavio.Bridge.Tests
         [Fact]
         public void WriteNowConvertsTheImageProgramsTheTargetAndItsVerifyComparesIt()
         {
-            // The firmware's S0 holds the board's hardware ID (TI1, an R5F21276) at position 32.
-            ProgramThenVerify("EDW1----", "C0100001", Sdf("Renesas2x", 0x8000, 0x8000), change => S(0x8000, Image(0x1000, change), 2, new string('W', 32) + "TI1"),
-                _ => S(0, new byte[0]), S(0, new byte[0]), 11, ProgrammingDevice.WriteNow, "Verify failed");
+            // The firmware's S0 holds the board's hardware ID (TI1, an R5F21276) at position 32. The
+            // program runs from another working directory, where it makes its files and leaves none
+            // (the converter's copy is put there first so that Mono may start it).
+            string work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "writenow-work")).FullName, was = Environment.CurrentDirectory;
+            File.Copy("wn_bin2wni.exe", Path.Combine(work, "wn_bin2wni.exe"), true);
+            Environment.CurrentDirectory = work;
+            try
+            {
+                ProgramThenVerify("EDW1----", "C0100001", Sdf("Renesas2x", 0x8000, 0x8000), change => S(0x8000, Image(0x1000, change), 2, new string('W', 32) + "TI1"),
+                    _ => S(0, new byte[0]), S(0, new byte[0]), 11, ProgrammingDevice.WriteNow, "Verify failed");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = was;
+            }
+            Assert.Equal(new[] { "wn_bin2wni.exe" }, Directory.GetFiles(work).Select(Path.GetFileName));
         }
     }
 }
