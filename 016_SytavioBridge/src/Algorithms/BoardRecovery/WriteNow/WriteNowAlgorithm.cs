@@ -426,7 +426,7 @@ namespace Sytavio.Bridge.Algorithms.BoardRecovery.WriteNow
             {
                 // The external flash regions are filled from the CCF file only for VU1. For any
                 // other board they stay empty.
-                FoodPreparationMcuRetriever.ProcessFirmwareForExtrenalFlash(CCFFile, SelRecord, ActualExternalFlashMemoryRegions);
+                fbr = FoodPreparationMcuRetriever.ProcessFirmwareForExtrenalFlash(CCFFile, SelRecord, ActualExternalFlashMemoryRegions);
                 if (fbr.FlashData == null)
                 {
                     SelRecord = null;
