@@ -77,6 +77,7 @@ namespace Sytavio.Bridge.Tests
             missing.BridgeDataTable[0]["Sdf"] = DBNull.Value;
             Assert.Throws<BridgeException>(() => programmer.VerifyDataSetRecords(missing));
             Assert.True(programmer.ValidationErrorsCount > 0);
+            Assert.Throws<BridgeException>(() => new Programmer(5) { EnablePortManagement = true }.VerifyProgramming(missing));
         }
 
         [Fact]
@@ -97,6 +98,19 @@ namespace Sytavio.Bridge.Tests
 
             programmer.VerifyProgramming(ds, "", 100);
             Assert.Contains("Verify Done", events);
+        }
+
+        [Fact]
+        public void BoardMemoryIsReadAcrossASectorBoundary()
+        {
+            // 0x9000 bytes from 8000: the rest of sector 0, then sector 1 is selected for the others.
+            DaasAPI.SetupCom(13, 9600, 1000);
+            DaasAPI.SendWrite(13, 0xFFFF, 2, new byte[] { 0x12, 0x34 });
+            var read = new byte[0x9000];
+            ushort sector = 0;
+            Assert.True(new McuMemoryReader(new DaasLib()).Read(13, 0x8000, 0x9000, ref read, ref sector, true));
+            Assert.Equal(new byte[] { 0x12, 0x34 }, read.Skip(0x7FFF).Take(2));
+            Assert.Equal(1, sector);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Sytavio.Bridge;
 using Xunit;
 
@@ -86,15 +87,18 @@ namespace Sytavio.Bridge.Tests
         }
 
         [Fact]
-        public void LegacyAlgorithmWaitsForTheBoardsChecksumRoutineAndVerifies()
+        public async Task LegacyAlgorithmWaitsForTheBoardsChecksumRoutineAndVerifies()
         {
             // DIVA2 is EDW1 with one map; the S0 of the machine configuration names the platform, the
-            // firmware and the checksum routine's address (F000), with the lengths of its fields.
+            // firmware and the checksum routine's address (F000), with the lengths of its fields after
+            // the last marker (MCF); this one also begins with the marker.
             Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "DIV00001");
-            string mcfS0 = "XXXXXXXXXXXX" + "DIVA2PLT" + "YYYYYYYYYYYYYYYY" + "DIV00001" + "F000" + "0000" + "00" + "MCF4|8|8|10|6|8|10";
-            ProgramThenVerify("DIVA2PLT", "DIV00001", Sdf("DIVA2", 0x8000, 0x8000, "ResetAfterProgrDelay=0\r\n"),
+            string mcfS0 = "MCFXXXXXXXXX" + "DIVA2PLT" + "YYYYYYYYYYYYYYYY" + "DIV00001" + "F000" + "0000" + "00" + "MCF4|8|8|10|6|8|10";
+            var run = Task.Run(() => ProgramThenVerify("DIVA2PLT", "DIV00001", Sdf("DIVA2", 0x8000, 0x8000, "ResetAfterProgrDelay=0\r\n"),
                 change => S(0x8000, Image(0x1000, change)), _ => S(0xE000, Image(64), 2, mcfS0, true), S(0, new byte[0], 2, new string('C', 60), true),
-                9, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: 8FFFH");
+                9, ProgrammingDevice.DefaultProgrammingDevice, "Offending Memory Location: 8FFFH"));
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromMinutes(1))));
+            await run;
         }
 
         [Fact]
