@@ -67,6 +67,25 @@ namespace Sytavio.XYMLibrary.Collections
             item.SetParentEntity(this.ParentEntity);
         }
 
+        protected override void SetItem(int index, TItem item)
+        {
+            this[index].SetOwnerDocument(null);
+            this[index].SetParentEntity(null);
+            base.SetItem(index, item);
+            item.SetOwnerDocument(this.OwnerDocument);
+            item.SetParentEntity(this.ParentEntity);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (TItem item in this)
+            {
+                item.SetOwnerDocument(null);
+                item.SetParentEntity(null);
+            }
+            base.ClearItems();
+        }
+
         protected override void RemoveItem(int index)
         {
             // The item is unlinked first, but the finally block still removes it if unlinking
