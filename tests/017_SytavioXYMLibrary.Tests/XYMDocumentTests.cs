@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Sytavio.XYMLibrary;
+using Sytavio.XYMLibrary.Metrics;
 using Sytavio.XYMLibrary.Runtime;
 using Xunit;
 
@@ -56,6 +57,50 @@ namespace Sytavio.XYMLibrary.Tests
             Assert.Equal(3, position.Size);
             position.SetRawValue(new byte[] { 0x00, 0x05, 0xFF });
             Assert.Equal(new object[] { (short)5, (byte)255 }, position.Members.Select(m => m.Value).ToArray());
+        }
+
+        private static XYMDocument Load(string xml)
+        {
+            return XYMDocument.Load(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml)));
+        }
+
+        [Fact]
+        public void DecodesMemberAtAbsoluteLocation()
+        {
+            XYMDocument document = Load(Document.Replace(@"name=""flag"" location=""2"" hasAbsoluteLocation=""false""", @"name=""flag"" location=""4100"" hasAbsoluteLocation=""true"""));
+
+            var position = (BaseRuntimeTypeWithMembers)document.CreateRuntimeInstances().GetRuntimeInstances().Single(i => i.Name == "position");
+            BaseRuntimeInstance flag = position.Members[1];
+            Assert.Equal(4100u, flag.Address);
+            Assert.Equal(2L, flag.Location);
+            position.SetRawValue(new byte[] { 0x00, 0x05, 0x7F });
+            Assert.Equal((byte)0x7F, flag.Value);
+        }
+
+        [Fact]
+        public void ReplacedTypeSizesAndUndeclaredDoubleMakeVirtualInstances()
+        {
+            XYMDocument document = Load(Document);
+            document.FundamentalTypeSizeCollection.Clear();
+            document.FundamentalTypeSizeCollection.Add(new XYMFundamentalTypeSize { Name = "int", Size = 2 });
+            Assert.Equal(2L, document.FundamentalTypeSizeCollection.GetItem("int").Size);
+
+            VirtualRuntimeFundamental number = document.CreateVirtualRuntimeInstance("number", 0x2000, FwFundamentalDataType.Double, 8);
+            Assert.Equal(8, number.Size);
+            Assert.Equal(1.5, number.ReadValue(new byte[] { 0x3F, 0xF8, 0, 0, 0, 0, 0, 0 }, 0));
+        }
+
+        [Fact]
+        public void MetricsListEachUnmatchedSymbolOnce()
+        {
+            MetricsRule rule = new MetricsRule { Name = "ram", Algorithm = RuleAlgorithm.Logical };
+            rule.Items.Add(new MetricsAdd { RegExpression = "counter", Group = "counters" });
+            rule.Items.Add(new MetricsSub { RegExpression = "none", Group = "none" });
+            MetricsDocument metrics = new MetricsDocument();
+            metrics.RuleCollection.Add(rule);
+
+            metrics.CalculateMetrics(Load(Document));
+            Assert.Equal("main.c;position;", Assert.Single(rule.UnmatchedDescriptions).Split('\t')[0]);
         }
 
         [Fact]
