@@ -13,7 +13,7 @@ namespace Sytavio.XYMLibrary.Runtime
         #endregion
 
         #region Private property(ies)
-        private BaseRuntimeInstance[] Members2
+        private BaseRuntimeInstance[] WeakMembers
         {
             get 
             {

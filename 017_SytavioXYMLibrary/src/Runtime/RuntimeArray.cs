@@ -34,7 +34,7 @@ namespace Sytavio.XYMLibrary.Runtime {
         /// references, so they can be collected and are recreated with the same offsets when read
         /// again.
         /// </summary>
-        private BaseRuntimeInstance[] Items2 {
+        private BaseRuntimeInstance[] WeakItems {
             get {
                 long length = Length;
                 BaseRuntimeInstance[] arrayItems = new BaseRuntimeInstance[length];
@@ -92,7 +92,7 @@ namespace Sytavio.XYMLibrary.Runtime {
                         anItem = itemDefinition.CreateRealInstance(OwnerDocument, new XYMFakeArrayItem(i, startLocation), OwnerSourceFile, this);
                         m_items[i] = anItem;
                         startLocation += anItem.Size + anItem.Padding;
-                        // Same alignment step as Items2; both must stay identical so that the two
+                        // Same alignment step as WeakItems; both must stay identical so that the two
                         // views agree on element offsets.
                         startLocation += (anItem.Size - startLocation % anItem.Size) % anItem.Size;
                     }

@@ -14,7 +14,7 @@ namespace Sytavio.XYMLibrary.Runtime
 		private WeakReference m_weakRef;
 		private readonly int m_size;
 
-		private BaseRuntimeInstance Ref2
+		private BaseRuntimeInstance WeakRef
 		{
 			get
 			{
