@@ -91,6 +91,28 @@ namespace Sytavio.XYMLibrary.Tests
         }
 
         [Fact]
+        public void InstanceGroupAddedAgainCreatesItsInstances()
+        {
+            XYMDocument document = Load(Document);
+            XYMInstanceGroup group = document.InstanceGroupCollection[0];
+            document.InstanceGroupCollection.Remove(group);
+            document.InstanceGroupCollection.Add(group);
+
+            Assert.Equal(4096u, group.Items[0].CreateRealInstance().Address);
+        }
+
+        [Fact]
+        public void MasksOnStructureAreReportedAsMetadataErrors()
+        {
+            XYMDocument document = Load(Document
+                .Replace(@"xymTypeName=""pos"" /></VariableDefinition>", @"xymTypeName=""pos"" /></VariableDefinition><FwMetaPropertyRefCollection><FwMetaPropertyRef idRef=""1"" /><FwMetaPropertyRef idRef=""2"" /></FwMetaPropertyRefCollection>")
+                .Replace("</XmlMetadata>", @"</XmlMetadata><FwMetadata><FwMetaPropertyCollection><FwMetaSimpleProperty id=""1"" name=""mask"" value=""1"" /><FwMetaSimpleProperty id=""2"" name=""mask"" value=""2"" /></FwMetaPropertyCollection></FwMetadata>"));
+
+            BaseRuntimeInstance position = document.CreateRuntimeInstances().GetRuntimeInstances().Single(i => i.Name == "position");
+            Assert.Contains("fundamental type", Assert.Single(position.Metadata.Errors));
+        }
+
+        [Fact]
         public void MetricsListEachUnmatchedSymbolOnce()
         {
             MetricsRule rule = new MetricsRule { Name = "ram", Algorithm = RuleAlgorithm.Logical };
