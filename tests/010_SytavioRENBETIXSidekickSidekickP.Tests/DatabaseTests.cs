@@ -33,6 +33,8 @@ namespace SidekickPC.Tests
             Console.WriteLine("languages=" + string.Join(",", db.GetLanguageList().Rows.Cast<DataRow>().Select(r => r["LanguageID"])));
             Console.WriteLine("pncelc=" + string.Join(",", db.GetPncElcListExt().Rows.Cast<DataRow>().Select(r => r["PNC_ELC"])));
             Console.WriteLine("platform=" + db.GetPlatform("sd1"));
+            // a board that reports no firmware ANC is found by its firmware name
+            Console.WriteLine("board=" + db.GetBoardNameFromFwAnc("", "oven"));
             DataSet log = db.GetEmptyProgrammingLog();
             DataRow row = log.Tables[0].NewRow();
             row["UserName"] = ApplicationSettings.UserName;
@@ -78,6 +80,8 @@ namespace SidekickPC.Tests
                 string refused = Program(exe, "--database \"" + database.Replace("Stand-in#1", "wrong") + "\" check");
                 Assert.Contains("check=" + Resources.frmUpdate_msgLocalDBError + "\n<", refused);
                 Assert.Contains("Login failed for user 'SidekickPCUser'", refused);
+                // a database without the program's tables is reported, not passed as valid
+                Assert.Contains("check=" + Resources.frmUpdate_msgLocalDBError + "\n<", Program(exe, "--database \"" + master + "\" check"));
 
                 using (var con = new SqlConnection(database))
                 {
@@ -89,12 +93,15 @@ namespace SidekickPC.Tests
                         "en-US", "English", "it-IT", "Italiano", "de-DE", "Deutsch");
                     Insert(con, "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev) VALUES (@p0, @p1, 1, @p2, @p3)", "911539187", "00", "F0001", "A");
                     Insert(con, "INSERT INTO ServiceData (ServiceDataName, Platform) VALUES (@p0, @p1)", "SD1", "P1");
+                    Insert(con, "INSERT INTO FPrep_Configuration_Info VALUES (@p0, @p1, '_00', @p2, '_00', @p3, @p4), (@p5, @p6, '_00', @p7, '_00', @p8, @p9)",
+                        "H7A1", "559200101", "559200201", "HOB_SD1", "hob.hex", "H8B2", "559300101", "559300201", "OVEN_SD1", "oven.hex");
                 }
                 string read = Program(exe, "--database \"" + database + "\"");
                 Assert.Contains("steps=S1:Apri la porta|S2:Check the pump", read);
                 Assert.Contains("languages=it-IT,en-US\n", read);
                 Assert.Contains("pncelc=91153918700\n", read);
                 Assert.Contains("platform=P1\n", read);
+                Assert.Contains("board=OVEN_SD1\n", read);
                 Assert.Contains("logged=1\n", read);
             }
             finally
