@@ -214,7 +214,9 @@ namespace SidekickPC.Tests
                     // as has the DAAS board's firmware.
                     Environment.SetEnvironmentVariable("DAAS_STANDIN_ID", "RX200001");
                     return RunProgram(OffLine, Appliance.Concat(ServiceData).Concat(Monitor()).Concat(new[] { "INSERT INTO BillOfMaterial (PNC, ELC, Prog, Firmware, FirmwareRev, ServiceKit, Plant, BoardName, Platform, SpareCode, Product) VALUES ('911539187', '00', 2, '559123404', 'A', '973911539187004', 'Porcia', 'Button panel', 'UI2', '140044444', 'Washer')",
-                        "UPDATE Firmware SET Platform = 'RX9' WHERE Firmware IN ('559123402', 'RX200001')" }).ToArray());
+                        "UPDATE Firmware SET Platform = 'RX9' WHERE Firmware IN ('559123402', 'RX200001')",
+                        // the tap step, answered No, leads on only through its No target
+                        "UPDATE TroubleshootingProcedureStep SET NextStepNo = 'HoseFree' WHERE StepName = 'OpenTap'" }).ToArray());
                 case "selftest":
                     // SidekickPC.exe /test with the web-service user and the update service's address set, a
                     // programming log row to upload; the log is kept the user's 10 days (from the server): a row of
@@ -589,6 +591,8 @@ namespace SidekickPC.Tests
             Call(search, "TextBox_KeyDown", text, new KeyEventArgs(Keys.Enter));
             Console.WriteLine("appliance=" + Rows((ListView)Get(form, "listViewApplianceInfo")));
             Console.WriteLine("boards=" + Rows((ListView)Get(form, "listViewBoardInfo")));
+            Call(Get(form, "listViewBoardInfo"), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2000, 0));
+            Console.WriteLine("clicked below the boards");
             Click(form, "labelTestAndAlarms_Click");
             var tests = Application.OpenForms.OfType<frmOffLineTestsAndAlarms>().Single();
             var testBox = (ComboBox)Get(tests, "comboBoxTest");
@@ -604,6 +608,11 @@ namespace SidekickPC.Tests
             Console.WriteLine("instructions=" + File.ReadAllText(page).Contains("Is the water tap open?"));
             Click(step, "buttonYes_Click");
             Console.WriteLine("next=" + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.currentTroubleshootingStep + " " + step.Text + " " + ((Button)Get(step, "btnYes")).Text);
+            Click(step, "buttonPrevious_Click");
+            Click(step, "buttonNo_Click");
+            Console.WriteLine("no=" + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.currentTroubleshootingStep + " " + ((Button)Get(step, "btnYes")).Text);
+            Click(step, "buttonYes_Click");
+            Console.WriteLine("continued=" + Sytavio.RENBETIX.Sidekick.SidekickPC.Program.currentTroubleshootingStep + " " + step.Text + " " + step.Visible);
         }
 
         [Fact]
@@ -622,6 +631,9 @@ namespace SidekickPC.Tests
             Assert.Contains("step=TapOpen Water tap - Water inlet check Yes/No", output);
             Assert.Contains("instructions=True", output);
             Assert.Contains("next=HoseFree Inlet hose - Water inlet check Finish", output);
+            Assert.Contains("no=OpenTap Continue", output);
+            Assert.Contains("continued=HoseFree Inlet hose - Water inlet check True", output);
+            Assert.Contains("clicked below the boards", output);
             Assert.Contains("diagnostic=Alarm|255|0|64;Drain pump|255|0|1;", output);
             Assert.DoesNotContain("Error in the application.", output);
         }
