@@ -26,9 +26,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         private DbTransaction _Transaction;
         private bool mblTransaction;
 
-        // $TL0196-SQD3YVDD1Q Begin.. Changed DB connection for Local DB
         private String S_CONNECTION = ApplicationSettings.LocalDB_ConnectionString;
-        // $TL0196-SQD3YVDD1Q End
         private int TIMEOUT = ApplicationSettings.LocalDB_CommandTimeout;
 
         public struct Parameters
@@ -91,12 +89,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         {
             if (IntegratedSecurity == true)
             {
-                //$TL0196-SQD3YVDD1Q Begin.. Changed DB connection for Local DB
                 S_CONNECTION = "Initial Catalog=" + ApplicationSettings.LocalDB_InitialCatalog +
                     ";Data Source=" + ApplicationSettings.LocalDB_DataSource +
                     ";Connection Timeout=" + ApplicationSettings.LocalDB_ConnectionTimeout + 
                     ";Integrated Security=SSPI;Persist Security Info=False";
-                //$TL0196-SQD3YVDD1Q End
             }
             EstablishFactoryConnection();
         }

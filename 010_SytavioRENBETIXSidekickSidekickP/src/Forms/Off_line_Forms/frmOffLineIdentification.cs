@@ -329,7 +329,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
                 }
                 else
                 {
-                    Application.OpenForms.OfType<frmStart>().LastOrDefault().Focus();//added to resolve bug SID-1527
+                    Application.OpenForms.OfType<frmStart>().LastOrDefault().Focus();
                 }
             }
         }
@@ -406,7 +406,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
                 }
                 else
                 {
-                    Application.OpenForms.OfType<frmOffLineTestsAndAlarms>().LastOrDefault().Focus(); //added to resolve bug SID-1527,para taken as last eg. fixes form freeze
+                    Application.OpenForms.OfType<frmOffLineTestsAndAlarms>().LastOrDefault().Focus();
                 }
             }
             catch (Exception ex)
