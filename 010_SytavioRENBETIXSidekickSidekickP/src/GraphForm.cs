@@ -233,7 +233,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     try
                     {
                         // The export style is applied before rendering, so the bitmap carries the
-                        // variable's display name. Line 223 switches back to the screen style.
+                        // variable's display name. SetDisplayStyle below switches back to the screen style.
                         Graph.SetExportStyle(SelectedPMR.DisplayName);
 
                         Bitmap bmp = Graph.DrawToBitmap(PixelFormat.Format24bppRgb);
