@@ -38,7 +38,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         var.MemoryOffSet = temporaryView.Table.Columns.Contains("MemoryOffSet") ? Convert.ToInt32(dr["MemoryOffSet"]) : Convert.ToInt32(dr["OffSet"]);
                         // A missing column and an empty cell both give address 0.
                         var.PhysicalAddress = temporaryView.Table.Columns.Contains("PhysicalAddress") && !string.IsNullOrEmpty(dr["PhysicalAddress"].ToString())
-                                             ? (uint)Convert.ToUInt32(dr["PhysicalAddress"])
+                                             ? Convert.ToUInt32(dr["PhysicalAddress"])
                                              : 0;
                         // DataType and ShowMode are lowercased before parsing. ReferenceType is
                         // parsed as stored.
