@@ -348,15 +348,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Forms.Off_line_Forms
 
                     foreach (ListViewItem lvi1 in lv.SelectedItems)
                     {
-                        var t1 = lvi1.Text;
-                        var t2 = lvi1.SubItems[1].Text;
-                        var t3 = lvi1.SubItems[2].Text;
-
-                        _SelectedData.Add(String.Format("{0} {1} {2}", t1, t2, t3));
+                        _SelectedData.Add(String.Format("{0} {1} {2}", lvi1.Text, lvi1.SubItems[1].Text, lvi1.SubItems[2].Text));
                     }
 
-                    var _selecteditem = String.Join("\r\n", _SelectedData.ToArray());
-                    Clipboard.SetDataObject(_selecteditem);
+                    Clipboard.SetDataObject(String.Join("\r\n", _SelectedData.ToArray()));
                 }
             };
         }
