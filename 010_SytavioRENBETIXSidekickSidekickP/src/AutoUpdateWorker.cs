@@ -234,9 +234,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
       if (stateTimer != null)
       {
-        // Change(-1, -1) stops the elapsed-time timer; -1 is Timeout.Infinite for both due time
-        // and period.
-        stateTimer.Change(-1, -1);
+        // An infinite due time and period stop the elapsed-time timer.
+        stateTimer.Change(Timeout.Infinite, Timeout.Infinite);
       }
 
       updater_DisplayDownloadProgress(0, Resources.frmUpdate_msgDownloadError, String.Empty, e.Exception.Message);

@@ -1673,7 +1673,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     {
                         // Stops the timer before disposing it so no further tick runs against the
                         // cleared delegate.
-                        AutoUpdateProcess.stateTimer.Change(-1, -1);
+                        AutoUpdateProcess.stateTimer.Change(Timeout.Infinite, Timeout.Infinite);
                         AutoUpdateProcess.stateTimer.Dispose();
                         AutoUpdateProcess.stateTimer = null;                        
                         AutoUpdateProcess.timerDelegate = null;
