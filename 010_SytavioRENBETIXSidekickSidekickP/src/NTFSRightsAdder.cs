@@ -6,8 +6,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 {
 	class NTFSRightsAdder
 	{
-		private static string[] AccountNames = new string[] { "S-1-5-32-546",  
-												      		  "S-1-5-32-545",  
+		private static string[] AccountNames = new string[] { "S-1-5-32-545",  
 												      		  "S-1-5-32-547",  
 												      		  "S-1-5-32-544"   
 												      		};						
@@ -19,7 +18,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 return;
             }
 
-			bool bSuccess = AddDirectorySecurity(folderName, "S-1-1-0", FileSystemRights.FullControl, AccessControlType.Allow);
+			bool bSuccess = AddDirectorySecurity(folderName, "S-1-5-32-545", FileSystemRights.FullControl, AccessControlType.Allow);
 
 			if (!bSuccess)
 			{
@@ -106,7 +105,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 return;
             }
 
-            bool bSuccess = AddFileSecurity(fileName, "S-1-1-0", FileSystemRights.FullControl, AccessControlType.Allow);
+            bool bSuccess = AddFileSecurity(fileName, "S-1-5-32-545", FileSystemRights.FullControl, AccessControlType.Allow);
 
             if (!bSuccess)
             {
