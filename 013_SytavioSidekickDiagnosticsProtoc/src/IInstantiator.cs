@@ -6,7 +6,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs
     /// </summary>
     public interface IInstantiator
     {
-        MacsMessage Insantiate(byte source, byte destination, byte[] body, double timestamp);
+        MacsMessage Instantiate(byte source, byte destination, byte[] body, double timestamp);
         MacsMessage Clone(MacsMessage message);
     }
 }

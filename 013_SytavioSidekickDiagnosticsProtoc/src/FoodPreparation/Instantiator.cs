@@ -164,7 +164,7 @@ namespace Sytavio.Sidekick.Diagnostics.Protocols.Macs.FoodPreparation
             AddType(0x20, 0x03, typeof(HOB_ALARM_reply_ALARM), (source, destination, body, interpr) => true);
         }
 
-        public MacsMessage Insantiate(byte source, byte destination, byte[] body, double timestamp)
+        public MacsMessage Instantiate(byte source, byte destination, byte[] body, double timestamp)
         {
             var candidates = FindCandidates(source, destination, body);
             

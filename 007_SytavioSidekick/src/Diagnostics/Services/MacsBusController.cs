@@ -283,7 +283,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
         }
 
         // The library buffer may be longer than the message, so only the reported length is kept.
-        var message = this.Instantiator.Insantiate(ui8AmiLsu, ui8AmiLdu, ui8MacsMsg.Take(ui8MacsMsgLen).ToArray(), dMacsMsgTimeStamp);
+        var message = this.Instantiator.Instantiate(ui8AmiLsu, ui8AmiLdu, ui8MacsMsg.Take(ui8MacsMsgLen).ToArray(), dMacsMsgTimeStamp);
 
         this.IncomingQueue.Enqueue(message);
       }
