@@ -233,13 +233,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     try
                     {
                         // The export style is applied before rendering, so the bitmap carries the
-                        // variable's display name. Line 223 switches back to the screen style.
+                        // variable's display name. SetDisplayStyle below switches back to the screen style.
                         Graph.SetExportStyle(SelectedPMR.DisplayName);
 
                         Bitmap bmp = Graph.DrawToBitmap(PixelFormat.Format24bppRgb);
 
-                        // The file name is passed to Save with no explicit ImageFormat argument.
-                        bmp.Save(saveGraphFile.FileName);
+                        // The ImageFormat passed to Save follows the filter chosen in the dialog.
+                        ImageFormat[] formats = { ImageFormat.Bmp, ImageFormat.Gif, ImageFormat.Jpeg, ImageFormat.Png, ImageFormat.Tiff };
+                        bmp.Save(saveGraphFile.FileName, formats[saveGraphFile.FilterIndex - 1]);
                         bmp.Dispose();
                     }
                     catch (Exception ex)

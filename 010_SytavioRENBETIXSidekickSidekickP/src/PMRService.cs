@@ -14,8 +14,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             try
             {
                 // Each row becomes one record. When a row throws, the finally block still adds its
-                // partly filled record. The outer catch then swallows the exception, so the result
-                // holds every row up to and including the failing one, and no later rows.
+                // partly filled record. The outer catch then rethrows the exception, so the caller
+                // gets no list.
                 foreach (DataRowView dr in temporaryView)
                 {
                     MonitoredVariable var = new MonitoredVariable();
@@ -38,7 +38,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         var.MemoryOffSet = temporaryView.Table.Columns.Contains("MemoryOffSet") ? Convert.ToInt32(dr["MemoryOffSet"]) : Convert.ToInt32(dr["OffSet"]);
                         // A missing column and an empty cell both give address 0.
                         var.PhysicalAddress = temporaryView.Table.Columns.Contains("PhysicalAddress") && !string.IsNullOrEmpty(dr["PhysicalAddress"].ToString())
-                                             ? (uint)Convert.ToUInt32(dr["PhysicalAddress"])
+                                             ? Convert.ToUInt32(dr["PhysicalAddress"])
                                              : 0;
                         // DataType and ShowMode are lowercased before parsing. ReferenceType is
                         // parsed as stored.
@@ -96,7 +96,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
             // Returned as an array, so later changes to the list do not reach the caller.
             return listToCreateVariables.ToArray();
         }

@@ -594,7 +594,10 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 //Check .NET version
                 if (IsNETF2SP2Istalled())
                 {
-                    //Check for new version
+                    //Check for new version; the updater is shared, so the previous check's
+                    // handlers are detached first
+                    if (AutoUpdateProcess != null)
+                        AutoUpdateProcess.Dispose();
                     AutoUpdateProcess = new AutoUpdateWorker();
                     if (AutoUpdateProcess != null)
                     {
@@ -781,13 +784,14 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             if (updateType == (int)Sytavio.RENBETIX.Sidekick.Common.Settings.
                 Constants.DBUpdateType.PNC)
             {
-                // Every early return re-enables the controls but leaves the button text unchanged;
-                // only the completion handler resets it.
+                // Every early return re-enables the controls and restores the Start text, as the
+                // completion handler does not run for them.
                 if (txt_PNCList.Text.Length == 0)
                 {
                     MessageBox.Show(Localization.Resources.frmUpdate_msgPNCListEmpty, Application.ProductName,
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     EnableControls(true);
+                    btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                     return;
                 }
                 // Semicolons, hyphens and slashes all count as separators, so
@@ -807,6 +811,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         MessageBox.Show(Localization.Resources.frmUpdate_msgInvalidPNCList, Application.ProductName,
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                         EnableControls(true);
+                        btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                         return;
                     }
                     else
@@ -835,16 +840,20 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             {
                 MessageBox.Show(Localization.Resources.SK_EnterCredentials, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 EnableControls(true);
+                btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
                 return;
             }
             bool bLicensed = true;
             bLicensed = IsLicensed();            
-            // A license failure has already shown its message in IsLicensed; here only the
-            // controls are unlocked.
+            // A license failure has already shown its message in IsLicensed; here the controls
+            // are unlocked and the Start text restored.
             if (bLicensed && !bgwUpdate.IsBusy)
                 bgwUpdate.RunWorkerAsync(args);
             else
+            {
                 EnableControls(true);
+                btn_StartUpdate.Text = Localization.Resources.frmUpdate_btn_StartUpdate;
+            }
         }
 
         /// <summary>
@@ -1664,7 +1673,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                     {
                         // Stops the timer before disposing it so no further tick runs against the
                         // cleared delegate.
-                        AutoUpdateProcess.stateTimer.Change(-1, -1);
+                        AutoUpdateProcess.stateTimer.Change(Timeout.Infinite, Timeout.Infinite);
                         AutoUpdateProcess.stateTimer.Dispose();
                         AutoUpdateProcess.stateTimer = null;                        
                         AutoUpdateProcess.timerDelegate = null;
@@ -1744,7 +1753,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
 
         private bool IsValidURL(string url)
         {
-            Regex rx = new Regex(@"^https://?([\da-z\.-]+)\.([a-z\.]{2,6})([\/\w \.-]*)*\/?$");
+            Regex rx = new Regex(@"^https://?([\da-z\.-]+)\.([a-z\.]{2,6})([\/\w \.-]*)\/?$");
             if (!rx.IsMatch(url))
             {
                 // The message tells a wrong protocol apart from a malformed https address.

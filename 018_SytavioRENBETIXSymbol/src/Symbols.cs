@@ -164,8 +164,8 @@ namespace Sytavio.RENBETIX.Symbol
             foreach (string name in variables.Keys)
             {
                 Variable variable = variables[name];
-                if (variable.VirtualAddress <= (UInt32)(Int32)addressPtr &&
-                    variable.VirtualAddress + variable.Size > (UInt32)(Int32)addressPtr)
+                if (variable.VirtualAddress <= unchecked((UInt32)addressPtr.ToInt64()) &&
+                    variable.VirtualAddress + variable.Size > unchecked((UInt32)addressPtr.ToInt64()))
                 {
                     variableName = variable.VariableName;
                     break;
@@ -193,7 +193,7 @@ namespace Sytavio.RENBETIX.Symbol
             }
             string variableName = GetVariableName(virtualAddressPtr);
             Variable variable = variables[variableName];
-            UInt32 offset = (UInt32)(Int32)virtualAddressPtr;
+            UInt32 offset = unchecked((UInt32)virtualAddressPtr.ToInt64());
             // Keeps the offset within the variable: e.g. physical 0x1000, virtual 0x5000, pointer
             // 0x5004 gives 0x1004.
             UInt32 physicalAddress = Convert.ToUInt32(variable.PhysicalAddress + offset - variable.VirtualAddress);
@@ -208,9 +208,9 @@ namespace Sytavio.RENBETIX.Symbol
             StringCollection symbolNames = new StringCollection();
             Variable variable = null;
             Structure structure = null;
-            // The full Int32 range requests every symbol; 2000 is passed to the native call as a
-            // limit.
-            symbolResult = SymbolAPI.GetSymbolsInRangeEx(int.MinValue, int.MaxValue, 2000, ref count, symbolNames, ref maxNameLength);
+            // The full Int32 range requests every symbol; MAX_SYMBOL_LIST_LEN is passed to the native
+            // call as a limit.
+            symbolResult = SymbolAPI.GetSymbolsInRangeEx(int.MinValue, int.MaxValue, SymbolAPI.MAX_SYMBOL_LIST_LEN, ref count, symbolNames, ref maxNameLength);
             if (symbolResult == SymbolResult.Failure)
             {
                 throw new ApplicationException(Symbols.resourceManager.GetString("Symbols.LoadVariables.GetSymbolsInRange.SymbolResult.Failure"));
@@ -235,8 +235,8 @@ namespace Sytavio.RENBETIX.Symbol
                             if (!string.IsNullOrEmpty(structName))
                             {
                                 variable.TypeName = structName;
-                                // A struct already parsed is not parsed again, so only the first
-                                // variable of that type gets its Size set here.
+                                // A struct already parsed is not parsed again; later variables of
+                                // that type take the Size of the stored structure.
                                 if (!structures.ContainsKey(structName))
                                 {
                                     structure = null;
@@ -250,6 +250,10 @@ namespace Sytavio.RENBETIX.Symbol
                                         // Updating structure object size
                                         variable.Size = structure.Size;
                                     }
+                                }
+                                else
+                                {
+                                    variable.Size = structures[structName].Size;
                                 }
                             }
                         }
@@ -282,7 +286,7 @@ namespace Sytavio.RENBETIX.Symbol
                 StringCollection functionNames = new StringCollection();
                 Function function = null;
                 // Asks only for functions in the 0 to 0x1FFFF address range.
-                infoResult = SymbolAPI.GetFunctionsInRangeEx(0, 0x1FFFF, 2000, ref count, functionNames, ref maxNameLength);
+                infoResult = SymbolAPI.GetFunctionsInRangeEx(0, 0x1FFFF, SymbolAPI.MAX_SYMBOL_LIST_LEN, ref count, functionNames, ref maxNameLength);
                 if (infoResult == SymbolResult.Failure)
                 {
                     throw new ApplicationException(Symbols.resourceManager.GetString("Symbols.LoadFunctions.GetFunctionsInRange.SymbolResult.Failure"));
@@ -415,7 +419,7 @@ namespace Sytavio.RENBETIX.Symbol
             string typeName = "";
             Int32 arraySize = 0;
             // Buffer for up to 10 array dimensions returned by the native call.
-            Int32[] arraySizes = new Int32[10];
+            Int32[] arraySizes = new Int32[SymbolAPI.MAX_SYMBOL_ARRAY_DIM];
             Variable variable = null;
             SymbolResult result = SymbolAPI.GetSymbolInfoEx(variableName, ref physicalAddress, ref elementsNumber, ref typeName, ref arraySize, arraySizes);
             if (result != SymbolResult.Failure)
@@ -499,7 +503,7 @@ namespace Sytavio.RENBETIX.Symbol
             Int32 arraySize = 500;
             Int32[] fieldOffsets = new Int32[arraySize];
             Int32[] fieldArrayDimensions = new Int32[arraySize];
-            Int32[,] fieldArraySizes = new Int32[arraySize, 10];
+            Int32[,] fieldArraySizes = new Int32[arraySize, SymbolAPI.MAX_SYMBOL_ARRAY_DIM];
             Int32[] fieldArrayItems = new Int32[arraySize];
             Structure subStructure = null;
             Structure structure = null;
@@ -541,7 +545,7 @@ namespace Sytavio.RENBETIX.Symbol
                     {
                         string subStructName = SymbolTypes.GetTypeName(fieldTypeNames[i]);
                         // This is needed to prevent recursive loops
-                        if (subStructName != string.Empty && !knownStructures.Contains(subStructName))
+                        if (subStructName != string.Empty && (structures.ContainsKey(subStructName) || !knownStructures.Contains(subStructName)))
                         {
                             structure.FieldTypeNames[i] = subStructName;
                             if (!structures.ContainsKey(subStructName))
@@ -572,14 +576,15 @@ namespace Sytavio.RENBETIX.Symbol
                         fieldTypeNames[i].StartsWith("static union"))
                     {
                         string subStructName = SymbolTypes.GetTypeName(fieldTypeNames[i]);
-                        // Unions are not tracked in knownStructures, so a union containing itself
-                        // recurses without limit.
-                        if (!string.IsNullOrEmpty(subStructName))
+                        // Unions are tracked in knownStructures, so a union containing itself
+                        // is not parsed again.
+                        if (!string.IsNullOrEmpty(subStructName) && (structures.ContainsKey(subStructName) || !knownStructures.Contains(subStructName)))
                         {
                             structure.FieldTypeNames[i] = subStructName;
                             if (!structures.ContainsKey(subStructName))
                             {
                                 subStructure = null;
+                                knownStructures.Add(subStructName);
                                 subStructure = ParseUnion(subStructName);
                                 if (subStructure != null)
                                 {
@@ -629,7 +634,7 @@ namespace Sytavio.RENBETIX.Symbol
                                 structure.FieldArraySizes[i] = structure.FieldArraySizes[i] * structure.FieldArrayItems[i];
                             }
                         }
-                        if (structure.FieldArrayDimensions[i] == 0)
+                        if (structure.FieldArrayDimensions[i] <= 0)
                         {
                             structure.FieldArrayItems[i] = 1;
                         }

@@ -26,7 +26,7 @@ namespace Sytavio.XYMLibrary.Collections
 
         private void SetChildItemParentEntity(TItem item)
         {
-            item.SetParentEntity(this);
+            item.SetParentEntity(this.ParentEntity);
         }
 
         protected internal virtual void SetOwnerDocument(XYMDocument document)
@@ -48,8 +48,8 @@ namespace Sytavio.XYMLibrary.Collections
             if (this.ParentEntity != parent)
             {
                 this.ParentEntity = parent;
-                // Each item gets this collection as its parent, while InsertItem hands items the
-                // collection's own parent; the two paths give different parents.
+                // Each item gets the collection's own parent, the same parent InsertItem hands
+                // to newly inserted items.
                 foreach (TItem item in this)
                 {
                     SetChildItemParentEntity(item);
@@ -65,6 +65,25 @@ namespace Sytavio.XYMLibrary.Collections
             // item added before the collection has a document receives null here.
             item.SetOwnerDocument(this.OwnerDocument);
             item.SetParentEntity(this.ParentEntity);
+        }
+
+        protected override void SetItem(int index, TItem item)
+        {
+            this[index].SetOwnerDocument(null);
+            this[index].SetParentEntity(null);
+            base.SetItem(index, item);
+            item.SetOwnerDocument(this.OwnerDocument);
+            item.SetParentEntity(this.ParentEntity);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (TItem item in this)
+            {
+                item.SetOwnerDocument(null);
+                item.SetParentEntity(null);
+            }
+            base.ClearItems();
         }
 
         protected override void RemoveItem(int index)

@@ -160,8 +160,8 @@ namespace Sytavio.RENBETIX.SRec
 			{
 				return false;
 			}
-			// The scan is inclusive of MaxAddress, so an image with MaxAddress equal to
-			// uint.MaxValue never leaves the loop because the counter wraps to zero.
+			// The scan is inclusive of MaxAddress and stops on it explicitly, so an image with
+			// MaxAddress equal to uint.MaxValue does not wrap the counter to zero.
 			for (uint ui32Address = MinAddress; ui32Address <= MaxAddress; ui32Address++)
 			{
 				// The range test on Other comes first so the index into Other.FillBuffer is never
@@ -175,6 +175,10 @@ namespace Sytavio.RENBETIX.SRec
 					{
 						return true;
 					}
+				}
+				if (ui32Address == MaxAddress)
+				{
+					break;
 				}
 			}
 			return false;
@@ -248,6 +252,10 @@ namespace Sytavio.RENBETIX.SRec
 						{
 							pui8FillBuffer[ui32Address - ui32MinAddress] = 1;
 							ui32MemoryLocations++;
+						}
+						if (ui32Address == ui32StopAddress)
+						{
+							break;
 						}
 					}
 				}
@@ -604,19 +612,12 @@ namespace Sytavio.RENBETIX.SRec
 		}
 
 		/// <summary>
-		/// Each char becomes one byte, so a character above 255 makes Convert.ToByte throw
-		/// OverflowException.
+		/// The text is encoded as UTF-8, so S-record text keeps one byte per character and the
+		/// text fields of a hybrid file may hold any character.
 		/// </summary>
 		protected byte[] StringToByteArray(string str)
 		{
-			char[] charBuffer = str.ToCharArray();
-			byte[] byteBuffer = new byte[charBuffer.Length];
-			for (int i = 0; i < charBuffer.Length; i++)
-			{
-				byteBuffer[i] = Convert.ToByte(charBuffer[i]);
-			}
-
-			return byteBuffer;
+			return Encoding.UTF8.GetBytes(str);
 		}
 
 		protected void Reset()

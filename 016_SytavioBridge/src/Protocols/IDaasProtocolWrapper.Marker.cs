@@ -1,0 +1,9 @@
+namespace Sytavio.Bridge.Protocols
+{
+	/// <summary>
+	/// Marker interface with no members, used to recognise wrapped protocols by type.
+	/// </summary>
+	public interface IDaasProtocolWrapper
+	{
+	}
+}
