@@ -619,17 +619,17 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             // between the copy and the update.
             List<MonitoredVariable> pmrsList = new List<MonitoredVariable>(Program.VariablesToMonitored);
 
+            // Variables tied to a board are keyed as "BoardId-Id", for example board 2 with RCI
+            // "T1" gives "2-T1".
+            string boardKey = string.Format("{0}-{1}", e.Rci.BoardId, e.Rci.Id);
             int index = pmrsList.FindIndex(
                 delegate(MonitoredVariable var)
                 {
                     if (var.Id.HasValue)
                     {
-                        // Variables tied to a board are keyed as "BoardId-Id", for example board 2
-                        // with RCI "T1" gives "2-T1". Variables without a board match on the RCI
-                        // id alone. An unchanged value is not matched, so the formatting work is
-                        // skipped.
-                        string key = string.Format("{0}-{1}", e.Rci.BoardId, e.Rci.Id);
-                        return (var.UniqueName == key) && (var.Value != e.Rci.Value);
+                        // Variables without a board match on the RCI id alone. An unchanged value
+                        // is not matched, so the formatting work is skipped.
+                        return (var.UniqueName == boardKey) && (var.Value != e.Rci.Value);
                     }
                     else
                     {
@@ -645,7 +645,6 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 Program.VariablesToMonitored[index].DisplayValue = PMRVariableFormatter.DisplayValue(Program.VariablesToMonitored[index], e.Rci.Value);            
             }
 
-            string boardKey = string.Format("{0}-{1}", e.Rci.BoardId, e.Rci.Id);
             VariableMonitor_evReceivedAlarm(pmrsList.Exists(v => v.Id.HasValue && v.UniqueName == boardKey) ? boardKey : e.Rci.Id);
 
             // Logging and the chart point run at most once per writeFrequencySeconds (1 s) across
