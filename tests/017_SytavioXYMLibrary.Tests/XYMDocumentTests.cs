@@ -84,6 +84,10 @@ namespace Sytavio.XYMLibrary.Tests
             document.FundamentalTypeSizeCollection.Clear();
             document.FundamentalTypeSizeCollection.Add(new XYMFundamentalTypeSize { Name = "int", Size = 2 });
             Assert.Equal(2L, document.FundamentalTypeSizeCollection.GetItem("int").Size);
+            // A size not yet named waits without a key, and is removed like any other.
+            var unnamed = new XYMFundamentalTypeSize { Size = 4 };
+            document.FundamentalTypeSizeCollection.Add(unnamed);
+            Assert.True(document.FundamentalTypeSizeCollection.Remove(unnamed));
 
             VirtualRuntimeFundamental number = document.CreateVirtualRuntimeInstance("number", 0x2000, FwFundamentalDataType.Double, 8);
             Assert.Equal(8, number.Size);

@@ -105,7 +105,7 @@ namespace Sytavio.XYMLibrary.Collections
 				TKey keyValue = GetKeyValue(item);
 
 				//Remove from dictionary by keys
-				if (m_key_vs_item.ContainsKey(keyValue))
+				if (keyValue != null && m_key_vs_item.ContainsKey(keyValue))
 				{
 					m_key_vs_item.Remove(keyValue);
 				}
