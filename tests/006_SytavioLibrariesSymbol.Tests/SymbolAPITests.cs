@@ -69,9 +69,12 @@ namespace Sytavio.Libraries.Symbol.Tests
                 "  <SourceFileCollection><SourceFile fileName=\"main.c\" /></SourceFileCollection>\n" +
                 "  <UserTypeCollection><Structure originalTypeName=\"pos\" xymTypeName=\"pos\" size=\"2\"><MemberCollection>\n" +
                 "    <Member name=\"x\" location=\"0\" hasAbsoluteLocation=\"false\" isStatic=\"false\"><VariableDefinition><Fundamental typeName=\"int\" /></VariableDefinition></Member>\n" +
-                "  </MemberCollection></Structure></UserTypeCollection>\n" +
+                "  </MemberCollection></Structure>\n" +
+                "  <Subroutine xymTypeName=\"inner\" size=\"2\"><Signature><ReturnType><Fundamental typeName=\"int\" /></ReturnType></Signature></Subroutine>\n" +
+                "  <Subroutine xymTypeName=\"outer\" size=\"2\"><Signature><ReturnType><PointerTo><UserTypeReference xymTypeName=\"inner\" /></PointerTo></ReturnType></Signature></Subroutine></UserTypeCollection>\n" +
                 "  <InstanceGroupCollection><InstanceGroup ownerSourceFile=\"main.c\">\n" +
                 "    <Function name=\"origin\" isStatic=\"false\" address=\"8192\" isExtern=\"false\" endAddress=\"8208\"><Signature><ReturnType><UserTypeReference xymTypeName=\"pos\" /></ReturnType></Signature></Function>\n" +
+                "    <Variable name=\"fp\" isStatic=\"false\" address=\"4098\" isExtern=\"false\"><VariableDefinition><PointerTo><UserTypeReference xymTypeName=\"outer\" /></PointerTo></VariableDefinition></Variable>\n" +
                 "    <Variable name=\"counter\" isStatic=\"false\" address=\"4096\" isExtern=\"false\"><VariableDefinition><Fundamental typeName=\"int\" /></VariableDefinition></Variable>\n" +
                 "  </InstanceGroup></InstanceGroupCollection>\n" +
                 "  <Metadata><XmlMetadata version=\"1\"><XmlMetadataItemCollection /></XmlMetadata></Metadata>\n" +
@@ -81,6 +84,8 @@ namespace Sytavio.Libraries.Symbol.Tests
             string dataType = null;
             Assert.Equal(SymbolResult.Success, SymbolAPI.GetSymbolInfoEx("counter", ref address, ref items, ref dataType, ref arrayDim, new int[4]));
             Assert.Equal(new object[] { 4096, "int" }, new object[] { address, dataType });
+            Assert.Equal(SymbolResult.Success, SymbolAPI.GetSymbolInfoEx("fp", ref address, ref items, ref dataType, ref arrayDim, new int[4]));
+            Assert.Equal(new object[] { 4098, "int (*(*)())()" }, new object[] { address, dataType });
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Sytavio.Libraries.Symbol.Common
             // The id must be cleared so that IsIDReal is false and formatting recurses into the
             // inner variable.
             nv._id = this._id; this._id = null;
-            this._funcPtrVar = nv;
+            nv._funcPtrVar = this._funcPtrVar; this._funcPtrVar = nv;
         }
 
 
