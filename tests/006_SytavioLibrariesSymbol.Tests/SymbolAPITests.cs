@@ -1,5 +1,6 @@
 using System.Collections.Specialized;
 using System.IO;
+using Sytavio.Libraries.Symbol.Common;
 using Sytavio.RENBETIX.Symbol.Interop;
 using Xunit;
 
@@ -86,6 +87,17 @@ namespace Sytavio.Libraries.Symbol.Tests
             Assert.Equal(new object[] { 4096, "int" }, new object[] { address, dataType });
             Assert.Equal(SymbolResult.Success, SymbolAPI.GetSymbolInfoEx("fp", ref address, ref items, ref dataType, ref arrayDim, new int[4]));
             Assert.Equal(new object[] { 4098, "int (*(*)())()" }, new object[] { address, dataType });
+        }
+
+        [Fact]
+        public void VariableWithoutIdOrEnumBaseFormats()
+        {
+            var mode = new Variable { ID = "mode", Addr = 4 };
+            mode.xymSetEnumDT("modes");
+            Assert.Equal("enum modes mode offset 4", mode.ToString());
+            var unnamed = new Variable();
+            unnamed.AddArrayDimension(3);
+            Assert.Equal(new[] { 3 }, unnamed.GetArrayData);
         }
     }
 }

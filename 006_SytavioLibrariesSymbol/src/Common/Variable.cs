@@ -329,7 +329,8 @@ namespace Sytavio.Libraries.Symbol.Common
                     if (this._dataTypeID != null) sb.Append(" " + this._dataTypeID);
                     break;
                 case DataTypeGroup.Enum:
-                    sb.Append("(" + Tools.GetEnumDescription((PrimitiveDT)this._data) + ") " + Tools.GetEnumDescription(DataTypeGroup.Enum));
+                    if (this._data != null) sb.Append("(" + Tools.GetEnumDescription((PrimitiveDT)this._data) + ") ");
+                    sb.Append(Tools.GetEnumDescription(DataTypeGroup.Enum));
                     if (this._dataTypeID != null) sb.Append(" " + this._dataTypeID);
                     break;
                 case DataTypeGroup.Bitfield:
@@ -560,8 +561,7 @@ namespace Sytavio.Libraries.Symbol.Common
             this._data = dt;
         }
         /// <summary>
-        /// Leaves _data unchanged, so ToString's PrimitiveDT cast on the Enum group can throw if
-        /// _data is null.
+        /// Leaves _data unchanged; with _data null the type prints as a plain enum.
         /// </summary>
         public void xymSetEnumDT(string id)
         {
@@ -635,7 +635,7 @@ namespace Sytavio.Libraries.Symbol.Common
                 list.AddRange(var.ArraySizes);
             if (var.ArrayExtSizes != null && var.ArrayExtSizes.Count > 0)
                 list.AddRange(var.ArrayExtSizes);
-            if ( !var.IsIDReal )
+            if ( !var.IsIDReal && var.FuncPtrVar != null )
             {
                 List<int> retList = BuildArrayData(var.FuncPtrVar);
                 retList.AddRange(list);
