@@ -64,9 +64,11 @@ namespace Sytavio.RENBETIX.Macs
         {
             ASCIIEncoding enc = new ASCIIEncoding();
 
-            // This gives one byte per character, and characters outside ASCII become '?'. A null
-            // string throws ArgumentNullException.
-            return enc.GetBytes(sSystemString);
+            // This gives one byte per character, and characters outside ASCII become '?', then the
+            // 0x00 terminator the library reads up to. A null string throws ArgumentNullException.
+            byte[] cStyleString = new byte[enc.GetByteCount(sSystemString) + 1];
+            enc.GetBytes(sSystemString, 0, sSystemString.Length, cStyleString, 0);
+            return cStyleString;
         }
 
         #endregion
@@ -176,8 +178,7 @@ namespace Sytavio.RENBETIX.Macs
         {
             byte[] bkDescription = ConvertSystemStringToCStyleString(sDescription);
 
-            // An empty description yields a zero-length array, so the [0] reference throws
-            // IndexOutOfRangeException before the library is called.
+            // An empty description yields the terminator alone, an empty C string.
             GeneralResult res = SetupDMacsCom(ref bkDescription[0], ui32LocID, ui16RxQueueLength, ref pi16ChannelNr);
 
             return res;
