@@ -173,6 +173,39 @@ namespace Sytavio.Sidekick.Tests
             Assert.False(writer.WriteSuccess);
         }
 
+        /// <summary>A board that answers the tool's request for alarm entry 0 with its whole history, entries 0 to 9.</summary>
+        private static string[] AlarmHistory(BoardId board, Func<FACTORY_ALARM_reply> reply, FACTORY_ALARM_reply.AlarmCode_Enum firstCode)
+        {
+            var request = new FACTORY_ALARM_request { Source = Address(BoardId.TS1), Destination = Address(board) };
+            return Enumerable.Range(0, 10).Select(i =>
+            {
+                var entry = reply();
+                entry.Source = Address(board);
+                entry.Destination = Address(BoardId.TS1);
+                entry.Index = (byte)i;
+                entry.AlarmCode = i == 0 ? firstCode : FACTORY_ALARM_reply.AlarmCode_Enum.ALARM_NULL;
+                return Hex(request) + " = " + Hex(entry);
+            }).ToArray();
+        }
+
+        [Fact]
+        public void ClearingAlarmHistoryJudgesEachBoardByItsOwnHistory()
+        {
+            var factory = SetupFactory(AlarmHistory(BoardId.HUI1, () => new FACTORY_ALARM_reply_hobui(), FACTORY_ALARM_reply.AlarmCode_Enum.ALARM_NULL)
+                .Concat(AlarmHistory(BoardId.OUI1, () => new FACTORY_ALARM_reply_ovenui(), FACTORY_ALARM_reply.AlarmCode_Enum.INTERNAL_ERROR)).ToArray());
+            var clearer = factory.GetInstance<IAlarmHistoryClearer>();
+            var report = new DetectionReport();
+            report.Detection[BoardId.HUI1] = BoardDetectionState.Detected;
+            report.Detection[BoardId.OUI1] = BoardDetectionState.Detected;
+            RunBus(factory, () =>
+            {
+                clearer.Setup(report);
+                clearer.Execute();
+            });
+            Assert.True(clearer.Result[BoardId.HUI1]);
+            Assert.False(clearer.Result[BoardId.OUI1]);
+        }
+
         [Fact]
         public void BoardDetectionFindsTheBoardsThatAnswerAndNoneOnASilentBus()
         {

@@ -100,7 +100,7 @@ namespace Sytavio.Sidekick.Diagnostics.Services
                     break;
 
                 // verify 
-                result[board] = CheckHistoryIsEmpty();
+                result[board] = CheckHistoryIsEmpty(board);
 
                 NotifySecondStep(i, boards.Count());
             }
@@ -131,11 +131,10 @@ namespace Sytavio.Sidekick.Diagnostics.Services
                 ProgressReport(result);
         }
 
-        private bool CheckHistoryIsEmpty()
+        private bool CheckHistoryIsEmpty(BoardId board)
         {
-            // The retriever reads the history from the whole detection report, not only the board
-            // just cleared.
-            HistoryRetriever.Setup(Report);
+            // The retriever reads the history of the board just cleared only.
+            HistoryRetriever.Setup(new[] { board });
             HistoryRetriever.Execute();
 
             IEnumerable<AlarmItem> result = HistoryRetriever.Result;
