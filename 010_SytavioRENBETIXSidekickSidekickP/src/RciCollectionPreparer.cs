@@ -44,7 +44,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         Symbols symbols = matchItems.Count() > 0 ? matchItems.Last().SymbolVariables : null;
                         MemoryArea[] memoryMaps = matchItems.Count() > 0 ? matchItems.LastOrDefault().MCUMemoryArea : null;
 
-                        if ((symbols != null) && (variable.ReferenceSymbol != string.Empty) && (symbols.Variables.ContainsKey(variable.ReferenceSymbol) || symbols.Structures.ContainsKey(variable.ReferenceSymbol)))
+                        if ((symbols != null) && (variable.ReferenceSymbol != string.Empty) && symbols.Variables.ContainsKey(variable.ReferenceSymbol))
                         {
                             AddItem(variable, symbols, memoryMaps);
                         }
@@ -82,8 +82,6 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
             RemoteControlItem oRci = null;
             PMRService oServiceHelper = new PMRService();
 
-            // The indexer throws for a symbol found only among structures; the surrounding catch
-            // then drops the variable.
             var variable = symbols.Variables[pmr.ReferenceSymbol];
             switch (pmr.VariableReferenceType)
             {

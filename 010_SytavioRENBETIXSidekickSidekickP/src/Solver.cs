@@ -11,8 +11,8 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
     {
         public void Execute()
         {
-            foreach (var var in  Program.VariablesToMonitored .Where(var => var.RefType == IHostInterface.ReferenceType.FLASH_LINEAR
-                                                                || var.RefType == IHostInterface.ReferenceType.RAM_LINEAR))
+            foreach (var var in  Program.VariablesToMonitored .Where(var => var.RefType == IHostInterface.ReferenceType.RCI_2_0_SYMBOL
+                                                                || var.RefType == IHostInterface.ReferenceType.RCI_2_0_POINTER))
             {
                 // Each variable gets its own try, so one failure shows a message and the loop
                 // moves on to the rest.

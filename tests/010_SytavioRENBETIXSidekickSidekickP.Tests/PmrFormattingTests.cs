@@ -55,6 +55,23 @@ namespace SidekickPC.Tests
             Assert.Throws<cDiagnostic.SideKickException>(() => new PointerSolver().Prepare(pmr));
         }
 
+        [Fact]
+        public void RciCollections_SolveRci20VariablesAndFlagASymbolThatIsOnlyAStructure()
+        {
+            var symbols = new Symbols();
+            symbols.Structures["motor_t"] = new Structure();
+            Program.protocol = new FakeProtocol(symbols, 0);
+            var level = new MonitoredVariable { Name = "level", ReferenceSymbol = "level", RefType = H.ReferenceType.RCI_2_0_SYMBOL, Id = H.BoardId.HC1, ServiceData = "SD", Size = 2, PhysicalAddress = 0x200, MemoryOffSet = 4 };
+            var motor = new MonitoredVariable { Name = "Motor", DisplayName = "Motor", ReferenceSymbol = "motor_t", RefType = H.ReferenceType.MOTHER_BOARD_CONTROL, VariableReferenceType = H.VariableType.SINGLE, Id = H.BoardId.HC1, ServiceData = "SD", Size = 1 };
+            Program.VariablesToMonitored = new BindingList<MonitoredVariable> { level, motor };
+
+            new Solver().Execute();
+            new RciCollectionPreparer().Prepare();
+            Assert.Equal(0x204u, symbols.Variables["level"].PhysicalAddress);
+            Assert.True(motor.IsMissingReferenceSymbol);
+            Assert.Equal("Motor(motor_t)", motor.DisplayName);
+        }
+
         /// <summary>One board whose table processor answers every read with the same value.</summary>
         private class FakeProtocol : IProtocol, ITableProcessor
         {
