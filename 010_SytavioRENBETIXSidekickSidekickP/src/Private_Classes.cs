@@ -98,8 +98,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         }
 
         /// <summary>
-        /// Speeds from 1200 to 19200 map to their own rate, and any speed not listed maps to
-        /// BAUD_RATE_115200.
+        /// Each speed maps to its own rate.
         /// </summary>
         public BaudRate getBaudRate()
         {
@@ -120,9 +119,9 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 case 76800:
                 case 115200:
                 case 230400:
-                    return BaudRate.Baud38400;
+                    return (BaudRate)CommunicationSpeed;
                 default:
-                    return BaudRate.Baud115200;
+                    return (BaudRate)CommunicationSpeed;
             }
         }
 

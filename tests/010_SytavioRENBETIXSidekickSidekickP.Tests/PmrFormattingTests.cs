@@ -72,6 +72,22 @@ namespace SidekickPC.Tests
             Assert.Equal("Motor(motor_t)", motor.DisplayName);
         }
 
+        [Fact]
+        public void GetBaudRate_IsTheConnectionSpeed()
+        {
+            foreach (BaudRate rate in new[] { BaudRate.Baud57600, BaudRate.Baud115200, BaudRate.Baud460800 })
+            {
+                var adapter = Bare<DaasProtocolAdapterClass>();
+                var connector = Bare<DAASConnector>();
+                adapter.CommunicationSpeed = connector.CommunicationSpeed = (int)rate;
+                Assert.Equal(rate, adapter.getBaudRate());
+                Assert.Equal(rate, connector.getBaudRate());
+            }
+        }
+
+        // Made without the field initialisers, which read the program's settings file (this test process has none).
+        static T Bare<T>() { return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T)); }
+
         /// <summary>One board whose table processor answers every read with the same value.</summary>
         private class FakeProtocol : IProtocol, ITableProcessor
         {

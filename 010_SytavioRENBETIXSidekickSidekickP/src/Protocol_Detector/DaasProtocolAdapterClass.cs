@@ -68,23 +68,23 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC.Protocol_Detector
                     }
                 case 57600:
                     {
-                        return BaudRate.Baud38400;
+                        return BaudRate.Baud57600;
                     }
                 case 76800:
                     {
-                        return BaudRate.Baud38400;
+                        return BaudRate.Baud76800;
                     }
                 case 115200:
                     {
-                        return BaudRate.Baud38400;
+                        return BaudRate.Baud115200;
                     }
                 case 230400:
                     {
-                        return BaudRate.Baud38400;
+                        return BaudRate.Baud230400;
                     }
                 default:
                     {
-                        return BaudRate.Baud115200;
+                        return (BaudRate)CommunicationSpeed;
                     }
 
             }
