@@ -1235,21 +1235,11 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                         iter++;
                         Program.protocol.TableProcessor.Read(tempRci);
 
-                        // Set the correct RCI value in the Big Endian RCI
+                        // Each chunk keeps the byte order of a single read, as a short range does.
                         byte[] array = tempRci.InternalValueArray;
-                        // On a little-endian host each chunk's byte array is reversed before it is
-                        // appended, so the bytes of a chunk come out in the order this code sets
-                        // for the big-endian item.
-                        if (BitConverter.IsLittleEndian)
-                        {
-                            List<byte> appendedArray = new List<byte>(array);
-                            appendedArray.Reverse();
-                            array = appendedArray.ToArray();
-                        }
 
                         // Only the final chunk is trimmed, and only when len is not a multiple of
-                        // 50. The trim keeps the first mod bytes after any reversal has been
-                        // applied.
+                        // 50. The trim keeps the first mod bytes.
                         if (iter == count && mod > 0)
                         {
                             List<byte> appendedArray = new List<byte>(array);

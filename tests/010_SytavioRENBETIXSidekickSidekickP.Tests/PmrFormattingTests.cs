@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Soldenix.Wg.Lpd.Daas;
 using Sytavio.RENBETIX.Sidekick.SidekickPC;
@@ -70,6 +71,25 @@ namespace SidekickPC.Tests
             Assert.Equal(0x204u, symbols.Variables["level"].PhysicalAddress);
             Assert.True(motor.IsMissingReferenceSymbol);
             Assert.Equal("Motor(motor_t)", motor.DisplayName);
+        }
+
+        // The DAAS board stand-in (stubs/native/DaasComm.c) holds 60 bytes; a short and a long range read them back.
+        [Fact]
+        public void ReadMemoryRange_GivesTheBytesInAddressOrderBelowAndAbove50()
+        {
+            byte[] memory = Enumerable.Range(1, 60).Select(i => (byte)i).ToArray();
+            var processor = new DaasTableProcessor(true, true, false);
+            processor.Connect(9);
+            Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(9, 0x1000, 60, memory);
+            var adapter = Bare<DaasProtocolAdapterClass>();
+            adapter.TableProcessor = processor;
+            Program.protocol = adapter;
+            try
+            {
+                Assert.Equal(memory.Take(10), new HostImplementation().ReadMemoryRange(0x1000, 0x100A, 0));
+                Assert.Equal(memory, new HostImplementation().ReadMemoryRange(0x1000, 0x103C, 0));
+            }
+            finally { processor.Disconnect(); }
         }
 
         [Fact]
