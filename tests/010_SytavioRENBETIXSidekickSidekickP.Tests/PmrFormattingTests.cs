@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Soldenix.Wg.Lpd.Daas;
 using Sytavio.RENBETIX.Sidekick.SidekickPC;
@@ -54,6 +55,58 @@ namespace SidekickPC.Tests
             pmr.ReferenceSymbol = "missing";
             Assert.Throws<cDiagnostic.SideKickException>(() => new PointerSolver().Prepare(pmr));
         }
+
+        [Fact]
+        public void RciCollections_SolveRci20VariablesAndFlagASymbolThatIsOnlyAStructure()
+        {
+            var symbols = new Symbols();
+            symbols.Structures["motor_t"] = new Structure();
+            Program.protocol = new FakeProtocol(symbols, 0);
+            var level = new MonitoredVariable { Name = "level", ReferenceSymbol = "level", RefType = H.ReferenceType.RCI_2_0_SYMBOL, Id = H.BoardId.HC1, ServiceData = "SD", Size = 2, PhysicalAddress = 0x200, MemoryOffSet = 4 };
+            var motor = new MonitoredVariable { Name = "Motor", DisplayName = "Motor", ReferenceSymbol = "motor_t", RefType = H.ReferenceType.MOTHER_BOARD_CONTROL, VariableReferenceType = H.VariableType.SINGLE, Id = H.BoardId.HC1, ServiceData = "SD", Size = 1 };
+            Program.VariablesToMonitored = new BindingList<MonitoredVariable> { level, motor };
+
+            new Solver().Execute();
+            new RciCollectionPreparer().Prepare();
+            Assert.Equal(0x204u, symbols.Variables["level"].PhysicalAddress);
+            Assert.True(motor.IsMissingReferenceSymbol);
+            Assert.Equal("Motor(motor_t)", motor.DisplayName);
+        }
+
+        // The DAAS board stand-in (stubs/native/DaasComm.c) holds 60 bytes; a short and a long range read them back.
+        [Fact]
+        public void ReadMemoryRange_GivesTheBytesInAddressOrderBelowAndAbove50()
+        {
+            byte[] memory = Enumerable.Range(1, 60).Select(i => (byte)i).ToArray();
+            var processor = new DaasTableProcessor(true, true, false);
+            processor.Connect(9);
+            Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(9, 0x1000, 60, memory);
+            var adapter = Bare<DaasProtocolAdapterClass>();
+            adapter.TableProcessor = processor;
+            Program.protocol = adapter;
+            try
+            {
+                Assert.Equal(memory.Take(10), new HostImplementation().ReadMemoryRange(0x1000, 0x100A, 0));
+                Assert.Equal(memory, new HostImplementation().ReadMemoryRange(0x1000, 0x103C, 0));
+            }
+            finally { processor.Disconnect(); }
+        }
+
+        [Fact]
+        public void GetBaudRate_IsTheConnectionSpeed()
+        {
+            foreach (BaudRate rate in new[] { BaudRate.Baud57600, BaudRate.Baud115200, BaudRate.Baud460800 })
+            {
+                var adapter = Bare<DaasProtocolAdapterClass>();
+                var connector = Bare<DAASConnector>();
+                adapter.CommunicationSpeed = connector.CommunicationSpeed = (int)rate;
+                Assert.Equal(rate, adapter.getBaudRate());
+                Assert.Equal(rate, connector.getBaudRate());
+            }
+        }
+
+        // Made without the field initialisers, which read the program's settings file (this test process has none).
+        static T Bare<T>() { return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T)); }
 
         /// <summary>One board whose table processor answers every read with the same value.</summary>
         private class FakeProtocol : IProtocol, ITableProcessor
