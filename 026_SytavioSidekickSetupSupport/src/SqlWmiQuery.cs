@@ -463,8 +463,7 @@ namespace Sytavio.SidekickSetupSupport
                     foreach (string sInstance in aInstances)
                     {
                         // Only instances with an MSSQL10. prefixed key are examined. Others are
-                        // neither removed nor kept in instancesToRemain, so they drop out of
-                        // InstalledInstances when the value is rewritten.
+                        // kept in instancesToRemain.
                         RegistryKey k1 = k.OpenSubKey(@"MSSQL10." + sInstance + @"\MSSQLServer\CurrentVersion", true);
                         if (k1 != null)
                         {
@@ -495,10 +494,7 @@ namespace Sytavio.SidekickSetupSupport
                                                 }
                                             }
 
-                                            // DeleteSubKeyTree throws when the key is absent. Any
-                                            // such failure aborts the rest of the loop and skips
-                                            // the rewrite of InstalledInstances.
-                                            k.DeleteSubKeyTree(sInstance);
+                                            k.DeleteSubKeyTree(sInstance, false);
                                             bWriteable = true;
                                             if (sw != null)
                                             {
@@ -516,7 +512,7 @@ namespace Sytavio.SidekickSetupSupport
                                             RegistryKey k4 = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services", true);
                                             if (k4 != null)
                                             {
-                                                k4.DeleteSubKeyTree(@"MSSQL$" + sInstance);
+                                                k4.DeleteSubKeyTree(@"MSSQL$" + sInstance, false);
                                                 bWriteable = true;
                                                 if (sw != null)
                                                 {
@@ -538,6 +534,11 @@ namespace Sytavio.SidekickSetupSupport
                             }
 
                             k1.Close();
+                        }
+                        else
+                        {
+                            Array.Resize(ref instancesToRemain, instancesToRemain.Length + 1);
+                            instancesToRemain[instancesToRemain.Length - 1] = sInstance;
                         }
                     }
 

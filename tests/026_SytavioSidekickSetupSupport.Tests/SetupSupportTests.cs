@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using Sytavio.SidekickSetupSupport;
 using Sytavio.SidekickSetupSupport.Installation;
 using Xunit;
@@ -9,6 +10,12 @@ namespace Sytavio.SidekickSetupSupport.Tests
     // One class, so the tests that capture the console never run side by side.
     public class SetupSupportTests
     {
+        // Mono keeps Registry.LocalMachine in this folder; set before any key is opened.
+        static SetupSupportTests()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "setupsupport-registry-" + Guid.NewGuid().ToString("N")));
+        }
+
         static string Capture(Action action)
         {
             TextWriter old = Console.Out;
@@ -63,6 +70,30 @@ namespace Sytavio.SidekickSetupSupport.Tests
             finally
             {
                 Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void RegistryCleanupRemovesTheStaleInstanceOnly()
+        {
+            RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS", "SQL2012" });
+            sql.CreateSubKey(@"MSSQL10.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
+            sql.CreateSubKey(@"MSSQL11.SQL2012\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "11.0.2100.60");
+            sql.CreateSubKey(@"Instance Names\SQL").SetValue("SQLEXPRESS", "MSSQL10.SQLEXPRESS");
+            Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services");
+            try
+            {
+                Assert.True(new SqlWmiQuery().cleanSQLServerRegistryEntries(null));
+                sql = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Assert.Equal(new[] { "SQL2012" }, (string[])sql.GetValue("InstalledInstances"));
+                Assert.Null(sql.OpenSubKey("MSSQL10.SQLEXPRESS"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet");
+                Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
             }
         }
     }
