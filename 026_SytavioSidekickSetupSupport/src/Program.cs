@@ -100,8 +100,6 @@ namespace Sytavio.SidekickSetupSupport
                     return 0;
                 }
 
-                // Reads index 8, which CheckArguments never allows because it requires exactly
-                // eight arguments. As written, this branch cannot be taken.
                 if (ArgumentsChecker.OnlySqlServerLocalDB(args))
                 {
                     // Requested: only SQL Server LocalDB Installation

@@ -38,6 +38,10 @@ namespace Sytavio.SidekickSetupSupport.Tests
             Assert.Throws<ArgumentException>(() => ArgumentsChecker.CheckArguments(new[] { "Windows7", "True" }));
             args[0] = "Windows XP";
             Assert.Throws<ArgumentException>(() => Capture(() => ArgumentsChecker.CheckArguments(args)));
+
+            string[] localDB = { "Windows7", "True", "False", "False", "False", "False", "False", "False", "True" };
+            ArgumentsChecker.CheckArguments(localDB);
+            Assert.True(ArgumentsChecker.OnlySqlServerLocalDB(localDB));
         }
 
         [Fact]

@@ -14,9 +14,9 @@ namespace Sytavio.SidekickSetupSupport.Installation
         /// <param name="args"></param>
         public static void CheckArguments(string[] args)
         {
-            // Exactly eight arguments are required: index 0 is the operating system and indices 1
-            // to 7 are boolean flags.
-            if (args.Length != 8)
+            // Eight arguments are required: index 0 is the operating system and indices 1 to 7 are
+            // boolean flags. Indices 8 and 9, the LocalDB flags, may follow.
+            if (args.Length < 8 || args.Length > 10)
             {
                 throw new ArgumentException("The function was called with an incorrect number of arguments");
             }
@@ -125,8 +125,6 @@ namespace Sytavio.SidekickSetupSupport.Installation
         /// <returns></returns>
         public static bool OnlySqlServerLocalDB(string[] args)
         {
-            // Index 8 is beyond the eight arguments CheckArguments allows, so this returns true
-            // only when called without that check.
             return BoolOption(8, args.ToArray());
         }
 
