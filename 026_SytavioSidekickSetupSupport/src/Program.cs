@@ -177,9 +177,6 @@ namespace Sytavio.SidekickSetupSupport
 
         private static void Reboot(string[] args)
         {
-            // write a token
-            File.WriteAllText(TokenFile, "");
-
             Console.WriteLine(MessageFormats.Format, "Reboot", "RUNNING");
 
             if (ArgumentsChecker.RunSimulation(args))
@@ -187,6 +184,9 @@ namespace Sytavio.SidekickSetupSupport
                 Console.WriteLine(MessageFormats.Format, "Reboot", "DONE");
                 return;
             }
+
+            // write a token
+            File.WriteAllText(TokenFile, "");
 
             // Waits 10 seconds before restarting. The message asks the user to relaunch manually,
             // because nothing here schedules a restart of this program.

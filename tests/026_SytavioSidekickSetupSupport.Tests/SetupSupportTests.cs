@@ -78,6 +78,37 @@ namespace Sytavio.SidekickSetupSupport.Tests
         }
 
         [Fact]
+        public void SimulatedRebootWritesNoRestartToken()
+        {
+            string packages = AppDomain.CurrentDomain.BaseDirectory;
+            string wse = Path.Combine(packages, "Microsoft.WSE");
+            string root = Path.Combine(Path.GetTempPath(), "setupsupport-" + Guid.NewGuid().ToString("N"));
+            string oldDirectory = Environment.CurrentDirectory;
+            Directory.CreateDirectory(wse);
+            File.WriteAllText(Path.Combine(wse, "Microsoft WSE 3.0 Runtime.msi"), "");
+            File.WriteAllText(Path.Combine(packages, "sqlncli.msi"), "");
+            // Here the program's token, C:\Sidekick.install.token, falls in the working folder's "C:".
+            Directory.CreateDirectory(Path.Combine(root, "C:"));
+            try
+            {
+                Environment.CurrentDirectory = root;
+                int result = -1;
+                string output = Capture(() => result = Program.Main(new[] { "Windows7", "True", "False", "False", "False", "False", "False", "False" }));
+
+                Assert.Equal(0, result);
+                Assert.Contains("Reboot", output);
+                Assert.False(File.Exists(Path.Combine(root, "C:", "Sidekick.install.token")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDirectory;
+                Directory.Delete(root, true);
+                Directory.Delete(wse, true);
+                File.Delete(Path.Combine(packages, "sqlncli.msi"));
+            }
+        }
+
+        [Fact]
         public void RegistryCleanupRemovesTheStaleInstanceOnly()
         {
             RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
