@@ -100,8 +100,6 @@ namespace Sytavio.SidekickSetupSupport
                     return 0;
                 }
 
-                // Reads index 8, which CheckArguments never allows because it requires exactly
-                // eight arguments. As written, this branch cannot be taken.
                 if (ArgumentsChecker.OnlySqlServerLocalDB(args))
                 {
                     // Requested: only SQL Server LocalDB Installation
@@ -179,9 +177,6 @@ namespace Sytavio.SidekickSetupSupport
 
         private static void Reboot(string[] args)
         {
-            // write a token
-            File.WriteAllText(TokenFile, "");
-
             Console.WriteLine(MessageFormats.Format, "Reboot", "RUNNING");
 
             if (ArgumentsChecker.RunSimulation(args))
@@ -189,6 +184,9 @@ namespace Sytavio.SidekickSetupSupport
                 Console.WriteLine(MessageFormats.Format, "Reboot", "DONE");
                 return;
             }
+
+            // write a token
+            File.WriteAllText(TokenFile, "");
 
             // Waits 10 seconds before restarting. The message asks the user to relaunch manually,
             // because nothing here schedules a restart of this program.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using Sytavio.SidekickSetupSupport;
 using Sytavio.SidekickSetupSupport.Installation;
 using Xunit;
@@ -9,6 +10,12 @@ namespace Sytavio.SidekickSetupSupport.Tests
     // One class, so the tests that capture the console never run side by side.
     public class SetupSupportTests
     {
+        // Mono keeps Registry.LocalMachine in this folder; set before any key is opened.
+        static SetupSupportTests()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "setupsupport-registry-" + Guid.NewGuid().ToString("N")));
+        }
+
         static string Capture(Action action)
         {
             TextWriter old = Console.Out;
@@ -31,6 +38,10 @@ namespace Sytavio.SidekickSetupSupport.Tests
             Assert.Throws<ArgumentException>(() => ArgumentsChecker.CheckArguments(new[] { "Windows7", "True" }));
             args[0] = "Windows XP";
             Assert.Throws<ArgumentException>(() => Capture(() => ArgumentsChecker.CheckArguments(args)));
+
+            string[] localDB = { "Windows7", "True", "False", "False", "False", "False", "False", "False", "True" };
+            ArgumentsChecker.CheckArguments(localDB);
+            Assert.True(ArgumentsChecker.OnlySqlServerLocalDB(localDB));
         }
 
         [Fact]
@@ -63,6 +74,61 @@ namespace Sytavio.SidekickSetupSupport.Tests
             finally
             {
                 Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void SimulatedRebootWritesNoRestartToken()
+        {
+            string packages = AppDomain.CurrentDomain.BaseDirectory;
+            string wse = Path.Combine(packages, "Microsoft.WSE");
+            string root = Path.Combine(Path.GetTempPath(), "setupsupport-" + Guid.NewGuid().ToString("N"));
+            string oldDirectory = Environment.CurrentDirectory;
+            Directory.CreateDirectory(wse);
+            File.WriteAllText(Path.Combine(wse, "Microsoft WSE 3.0 Runtime.msi"), "");
+            File.WriteAllText(Path.Combine(packages, "sqlncli.msi"), "");
+            // Here the program's token, C:\Sidekick.install.token, falls in the working folder's "C:".
+            Directory.CreateDirectory(Path.Combine(root, "C:"));
+            try
+            {
+                Environment.CurrentDirectory = root;
+                int result = -1;
+                string output = Capture(() => result = Program.Main(new[] { "Windows7", "True", "False", "False", "False", "False", "False", "False" }));
+
+                Assert.Equal(0, result);
+                Assert.Contains("Reboot", output);
+                Assert.False(File.Exists(Path.Combine(root, "C:", "Sidekick.install.token")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDirectory;
+                Directory.Delete(root, true);
+                Directory.Delete(wse, true);
+                File.Delete(Path.Combine(packages, "sqlncli.msi"));
+            }
+        }
+
+        [Fact]
+        public void RegistryCleanupRemovesTheStaleInstanceOnly()
+        {
+            RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS", "SQL2012" });
+            sql.CreateSubKey(@"MSSQL10.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
+            sql.CreateSubKey(@"MSSQL11.SQL2012\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "11.0.2100.60");
+            sql.CreateSubKey(@"Instance Names\SQL").SetValue("SQLEXPRESS", "MSSQL10.SQLEXPRESS");
+            Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services");
+            try
+            {
+                Assert.True(new SqlWmiQuery().cleanSQLServerRegistryEntries(null));
+                sql = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Assert.Equal(new[] { "SQL2012" }, (string[])sql.GetValue("InstalledInstances"));
+                Assert.Null(sql.OpenSubKey("MSSQL10.SQLEXPRESS"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet");
+                Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
             }
         }
     }
