@@ -100,11 +100,9 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.InductionHobControl
                 SectorSplitter = new SRecordSectorSplitter(SrecFactory, new SectorIntersectionChecker(), new SectorIntersectionExtractor(), RelAddrComputer);//#2
                 AreaSplittergrouper = new AreaSectorSplitterGrouper(new AreaSectorSplitter(RelAddrComputer));            //#2
                 DaasLib = new DaasLibAdapter(Settings.General_DefaultComPort, Settings.General_StartupBaudRate, Logger); //#3
-                // Divider is still unassigned here, so RamWriter receives null; it is assigned
-                // only in the step after.
+                Divider = new SRecordChunkDivider(Settings.Mcu_BootWriteMaxSize);            //#3
                 RamWriter = new RamWriter(Divider, DaasLib, Settings, TimeService, Logger);                            //#3 
                 Activator = new PluginActivator(RamWriter, Settings, Logger);                //#4
-                Divider = new SRecordChunkDivider(Settings.Mcu_BootWriteMaxSize);            //#5
                 Uploader = new PluginUploader(RamWriter, Settings, Activator, Divider, Logger);          //#6
                 Appliance = new ApplianceProxy(DaasLib, Settings, Logger, Uploader);                     //#7
                 Splitter = new SRecordSplitter();                                                   //#8
