@@ -105,6 +105,15 @@ namespace Sytavio.MIT.Tests
                 var read = algorithm.ExecuteRead().Single(c => c.MemType == MemoryType.FlashInternal).Contents;
                 algorithm.TearDown();
 
+                // As the compliance run does: collaborators set up once, then the IDs read with a read plug-in
+                // of its own, uploaded in chunks. The hardware ID follows the board ID (0x409).
+                Sytavio.RENBETIX.Daas.DaasAPI.SendWrite(3, 0x409, 4, new byte[] { 0x24, 0x49, 0x48, 0x43 });
+                settings.Plugin_Read = new Sytavio.MIT.Components.Plugins.PluginDescriptor { Executable = image, EntryPoint = 0x8000, Name = "read" };
+                algorithm.SetupCollaborators();
+                var info = algorithm.AlgorithmAdvanced.RetrieveInfo;
+                info.Execute(settings);
+                Assert.Equal("IHC", info.HardwareId);
+
                 var inspector = factory.Instantiate<ISRecordInspector>();
                 Assert.True(inspector.CheckIntersectionContentsAreEqual(image, read, settings.Firmware_NoVerificationAreas));
                 Assert.False(inspector.CheckIntersectionContentsAreEqual(other, read, settings.Firmware_NoVerificationAreas));

@@ -30,7 +30,7 @@ namespace Sytavio.MIT.Algorithms.FoodPreparation.InductionHobControl
             // this flag too.
             Mcu_HighByteFirst = false;
             Mcu_MemoryBytesPerRow = 128;
-            Mcu_HardwareIdAddress = 0x0407;
+            Mcu_HardwareIdAddress = 0x040A;
             Mcu_HardwareIdSize = 3;
             Mcu_BoardIdAddress = 0x0409;
             Mcu_BoardIdSize = 1;
