@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Sytavio.Bridge;
+using Sytavio.Bridge.Protocols;
 using Sytavio.Bridge.ServiceData;
 using Sytavio.Bridge.Utilities;
 using Sytavio.RENBETIX.Daas;
+using Sytavio.RENBETIX.SRec;
 using Xunit;
 
 namespace Sytavio.Bridge.Tests
@@ -111,6 +113,23 @@ namespace Sytavio.Bridge.Tests
             Assert.True(new McuMemoryReader(new DaasLib()).Read(13, 0x8000, 0x9000, ref read, ref sector, true));
             Assert.Equal(new byte[] { 0x12, 0x34 }, read.Skip(0x7FFF).Take(2));
             Assert.Equal(1, sector);
+        }
+
+        [Fact]
+        public void VerifyWithSkipRegionsReadsTheBankItIsGiven()
+        {
+            // Bank 1 holds the image; bank 0 holds other bytes at the same addresses.
+            byte[] data = Parameters.Skip(1).Take(0x40).ToArray(), all = Enumerable.Repeat((byte)1, 0x40).ToArray();
+            DaasAPI.SetupCom(14, 9600, 1000);
+            DaasAPI.SendExternalWrite(14, 0x4800, 0x40, data, CommandCode.BANK_1);
+            DaasAPI.SendWrite(14, 0x4800, 0x40, new byte[0x40]);
+            var image = new SimpleSRecord();
+            image.LoadData(1, 0x4800, data, all);
+            var map = new SDFManager.PIFMemMap { ui32BaseAddress = 0x4800, ui32Size = 0x40, Layout = all };
+            int time = 0;
+            uint failure = 0;
+            Assert.Equal(ProtocolResult.OK, new DaasProtocol(14, 9600, 1000).VerifyFileContents(map, image, CommandCode.BANK_1,
+                ref time, 100, ref failure, new DataRegion[0], false, false));
         }
     }
 }

@@ -1289,9 +1289,8 @@ namespace Sytavio.Bridge.Protocols
                                                         DataRegion[] dataRegion, 
                                                         bool enable_sector_select, bool high_byte_first)
         {
-            // The bank flags argument is not passed on; reads here always use the plain read path.
             return this.VerifyFileContents(0, UInt32.MaxValue, memmap, FLASHData,
-                CommandCode.DAAS_CMD_NONE, ref verifyTime, i32ExtraVerifyCoverage, ref verifyErrorLocation,
+                commandCode, ref verifyTime, i32ExtraVerifyCoverage, ref verifyErrorLocation,
                 dataRegion, enable_sector_select, high_byte_first);
         }
 
