@@ -68,6 +68,10 @@ namespace Soldenix.Wg.Lpd.Daas
             }
             
             OnStart();
+            // Both flags are reset before the new thread starts, so a stop signal from an earlier
+            // run does not end this run at once, and a Stop right after Start waits for this run.
+            stopFlag.Reset();
+            stopedFlag.Reset();
             thread = new Thread(new ThreadStart(MainLoop));
             thread.Start();
         }
@@ -87,10 +91,6 @@ namespace Soldenix.Wg.Lpd.Daas
         }
         private void MainLoop()
         {
-            // Both flags are reset when the loop begins, so a stop signal from an earlier run does
-            // not end this run at once.
-            stopFlag.Reset();
-            stopedFlag.Reset();
             do
             {
                 // Execute always runs at least once. The stop flag is checked only between calls,

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using Sytavio.RENBETIX.Daas;
 using Xunit;
@@ -108,6 +110,31 @@ namespace Soldenix.Wg.Lpd.Daas.Tests
                 Assert.True(PumpUntil(() => steps.Count(s => s == "loop:z2") >= 2));
                 worker.StopWriting();
             }
+        }
+
+        [DllImport("libc")]
+        private static extern int sched_setaffinity(int pid, IntPtr size, ref ulong mask);
+
+        [Fact]
+        public void WorkerDisposedAsSoonAsItIsBuiltStopsItsThreads()
+        {
+            // The worker starts its threads as it is built, and disposing it at once waits for them to end. Kept on
+            // one processor, the new threads begin only around the Stop that Dispose calls.
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                ulong firstProcessor = 1;
+                sched_setaffinity(0, (IntPtr)sizeof(ulong), ref firstProcessor);
+                try
+                {
+                    for (int i = 0; i < 20; i++)
+                        new RCWorker(5, new VirtualTableProcessor(), WorkerConfiguration.Console).Dispose();
+                }
+                catch (Exception e) { error = e; }
+            });
+            thread.Start();
+            thread.Join();
+            Assert.Null(error);
         }
 
         [Fact]
