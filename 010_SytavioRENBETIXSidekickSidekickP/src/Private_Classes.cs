@@ -119,7 +119,6 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
                 case 76800:
                 case 115200:
                 case 230400:
-                    return (BaudRate)CommunicationSpeed;
                 default:
                     return (BaudRate)CommunicationSpeed;
             }
