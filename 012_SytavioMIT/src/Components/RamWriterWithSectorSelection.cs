@@ -42,7 +42,7 @@ namespace Sytavio.MIT.Components {
 
 		/// <summary>
 		/// Size is ignored; the buffer length drives splitting. Stops at the first failed chunk, so
-		/// later sectors stay unwritten; an empty split returns SUCCESS.
+		/// later sectors stay unwritten; an empty split returns DAAS_OK.
 		/// </summary>
 		public GeneralResult SendWrite(uint address, ushort size, byte[] buffer, bool highByteFirst) {
 			var contents = GetContentsBySector(buffer, address);
