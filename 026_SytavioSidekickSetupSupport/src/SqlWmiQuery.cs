@@ -381,14 +381,23 @@ namespace Sytavio.SidekickSetupSupport
                     {
                         RegistryKey k1 = null;
                         // The plain instance-name key is tried only when SQL 2005 support is on.
-                        // The MSSQL10. prefixed key is the fallback.
+                        // The fallback is the key that Instance Names\SQL maps the instance to,
+                        // whatever its version prefix (MSSQL10_50., MSSQL11., ...), else the
+                        // MSSQL10. prefixed key.
                         if (this.IsSql2005Supported == true)
                         {
                             k1 = k.OpenSubKey(sInstance + @"\MSSQLServer\CurrentVersion");
                         }
                         if (k1 == null)
                         {
-                            k1 = k.OpenSubKey(@"MSSQL10." + sInstance + @"\MSSQLServer\CurrentVersion");
+                            string sInstanceKey = null;
+                            RegistryKey k2 = k.OpenSubKey(@"Instance Names\SQL");
+                            if (k2 != null)
+                            {
+                                sInstanceKey = (string)k2.GetValue(sInstance);
+                                k2.Close();
+                            }
+                            k1 = k.OpenSubKey((sInstanceKey ?? @"MSSQL10." + sInstance) + @"\MSSQLServer\CurrentVersion");
                         }
 
                         if (k1 != null)

@@ -131,5 +131,23 @@ namespace Sytavio.SidekickSetupSupport.Tests
                 Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
             }
         }
+
+        [Fact]
+        public void RegistryCheckFindsASql2012Instance()
+        {
+            RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS" });
+            sql.CreateSubKey(@"MSSQL11.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "11.0.2100.60");
+            sql.CreateSubKey(@"Instance Names\SQL").SetValue("SQLEXPRESS", "MSSQL11.SQLEXPRESS");
+            try
+            {
+                Assert.True(new SqlWmiQuery().checkIfSQLServerRegistryEntriesPresent());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
+            }
+        }
     }
 }
