@@ -510,7 +510,7 @@ namespace Sytavio.SidekickSetupSupport
                                                 sw.WriteLine(DateTime.Now.ToString() + " - Registry sub-tree removed: SOFTWARE\\Microsoft\\Microsoft SQL Server\\" + sInstance);
                                             }
 
-                                            k2.DeleteValue(sInstance);
+                                            k2.DeleteValue(sInstance, false);
                                             bWriteable = true;
                                             if (sw != null)
                                             {

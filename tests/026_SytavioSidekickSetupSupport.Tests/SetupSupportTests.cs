@@ -133,6 +133,28 @@ namespace Sytavio.SidekickSetupSupport.Tests
         }
 
         [Fact]
+        public void RegistryCleanupGoesOnWithoutAnInstanceNameMapping()
+        {
+            RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS" });
+            sql.CreateSubKey(@"MSSQL10.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
+            sql.CreateSubKey(@"Instance Names\SQL");
+            Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services");
+            try
+            {
+                Assert.True(new SqlWmiQuery().cleanSQLServerRegistryEntries(null));
+                sql = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Assert.Empty((string[])sql.GetValue("InstalledInstances"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet");
+                Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
+            }
+        }
+
+        [Fact]
         public void RegistryCheckFindsASql2012Instance()
         {
             RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
