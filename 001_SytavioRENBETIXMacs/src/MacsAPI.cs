@@ -366,7 +366,7 @@ namespace Sytavio.RENBETIX.Macs
         }
 
         [DllImport("DirectMacs.dll", EntryPoint = "GetMacsMessagesQueueLV")]
-        private static extern GeneralResult  GetMacsMessagesQueueLVUM(short i16ChannelNr, [Out] [MarshalAs(UnmanagedType.LPArray,SizeParamIndex=59)]byte[,] pMacsMsgs, ref ushort pusNumberOfReadMsgs, ref ushort pusNumberOfLostMsgs);
+        private static extern GeneralResult  GetMacsMessagesQueueLVUM(short i16ChannelNr, [Out] [MarshalAs(UnmanagedType.LPArray,SizeParamIndex=2)]byte[,] pMacsMsgs, ref ushort pusNumberOfReadMsgs, ref ushort pusNumberOfLostMsgs);
         public static GeneralResult GetMacsMessagesQueueLV(short i16ChannelNr, out byte[,] MacsMsgs, ref ushort usNumberOfReadMsgs, ref ushort usNumberOfLostMsgs)
         {
             MacsMsgs = null;
