@@ -136,6 +136,24 @@ namespace Sytavio.Sidekick.Tests
             Assert.Contains("Done", log);
         }
 
+        [Fact]
+        public void AChannelAlreadyClosedWhenTheBusStopsIsReportedAsAFailure()
+        {
+            var factory = SetupFactory();
+            var bus = factory.GetInstance<IMacsBusController>();
+            Exception failure = null;
+            var failed = new ManualResetEvent(false);
+            bus.OnFailure += e => { failure = e; failed.Set(); };
+            bus.Setup();
+
+            // The interface's channel is closed before the polling thread tears the library down.
+            MacsAPI.ResetDMacsCom(0);
+            bus.Teardown();
+
+            Assert.True(failed.WaitOne(5000));
+            Assert.Contains("tearing down", failure.Message);
+        }
+
         private static string MemoryAnswer(ushort address, params byte[] contents)
         {
             var request = new MEMORY_request { Source = Address(BoardId.TS1), Destination = Address(BoardId.HC1),

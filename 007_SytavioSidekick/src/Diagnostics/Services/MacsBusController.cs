@@ -343,19 +343,19 @@ namespace Sytavio.Sidekick.Diagnostics.Services
     /// <summary>
     /// Tears down MACS library.
     /// </summary>
-    /// <exception cref="DiagnosticsException">Thrown when the procedure for deactivating the diagnostics failed.</exception>
+    /// <remarks>A failure of the procedure for deactivating the diagnostics raises OnFailure.</remarks>
     private void TearDownMacsLibrary() {
       var resultTeardown = this.MessageSender.TearDown();
       if (!resultTeardown.Success)
       {
-          // An invalid device id during teardown is treated as success; any other failure throws
-          // from the polling thread.
+          // An invalid device id during teardown is treated as success; any other failure raises
+          // OnFailure, as an exception on the polling thread would end the process.
           if (resultTeardown.StatusCode == GeneralResult.DMACS_INVALID_PARAMETERS)
           {
               resultTeardown.Success = true;
           }
           else
-              throw new DiagnosticsException("Procedure for tearing down MACS library has failed TearDownMacsLibrary");
+              this.FailureHandler(new DiagnosticsException("Procedure for tearing down MACS library has failed TearDownMacsLibrary"));
       }
               
     }
