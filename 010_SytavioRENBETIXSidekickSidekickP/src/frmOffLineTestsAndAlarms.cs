@@ -23,7 +23,7 @@ namespace Sytavio.RENBETIX.Sidekick.SidekickPC
         /// Holds the PMR name and value of the procedure linked to the selected alarm. It is handed
         /// to the procedure list window when that window is created.
         /// </summary>
-        private Alarm CurrentAlarm;
+        private Alarm CurrentAlarm = new Alarm();
 
 
         #region Constructor

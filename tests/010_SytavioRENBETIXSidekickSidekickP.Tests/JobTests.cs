@@ -164,6 +164,16 @@ namespace SidekickPC.Tests
                     Console.WriteLine("password=" + ApplicationSettings.Password);
                     ApplicationSettings.Password = string.Empty;
                     return 0;
+                case "reopen":
+                    // Tests and Alarms opened, closed and opened again on a service data whose general
+                    // procedure (no alarm, value -1) is still in the procedure table of the first opening.
+                    Database(ServiceData.Concat(new[] { "INSERT INTO TroubleshootingProcedure VALUES ('RX2_SD1', 'GeneralCheck', 'General check', 'Checks the appliance.', '', -1)" }).ToArray());
+                    MainFormTests.SetUp();
+                    Sytavio.RENBETIX.Sidekick.SidekickPC.Program.serviceDataName = "RX2_SD1";
+                    new frmOffLineTestsAndAlarms().Dispose();
+                    var again = new frmOffLineTestsAndAlarms();
+                    Console.WriteLine("reopened=" + string.Join(",", ((ComboBox)Get(again, "comboBoxAlarms")).Items.Cast<System.Data.DataRowView>().Select(r => r["ItemDisplayName"])) + " " + ((Label)Get(again, "lblTroubleshoot")).Enabled);
+                    return 0;
                 case "language":
                     return RunProgram(Language, "INSERT INTO Language VALUES ('en-US', 'English', 1, 1)",
                         "INSERT INTO Language VALUES ('it-IT', 'Italiano', 1, 2)", "INSERT INTO Language VALUES ('fr-FR', 'Français', 0, 3)");
@@ -664,6 +674,12 @@ namespace SidekickPC.Tests
         public void WebServicePasswordTypedOnTheUpdateScreenReadsBackAsTyped()
         {
             Assert.Contains("password=pass word!", RunJob("password"));
+        }
+
+        [Fact]
+        public void TestsAndAlarmsOpensAgainWhileTheProcedureTableOfTheLastOpeningHasTheBlankAlarmsValue()
+        {
+            Assert.Contains("reopened=,E10,E20 True", RunJob("reopen"));
         }
 
         [Fact]
