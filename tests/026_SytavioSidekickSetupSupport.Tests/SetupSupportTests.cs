@@ -112,8 +112,10 @@ namespace Sytavio.SidekickSetupSupport.Tests
         public void RegistryCleanupRemovesTheStaleInstanceOnly()
         {
             RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
-            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS", "SQL2012" });
+            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS", "SQL2012", "UNMAPPED" });
             sql.CreateSubKey(@"MSSQL10.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
+            // A stale instance with no Instance Names\SQL value is removed as well.
+            sql.CreateSubKey(@"MSSQL10.UNMAPPED\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
             sql.CreateSubKey(@"MSSQL11.SQL2012\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "11.0.2100.60");
             sql.CreateSubKey(@"Instance Names\SQL").SetValue("SQLEXPRESS", "MSSQL10.SQLEXPRESS");
             Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services");
@@ -123,28 +125,6 @@ namespace Sytavio.SidekickSetupSupport.Tests
                 sql = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
                 Assert.Equal(new[] { "SQL2012" }, (string[])sql.GetValue("InstalledInstances"));
                 Assert.Null(sql.OpenSubKey("MSSQL10.SQLEXPRESS"));
-            }
-            finally
-            {
-                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Microsoft SQL Server");
-                Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet");
-                Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
-            }
-        }
-
-        [Fact]
-        public void RegistryCleanupGoesOnWithoutAnInstanceNameMapping()
-        {
-            RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
-            sql.SetValue("InstalledInstances", new[] { "SQLEXPRESS" });
-            sql.CreateSubKey(@"MSSQL10.SQLEXPRESS\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "10.0.1600.22");
-            sql.CreateSubKey(@"Instance Names\SQL");
-            Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services");
-            try
-            {
-                Assert.True(new SqlWmiQuery().cleanSQLServerRegistryEntries(null));
-                sql = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
-                Assert.Empty((string[])sql.GetValue("InstalledInstances"));
             }
             finally
             {
